@@ -1,0 +1,8 @@
+namespace Dorrero.InsightII.ConfigurationManager
+{
+    public class ConfigurationHeader
+    {
+        public byte DeviceType;
+        public uint SwVersion;
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+
+namespace Dorrero.InsightII.Interfaces
+{
+    /// <summary>
+    /// Identifies a data log module that could not be found, by its ID.
+    /// </summary>
+    [Serializable()]
+    public class DataLogModuleNotFoundException : System.Exception
+    {
+        /// <summary>
+        /// No message is given here, so ModuleID carries the whole detail.
+        /// </summary>
+        public DataLogModuleNotFoundException(int moduleID)
+        {
+            ModuleID = moduleID;
+        }
+
+        public DataLogModuleNotFoundException(string message, int moduleID) : base(message)
+        {
+            ModuleID = moduleID;
+        }
+
+        public DataLogModuleNotFoundException(string message, int moduleID, System.Exception inner) : base(message, inner)
+        {
+            ModuleID = moduleID;
+        }
+
+        // A constructor is needed for serialization when an
+        // exception propagates from a remoting server to the client. 
+        protected DataLogModuleNotFoundException(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        { }
+
+        /// <summary>
+        /// ModuleID is not written to SerializationInfo, so it reads as 0 after remoting.
+        /// </summary>
+        public int ModuleID { get; private set; }
+    }
+}

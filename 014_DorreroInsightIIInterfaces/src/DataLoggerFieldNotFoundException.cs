@@ -1,0 +1,46 @@
+using System;
+using System.Linq;
+
+namespace Dorrero.InsightII.Interfaces
+{
+    /// <summary>
+    /// Names the logger field and module that could not be found.
+    /// </summary>
+    [Serializable()]
+    public class DataLoggerFieldNotFoundException : System.Exception
+    {
+        /// <summary>
+        /// This constructor passes no message, so the IDs are the only detail a caller gets.
+        /// </summary>
+        public DataLoggerFieldNotFoundException(int fieldID, int moduleID)
+        {
+            FieldID = fieldID;
+            ModuleID = moduleID;
+        }
+
+        public DataLoggerFieldNotFoundException(string message, int fieldID, int moduleID) : base(message)
+        {
+            FieldID = fieldID;
+            ModuleID = moduleID;
+        }
+
+        public DataLoggerFieldNotFoundException(string message, int fieldID, int moduleID, System.Exception inner) : base(message, inner)
+        {
+            FieldID = fieldID;
+            ModuleID = moduleID;
+        }
+
+        // A constructor is needed for serialization when an
+        // exception propagates from a remoting server to the client. 
+        protected DataLoggerFieldNotFoundException(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        { }
+
+        /// <summary>
+        /// FieldID and ModuleID are not serialized. After remoting deserialization both are 0.
+        /// </summary>
+        public int FieldID { get; private set; }
+        public int ModuleID { get; private set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Dorrero.InsightII.Interfaces
+{
+    /// <summary>
+    /// Offline is 0, so it is the default mode.
+    /// </summary>
+    public enum ModelCreationMode
+    {
+        Offline = 0,
+        Online,
+        BST
+    }
+}

@@ -1,0 +1,56 @@
+namespace Dorrero.InsightII.UserManagement
+{
+	using Dorrero.InsightII.Interfaces;
+
+	internal class UserInfo : IUserInfo
+	{
+		#region Private Variables
+
+		private string thisID;
+		private string thisName;
+		private string thisDescription;
+		private string thisHashPassword;
+
+		#endregion
+		
+		#region Constructor
+
+		internal UserInfo(string Id, string name, string description, string password)
+		{
+			thisID = Id;
+			thisName = name;
+			thisDescription = description;
+			thisHashPassword = password;		
+		}
+
+		#endregion
+
+		#region IUserInfo Members
+
+		string IUserInfo.ID
+		{
+			get { return thisID; }
+		}
+
+		string IUserInfo.Name
+		{
+			get { return thisName; }
+			set
+			{
+				thisName = value;
+			}
+		}
+		
+		string IUserInfo.Description
+		{
+			get { return thisDescription; }
+		}
+		
+		string IUserInfo.HashPassword
+		{
+			get { return thisHashPassword; }
+		}
+
+		#endregion
+	}
+}
