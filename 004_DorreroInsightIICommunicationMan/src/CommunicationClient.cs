@@ -99,31 +99,31 @@ namespace Dorrero.InsightII.CommunicationManager
 
             switch (status)
             {
-                // Idle and GenericIndexData both count as success.
+                // Idle and ACK_OK both count as success.
                 case MsgStatus.Idle:
-                case MsgStatus.GenericIndexData:
-                    command.CommandFinished(CmdResult.OK, ErrorCode.NoError);
+                case MsgStatus.ACK_OK:
+                    command.CommandFinished(CmdResult.Success, ErrorCode.OK_ERR_CODE);
                     nextState = CmdStates.Completed;
                     break;
 
                 // messages to be interpreted from the device
-                case MsgStatus.NAK_UNSPECIFIED:
-                    command.CommandFinished(CmdResult.Incomplete, ErrorCode.UnSpecified);
+                case MsgStatus.UNABLE_READ:
+                    command.CommandFinished(CmdResult.Incomplete, ErrorCode.UNABLE_TO_READ_ERR_CODE);
                     nextState = CmdStates.Completed;
                     break;
                     
-                case MsgStatus.NAK_OBJECTNOTFOUND:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.ObjectNotFound);
+                case MsgStatus.UNSUPPORTED_OBJECT:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.UNSUPPORTED_OBJECT_ERR_CODE);
                     nextState = CmdStates.Completed;
                     break;
 
-                case MsgStatus.NAK_READONLY:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.WriteWhileReadOnly);
+                case MsgStatus.WRITE_FAILED:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.UNABLE_TO_WRITE_ERR_CODE);
                     nextState = CmdStates.Completed;
                     break;
 
-                case MsgStatus.NAK_INVALIDINDEX:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.InvalidIndex);
+                case MsgStatus.UNSUPPORTED_INDEX:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.UNSUPPORTED_INDEX);
                     nextState = CmdStates.Completed;
                     break;
 
@@ -137,8 +137,8 @@ namespace Dorrero.InsightII.CommunicationManager
                     nextState = CmdStates.Completed;
                     break;
 
-                case MsgStatus.NAK_INVALIDACCESSLEVEL:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.InvalidAccessLevel);
+                case MsgStatus.NOT_AUTHENTICATED:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.NOT_AUTHENTICATED);
                     nextState = CmdStates.Completed;
                     break;
 
@@ -152,18 +152,18 @@ namespace Dorrero.InsightII.CommunicationManager
                     nextState = CmdStates.Completed;
                     break;
 
-                case MsgStatus.NAK_LENGTHERROR:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.LengthError);
+                case MsgStatus.WRONG_NO_BYTES:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.WRONG_NO_BYTES);
                     nextState = CmdStates.Completed;
                     break;
                
-                case MsgStatus.NAK_UNKNOWNFN:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.UnknownFunction);
+                case MsgStatus.UNSUPPORTED_FUNCTION:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.UNSUPPORTED_FUNC_ERR_CODE);
                     nextState = CmdStates.Completed;
                     break;
 
-                case MsgStatus.NAK_OUTOFRANGE:
-                    command.CommandFinished(CmdResult.Error, ErrorCode.OutOfRange);
+                case MsgStatus.DATA_OUT_BOUNDS:
+                    command.CommandFinished(CmdResult.Error, ErrorCode.DATA_OUT_OF_BOUNDS);
                     nextState = CmdStates.Completed;
                     break;
 
@@ -181,16 +181,16 @@ namespace Dorrero.InsightII.CommunicationManager
 
                 // Goes back to sending with the retransmit flag set, so the same bytes are sent
                 // again.
-                case MsgStatus.Timeout:
+                case MsgStatus.TIMEOUT:
                     nextState = CmdStates.ReadyToSend;     
                     boolRetransmit = true;
                     break;
 
-                case MsgStatus.Continue:
+                case MsgStatus.STALL:
                     nextState = CmdStates.Listening;         
                     break;
 
-                case MsgStatus.ACK:
+                case MsgStatus.SEND_ACK:
                     nextState = CmdStates.Acknowledge;
                     break;
             }
@@ -244,7 +244,7 @@ namespace Dorrero.InsightII.CommunicationManager
                             }
                             catch (CommunicationFailedException cfe)
                             {
-                                command.CommandFinished(CmdResult.CommunicationFailure, cfe);
+                                command.CommandFinished(CmdResult.CommunicationFailed, cfe);
                                 cmdState = CmdStates.Completed;
                                 // A broken link finishes the command and is then rethrown to the
                                 // caller, so ExecuteCommand can throw.
@@ -254,7 +254,7 @@ namespace Dorrero.InsightII.CommunicationManager
                             {
                                 // Any other write failure finishes the command as Unexpected and
                                 // ends the loop without throwing.
-                                command.CommandFinished(CmdResult.Error, ErrorCode.Unexpected);
+                                command.CommandFinished(CmdResult.Error, ErrorCode.UNKNOWN_ERROR);
                                 cmdState = CmdStates.Completed;
                                 break;
                             }
@@ -297,9 +297,8 @@ namespace Dorrero.InsightII.CommunicationManager
 
                             // The command is finished with the raw read result before the reply is
                             // interpreted, so CommandFinished may be called a second time below.
-                            command.CommandFinished(eReadDataResult, ErrorCode.NoError);
+                            command.CommandFinished(eReadDataResult, ErrorCode.OK_ERR_CODE);
                             cmdState = CmdStates.Completed;
-                            LastState = CmdStates.Listening;
                         }
                         catch (CommunicationFailedException commFaileEx)
                         {
@@ -308,13 +307,13 @@ namespace Dorrero.InsightII.CommunicationManager
                             // and reported as OK.
                             if (LastState == CmdStates.Acknowledge)
                             {
-                                command.CommandFinished(CmdResult.OK, ErrorCode.NoError);
+                                command.CommandFinished(CmdResult.Success, ErrorCode.OK_ERR_CODE);
                                 cmdState = CmdStates.Completed;
                                 LastState = CmdStates.Listening;
                             }
                             else
                             {
-                                command.CommandFinished(CmdResult.CommunicationFailure, ErrorCode.NoResponse);
+                                command.CommandFinished(CmdResult.CommunicationFailed, ErrorCode.NoResponse);
                                 cmdState = CmdStates.Completed;
                                 LastState = CmdStates.Listening;
                             }
@@ -325,7 +324,7 @@ namespace Dorrero.InsightII.CommunicationManager
                             LogWriter.Write(cfEx);
                             if (LastState == CmdStates.Acknowledge)
                             {
-                                command.CommandFinished(CmdResult.OK, ErrorCode.NoError);
+                                command.CommandFinished(CmdResult.Success, ErrorCode.OK_ERR_CODE);
                                 cmdState = CmdStates.Completed;
                                 LastState = CmdStates.Listening;
                             }
@@ -339,7 +338,7 @@ namespace Dorrero.InsightII.CommunicationManager
                         }
 
                         //Entry to this section means error occured
-                        if (eReadDataResult != CmdResult.OK)
+                        if (eReadDataResult != CmdResult.Success)
                         {
                             // A failed read after an acknowledge is not reported as an error.
                             if (!(LastState == CmdStates.Acknowledge))
@@ -358,7 +357,7 @@ namespace Dorrero.InsightII.CommunicationManager
                             {
                                 // After an acknowledge, any data received counts as success
                                 // without calling MessageReceived.
-                                eStatus = MsgStatus.GenericIndexData;
+                                eStatus = MsgStatus.ACK_OK;
                             }
                             else
                             {
@@ -370,13 +369,13 @@ namespace Dorrero.InsightII.CommunicationManager
                                 }
                                 catch (InvalidCRCException crcex)
                                 {
-                                    // A bad CRC is read again up to 3 times; the 4th consecutive
+                                    // A bad CRC is retried up to 3 times; the 4th consecutive
                                     // failure is thrown out of the loop.
                                     if (iCRCAttempt < 3)
                                     {
                                         iCRCAttempt++;
-                                        // LastState is already Listening at this point, so the
-                                        // retry reads again without resending.
+                                        // LastState is still the state that sent the request, so the
+                                        // retry builds and sends it again.
                                         cmdState = LastState;
                                         break;
                                     }
@@ -385,9 +384,9 @@ namespace Dorrero.InsightII.CommunicationManager
                                         throw crcex;
                                     }
                                 }
-                                // Only consecutive Continue replies count towards a stall; any
+                                // Only consecutive STALL replies count towards a stall; any
                                 // other status resets the count.
-                                if (eStatus == MsgStatus.Continue)
+                                if (eStatus == MsgStatus.STALL)
                                 {
                                     iStallCount++;
                                 }
@@ -404,7 +403,7 @@ namespace Dorrero.InsightII.CommunicationManager
                             }
                             else
                             {
-                                command.CommandFinished(CmdResult.Timeout, ErrorCode.Stall);
+                                command.CommandFinished(CmdResult.Timeout, ErrorCode.TOO_MANY_STALL);
                                 cmdState = CmdStates.Completed;
                             }
                         }

@@ -86,11 +86,11 @@ namespace Dorrero.InsightII.CommunicationManager
                             // other value selects offline mode.
                             if (ConfigurationManager.AppSettings["COMM_TYPE"] == "COM")
                             {
-                                _blueToothCommClient.CommunicationMode = CommunicationMode.OnlineMode;
+                                _blueToothCommClient.CommunicationMode = CommunicationMode.COM;
                             }
                             else
                             {
-                                _blueToothCommClient.CommunicationMode = CommunicationMode.OfflineMode;
+                                _blueToothCommClient.CommunicationMode = CommunicationMode.SOCKET;
                             }
                         }
                         _commClient = _blueToothCommClient;
@@ -102,11 +102,11 @@ namespace Dorrero.InsightII.CommunicationManager
                             _irDACommunicationClient = new IrDACommunicationClient();
                             if (ConfigurationManager.AppSettings["COMM_TYPE"] == "COM")
                             {
-                                _irDACommunicationClient.CommunicationMode = CommunicationMode.OnlineMode;
+                                _irDACommunicationClient.CommunicationMode = CommunicationMode.COM;
                             }
                             else
                             {
-                                _irDACommunicationClient.CommunicationMode = CommunicationMode.OfflineMode;
+                                _irDACommunicationClient.CommunicationMode = CommunicationMode.SOCKET;
                             }
                         }
                         _commClient = _irDACommunicationClient;
@@ -137,7 +137,7 @@ namespace Dorrero.InsightII.CommunicationManager
             cmdLogin.OnCmdCompleteEventHandler += cmdCompleteEvent;
             // Only an access-level refusal returns false; timeouts and other refusals still return
             // true.
-            if (commClient.ExecuteCommand(cmdLogin) == MsgStatus.NAK_INVALIDACCESSLEVEL)
+            if (commClient.ExecuteCommand(cmdLogin) == MsgStatus.NOT_AUTHENTICATED)
             {
                 return false;
             }

@@ -172,7 +172,7 @@ namespace Dorrero.InsightII.CommunicationManager
             // and a count of zero.
             readDataArray = new byte[1];
             numberOfBytesRead = 0;
-            return CmdResult.CommunicationFailure;
+            return CmdResult.CommunicationFailed;
         }
 
         /// <summary>

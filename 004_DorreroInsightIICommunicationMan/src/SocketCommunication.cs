@@ -179,7 +179,7 @@ namespace Dorrero.InsightII.CommunicationManager
             byte[] bytelRecdHeader = new byte[3];
             // On failure, a 3-byte array and the failing result are returned; nothing is thrown.
             CmdResult iFailureStatus = GetResponse(ref bytelRecdHeader, 3);
-            if (iFailureStatus != CmdResult.OK)
+            if (iFailureStatus != CmdResult.Success)
             {
                 bytesCPMessage = new byte[3];
                 return iFailureStatus;
@@ -196,7 +196,7 @@ namespace Dorrero.InsightII.CommunicationManager
 
             // wait for the rest of the packet to arrive
             iFailureStatus = GetResponse(ref bytesRecdData, iRecvSize);
-            if (iFailureStatus != CmdResult.OK)
+            if (iFailureStatus != CmdResult.Success)
             {
                 bytesCPMessage = new byte[3];
                 return iFailureStatus;
@@ -208,7 +208,7 @@ namespace Dorrero.InsightII.CommunicationManager
             Array.Copy(bytesRecdData, 0, bytesCPMessage, 3, iRecvSize);
 
             LogWriter.Write(LogWriter.Level.Verbose, "Out: SocketComm: FetchCPPacket");
-            return CmdResult.OK;
+            return CmdResult.Success;
 
         }
 
@@ -234,7 +234,7 @@ namespace Dorrero.InsightII.CommunicationManager
                     // been read.
                     if (!_bluetoothClient.Connected)
                     {
-                        return CmdResult.Disconnected;
+                        return CmdResult.BluetoothDisconnected;
                     }
 
                     // After 31 polls that were still short, with 100 ms sleeps between them, the
@@ -270,10 +270,10 @@ namespace Dorrero.InsightII.CommunicationManager
                     }
                     else 
                     {
-                        response = CmdResult.OK;
+                        response = CmdResult.Success;
                     }
                 }
-                while (response != CmdResult.OK);
+                while (response != CmdResult.Success);
             }
             return response;
         }

@@ -660,14 +660,14 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                 // Results outside the four listed cases fall through to default and are treated as
                 // success.
-                if (e.Result != Interfaces.CmdResult.Successful)
+                if (e.Result != Interfaces.CmdResult.Success)
                 {
                     switch (e.Result)
                     {
                         case Interfaces.CmdResult.Busy:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"), null);
 
-                        case Interfaces.CmdResult.Failed:
+                        case Interfaces.CmdResult.Error:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, string.Format("Unknown Error [Code : {0}]", (int)e.ErrorCode)), null);
 
                         case Interfaces.CmdResult.Timeout:

@@ -306,18 +306,18 @@ namespace Dorrero.InsightII.ConfigurationManager
                 {
                     switch (e.Result)
                     {
-                        case CmdResult.DeviceBusy:
+                        case CmdResult.Busy:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"), null);
 
 
-                        case CmdResult.FailedError:
+                        case CmdResult.Error:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE,
                                                                             string.Format("Unknown Error [Code : {0}]", (int)e.ErrorCode)), null);
 
-                        case CmdResult.FailedTimeout:
+                        case CmdResult.Timeout:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"), null);
 
-                        case CmdResult.FailedCommunication:
+                        case CmdResult.CommunicationFailed:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Communication failed."), e.Result);
 
                     }
@@ -360,13 +360,13 @@ namespace Dorrero.InsightII.ConfigurationManager
                 {
                     switch (e.Result)
                     {
-                        case CmdResult.DeviceBusy:
+                        case CmdResult.Busy:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"), null);
 
-                        case CmdResult.FailedTimeout:
+                        case CmdResult.Timeout:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"), null);
 
-                        case CmdResult.FailedCommunication:
+                        case CmdResult.CommunicationFailed:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Communication failed."), e.Result);
                     }
                 }

@@ -83,11 +83,11 @@ namespace Dorrero.InsightII.ConfigurationManager
                             break;
                         case CmdResult.Busy:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"));
-                        case CmdResult.UnknownFailure:
+                        case CmdResult.Error:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, String.Format("Unknown Error [Code : {0}]", (int)e.ErrorCode)));
-                        case CmdResult.CommunicationTimeout:
+                        case CmdResult.Timeout:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"));
-                        case CmdResult.CommunicationFailure:
+                        case CmdResult.CommunicationFailed:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication failed."), e.Result);
                         default:
                             break;

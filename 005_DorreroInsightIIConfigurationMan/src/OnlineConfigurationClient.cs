@@ -517,24 +517,24 @@ namespace Dorrero.InsightII.ConfigurationManager
                     case CmdResult.Success:
                         //As no action is required return from here.
                         break;
-                    case CmdResult.Fail:
+                    case CmdResult.Error:
                         switch (e.ErrorCode)
                         {
                             // A refused requester ID write surfaces as
                             // UnauthorizedAccessException, which UpdateConfiguration rethrows
                             // unchanged so the caller can treat it as an access problem.
-                            case ErrorCode.Nack_RequesterIDWrite:
+                            case ErrorCode.NOT_AUTHENTICATED:
                                 throw new UnauthorizedAccessException();
                             default:
                                 //As no action is required return from here.
                                 break;
                         }
                         break;
-                    case CmdResult.DeviceBusy:
+                    case CmdResult.Busy:
                         throw new Dorrero.InsightII.Interfaces.CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"));
                     case CmdResult.Timeout:
                         throw new Dorrero.InsightII.Interfaces.CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"));
-                    case CmdResult.Internal:
+                    case CmdResult.CommunicationFailed:
                         if (e.innerException != null)
                         {
                             throw e.innerException;
@@ -543,7 +543,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                         {
                             throw new Dorrero.InsightII.Interfaces.CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication failed."), e.Result);
                         }
-                    case CmdResult.BTDisconnected:
+                    case CmdResult.BluetoothDisconnected:
                         throw new Dorrero.InsightII.Interfaces.CommandFailedException("Bluetooth has unexpectedly disconnected.", e.innerException);
                 }
             }

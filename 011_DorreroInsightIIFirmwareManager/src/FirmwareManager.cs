@@ -302,7 +302,7 @@ namespace Dorrero.InsightII.FirmwareManager
                         return FirmwareUpdateUploadStatus.StateMachineFailed;
                     }
 
-                    if (IssueDownloadCommand(FirmwareDeviceType.BSEM0, firmwareFileID, false) == MsgStatus.Success)
+                    if (IssueDownloadCommand(FirmwareDeviceType.BSEM0, firmwareFileID, false) == MsgStatus.ACK_OK)
                     {
                         NetworkStream stream = ((BluetoothCommunicationClient)CommunicationManagerSingleton.Instance.CommunicationClient).GetStream();
                         stream.ReadTimeout = 500;
@@ -376,7 +376,7 @@ namespace Dorrero.InsightII.FirmwareManager
                         else
                             _firmwareStatus = FirmwareUpdateUploadStatus.EnterBootLoader;
                     }
-                    catch (CommandFailedException commandFailedException) when (commandFailedException.Error == ErrorCode.InvalidControllerId)
+                    catch (CommandFailedException commandFailedException) when (commandFailedException.Error == ErrorCode.UNSUPPORTED_INDEX)
                     {
                         // Device is a traditional UIB, other controller or Cloud UIB. 
                         reconnectionDelay = TRADITIONAL_UIB_DELAY;
@@ -547,7 +547,7 @@ namespace Dorrero.InsightII.FirmwareManager
                             break;
 
                         case FirmwareUpdateUploadStatus.FileSizeToDevice:
-                            if (WriteFileSize(firmwareFileSize, firmwareDeviceType, firmwareFileID, assetID) == MsgStatus.Success)
+                            if (WriteFileSize(firmwareFileSize, firmwareDeviceType, firmwareFileID, assetID) == MsgStatus.ACK_OK)
                             {
                                 _firmwareStatus = FirmwareUpdateUploadStatus.MaxPacketSize;
                             }
@@ -569,7 +569,7 @@ namespace Dorrero.InsightII.FirmwareManager
                             break;
 
                         case FirmwareUpdateUploadStatus.DownloadCommand:
-                            if (IssueDownloadCommand(firmwareDeviceType, firmwareFileID, isMainBoard) == MsgStatus.Success)
+                            if (IssueDownloadCommand(firmwareDeviceType, firmwareFileID, isMainBoard) == MsgStatus.ACK_OK)
                             {
                                 _firmwareStatus = FirmwareUpdateUploadStatus.UploadFirmware;
                             }
@@ -580,7 +580,7 @@ namespace Dorrero.InsightII.FirmwareManager
                             break;
 
                         case FirmwareUpdateUploadStatus.UploadFirmware:
-                            if (UploadFirmware(firmwareFileName, iMaxPacketSize, firmwareFileID) == MsgStatus.WriteFirmwareSuccess)
+                            if (UploadFirmware(firmwareFileName, iMaxPacketSize, firmwareFileID) == MsgStatus.ACK_OK)
                             {
                                 _firmwareStatus = FirmwareUpdateUploadStatus.UploadComplete;
                                 // Both outcomes end the loop. Only a WriteFirmwareSuccess result
@@ -1119,19 +1119,19 @@ namespace Dorrero.InsightII.FirmwareManager
                 {
                     switch (e.Result)
                     {
-                        case CmdResult.DeviceBusy:
+                        case CmdResult.Busy:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"), null);
-                        case CmdResult.DeviceFailure:
+                        case CmdResult.Error:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, String.Format("Unknown Error [Code : {0}]", (int)e.ErrorCode)), e.ErrorCode);
                         case CmdResult.Timeout:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"), null);
-                        case CmdResult.commFailure:
+                        case CmdResult.CommunicationFailed:
                             throw new CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication failed."), e.Result);
                     }
                 }
 
                 // boolWriteSuccess becomes true only for a Success result with NoError.
-                if (e.Result == CmdResult.Success && e.ErrorCode == ErrorCode.NoError)
+                if (e.Result == CmdResult.Success && e.ErrorCode == ErrorCode.OK_ERR_CODE)
                 {
                     boolWriteSuccess = true;
                 }

@@ -223,7 +223,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         {
             try
             {
-                DeviceManagement.SetCommunicationType(CommunicationType.Normal);
+                DeviceManagement.SetCommunicationType(CommunicationType.Bluetooth);
 
                 this._availableActuatorTypes = UIControllerSingleton.Instance.GetUniqueActuatorTypes();
                 // A null list becomes an empty one so that later Count and Contains calls do not

@@ -31,6 +31,11 @@ namespace Dorrero.InsightII.Interfaces
 	    /// be tested bit by bit with masks.
 	    /// </summary>
 	    RESERVED			    = 0x000FFFFF,
-	    COMPLETE			    = 0x00000000
+	    COMPLETE			    = 0x00000000,
+
+	    /// <summary>
+	    /// The bootloader has programmed the packet and takes the next one.
+	    /// </summary>
+	    ACK_PROGRAMSUCCESS	    = 0x00000001
     }
 }

@@ -10,6 +10,7 @@ namespace Dorrero.InsightII.Interfaces
         Busy,
         Timeout,
         CommunicationFailed,
-        BluetoothDisconnected
+        BluetoothDisconnected,
+        Incomplete
     }
 }

@@ -35,6 +35,13 @@ namespace Dorrero.InsightII.Interfaces
         NOT_AUTHENTICATED               = 0x15,
 	    INVALID_RESPONSE                = 0x16,
 
+        // Results that only the client reports.
+        ObjectNotWritableDuringCommand  = 0x17,
+        CRCError                        = 0x18,
+        NoResponse                      = 0x19,
+        NoConnection                    = 0x1A,
+        IndexOutOfRange                 = 0x1B,
+
 	    /// <summary>
 	    /// The high values sit apart from the protocol codes in the lower range.
 	    /// </summary>

@@ -38,5 +38,39 @@ namespace Dorrero.InsightII.Interfaces
         /// Its value follows NOT_AUTHENTICATED.
         /// </summary>
         SEND_ACK,
+
+        // The client's own statuses, below SEND_ACK so that the values above stay as they are.
+        Idle,
+        TransmitAfterTime,
+        TransmitImmediately,
+        Msg_error,
+        NAK_NOTFUNCTIONWRITABLE,
+        NAK_CRCERROR,
+        NAK_NORESPONSE,
+        NAK_NOCONNECTION,
+        NAK_INDEXOUTOFRANGE,
+
+        // Command states that no reply sets; each needs only a value of its own.
+        MsgNoAck,
+        MsgNack,
+        MsgCPerror,
+        MsgFileExist,
+        MsgRetransmitTimeout,
+        CmdPacketTimeout,
+        CmdNotComplete,
+        CmdApplicationTimeout,
+        CmdTxTimeout,
+        CmdResendMsg,
+        NoCommsNoResponse,
+        NoCommsSerialPortishut,
+        ACKNeg,
+        OBFErrorRetry,
+        TimeOutRetry,
+        Unknown,
+        UnableToSend,
+        Resending,
+        Received,
+        NotSent,
+        Sent,
     }
 }

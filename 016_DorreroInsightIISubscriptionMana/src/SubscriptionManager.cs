@@ -302,10 +302,10 @@ namespace Dorrero.InsightII.SubscriptionManager
             string sMessage = String.Format("Heartbeat Command Completed. Result:{0}, ErrorCode:{1}", e.Result.ToString(), e.ErrorCode.ToString());
             LogWriter.Write(LogWriter.Level.DEBUG, sMessage);
    
-            // Failed marks the link as down and raises Disconnected on every failed heartbeat. Any
-            // other result, including Success, raises Connected only when the link was down
-            // before. Because the flag starts as true, the first successful heartbeat raises
-            // nothing.
+            // A heartbeat that gets no answer (Timeout) marks the link as down and raises
+            // Disconnected on every such heartbeat. Any other result, including Success, raises
+            // Connected only when the link was down before. Because the flag starts as true, the
+            // first successful heartbeat raises nothing.
             switch (e.Result)
             {
                 case CmdResult.Success:
@@ -326,7 +326,7 @@ namespace Dorrero.InsightII.SubscriptionManager
                     }
                     break;
 
-                case CmdResult.Failed:
+                case CmdResult.Timeout:
                     {
                         _isConnectionAlive = false;
                         if (this.OnConnectionStatusUpdated != null)

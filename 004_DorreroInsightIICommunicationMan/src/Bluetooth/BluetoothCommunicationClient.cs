@@ -135,7 +135,7 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
             try
             {
                 // Communication mode 1: Virtual COM port 2: Bluetooth Socket
-                if (this.CommunicationMode == Interfaces.CommunicationMode.VirtualComPort)
+                if (this.CommunicationMode == Interfaces.CommunicationMode.COM)
                 {
                     #region VCom port
 

@@ -49,7 +49,7 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
 		{
 			// 30 bytes are 2 for the family, 8 for the address (6 filled, 8 and 9 left as set), 16
 			// for the service and 4 for the port.
-			SocketAddress address = new SocketAddress((AddressFamily)BluetoothAddressFamily.Bluetooth,30);
+			SocketAddress address = new SocketAddress(AddressFamilyEx.Bluetooth,30);
 			address[0]=32;//This is used to fill FAMILY (offset 0 and 1 of 30 byte long serialized version) of SOCKADDR_BTH as per socketbt02.h
 			//Put address if it is not null
 			if(this._bluetoothAddress!=null)
@@ -167,7 +167,7 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
 			get
 			{
 				//This'd obviously be AF_Bluetooth
-				return (System.Net.Sockets.AddressFamily)BluetoothAddressFamily.Bluetooth;
+				return AddressFamilyEx.Bluetooth;
 			}
 		}
 

@@ -28,7 +28,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
 		protected byte[] _currentResponseData;
 
-		protected MsgStatus _currentCmdMsgStatus = MsgStatus.CommandCreated;
+		protected MsgStatus _currentCmdMsgStatus = MsgStatus.CMD_INITIAL_REQ;
 
 		/// <summary>  Each command must know the associated object ID. 
 		/// Defaulted to written value.</summary>
@@ -139,16 +139,20 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 		/// <summary>
 		/// This stores the protocol-level request, then wraps it in a transport frame and stores
 		/// that too. It always returns null, so callers must read TPRequestPacket.
-		/// _currentRequestData must be set first, or framing throws.
+		/// A null request (nothing to send) and a request already framed (sent again unchanged)
+		/// are left as they are.
 		/// </summary>
 		internal virtual byte[] CreateMessage()
 		{
 			LogWriter.Write(LogWriter.Level.DEBUG, "In: CommBase : CreateMessage");
-			// This keeps the unframed payload before _currentRequestData is overwritten with the
-			// framed packet.
-			this._currCPRequestMessage = this._currentRequestData;
-			this._currentRequestData = this.GetBtTransportPacket(this._currentRequestData);
-			this._currTPRequestMessage = this._currentRequestData;
+			if (this._currentRequestData != null && this._currentRequestData != this._currTPRequestMessage)
+			{
+				// This keeps the unframed payload before _currentRequestData is overwritten with
+				// the framed packet.
+				this._currCPRequestMessage = this._currentRequestData;
+				this._currentRequestData = this.GetBtTransportPacket(this._currentRequestData);
+				this._currTPRequestMessage = this._currentRequestData;
+			}
 			LogWriter.Write(LogWriter.Level.DEBUG, "Out: CommBase : CreateMessage");
 			return null;
 		}
@@ -206,41 +210,41 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 			// and a distinct code in byte 4. When no code matches, the status falls back to
 			// Msg_error.
 			if (this.IsAckOKResponse(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.OK;
+				this._currentCmdMsgStatus = MsgStatus.ACK_OK;
 			else if (this.IsMessageError(ackResMessage))
 				this._currentCmdMsgStatus = MsgStatus.Msg_error;
 			else if (IsUnableToRead(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Unspecified_Object_Not_Available;
+				this._currentCmdMsgStatus = MsgStatus.UNABLE_READ;
 			else if (this.IsWriteFailedResponse(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Write_Failure;
+				this._currentCmdMsgStatus = MsgStatus.WRITE_FAILED;
 			else if (this.IsBusyResponse(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Busy;
+				this._currentCmdMsgStatus = MsgStatus.BUSY;
 			else if (this.IsUnsupportedResponse(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Unsupported_Command;
+				this._currentCmdMsgStatus = MsgStatus.UNSUPPORTED_DATA;
 			else if (this.IsDataOutBounds(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Data_Out_of_Bounds;
+				this._currentCmdMsgStatus = MsgStatus.DATA_OUT_BOUNDS;
 			else if (this.IsWrongNoBytes(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Wrong_No_Bytes_Specified;
+				this._currentCmdMsgStatus = MsgStatus.WRONG_NO_BYTES;
 			else if (this.IsOutOfSync(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Out_The_Sync_Reset_Required;
+				this._currentCmdMsgStatus = MsgStatus.OUT_OF_SYNC;
 			else if (this.IsUnsupportedObject(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Unsupported_Object;
+				this._currentCmdMsgStatus = MsgStatus.UNSUPPORTED_OBJECT;
 			else if (this.IsUnsupportedFunction(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Unsupported_Function;
+				this._currentCmdMsgStatus = MsgStatus.UNSUPPORTED_FUNCTION;
 			else if (this.IsUnsupportedIndex(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Unsupported_Index;
+				this._currentCmdMsgStatus = MsgStatus.UNSUPPORTED_INDEX;
 			else if (this.IsUnsupportedBlock(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Unsupported_Block;
+				this._currentCmdMsgStatus = MsgStatus.UNSUPPORTED_BLOCK;
 			else if (this.IsWriteMoreDataResponse(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Write_More_Data;
+				this._currentCmdMsgStatus = MsgStatus.WRITE_MORE_DATA;
 			else if (this.IsStallResponse(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Write_More_Data_jiffys;
+				this._currentCmdMsgStatus = MsgStatus.STALL;
 			else if (this.IsRetransmit(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Retransmit;
+				this._currentCmdMsgStatus = MsgStatus.RETRANSMIT;
 			else if (this.IsTimeout(ackResMessage))
-				this._currentCmdMsgStatus = MsgStatus.Timeout;
+				this._currentCmdMsgStatus = MsgStatus.TIMEOUT;
             else if (this.IsNotAuthenticated(ackResMessage))
-                this._currentCmdMsgStatus = MsgStatus.Not_Authenticated;
+                this._currentCmdMsgStatus = MsgStatus.NOT_AUTHENTICATED;
             else if (this.IsWriteFirmwareResponse(ackResMessage))
             {
                 // Firmware replies carry a 4-byte bootloader code starting at offset 5. The
@@ -250,7 +254,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 this._currentCmdMsgStatus  = this.GetFirmwareACKMsgStatus(acks);
             }
             else if (this.IsUnKnownError(ackResMessage))
-                this._currentCmdMsgStatus = MsgStatus.Message_Contstruction_Failed;
+                this._currentCmdMsgStatus = MsgStatus.UNKNOWN_ERROR;
 			else
 				this._currentCmdMsgStatus = MsgStatus.Msg_error;
 
@@ -350,15 +354,15 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 			Bootloader_ErrorCode errcode = (Bootloader_ErrorCode)BitConverter.ToInt32(ackResMessage, 0);
 			// Any bootloader code other than NONE or ACK_PROGRAMSUCCESS is reported as
 			// Message_Contstruction_Failed.
-			MsgStatus stat = MsgStatus.Message_Contstruction_Failed;
+			MsgStatus stat = MsgStatus.UNKNOWN_ERROR;
             switch (errcode)
             {
-                case Bootloader_ErrorCode.NONE:
-                    stat = MsgStatus.Work_In_Progress;
+                case Bootloader_ErrorCode.COMPLETE:
+                    stat = MsgStatus.STALL;
                     break;
 
                 case Bootloader_ErrorCode.ACK_PROGRAMSUCCESS:
-                    stat = MsgStatus.Write_More_Data;
+                    stat = MsgStatus.WRITE_MORE_DATA;
                     break;
 
                 default:

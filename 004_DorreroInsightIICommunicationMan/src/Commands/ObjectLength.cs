@@ -43,14 +43,14 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// <returns>BYTE array containing the equivalent of what is in the memory stream.</returns>
         internal override byte[] CreateMessage()
         {
-            // Only CmdSendNewMsg builds a request. Every other status clears the request data, so
+            // Only CMD_INITIAL_REQ builds a request. Every other status clears the request data, so
             // the command sends nothing further.
             switch (_currentCmdMsgStatus)
             {
-                case MsgStatus.CmdSuccess:
+                case MsgStatus.ACK_OK:
                     _currentRequestData = null;
                     break;
-                case MsgStatus.CmdSendNewMsg:
+                case MsgStatus.CMD_INITIAL_REQ:
                     this.CreateObjectLengthRequest();
                     break;
                 default:
@@ -81,7 +81,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             {
                 //Processing Response means evaluating the status field
                 //If the command sent and the actuator object it is valid then change status to success
-                if (resMessage[2] == (byte)FunctionCodes.ObjectLength)
+                if (resMessage[2] == (byte)FunctionCodes.OBJECT_LENGTH)
                 {
                     // Success path: byte 2 echoes the ObjectLength function code.
                     this._processedMessagesCount++;
@@ -94,20 +94,20 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     Array.Reverse(objectLength);
                     _lengthObject = BitConverter.ToInt32(objectLength, 0);
 
-                    this._currentCmdMsgStatus = MsgStatus.CmdSuccess;
+                    this._currentCmdMsgStatus = MsgStatus.ACK_OK;
                 }
                 else
                 {
                     // Byte 2 did not match, but byte 3 holds the function code. This is treated as
                     // an acknowledgement frame, and its status digit decides the next step.
-                    if (resMessage[3] == (byte)FunctionCodes.ObjectLength)
+                    if (resMessage[3] == (byte)FunctionCodes.OBJECT_LENGTH)
                     {
                         //according to the received digit, change current status for next request
                         this._currentCmdMsgStatus = GetAckStatus(resMessage);
                     }
                     else
                     {
-                        this._currentCmdMsgStatus = MsgStatus.CmdInvalidCPResponse;
+                        this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
                 }
             }
@@ -131,7 +131,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             BinaryWriter bw = new BinaryWriter(ms);
             bw.Write(this._objectID);
 
-            bw.Write((byte)FunctionCodes.ObjectLength);
+            bw.Write((byte)FunctionCodes.OBJECT_LENGTH);
 
 
             _currentRequestData = ms.ToArray();

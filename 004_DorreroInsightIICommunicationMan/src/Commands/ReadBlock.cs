@@ -48,7 +48,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// <returns>BYTE array containing the equivalent of what is in the memory stream.</returns>
         internal override byte[] CreateMessage()
         {
-            // Returns the same request for CmdResendMsg, builds a new one for CmdSendNewMsg, and
+            // Returns the same request for CmdResendMsg, builds a new one for CMD_INITIAL_REQ, and
             // returns null for every other status.
             LogWriter.Write(LogWriter.Level.Debug, "In: ReadBlock : CreateMessage");
             switch (this._currentCmdMsgStatus)
@@ -63,7 +63,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     _currentRequestData = null;
                     break;
 
-                case MsgStatus.CmdSendNewMsg:
+                case MsgStatus.CMD_INITIAL_REQ:
                     this.CreateReadBlockInitialRequest();
                     break;
                 default:
@@ -95,17 +95,17 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             {
                 //Processing Response means evaluating the status field
                 //If the command sent and the actuator object it is valid then change status to success
-                if (resMessage[2] == (byte)FunctionCodes.BlockRead)
+                if (resMessage[2] == (byte)FunctionCodes.READ_BLOCK)
                 {
                     //Check if response contains the original block id.
                     if (resMessage[3] != _blockID)
                     {
                         //Change this error type.
-                        _currentCmdMsgStatus = MsgStatus.CmdInvalidMsg;
+                        _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
                     else if (resMessage.Length < DATA_LOCATION || resMessage.Length - DATA_LOCATION < resMessage[LENGTH_LOCATION])
                     {
-                        _currentCmdMsgStatus = MsgStatus.CmdInvalidMsg;
+                        _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
                     else
                     {
@@ -127,7 +127,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
                         // BlockLength now reports the size actually received.
                         _blockLength = _bytesProcessed;
-                        this._currentCmdMsgStatus = MsgStatus.CmdSuccess;
+                        this._currentCmdMsgStatus = MsgStatus.ACK_OK;
 
                     }
                 }
@@ -135,14 +135,14 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 {
                     // Not a data reply. If byte 3 carries the BlockRead code, it is an
                     // acknowledgement frame handled by GetAckStatus.
-                    if (resMessage[3] == (byte)FunctionCodes.BlockRead)
+                    if (resMessage[3] == (byte)FunctionCodes.READ_BLOCK)
                     {
                         //according to the received digit, change current status for next request
                         this._currentCmdMsgStatus = GetAckStatus(resMessage);
                     }
                     else
                     {
-                        this._currentCmdMsgStatus = MsgStatus.CmdInvalidCPResponse;
+                        this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
                 }
             }
@@ -150,7 +150,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             {
                 // Unlike ObjectLength, a frame with an invalid object ID is marked as an invalid
                 // response here.
-                this._currentCmdMsgStatus = MsgStatus.CmdInvalidCPResponse;
+                this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
             //Must always be last thing done in MessageReceived.
             base.MessageReceived(resMessage);
@@ -173,7 +173,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(this._objectID);
 
             //Add in block read command and blkID
-            bw.Write((byte)FunctionCodes.BlockRead);
+            bw.Write((byte)FunctionCodes.READ_BLOCK);
             bw.Write((byte)_blockID);
 
             _currentRequestData = ms.ToArray();

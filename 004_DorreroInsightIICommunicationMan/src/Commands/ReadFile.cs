@@ -21,7 +21,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// Toggled between ReadStringTable and ReadBlockFile for each new packet. A reply is
         /// recognised only when it carries the code currently held here.
         /// </summary>
-        private FunctionCodes _currFunctionCode = FunctionCodes.ReadStringTable;
+        private FunctionCodes _currFunctionCode = FunctionCodes.READ_FILE_ODD;
         /// <summary>
         /// Becomes true once the length prefix has been read, so later packets are never
         /// reinterpreted as a length.
@@ -63,7 +63,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             // that nothing is sent.
             switch (_currentCmdMsgStatus)
             {
-                case MsgStatus.CmdSendNewMsg:
+                case MsgStatus.CMD_INITIAL_REQ:
                     CreateReadFileInitialRequest();
                     break;
 
@@ -73,22 +73,22 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
                 case MsgStatus.CmdNotComplete:
                 case MsgStatus.CmdApplicationTimeout:
-                case MsgStatus.CmdSuccess:
+                case MsgStatus.ACK_OK:
                 case MsgStatus.CmdTxTimeout:
                     _currentRequestData = null;
                     break;
 
-                case MsgStatus.CmdSendNextPacket:
+                case MsgStatus.GET_NEXT_PACKET:
                     CreateReadFilePacketRequest(false);
                     break;
 
                 // A retransmit keeps the current function code, so the actuator resends the same
                 // packet rather than the next one.
-                case MsgStatus.CmdResentPacket:
+                case MsgStatus.RETRANSMIT:
                     CreateReadFilePacketRequest(true);
                     break;
 
-                case MsgStatus.CmdInvalidMsg:
+                case MsgStatus.INVALID_RESPONSE:
                 case MsgStatus.NoCommsNoResponse:
                 case MsgStatus.NoCommsSerialPortishut:
                     _currentRequestData = null;
@@ -143,7 +143,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     {
                         // The length prefix is expected only in the reply to the first request, or
                         // in a reply after a packet timeout.
-                        if ((this._currentCmdMsgStatus == MsgStatus.CmdSendNewMsg)
+                        if ((this._currentCmdMsgStatus == MsgStatus.CMD_INITIAL_REQ)
                             || (this._currentCmdMsgStatus == MsgStatus.CmdPacketTimeout))
                         {
                             if (_currentResponseData.Length >= 4)
@@ -189,13 +189,13 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
                         //Compare msg length to file length
                         if (_bytesProcessed < _fileLength)
-                            this._currentCmdMsgStatus = MsgStatus.CmdSendNextPacket;
+                            this._currentCmdMsgStatus = MsgStatus.GET_NEXT_PACKET;
                         else
-                            this._currentCmdMsgStatus = MsgStatus.CmdFileComplete;
+                            this._currentCmdMsgStatus = MsgStatus.TRANSACTION_COMPLETED;
                     }
                     else
                     {
-                        this._currentCmdMsgStatus = MsgStatus.CmdInvalidMsg;
+                        this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
 
                 }
@@ -205,16 +205,16 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     if ((resMessage[5] == _requesterID[0]) && (resMessage[6] == _requesterID[1]))
                         this._currentCmdMsgStatus = GetAckStatus(resMessage);
                     else
-                        this._currentCmdMsgStatus = MsgStatus.CmdInvalidCPResponse;
+                        this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                 }
                 else
                 {
-                    this._currentCmdMsgStatus = MsgStatus.CmdInvalidCPResponse;
+                    this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                 }
             }
             else
             {
-                this._currentCmdMsgStatus = MsgStatus.CmdInvalidCPResponse;
+                this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
             //Must always be last thing done in MessageReceived.
             base.MessageReceived(resMessage);
@@ -300,10 +300,10 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// </summary>
         private FunctionCodes ToggleFunctionCode()
         {
-            if (_currFunctionCode == FunctionCodes.ReadBlockFile)
-                _currFunctionCode = FunctionCodes.ReadStringTable;
+            if (_currFunctionCode == FunctionCodes.READ_FILE_EVEN)
+                _currFunctionCode = FunctionCodes.READ_FILE_ODD;
             else
-                _currFunctionCode = FunctionCodes.ReadBlockFile;
+                _currFunctionCode = FunctionCodes.READ_FILE_EVEN;
             return _currFunctionCode;
         }
     }

@@ -123,8 +123,8 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             switch (_currentCmdMsgStatus)
             {
                 case MsgStatus.MsgNoAck:
-                case MsgStatus.MsgCPok:
-                case MsgStatus.MsgRetransmit:
+                case MsgStatus.ACK_OK:
+                case MsgStatus.RETRANSMIT:
                 case MsgStatus.MsgRetransmitTimeout:
                     //not need to contruct new request, send same message to target
                     _currentRequestData = null;
@@ -132,12 +132,12 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 // The request data is left as it is, so whatever was last built is returned again.
                 case MsgStatus.MsgCPerror:
                     break;
-                case MsgStatus.MsgNextPacketRequested:
+                case MsgStatus.GET_NEXT_PACKET:
                     //Next packet is requested, construct new request
                     CreateReadIndexNextPacketRequest();
                     break;
 
-                case MsgStatus.MsgInit: // First time message creation
+                case MsgStatus.CMD_INITIAL_REQ: // First time message creation
                     CreateReadIndexInitialRequest();
                     break;
                 default:
@@ -167,21 +167,21 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
             if (IsValidResponseObjectID(resMessage))
             {
-                if (resMessage[2] == (byte)FunctionCodes.IndexResponse)
+                if (resMessage[2] == (byte)FunctionCodes.READ_INDEX)
                 {
 
                     // A response for a different index is rejected without counting it or touching
                     // the buffer.
                     if (resMessage[3] != _indexID)
                     {
-                        _currentCmdMsgStatus = MsgStatus.MsgInvalidIndex;
+                        _currentCmdMsgStatus = MsgStatus.INCORRECT_INDEX_RESPONSE;
                     }
                     else
                     {
                         _processedMessagesCount++;
 
                         //in case of first message, initialise the total response data with data length value
-                        if (_currentCmdMsgStatus.Equals(MsgStatus.MsgInit) && resMessage.Length > LENGTH_LOCATION)
+                        if (_currentCmdMsgStatus.Equals(MsgStatus.CMD_INITIAL_REQ) && resMessage.Length > LENGTH_LOCATION)
                         {
                             _totalResponseData = new Byte[resMessage[LENGTH_LOCATION]];
                             _indexFieldLength = _totalResponseData.Length;
@@ -202,7 +202,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                         if (count < 0 || count > resMessage.Length - DATA_LOCATION
                             || _totalResponseData == null || count > _totalResponseData.Length - _bytesProcessed)
                         {
-                            _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                            _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                             // The early return still passes through the base handler so the
                             // failure status is recorded.
                             base.MessageReceived(resMessage);
@@ -222,23 +222,23 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
                         //if next packet exists, then set the message status to request message
                         if (resMessage[LENGTH_LOCATION] > 0xFF)
-                            _currentCmdMsgStatus = MsgStatus.MsgNextPacketRequested;
+                            _currentCmdMsgStatus = MsgStatus.GET_NEXT_PACKET;
                         else
-                            _currentCmdMsgStatus = MsgStatus.MsgCPok;
+                            _currentCmdMsgStatus = MsgStatus.ACK_OK;
                     }
                 }
-                else if (resMessage[3] == (byte)FunctionCodes.AckMessage)
+                else if (resMessage[3] == (byte)FunctionCodes.ACK_MSG)
                 {
                     _currentCmdMsgStatus = GetAckStatus(resMessage);
                 }
                 else // Invalid Response type returned
                 {
-                    _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                    _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                 }
             }
             else
             {
-                _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
             
             base.MessageReceived(resMessage);
@@ -264,7 +264,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(_objectID);            
 
             //Insert function code
-            bw.Write((byte)FunctionCodes.IndexRequest);
+            bw.Write((byte)FunctionCodes.READ_INDEX);
 
             //Insert index number
             bw.Write(_indexID);
@@ -294,7 +294,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write((byte)0xFF);
 
             //Insert function code
-            bw.Write((byte)FunctionCodes.IndexRequest);
+            bw.Write((byte)FunctionCodes.READ_INDEX);
 
             //Insert empty message to indicate end of request
             bw.Write((byte)0x00);

@@ -31,7 +31,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// <summary>
         /// Keeps track of the current function code being sent to the target device
         /// </summary>
-        private FunctionCodes _currFunctionCode = FunctionCodes.ReadObjectAltSeq0;
+        private FunctionCodes _currFunctionCode = FunctionCodes.READ_OBJECT_ODD;
 
         /// <summary>
         /// Constructor for ReadObject command.
@@ -98,22 +98,22 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             // MsgNextPacketRequested toggles it first.
             switch (_currentCmdMsgStatus)
             {
-                case MsgStatus.MsgInit: // First time message creation
+                case MsgStatus.CMD_INITIAL_REQ: // First time message creation
                     CreateReadObjectInitialRequest();
                     break;
                 case MsgStatus.MsgNoAck:
-                case MsgStatus.MsgCPok:
-                case MsgStatus.MsgAck:
+                case MsgStatus.ACK_OK:
+                case MsgStatus.WRITE_MORE_DATA:
                 case MsgStatus.MsgNack:
                 case MsgStatus.MsgRetransmitTimeout:
                     //not need to contruct new request, send same message to target
                     _currentRequestData = null;
                     break;
-                case MsgStatus.MsgNextPacketRequested:
+                case MsgStatus.GET_NEXT_PACKET:
                     //Next packet is requested, construct new request
                     CreateReadObjectPacketRequest(false);
                     break;
-                case MsgStatus.MsgRetransmit:
+                case MsgStatus.RETRANSMIT:
                     CreateReadObjectPacketRequest(true);
                     break;
                 case MsgStatus.MsgCPerror:
@@ -156,7 +156,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     bool lengthValid = true;
 
                     //in case of first message, initialise the total response data with data length value
-                    if (_currentCmdMsgStatus.Equals(MsgStatus.MsgInit)
+                    if (_currentCmdMsgStatus.Equals(MsgStatus.CMD_INITIAL_REQ)
                         && _currentResponseData.Length >= 0x04)
                     {
                         Byte[] data = new byte[4];
@@ -179,11 +179,11 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     }
 
                     // The packet is stored only if it fits the space left; otherwise the status
-                    // becomes MsgInvalidData and nothing is copied.
+                    // becomes INVALID_RESPONSE and nothing is copied.
                     if (!lengthValid || _totalResponseData == null
                         || iLength > _totalResponseData.Length - _bytesProcessed)
                     {
-                        _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                        _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
                     else
                     {
@@ -192,19 +192,19 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                         _bytesProcessed += iLength;
                     }
 
-                    if (_currentCmdMsgStatus == MsgStatus.MsgInvalidData)
+                    if (_currentCmdMsgStatus == MsgStatus.INVALID_RESPONSE)
                     {
                         //length or offset reported by the device does not fit the buffer
                     }
                     //if more packets we make sure that MsgNextPacketRequested is set.
                     else if (_bytesProcessed < _totalResponseData.Length)
                     {
-                        _currentCmdMsgStatus = MsgStatus.MsgNextPacketRequested;
+                        _currentCmdMsgStatus = MsgStatus.GET_NEXT_PACKET;
                     }
                     //this is the last packet
                     else
                     {
-                        _currentCmdMsgStatus = MsgStatus.MsgComplete;
+                        _currentCmdMsgStatus = MsgStatus.TRANSACTION_COMPLETED;
                     }
                 }
                 else if (resMessage[3] == (byte)_currFunctionCode)
@@ -217,17 +217,17 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     }
                     else
                     {
-                        _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                        _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                     }
                 }
                 else // Invalid Response type returned
                 {
-                    _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                    _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                 }
             }
             else
             {
-                _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
 
             base.MessageReceived(resMessage);
@@ -337,13 +337,13 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// <returns>The new function code.</returns>
         private FunctionCodes ToggleFunctionCode()
         {
-            if (_currFunctionCode == FunctionCodes.ReadObjectAltSeq0)
+            if (_currFunctionCode == FunctionCodes.READ_OBJECT_ODD)
             {
-                _currFunctionCode = FunctionCodes.ReadObjectAltSeq2;
+                _currFunctionCode = FunctionCodes.READ_OBJECT_EVEN;
             }
             else
             {
-                _currFunctionCode = FunctionCodes.ReadObjectAltSeq0;
+                _currFunctionCode = FunctionCodes.READ_OBJECT_ODD;
             }
 
             return (_currFunctionCode);

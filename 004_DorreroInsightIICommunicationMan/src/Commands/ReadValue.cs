@@ -98,14 +98,14 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             {
 
                 case MsgStatus.MsgNoAck:
-                case MsgStatus.MsgCPok:
+                case MsgStatus.ACK_OK:
                 case MsgStatus.MsgRetransmitTimeout:
                     //not need to contruct new request, send same message to target
                     _currentRequestData = null;
                     break;
                 case MsgStatus.MsgCPerror:
                     break;
-                case MsgStatus.MsgInit: // First time message creation
+                case MsgStatus.CMD_INITIAL_REQ: // First time message creation
                     CreateReadValueRequest();
                     break;
 
@@ -132,12 +132,12 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
             if (IsValidResponseObjectID(resMessage))
             {
-                if (resMessage[2] == (byte)FunctionCodes.ReadValue)
+                if (resMessage[2] == (byte)FunctionCodes.READ_VALUE)
                 {
                     // A scale mismatch leaves the buffer and the processed count untouched.
                     if (resMessage[3] != _scale)
                     {
-                        _currentCmdMsgStatus = MsgStatus.MsgInvalidScale;
+                        _currentCmdMsgStatus = MsgStatus.INCORRECT_SCALE_RESPONSE;
                     }
                     else
                     {
@@ -151,7 +151,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                         if (count > resMessage.Length - SCALE_DATA_LOCATION
                             || _totalResponseData == null || count > _totalResponseData.Length - _bytesProcessed)
                         {
-                            _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                            _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                         }
                         else
                         {
@@ -164,22 +164,22 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
                             // Bytes are added at _bytesProcessed, so a second matching response
                             // would fail the space check and be marked invalid.
-                            _currentCmdMsgStatus = MsgStatus.MsgCPok;
+                            _currentCmdMsgStatus = MsgStatus.ACK_OK;
                         }
                     }
                 }
-                else if (resMessage[3] == (byte)FunctionCodes.ReadValue)
+                else if (resMessage[3] == (byte)FunctionCodes.READ_VALUE)
                 {
                     _currentCmdMsgStatus = GetAckStatus(resMessage);
                 }
                 else // Invalid Response type returned
                 {
-                    _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                    _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                 }
             }
             else
             {
-                _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
 
             base.MessageReceived(resMessage);
@@ -203,7 +203,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(_objectID);
 
             //Insert function code
-            bw.Write((byte)FunctionCodes.ReadValue);
+            bw.Write((byte)FunctionCodes.READ_VALUE);
 
             //Insert read value scale
             bw.Write(_scale);

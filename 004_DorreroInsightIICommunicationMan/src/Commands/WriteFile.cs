@@ -42,7 +42,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         /// <summary>
         /// Keeps track of the current function code being sent to the target device
         /// </summary>
-        private FunctionCodes _currFunctionCode = FunctionCodes.WriteFileAltSeq0;
+        private FunctionCodes _currFunctionCode = FunctionCodes.WRITE_FILE;
 
 
         /// <summary>
@@ -133,19 +133,19 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
             switch (_currentCmdMsgStatus)
             {
-                case MsgStatus.MsgInit: // First time message creation    
-                    // Done only on MsgInit, so the shared BufferSize is reduced by three once per
-                    // command; a command reset to MsgInit would reduce it again.
+                case MsgStatus.CMD_INITIAL_REQ: // First time message creation    
+                    // Done only on CMD_INITIAL_REQ, so the shared BufferSize is reduced by three once per
+                    // command; a command reset to CMD_INITIAL_REQ would reduce it again.
                     BufferSize -= 3;
                     CreateWriteFileInitialRequest();    
                     break;
-                case MsgStatus.MsgAck:
+                case MsgStatus.WRITE_MORE_DATA:
                     // Each acknowledgement advances to the next chunk; repeat statuses resend the
                     // last chunk without moving the offset.
                     CreateWriteFileNextRequest();
                     break;
                 case MsgStatus.MsgNoAck:
-                case MsgStatus.MsgCPok:
+                case MsgStatus.ACK_OK:
                 case MsgStatus.MsgNack:
                 case MsgStatus.MsgFileExist:
                 case MsgStatus.MsgRetransmitTimeout:
@@ -153,7 +153,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     _currentRequestData = null;
                     break;
                 case MsgStatus.MsgCPerror:
-                case MsgStatus.MsgRetransmit:
+                case MsgStatus.RETRANSMIT:
                     break;
 
                 default:
@@ -181,17 +181,17 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
             if (IsValidResponseObjectID(resMessage))
             {
-                // Every reply is treated as an acknowledgement; only MsgInvalidData leaves the
+                // Every reply is treated as an acknowledgement; only INVALID_RESPONSE leaves the
                 // processed count unchanged.
                 _currentCmdMsgStatus = GetAckStatus(resMessage);
-                if (_currentCmdMsgStatus != MsgStatus.MsgInvalidData)
+                if (_currentCmdMsgStatus != MsgStatus.INVALID_RESPONSE)
                 {
                     ++_processedMessagesCount;
                 }
             }
             else
             {
-                _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
 
             base.MessageReceived(resMessage);
@@ -266,17 +266,17 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         {
             // AltSeq0 is used only for the initial request; after that the code alternates between
             // AltSeq1 and AltSeq3.
-            if (_currFunctionCode == FunctionCodes.WriteFileAltSeq0)
+            if (_currFunctionCode == FunctionCodes.WRITE_FILE)
             {
-                _currFunctionCode = FunctionCodes.WriteFileAltSeq1;
+                _currFunctionCode = FunctionCodes.WRITE_FILE_ODD;
             }
-            else if (_currFunctionCode == FunctionCodes.WriteFileAltSeq1)
+            else if (_currFunctionCode == FunctionCodes.WRITE_FILE_ODD)
             {
-                _currFunctionCode = FunctionCodes.WriteFileAltSeq3;
+                _currFunctionCode = FunctionCodes.WRITE_FILE_EVEN;
             }
             else
             {
-                _currFunctionCode = FunctionCodes.WriteFileAltSeq1;
+                _currFunctionCode = FunctionCodes.WRITE_FILE_ODD;
             }
 
             return (_currFunctionCode);

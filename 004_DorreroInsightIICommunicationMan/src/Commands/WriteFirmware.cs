@@ -117,12 +117,12 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             {
                 // The first packet already carries data, so the initial and acknowledged states
                 // build the same kind of request.
-                case MsgStatus.MsgInit: // First time message creation,
-                case MsgStatus.MsgAck:                    
+                case MsgStatus.CMD_INITIAL_REQ: // First time message creation,
+                case MsgStatus.WRITE_MORE_DATA:                    
                     CreateWriteFirmwareRequest();
                     break;
                 case MsgStatus.MsgNoAck:
-                case MsgStatus.MsgCPok:
+                case MsgStatus.ACK_OK:
                 case MsgStatus.MsgNack:
                 case MsgStatus.MsgRetransmitTimeout:
                     //not need to contruct new request, send same message to target
@@ -157,22 +157,22 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             if (IsValidResponseObjectID(resMessage))
             {
                 // Only an acknowledgement carrying the WriteFirmware code at offset 3 is accepted.
-                if (resMessage[3] == (byte)FunctionCodes.WriteFirmware)
+                if (resMessage[3] == (byte)FunctionCodes.WRITE_FIRMWARE)
                 {
                     _currentCmdMsgStatus = GetAckStatus(resMessage);
-                    if (_currentCmdMsgStatus != MsgStatus.MsgInvalidData)
+                    if (_currentCmdMsgStatus != MsgStatus.INVALID_RESPONSE)
                     {
                         ++_processedMessagesCount;
                     }
                 }
                 else // Invalid Response type returned
                 {
-                    _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                    _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
                 }
             }
             else
             {
-                _currentCmdMsgStatus = MsgStatus.MsgInvalidData;
+                _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
             }
 
             // inform to the client bootloader firmware write feedback
@@ -198,7 +198,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(_objectID);
 
             //Insert function code
-            bw.Write((byte)FunctionCodes.WriteFirmware);
+            bw.Write((byte)FunctionCodes.WRITE_FIRMWARE);
 
             //Decide how many bytes for the data segment of the packet
             int iLength = (_currentBytesToWritten > _iMaxPacketSize) ? _iMaxPacketSize : _currentBytesToWritten;

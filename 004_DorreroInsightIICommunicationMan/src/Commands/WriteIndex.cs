@@ -116,12 +116,12 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             Dorrero.InsightII.Utilities.LogWriter.Write(Dorrero.InsightII.Utilities.LogWriter.
                 Level.Debug1, "In: WriteIndex : CreateMessage");
 
-            // Only Ready and ACKPos build a packet. Received keeps the previous request data, and
+            // Only CMD_INITIAL_REQ and WRITE_MORE_DATA build a packet. Received keeps the previous request data, and
             // every other status clears it before base.CreateMessage runs.
             switch (_currentCmdMsgStatus)
             {
-                case Interfaces.MsgStatus.ACKPos:
-                case Interfaces.MsgStatus.Ready:
+                case Interfaces.MsgStatus.WRITE_MORE_DATA:
+                case Interfaces.MsgStatus.CMD_INITIAL_REQ:
                     CreateWriteIndexPacketRequest();
                     break;
                 case Interfaces.MsgStatus.ACKNeg:
@@ -160,20 +160,20 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             if (IsValidResponseObjectID(resMessage))
             {
                 // The unwrapped reply must echo the WriteIndex function code at byte 3. Any other
-                // code is treated as AckAndErrorRetry.
-                if (resMessage[3] == (int)Interfaces.FunctionCodes.WriteIndex)
+                // code is treated as INVALID_RESPONSE.
+                if (resMessage[3] == (int)Interfaces.FunctionCodes.WRITE_INDEX)
                 {
                     _currentCmdMsgStatus = GetAckStatus(resMessage);
                     // A reply counts as processed only when its ack status is not
-                    // AckAndErrorRetry.
-                    if (_currentCmdMsgStatus != Interfaces.MsgStatus.AckAndErrorRetry)
+                    // INVALID_RESPONSE.
+                    if (_currentCmdMsgStatus != Interfaces.MsgStatus.INVALID_RESPONSE)
                         _processedMessagesCount++;
                 }
                 else
-                    _currentCmdMsgStatus = Interfaces.MsgStatus.AckAndErrorRetry;//invalid response function code
+                    _currentCmdMsgStatus = Interfaces.MsgStatus.INVALID_RESPONSE;//invalid response function code
             }
             else
-                _currentCmdMsgStatus = Interfaces.MsgStatus.AckAndErrorRetry;// invalid response ObjectID
+                _currentCmdMsgStatus = Interfaces.MsgStatus.INVALID_RESPONSE;// invalid response ObjectID
 
             // calculate progress if exists
             base.MessageReceived(resMessage);
@@ -197,7 +197,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             BinaryWriter bw = new BinaryWriter(ms);
 
             bw.Write(_objectID);                               //ObjectID 
-            bw.Write((byte)Interfaces.FunctionCodes.WriteIndex);   //FunctionCode
+            bw.Write((byte)Interfaces.FunctionCodes.WRITE_INDEX);   //FunctionCode
             bw.Write(_indexID);                                //IndexID
             // Carries the bytes still to write, which on the first packet equals the full field
             // length.

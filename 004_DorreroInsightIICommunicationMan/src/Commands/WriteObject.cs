@@ -21,7 +21,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         int _objectLength;              // total number of the value field bytes
         byte[] _requesterID;            // Identifier for device writing the value
 
-        Interfaces.FunctionCodes _currFunctionCode = Interfaces.FunctionCodes.InitialFuncCode;
+        Interfaces.FunctionCodes _currFunctionCode = Interfaces.FunctionCodes.WRITE_OBJECT;
 
         #region Constructors
 
@@ -98,14 +98,14 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
             switch (_currentCmdMsgStatus)
             {
-                case Interfaces.MsgStatus.Ready:
+                case Interfaces.MsgStatus.CMD_INITIAL_REQ:
                     // The first packet carries 3 extra bytes, and BufferSize is reduced here
                     // before the data chunks are sized against it.
                     BufferSize -= 3;    // Inital function code needs 3 extra bytes
                     CreateWriteObjectInitialRequest();
                     break;
                 // Each positive ack sends the next data chunk from the current offset.
-                case Interfaces.MsgStatus.ACKPos:
+                case Interfaces.MsgStatus.WRITE_MORE_DATA:
                     CreateWriteObjectNextRequest();
                     break;
                 case Interfaces.MsgStatus.ACKNeg:
@@ -146,11 +146,11 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 // Unlike WriteIndex and WriteValue, the reply's function code is not compared
                 // here, only the object ID.
                 _currentCmdMsgStatus = GetAckStatus(resMessage);
-                if (_currentCmdMsgStatus != Interfaces.MsgStatus.AckAndErrorRetry)
+                if (_currentCmdMsgStatus != Interfaces.MsgStatus.INVALID_RESPONSE)
                     _processedMessagesCount++;
             }
             else
-                _currentCmdMsgStatus = Interfaces.MsgStatus.AckAndErrorRetry;// invalid response ObjectID
+                _currentCmdMsgStatus = Interfaces.MsgStatus.INVALID_RESPONSE;// invalid response ObjectID
 
             // calculate progress if exists
             base.MessageReceived(resMessage);
@@ -199,7 +199,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write((byte)ToggleFunctionCode());   // toggle function code
 
             // determine how much data to write now
-            int writeLength = _currentBytesToWritten > BufferSize ? BUFFER_SIZE_IN_BYTES : _currentBytesToWritten;
+            int writeLength = _currentBytesToWritten > BufferSize ? BufferSize : _currentBytesToWritten;
             // The final chunk is whatever remains once it no longer exceeds BufferSize.
             bw.Write(_objectData, _arrayIndex, writeLength); // write specified bytes
 
@@ -222,12 +222,12 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         {
             // InitialFuncCode goes to ConFunFunCode, ConFunFunCode goes to FinFunFunCode, and
             // anything else goes back to ConFunFunCode.
-            if (_currFunctionCode == Interfaces.FunctionCodes.InitialFuncCode)
-                _currFunctionCode = Interfaces.FunctionCodes.ConFunFunCode;
-            else if (_currFunctionCode == Interfaces.FunctionCodes.ConFunFunCode)
-                _currFunctionCode = Interfaces.FunctionCodes.FinFunFunCode;
+            if (_currFunctionCode == Interfaces.FunctionCodes.WRITE_OBJECT)
+                _currFunctionCode = Interfaces.FunctionCodes.WRITE_OBJECT_ODD;
+            else if (_currFunctionCode == Interfaces.FunctionCodes.WRITE_OBJECT_ODD)
+                _currFunctionCode = Interfaces.FunctionCodes.WRITE_OBJECT_EVEN;
             else
-                _currFunctionCode = Interfaces.FunctionCodes.ConFunFunCode;
+                _currFunctionCode = Interfaces.FunctionCodes.WRITE_OBJECT_ODD;
 
             return _currFunctionCode;
         }

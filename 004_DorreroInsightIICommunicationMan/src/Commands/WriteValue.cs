@@ -83,11 +83,11 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             Dorrero.InsightII.Utilities.LogWriter.Write(Dorrero.InsightII.Utilities.LogWriter.
                 Level.Debug1, "In: WriteValue : CreateMessage");
 
-            // Only Ready builds a packet. ACKPos falls to the default and clears the request data,
+            // Only CMD_INITIAL_REQ builds a packet. WRITE_MORE_DATA falls to the default and clears the request data,
             // and Received keeps the previous data.
             switch (_currentCmdMsgStatus)
             {
-                case Interfaces.MsgStatus.Ready:
+                case Interfaces.MsgStatus.CMD_INITIAL_REQ:
                     CreateWriteValuePacketRequest();
                     break;
                 case Interfaces.MsgStatus.ACKNeg:
@@ -126,18 +126,18 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             if (IsValidResponseObjectID(resMessage))
             {
                 // The reply must echo the WriteValue function code at byte 3. Otherwise the status
-                // becomes AckAndErrorRetry.
-                if (resMessage[3] == (int)Interfaces.FunctionCodes.WriteValue)
+                // becomes INVALID_RESPONSE.
+                if (resMessage[3] == (int)Interfaces.FunctionCodes.WRITE_VALUE)
                 {
                     _currentCmdMsgStatus = GetAckStatus(resMessage);
-                    if (_currentCmdMsgStatus != Interfaces.MsgStatus.AckAndErrorRetry)
+                    if (_currentCmdMsgStatus != Interfaces.MsgStatus.INVALID_RESPONSE)
                         _processedMessagesCount++;
                 }
                 else
-                    _currentCmdMsgStatus = Interfaces.MsgStatus.AckAndErrorRetry;//invalid response function code
+                    _currentCmdMsgStatus = Interfaces.MsgStatus.INVALID_RESPONSE;//invalid response function code
             }
             else
-                _currentCmdMsgStatus = Interfaces.MsgStatus.AckAndErrorRetry;// invalid response ObjectID
+                _currentCmdMsgStatus = Interfaces.MsgStatus.INVALID_RESPONSE;// invalid response ObjectID
 
             // calculate progress if exists
             base.MessageReceived(resMessage);
@@ -161,7 +161,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             BinaryWriter bw = new BinaryWriter(ms);
 
             bw.Write(_objectID);                                    //ObjectID 
-            bw.Write((byte)Interfaces.FunctionCodes.WriteValue);    //FunctionCode
+            bw.Write((byte)Interfaces.FunctionCodes.WRITE_VALUE);    //FunctionCode
             bw.Write(_scale);                                       //Scale
             
             // the Value Field Length is implicit in Version 5
