@@ -131,9 +131,9 @@ namespace Dorrero.InsightII.SubscriptionManager
 
         public void Start()
         {
-            _manualResetEvent.Set();
-            // Each Start begins with an empty cache.
+            // Each Start begins with an empty cache, made before the poll thread is released.
             _objectID_IndexID_Data = new Dictionary<ushort, Dictionary<byte, byte[]>>();
+            _manualResetEvent.Set();
         }
 
         #endregion
