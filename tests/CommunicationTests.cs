@@ -26,7 +26,7 @@ namespace Dorrero.InsightII.Tests
     public class CommunicationTests : IDisposable
     {
         private static readonly byte[] ASSET = { 0x07, 0xFC };
-        private static readonly byte[] CONFIG_FILE = { 0x12, 0x00 };
+        private static readonly byte[] LANGUAGE_FILE = { 0x01, 0x70 };
 
         private readonly Device _device;
         private readonly BluetoothCommunicationClient _client;
@@ -79,10 +79,10 @@ namespace Dorrero.InsightII.Tests
             byte[] data = Enumerable.Range(0, 2500).Select(i => (byte)(i * 7)).ToArray();
             int before = _device.Requests;
 
-            Assert.Equal(MsgStatus.ACK_OK, Run(new WriteFile(CONFIG_FILE, GlobalConstants.REQUESTER_ID, data.Length, data)));
+            Assert.Equal(MsgStatus.ACK_OK, Run(new WriteFile(LANGUAGE_FILE, GlobalConstants.REQUESTER_ID, data.Length, data)));
             Assert.True(_device.Requests - before >= 4);
 
-            ReadFile read = new ReadFile(CONFIG_FILE, GlobalConstants.REQUESTER_ID, 0);
+            ReadFile read = new ReadFile(LANGUAGE_FILE, GlobalConstants.REQUESTER_ID, 0);
             before = _device.Requests;
             Assert.Equal(MsgStatus.ACK_OK, Run(read));
             Assert.True(_device.Requests - before > 2500 / _device.Packet);
@@ -123,16 +123,16 @@ namespace Dorrero.InsightII.Tests
         [Fact]
         public void SubscriptionPollsDynamicIndexesAndReportsTheLinkGoingAndComing()
         {
-            IndexView status = new IndexView(0x0162, 0x00);
+            IndexView position = new IndexView(0x0140, 0x01);
             BlockingCollection<ConnectionStatus> reports = new BlockingCollection<ConnectionStatus>();
             using (SubscriptionMngr subscription = new SubscriptionMngr(100))
             {
                 subscription.OnConnectionStatusUpdated += (sender, e) => reports.Add(e.Status);
-                subscription.SetCurrentView(new ParameterView(status, new IndexView(0x07FC, 0x02)));
+                subscription.SetCurrentView(new ParameterView(position, new IndexView(0x0140, 0x03)));
                 subscription.Start();
 
-                Assert.True(status.Values.TryTake(out byte[] value, 5000));
-                Assert.Equal(new byte[] { 0x03 }, value);
+                Assert.True(position.Values.TryTake(out byte[] value, 5000));
+                Assert.Equal(new byte[] { 0x32 }, value);
 
                 _device.Silent = true;
                 Assert.True(reports.TryTake(out ConnectionStatus report, 15000));

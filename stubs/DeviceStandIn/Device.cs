@@ -30,6 +30,7 @@ namespace Dorrero.DeviceStandIn
         private readonly Dictionary<string, byte[]> _table = new Dictionary<string, byte[]>();
         private readonly List<KeyValuePair<byte[], byte[]>> _stored = new List<KeyValuePair<byte[], byte[]>>();
         private readonly List<TcpClient> _clients = new List<TcpClient>();
+        private readonly HashSet<ushort> _applied = new HashSet<ushort>();
         private TcpListener _listener;
         private int _selected = -1;
         private byte[] _pendingHeader;
@@ -75,6 +76,7 @@ namespace Dorrero.DeviceStandIn
                     case "kind": IsBst = rest.Equals("bst", StringComparison.OrdinalIgnoreCase); break;
                     case "packet": Packet = int.Parse(rest, CultureInfo.InvariantCulture); break;
                     case "firmware": FirmwareObject = ushort.Parse(rest, NumberStyles.HexNumber, CultureInfo.InvariantCulture); break;
+                    case "apply": _applied.Add(ushort.Parse(rest, NumberStyles.HexNumber, CultureInfo.InvariantCulture)); break;
                     default: throw new InvalidDataException("Unknown line in device data: " + line);
                 }
             }
@@ -338,7 +340,17 @@ namespace Dorrero.DeviceStandIn
                     return null;
                 return obj == BST_HEADER ? _stored[_selected].Key : _stored[_selected].Value;
             }
-            return Get(Key("FILE", obj));
+            byte[] records = Get(Key("RECORDS", obj));
+            if (records == null)
+                return Get(Key("FILE", obj));
+            // A configuration file: a record [object(2) index length value] for each index named.
+            List<byte> content = new List<byte>();
+            for (int i = 0; i + 2 < records.Length; i += 3)
+            {
+                byte[] value = Get(Key("INDEX", (ushort)(records[i] << 8 | records[i + 1]), records[i + 2])) ?? new byte[0];
+                content.AddRange(Cat(records[i], records[i + 1], records[i + 2], (byte)value.Length, value));
+            }
+            return content.ToArray();
         }
 
         private static int StoredId(byte[] header)
@@ -402,7 +414,7 @@ namespace Dorrero.DeviceStandIn
 
                 case 0x1A: // write object
                 case 0x15: // write file
-                    if (!(IsBst && (obj == BST_HEADER || obj == BST_FILE)) && Get(Key("FILE", obj)) == null)
+                    if (!(IsBst && (obj == BST_HEADER || obj == BST_FILE)) && !_applied.Contains(obj) && Get(Key("FILE", obj)) == null)
                         return Ack(rid, fc, Knows(obj) ? UNSUPPORTED_FUNCTION : UNSUPPORTED_OBJECT);
                     s.Write = new Transfer { Object = obj, Function = fc, Buffer = new MemoryStream(), Status = WRITE_MORE_DATA };
                     return Ack(rid, fc, WRITE_MORE_DATA);
@@ -555,6 +567,12 @@ namespace Dorrero.DeviceStandIn
                 _stored.RemoveAll(f => StoredId(f.Key) == StoredId(header));
                 _stored.Add(new KeyValuePair<byte[], byte[]>(header, content));
                 _pendingHeader = null;
+            }
+            else if (_applied.Contains(obj))
+            {
+                // Records [object(2) index length value], each written to the index it names.
+                for (int i = 0; i + 3 < content.Length && i + 4 + content[i + 3] <= content.Length; i += 4 + content[i + 3])
+                    _table[Resolve(Key("INDEX", (ushort)(content[i] << 8 | content[i + 1]), content[i + 2]))] = content.Skip(i + 4).Take(content[i + 3]).ToArray();
             }
             else
             {
