@@ -1364,10 +1364,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                 byte indexId = 0;
                 switch (loginLevel)
                 {
-                    case LoginLevel.Operator:
+                    case LoginLevel.User:
                         indexId = 0x09;
                         break;
-                    case LoginLevel.Engineeer:
+                    case LoginLevel.ServiceEngineer:
                         indexId = 0x0A;
                         break;
                 }

@@ -28,7 +28,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             this._mainForm = mainForm;
 
             // Manager and Engineer share one "Engineer" entry in the list.
-            if (desiredLoginLevel == LoginLevel.Manager || desiredLoginLevel == LoginLevel.Engineer)
+            if (desiredLoginLevel == LoginLevel.Administrator || desiredLoginLevel == LoginLevel.ServiceEngineer)
             {
                 string engText = GetCultureSpecificString(GlobalConstants.ENGINEER);
                 this.cmbLoginLevels.Items.Add(engText);
@@ -70,7 +70,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 {
                     // Engineer and Manager collapse into one entry, added once. Other names are
                     // added on every match.
-                    if (UserManagementService.Instance.Users[index].Name == EnumDescConverter.GetEnumDescription(LoginLevel.Engineer) || UserManagementService.Instance.Users[index].Name == EnumDescConverter.GetEnumDescription(LoginLevel.Manager))
+                    if (UserManagementService.Instance.Users[index].Name == EnumDescConverter.GetEnumDescription(LoginLevel.ServiceEngineer) || UserManagementService.Instance.Users[index].Name == EnumDescConverter.GetEnumDescription(LoginLevel.Administrator))
                     {
                          user = GetCultureSpecificString(GlobalConstants.ENGINEER);
                         if (!this.cmbLoginLevels.Items.Contains(user))
@@ -94,7 +94,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
 
                 var loginlevelItemToBeSelected = serialNoAsLastUserDic[serialNo];
-                if (loginlevelItemToBeSelected == LoginLevel.Engineer.ToString() || loginlevelItemToBeSelected == LoginLevel.Manager.ToString())
+                if (loginlevelItemToBeSelected == LoginLevel.ServiceEngineer.ToString() || loginlevelItemToBeSelected == LoginLevel.Administrator.ToString())
                 {
                     loginlevelItemToBeSelected = user = GetCultureSpecificString(GlobalConstants.ENGINEER);
                 }
@@ -146,12 +146,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 try
                 {
-                    var loginLevel = LoginLevel.Level1;
+                    var loginLevel = LoginLevel.ServiceEngineer;
                     // The Engineer entry stands for both Engineer and Manager and always logs in
                     // as Engineer.
                     if (cmbLoginLevels.SelectedItem.ToString() == GetCultureSpecificString(GlobalConstants.ENGINEER))
                     {
-                        loginLevel = LoginLevel.Engineer;
+                        loginLevel = LoginLevel.ServiceEngineer;
                     }
                     else
                     {

@@ -135,8 +135,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         statusBar.Items[0].Text = string.Format(CommonAppResources.STATUS_CONNECTED, blueToothDevice.Name.Trim());
                         statusBar.Items[0].ToolTipText = string.Format(CommonAppResources.STATUS_CONNECTED, blueToothDevice.Name.Trim());
 
-                        if ((blueToothDevice as Actuator).LastLoginLevel == LoginLevel.Engineer ||
-                            (blueToothDevice as Actuator).LastLoginLevel == LoginLevel.DorreroSpecial
+                        if ((blueToothDevice as Actuator).LastLoginLevel == LoginLevel.ServiceEngineer ||
+                            (blueToothDevice as Actuator).LastLoginLevel == LoginLevel.DorreroEngineer
                             )
                         {
                             statusBar.Items[1].Text = string.Format(CommonAppResources.STATUS_ACTUATOR_LOGIN_HEADER, CommonAppResources.IDEN_STR_ENGINEER);

@@ -724,8 +724,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                                 // Only Level1 and Level2 may upload firmware in boot-loader mode.
                                 // Any other level is refused and the device is disconnected.
-                                if ((act.LastLoginLevel == LoginLevel.Level1) ||
-                                    (act.LastLoginLevel == LoginLevel.Level2))
+                                if ((act.LastLoginLevel == LoginLevel.ServiceEngineer) ||
+                                    (act.LastLoginLevel == LoginLevel.DorreroEngineer))
                                 {
                                     if (MessageBox.Show(string.Format(CommonAppResources.UPLOAD_FIRMWARE_ON_ACTUATOR_QUESTION, (BTDevice as Actuator).Name.Trim()),
                                         CommonAppResources.UPLOAD_FIRMWARE_TITLE, MessageBoxButtons.YesNo) == DialogResult.Yes)

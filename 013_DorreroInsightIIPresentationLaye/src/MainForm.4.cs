@@ -97,7 +97,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         // Language upload is offered only at the two engineer levels, and only if
                         // the device reports at least one main or auxiliary slot. For example, 0
                         // main and 2 aux slots enable it.
-                        if (act.LastLoginLevel == Interfaces.LoginLevel.SERVICE_ENGINEER || act.LastLoginLevel == Interfaces.LoginLevel.DORRERO_ENGINEER)
+                        if (act.LastLoginLevel == Interfaces.LoginLevel.ServiceEngineer || act.LastLoginLevel == Interfaces.LoginLevel.DorreroEngineer)
                         {
                             try
                             {
@@ -185,17 +185,17 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 switch (loginLevel.Value)
                 {
-                    case Interfaces.LoginLevel.USER:
+                    case Interfaces.LoginLevel.User:
                         this.userToolStripMenuItem.Checked = true;
                         break;
-                    case Interfaces.LoginLevel.VIEWER:
+                    case Interfaces.LoginLevel.Viewer:
                         this.viewerToolStripMenuItem.Checked = true;
                         break;
-                    case Interfaces.LoginLevel.SERVICE_ENGINEER:
+                    case Interfaces.LoginLevel.ServiceEngineer:
                         this.serviceEngineerToolStripMenuItem.Checked = true;
                         break;
                     // Both engineer levels check the same menu item.
-                    case Interfaces.LoginLevel.DORRERO_ENGINEER:
+                    case Interfaces.LoginLevel.DorreroEngineer:
                         this.serviceEngineerToolStripMenuItem.Checked = true;
                         break;
                     default:
@@ -273,7 +273,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         // Both engineer levels show one shared engineer label. Other levels look
                         // up a resource keyed by the upper-case enum name, for example VIEWER
                         // gives "VIEWER".
-                        if ((btDevice as Actuator).LastLoginLevel == Interfaces.LoginLevel.DORRERO_ENGINEER || (btDevice as Actuator).LastLoginLevel == Interfaces.LoginLevel.SERVICE_ENGINEER)
+                        if ((btDevice as Actuator).LastLoginLevel == Interfaces.LoginLevel.DorreroEngineer || (btDevice as Actuator).LastLoginLevel == Interfaces.LoginLevel.ServiceEngineer)
                         {
                             statusBar.Items[1].Text = string.Format(Dorrero.Resources.CommonAppResources.STATUS_ACTUATOR_LOGIN_HEADER, Dorrero.Resources.CommonAppResources.IDEN_STR_ENGINEER);
                             statusBar.Items[1].ToolTipText = string.Format(Dorrero.Resources.CommonAppResources.STATUS_ACTUATOR_LOGIN_HEADER, Dorrero.Resources.CommonAppResources.IDEN_STR_ENGINEER).ToUpper();
@@ -325,7 +325,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             BlueToothDevice device = _availableBTDevices[onlineActuConfigNodeIdentifier.OnlineActuator.Name];
 
-            ChangeLoginLevel(device, Interfaces.LoginLevel.VIEWER);
+            ChangeLoginLevel(device, Interfaces.LoginLevel.Viewer);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             BlueToothDevice device = _availableBTDevices[onlineActuConfigNodeIdentifier.OnlineActuator.Name];
 
-            ChangeLoginLevel(device, Interfaces.LoginLevel.USER);
+            ChangeLoginLevel(device, Interfaces.LoginLevel.User);
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             BlueToothDevice device = _availableBTDevices[onlineActuConfigNodeIdentifier.OnlineActuator.Name];
 
-            ChangeLoginLevel(device, Interfaces.LoginLevel.DORRERO_ENGINEER);
+            ChangeLoginLevel(device, Interfaces.LoginLevel.DorreroEngineer);
         }
 
         private void DorreroEngineerToolStripMenuItem_Click(object sender, EventArgs e)
@@ -371,7 +371,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             BlueToothDevice device = _availableBTDevices[onlineActuConfigNodeIdentifier.OnlineActuator.Name];
 
-            ChangeLoginLevel(device, Interfaces.LoginLevel.DORRERO_ENGINEER);
+            ChangeLoginLevel(device, Interfaces.LoginLevel.DorreroEngineer);
         }
         
 
@@ -602,7 +602,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             try
             { 
                 // Only the Dorrero engineer application level can open the chat dialog.
-                if ((InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL == Interfaces.LoginLevel.DORRERO_ENGINEER))
+                if ((InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL == Interfaces.LoginLevel.DorreroEngineer))
                 {
                     CPChat.CPInterface objCPInterface = new CPChat.CPInterface();
                     objCPInterface.ShowDialog();

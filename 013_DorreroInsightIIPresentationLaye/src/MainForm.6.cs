@@ -239,7 +239,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     (destNode.Level - _offlineActuatorHeadNode.Level - 2) == 0) ||
                     destNode.Tag is FirmwareNodeIdentifier ||
                     destNode.Tag is BSTConfigFileIdentifier || 
-                    (destNode.Tag is MissionOperationIdentifier && GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.USER))
+                    (destNode.Tag is MissionOperationIdentifier && GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.User))
                 { 
                     e.Effect = DragDropEffects.Move;
 
@@ -288,7 +288,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             {
                                 // USER-level logins cannot push an offline configuration to an
                                 // actuator, and the drop is silently ignored.
-                                if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.USER)
+                                if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.User)
                                 {
                                     return;
                                 }
@@ -446,7 +446,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             {
                                 // USER-level logins are told the drop is denied instead of having
                                 // it ignored silently.
-                                if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.USER)
+                                if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.User)
                                 {
                                     MessageBox.Show(CommonAppResources.DRAG_DROP_DENIED, AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     return;

@@ -38,7 +38,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 // The application user level is checked first. The actuator session level is
                 // checked separately below.
-                if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.ENGINEER && GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.ADMIN)
+                if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.ServiceEngineer && GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.Administrator)
                 {
                     MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_NO_ACCESS, GlobalConstants.CURRENT_USER_LOGIN_LEVEL),
                              Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_TITLE);
@@ -52,7 +52,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // no-access message and the dialog again.
                 while (!doLoop)
                 {
-                    if (actuator.LastLoginLevel != LoginLevel.ADMIN && actuator.LastLoginLevel != LoginLevel.ENGINEER)
+                    if (actuator.LastLoginLevel != LoginLevel.Administrator && actuator.LastLoginLevel != LoginLevel.ServiceEngineer)
                     {
                         MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_NO_ACCESS, actuator.LastLoginLevel.Value, Dorrero.Resources.CommonAppResources.IDEN_STR_ENGINEER),
                                                  Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_TITLE);
@@ -187,7 +187,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         {
             // This check sits outside the try block, so a refused user is neither logged nor sent
             // to the catch handlers.
-            if (Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.ADMIN && Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.ENGINEER)
+            if (Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.Administrator && Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL != LoginLevel.ServiceEngineer)
             {
                 MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_NO_ACCESS, (Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL)),
                          Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_TITLE);
@@ -324,7 +324,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         // Only Engineer and Admin can add calibration to the upload. All other
                         // levels always upload configuration only, without the options dialog.
-                        if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.ENGINEER || GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.ADMIN)
+                        if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.ServiceEngineer || GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.Administrator)
                         {
                             #region upload options
                             DialogResult result = uploadConfigOptForm.ShowDialog();
@@ -430,7 +430,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             }
                         }
 
-                        if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.ENGINEER || GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.ADMIN)
+                        if (GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.ServiceEngineer || GlobalConstants.CURRENT_USER_LOGIN_LEVEL == LoginLevel.Administrator)
                         {
                             #region upload options
                             DialogResult result = uploadConfigOptForm.ShowDialog();

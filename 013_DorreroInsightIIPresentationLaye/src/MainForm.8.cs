@@ -218,7 +218,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             // previous login. changeActuatorPasswordToolStripMenuItem is only ever disabled here.
             switch (insightLogin)
             {
-                case LoginLevel.SystemDesigner:
+                case LoginLevel.Administrator:
                     openFirmwareToolStripMenuItem.Enabled = true;
                     openFirmwareContextMenu.Enabled = true;
                     uploadConfigurationContextMenu.Enabled = true;
@@ -305,7 +305,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     }
                     break;
 
-                case LoginLevel.Installer:
+                case LoginLevel.User:
                     openFirmwareToolStripMenuItem.Enabled = false;
                     openFirmwareContextMenu.Enabled = false;
                     uploadConfigurationContextMenu.Enabled = true;

@@ -16,6 +16,8 @@ namespace Dorrero.InsightII.Interfaces
         [Description("Service_Engineer")]
         ServiceEngineer = 4,
         [Description("Administrator")]
-        Administrator = 8
+        Administrator = 8,
+        [Description("Dorrero_Engineer")]
+        DorreroEngineer = 16
     }
 }

@@ -136,7 +136,7 @@ namespace Dorrero.InsightII.UIBuilder
         ///     Private member representing the login level for the ParameterGroupsControl.
         ///     Note: It is possible that the ParameterGroups Control can be hidden during Login/Logout.
         /// </summary>
-        private LoginLevel _configurationViewVisibilityLoginLevel = LoginLevel.Operator;
+        private LoginLevel _configurationViewVisibilityLoginLevel = LoginLevel.User;
 
         /// <summary>
         ///     Private member holding the visibility state of the ConfigurationView.

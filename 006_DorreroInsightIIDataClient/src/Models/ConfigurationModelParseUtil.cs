@@ -2231,7 +2231,7 @@ namespace Dorrero.InsightII.DataClient.Models
             // Read is accepted as a synonym of View, because the two enums differ in that one
             // member name.
             if (configNodeContents.Permission == UserLoginLevel.Read) // Supporting read in place of view while configuration hierarchy parsing.
-                loginLevel = LoginLevel.View;
+                loginLevel = LoginLevel.Viewer;
             else
                 loginLevel = GetEnum<LoginLevel>(configNodeContents.Permission.ToString());
             #endregion
@@ -2482,7 +2482,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
             LoginLevel loginLevel;
             if (parameterGroupNode.Permission == UserLoginLevel.Read)
-                loginLevel = LoginLevel.View;
+                loginLevel = LoginLevel.Viewer;
             else
                 loginLevel = GetEnum<LoginLevel>(parameterGroupNode.Permission.ToString());
 
@@ -2525,7 +2525,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
             LoginLevel loginLevel;
             if (actionButtonGroupNode.Permission == UserLoginLevel.Read)
-                loginLevel = LoginLevel.View;
+                loginLevel = LoginLevel.Viewer;
             else
                 loginLevel = GetEnum<LoginLevel>(actionButtonGroupNode.Permission.ToString());
 
@@ -2572,13 +2572,13 @@ namespace Dorrero.InsightII.DataClient.Models
 
             LoginLevel viewLoginLevel;
             if (parameterEntry.ViewLoginLevel == UserLoginLevel.Read)
-                viewLoginLevel = LoginLevel.View;
+                viewLoginLevel = LoginLevel.Viewer;
             else
                 viewLoginLevel = GetEnum<LoginLevel>(parameterEntry.ViewLoginLevel.ToString());
 
             LoginLevel editLoginLevel;
             if (parameterEntry.EditLoginLevel == UserLoginLevel.Read)
-                editLoginLevel = LoginLevel.View;
+                editLoginLevel = LoginLevel.Viewer;
             else
                 editLoginLevel = GetEnum<LoginLevel>(parameterEntry.EditLoginLevel.ToString());
 
@@ -2952,7 +2952,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
             LoginLevel viewLoginLevel;
             if (actionButtonEntry.Permission == UserLoginLevel.Read)
-                viewLoginLevel = LoginLevel.View;
+                viewLoginLevel = LoginLevel.Viewer;
             else
                 viewLoginLevel = GetEnum<LoginLevel>(actionButtonEntry.Permission.ToString());
 
