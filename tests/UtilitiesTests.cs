@@ -46,9 +46,9 @@ namespace Dorrero.InsightII.Tests
         [Fact]
         public void MemoryMappedArrayGrowsKeepsItemsAndDeletesItsFile()
         {
-            string directory = GlobalConstants.GetFileCreationDirectory("MemoryMappedFiles");
+            // Callers write into the folder at once, so it must exist when returned.
+            string directory = GlobalConstants.GetFileCreationDirectory("MemoryMappedFiles" + Guid.NewGuid().ToString("N"));
             Assert.True(Directory.Exists(directory));
-            int filesBefore = Directory.GetFiles(directory).Length;
 
             var rows = new GenericMemoryMappedArray<Row>(4, directory);
             for (long i = 0; i < 3000; i++)
@@ -66,7 +66,8 @@ namespace Dorrero.InsightII.Tests
             rows.AutoGrow = false;
             Assert.Throws<IndexOutOfRangeException>(() => rows[1L << 20]);
             rows.Dispose();
-            Assert.Equal(filesBefore, Directory.GetFiles(directory).Length);
+            Assert.Empty(Directory.GetFiles(directory));
+            Directory.Delete(directory);
         }
     }
 }
