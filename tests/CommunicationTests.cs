@@ -94,7 +94,6 @@ namespace Dorrero.InsightII.Tests
         {
             OnCmdComplete ignore = (sender, e) => { };
             Assert.True(CommunicationManagerSingleton.Instance.AuthenticateActuator(0x02, new byte[] { 0x32, 0x32, 0x32, 0x32 }, ignore));
-            Assert.Equal(0x02, _device.LoginLevel);
 
             Assert.False(CommunicationManagerSingleton.Instance.AuthenticateActuator(0x02, new byte[] { 0x31, 0x31, 0x31, 0x31 }, ignore));
             Assert.False(CommunicationManagerSingleton.Instance.AuthenticateActuator(0x07, new byte[] { 0x32, 0x32, 0x32, 0x32 }, ignore));

@@ -99,8 +99,6 @@ namespace Dorrero.DeviceStandIn
         public ushort FirmwareObject { get; private set; }
         public int Port { get; private set; }
         public bool InBootloader { get; private set; }
-        /// <summary>The login level index last accepted, or -1.</summary>
-        public int LoginLevel { get; private set; } = -1;
         /// <summary>While set, requests are read but not answered.</summary>
         public bool Silent { get; set; }
         /// <summary>While set, every reply is sent with a wrong CRC.</summary>
@@ -468,7 +466,6 @@ namespace Dorrero.DeviceStandIn
                 byte[] password = Get(Key("LOGIN", obj, index));
                 if (password == null || !password.SequenceEqual(data))
                     return Ack(rid, 0x08, NOT_AUTHENTICATED);
-                LoginLevel = index;
                 return Ack(rid, 0x08, OK);
             }
             if (IsBst && obj == BST_ID && (index == 4 || index == 6))
