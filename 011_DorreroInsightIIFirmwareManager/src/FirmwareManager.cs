@@ -259,7 +259,7 @@ namespace Dorrero.InsightII.FirmwareManager
             byte byteLevelLoginIndex, byte[] password, bool bFirmwareUpgrade_IsReconnectRequired, bool bFirmwareUpgrade_IsAuthenticationRequired)
         {
             FwUpdateDialogProgressState state = new FwUpdateDialogProgressState(0, 0, 0);
-            FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.CreateFileProcess, state);
+            FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.Start, state);
 
             try
             {
@@ -294,12 +294,12 @@ namespace Dorrero.InsightII.FirmwareManager
                 // packets.
                 if (firmwareDeviceType == FirmwareDeviceType.BSEM0)
                 {
-                    _firmwareStatus = FirmwareUpdateUploadStatus.CreateFileProcess;
+                    _firmwareStatus = FirmwareUpdateUploadStatus.Start;
 
                     // Fail if the BST is disconnected
                     if (!DeviceManagement.DeviceConnected)
                     {
-                        return FirmwareUpdateUploadStatus.StateMachineFailed;
+                        return FirmwareUpdateUploadStatus.UpdateFailed;
                     }
 
                     if (IssueDownloadCommand(FirmwareDeviceType.BSEM0, firmwareFileID, false) == MsgStatus.ACK_OK)
@@ -310,10 +310,10 @@ namespace Dorrero.InsightII.FirmwareManager
                         try
                         {
                             // A read timeout throws IOException, which the catch below turns into
-                            // StateMachineFailed.
+                            // UpdateFailed.
                             if (new StreamReader(stream).ReadLine() == "BeginFwUpdate")
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.UploadFirmware;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.UploadingFirmware;
                                 if (OnFirmwareUpdateProgressEventHandler != null)
                                 {
                                     progress = new FirmwareUpdateProgressEventArgs(_firmwareStatus, null);
@@ -323,27 +323,27 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             else
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.StateMachineFailed;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.UpdateFailed;
                             }
                         }
                         catch (Exception)
                         {
-                            _firmwareStatus = FirmwareUpdateUploadStatus.StateMachineFailed;
+                            _firmwareStatus = FirmwareUpdateUploadStatus.UpdateFailed;
                         }
                     }
                     else
                     {
-                        _firmwareStatus = FirmwareUpdateUploadStatus.StateMachineFailed;
+                        _firmwareStatus = FirmwareUpdateUploadStatus.UpdateFailed;
                         boolStateMachineCompleted = true;
                         MessageBox.Show("Firmware update failed. Please ensure the Setting Tool is close to your PC and that the batteries are fresh, and try again.");
                     }
 
                     // 4000 is the packet size used for BSEM0 raw data.
                     if (UploadEspModemFirmware(firmwareFileName, 4000, progress))
-                        _firmwareStatus = FirmwareUpdateUploadStatus.UploadComplete;
+                        _firmwareStatus = FirmwareUpdateUploadStatus.UpdateComplete;
                     else
                     {
-                        _firmwareStatus = FirmwareUpdateUploadStatus.StateMachineFailed;
+                        _firmwareStatus = FirmwareUpdateUploadStatus.UpdateFailed;
                         MessageBox.Show("Firmware update failed. Please ensure the Setting Tool is close to your PC and that the batteries are fresh, and try again.");
                     }
 
@@ -351,7 +351,7 @@ namespace Dorrero.InsightII.FirmwareManager
                 }
                 if (firmwareDeviceType == FirmwareDeviceType.BST)
                 {
-                    _firmwareStatus = FirmwareUpdateUploadStatus.ResetDeviceToBSTBooMode;
+                    _firmwareStatus = FirmwareUpdateUploadStatus.EnteringBootloader;
                 }
                 else
                 {
@@ -372,9 +372,9 @@ namespace Dorrero.InsightII.FirmwareManager
                         // A device already in bootloader mode skips the knob check and the reset
                         // and goes straight to confirmation.
                         if (isInBootloaderMode)
-                            _firmwareStatus = FirmwareUpdateUploadStatus.DeviceInBootloaderMode;
+                            _firmwareStatus = FirmwareUpdateUploadStatus.ConfirmBootloaderMode;
                         else
-                            _firmwareStatus = FirmwareUpdateUploadStatus.EnterBootLoader;
+                            _firmwareStatus = FirmwareUpdateUploadStatus.CheckingKnobPosition;
                     }
                     catch (CommandFailedException commandFailedException) when (commandFailedException.Error == ErrorCode.UNSUPPORTED_INDEX)
                     {
@@ -417,24 +417,24 @@ namespace Dorrero.InsightII.FirmwareManager
                 {
                     switch (_firmwareStatus)
                     {
-                        case FirmwareUpdateUploadStatus.EnterBootLoader:
+                        case FirmwareUpdateUploadStatus.CheckingKnobPosition:
                             // This state repeats, re-reading the status flags on every pass, until
                             // the knob reads as stop or the update is aborted.
                             if (isKnobInStop())
-                                _firmwareStatus = FirmwareUpdateUploadStatus.ResetDeviceToBSTBooMode;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.EnteringBootloader;
                             else
-                                _firmwareStatus = FirmwareUpdateUploadStatus.EnterBootLoader;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.CheckingKnobPosition;
                             break;
 
-                        case FirmwareUpdateUploadStatus.ResetDeviceToBSTBooMode:
+                        case FirmwareUpdateUploadStatus.EnteringBootloader:
                             if (EnterBootloader(firmwareFileID))
                             {
                                 // Drops the BST link here so that ReconnectDevice opens a new one.
                                 // ReconnectDevice only connects when DeviceConnected is false.
                                 if (firmwareDeviceType == FirmwareDeviceType.BST)
                                 { DeviceManagement.DisconnectDevice(); }
-                                _firmwareStatus = FirmwareUpdateUploadStatus.DelayBeforeReconnect;
-                                if ((firmwareDeviceType != FirmwareDeviceType.Actuator && isMainBoard) || firmwareDeviceType == FirmwareDeviceType.BST || u8FieldInterfaceType == RHSP_TYPE)
+                                _firmwareStatus = FirmwareUpdateUploadStatus.SleepingBeforeReconnect;
+                                if ((firmwareDeviceType != FirmwareDeviceType.CVA && isMainBoard) || firmwareDeviceType == FirmwareDeviceType.BST || u8FieldInterfaceType == RHSP_TYPE)
                                 {
                                     // Delay dependant on UIB Type (0xFC)
                                     progress = new FirmwareUpdateProgressEventArgs(_firmwareStatus, new FwUpdateDialogProgressState(0, 0, this.reconnectionDelay));
@@ -457,13 +457,13 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.DelayBeforeReconnect:
-                        case FirmwareUpdateUploadStatus.Reconnecting:
+                        case FirmwareUpdateUploadStatus.SleepingBeforeReconnect:
+                        case FirmwareUpdateUploadStatus.RetryingReconnect:
                             // Both states wait for delayFinishTime, checked once per loop pass.
                             // Reconnecting is entered after a failed connect with a fresh delay.
                             if (System.DateTime.Compare(System.DateTime.Now, this.delayFinishTime) >= 0)
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.ReconnectDevice;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.Reconnecting;
                             }
                             else
                             {
@@ -479,7 +479,7 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.ReconnectDevice:
+                        case FirmwareUpdateUploadStatus.Reconnecting:
 
                             try
                             {
@@ -497,7 +497,7 @@ namespace Dorrero.InsightII.FirmwareManager
                                     throw new CommunicationFailedException("Could not reconnect after sending reset-to-bootloader packet. Please power cycle the " +
                                     (firmwareDeviceType == FirmwareDeviceType.BST ? "Setting Tool" : "actuator TWICE") + " and try again.", exception);
                                 }
-                                _firmwareStatus = FirmwareUpdateUploadStatus.Reconnecting;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.RetryingReconnect;
                                 // A failed connect waits the full reconnection delay again before
                                 // the next attempt.
                                 this.delayFinishTime = System.DateTime.Now.AddMilliseconds((double)this.reconnectionDelay);
@@ -524,7 +524,7 @@ namespace Dorrero.InsightII.FirmwareManager
                                         LogWriter.Write(LogWriter.Level.DebugInfo, exp.Message);
                                     }
                                 }
-                                _firmwareStatus = FirmwareUpdateUploadStatus.DeviceInBootloaderMode;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.ConfirmBootloaderMode;
                             }
                             else
                             {
@@ -532,13 +532,13 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.DeviceInBootloaderMode:
+                        case FirmwareUpdateUploadStatus.ConfirmBootloaderMode:
                             Thread.Sleep(2000);
                             // BST skips the confirmation read. Other devices must report the
                             // expected bootloader code, or the run stops in this state.
                             if (firmwareDeviceType == FirmwareDeviceType.BST || ConfirmBootloaderMode(firmwareDeviceType, assetID, bootLoaderDeviceTypeCode))
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.FileSizeToDevice;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.WriteFileSize;
                             }
                             else
                             {
@@ -546,10 +546,10 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.FileSizeToDevice:
+                        case FirmwareUpdateUploadStatus.WriteFileSize:
                             if (WriteFileSize(firmwareFileSize, firmwareDeviceType, firmwareFileID, assetID) == MsgStatus.ACK_OK)
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.MaxPacketSize;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.ReadMaxPacketSize;
                             }
                             else
                             {
@@ -557,10 +557,10 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.MaxPacketSize:
+                        case FirmwareUpdateUploadStatus.ReadMaxPacketSize:
                             if (ReadMaxPacketSize(ref iMaxPacketSize, firmwareDeviceType, firmwareFileID, isMainBoard))
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.DownloadCommand;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.IssueDownloadCommand;
                             }
                             else
                             {
@@ -568,10 +568,10 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.DownloadCommand:
+                        case FirmwareUpdateUploadStatus.IssueDownloadCommand:
                             if (IssueDownloadCommand(firmwareDeviceType, firmwareFileID, isMainBoard) == MsgStatus.ACK_OK)
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.UploadFirmware;
+                                _firmwareStatus = FirmwareUpdateUploadStatus.UploadingFirmware;
                             }
                             else
                             {
@@ -579,12 +579,12 @@ namespace Dorrero.InsightII.FirmwareManager
                             }
                             break;
 
-                        case FirmwareUpdateUploadStatus.UploadFirmware:
+                        case FirmwareUpdateUploadStatus.UploadingFirmware:
                             if (UploadFirmware(firmwareFileName, iMaxPacketSize, firmwareFileID) == MsgStatus.ACK_OK)
                             {
-                                _firmwareStatus = FirmwareUpdateUploadStatus.UploadComplete;
-                                // Both outcomes end the loop. Only a WriteFirmwareSuccess result
-                                // leaves the status at UploadComplete.
+                                _firmwareStatus = FirmwareUpdateUploadStatus.UpdateComplete;
+                                // Both outcomes end the loop. Only an ACK_OK result
+                                // leaves the status at UpdateComplete.
                                 boolStateMachineCompleted = true;
                             }
                             else
@@ -605,8 +605,8 @@ namespace Dorrero.InsightII.FirmwareManager
                 }
                 // The loop ends only when boolStateMachineCompleted is set, either by a step or by
                 // AbortUpload. On failure, _firmwareStatus still holds the state that stopped the
-                // run (for example FileSizeToDevice), and that is the value returned. It is not
-                // StateMachineFailed.
+                // run (for example WriteFileSize), and that is the value returned. It is not
+                // UpdateFailed.
                 while (boolStateMachineCompleted != true)
                     ;
                 LogWriter.Write(LogWriter.Level.DebugInfo, "Out: Upload Firmware");
@@ -725,7 +725,7 @@ namespace Dorrero.InsightII.FirmwareManager
         private bool ConfirmBootloaderMode(FirmwareDeviceType strActType, ushort assetID, byte bootLoaderDeviceTypeCode)
         {
             bool result = false;
-            if ((strActType == FirmwareDeviceType.Actuator) && (assetID == CustomBitConverter.ToUInt16(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, 0)))
+            if ((strActType == FirmwareDeviceType.CVA) && (assetID == CustomBitConverter.ToUInt16(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, 0)))
             {
                 // Read the device type
                 ReadBlock objDeviceType = new ReadBlock(CustomBitConverter.GetBytes(assetID), 0, 0x0A);
@@ -802,7 +802,7 @@ namespace Dorrero.InsightII.FirmwareManager
             // An actuator main board gets WriteValue, BSEM0 writes two zero bytes to a fixed
             // object, and every other device, including actuator payload boards, falls through to
             // WriteIndex with the same 0x55 0xAA data.
-            if (strActType == FirmwareDeviceType.Actuator)
+            if (strActType == FirmwareDeviceType.CVA)
             {
                 // If bootloader is a CVA SM (agreed standard) then issue a download command.
                 if (isMainBoard == true)
@@ -939,7 +939,7 @@ namespace Dorrero.InsightII.FirmwareManager
         private bool ReadMaxPacketSize(ref int iMaxPacketSize, FirmwareDeviceType strActType, ushort firmwareFileID, bool isMainBoard)
         {
             /// Gets the Max Packet size
-            if ((strActType == FirmwareDeviceType.Actuator) && isMainBoard != false)
+            if ((strActType == FirmwareDeviceType.CVA) && isMainBoard != false)
             {
                 // The actuator main board is not asked for a size. It always uses the fixed CVA
                 // size of 2048 bytes.
@@ -977,7 +977,7 @@ namespace Dorrero.InsightII.FirmwareManager
         private bool UploadEspModemFirmware(string firmwareFileName, int uiMaxPacketSize, FirmwareUpdateProgressEventArgs fwProgress)
         {
             FwUpdateDialogProgressState state = new FwUpdateDialogProgressState(0, 0, 0);
-            FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.CreateFileProcess, state);
+            FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.Start, state);
 
             boolWriteSuccess = false;
 
@@ -1090,9 +1090,9 @@ namespace Dorrero.InsightII.FirmwareManager
             if (OnFirmwareUpdateProgressEventHandler != null)
             {
                 // Progress relayed from WriteFirmware is always reported as UploadFirmware.
-                FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.UploadFirmware, e);
+                FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.UploadingFirmware, e);
                 OnFirmwareUpdateProgressEventHandler(this, progress);
-                LogWriter.Write(LogWriter.Level.DebugInfo, "Progress: Upload Firmware: " + FirmwareUpdateUploadStatus.UploadFirmware);
+                LogWriter.Write(LogWriter.Level.DebugInfo, "Progress: Upload Firmware: " + FirmwareUpdateUploadStatus.UploadingFirmware);
             }
         }
 
@@ -1166,7 +1166,7 @@ namespace Dorrero.InsightII.FirmwareManager
             // Non-actuator devices write four bytes with the last flag false. An actuator main
             // board writes with length 0x05 and a payload board with 0x04, both with the flag
             // true.
-            if (strActuatorType != FirmwareDeviceType.Actuator)
+            if (strActuatorType != FirmwareDeviceType.CVA)
             {
                 writeIndex = new WriteIndex(Dorrero.InsightII.Utilities.CustomBitConverter.GetBytes(firmwareFileID), 0x01, 0x04, fileSizeArray, false);
             }
@@ -1194,7 +1194,7 @@ namespace Dorrero.InsightII.FirmwareManager
             // The loop notices the flag only after the current step returns. A blocking command or
             // the knob wait is not interrupted, and that step may still overwrite the status.
             boolStateMachineCompleted = true;
-            _firmwareStatus = FirmwareUpdateUploadStatus.StateMachineFailed;
+            _firmwareStatus = FirmwareUpdateUploadStatus.UpdateFailed;
         }
         #endregion "public Methods "
     }

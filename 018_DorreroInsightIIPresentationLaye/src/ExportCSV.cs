@@ -20,7 +20,6 @@ using Dorrero.InsightII.DataClient.ConfigurationBlocks;
 using System.Threading;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.Interfaces.Enums;
-using Dorrero.InsightII.CommonAppResources;
 
 namespace Dorrero.InsightII.PresentationLayer.UIController
 {
@@ -355,7 +354,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
 
                     // Each module becomes its own block: a blank line, the module name, its ID,
                     // then its data blocks.
-                    foreach (Module module in dataProvider.DataLogModules)
+                    foreach (ConfigurationManager.Module module in dataProvider.DataLogModules)
                     {
                         sbCSVContent.Append(SINGLE_SEPARATOR);
                         string moduleName = string.Empty;

@@ -77,7 +77,18 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
             private BluetoothEndPoint _remote;
 
             public Socket Client { get { return _tcp.Client; } set { _tcp.Client = value; } }
-            public bool Connected { get { return _tcp.Client != null && _tcp.Connected; } }
+            /// <summary>
+            /// False once the device dropped the link (it restarts), as a radio link reports it:
+            /// the socket then reads as readable with nothing to read.
+            /// </summary>
+            public bool Connected
+            {
+                get
+                {
+                    Socket socket = _tcp.Client;
+                    return socket != null && socket.Connected && !(socket.Poll(0, SelectMode.SelectRead) && socket.Available == 0);
+                }
+            }
             public BluetoothEndPoint RemoteEndPoint { get { return _remote; } }
 
             public string RemoteMachineName
