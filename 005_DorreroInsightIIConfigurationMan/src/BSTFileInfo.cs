@@ -4,12 +4,6 @@ using Dorrero.InsightII.Utilities;
 
 namespace Dorrero.InsightII.ConfigurationManager
 {
-    public enum BSTFileType
-    {
-        BST_CONFIG_FILE = 0,
-        BST_DATALOG_FILE
-    }
-
     public class BSTFile
     {
         public ushort _uniqueFileID;

@@ -450,7 +450,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                     indicesList.Add(indices);
                                     if (indexMetaData.IsUnUsed)
                                     {
-                                        indItemChoiceList.Add(ItemsChoiceType.UnidentifiedIndex);
+                                        indItemChoiceList.Add(ItemsChoiceType.UnsedIndex);
                                     }
                                     else
                                     {

@@ -135,6 +135,7 @@ namespace Dorrero.InsightII.ConfigurationManager
     public enum IQ2FormatterType
     {
         Insight1_Formatter,
-        Insight2_Formatter
+        Insight2_Formatter,
+        NotSpecified
     }
 }

@@ -36,7 +36,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             {
                 return _formattersMap[type];
             }
-            if (type == IQ2FormatterType.Insight1)
+            if (type == IQ2FormatterType.Insight1_Formatter)
             {
                 IFileFormatter i1Formatter = new IQ2Insight1FileFormatter();
                 _formattersMap.Add(type, i1Formatter);

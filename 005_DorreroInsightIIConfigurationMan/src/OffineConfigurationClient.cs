@@ -602,7 +602,7 @@ namespace Dorrero.InsightII.ConfigurationManager
 			Dictionary<ushort, ushort> fileIdToAssetIdMap = new Dictionary<ushort, ushort>();
 			if (adfMetaData != null)
 			{
-				ActuatorDataDefinition adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
+				Actuator adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
 
 				foreach (ActuatorDataDefinitionAsset adfAsset in adfData.DataDefinition.AssetCollection)
 				{
@@ -647,7 +647,7 @@ namespace Dorrero.InsightII.ConfigurationManager
 			List<ushort> avaliableFileIDs = new List<ushort>();
 			if (adfMetaData != null)
 			{
-				ActuatorDataDefinition adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
+				Actuator adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
 
 				foreach (ActuatorDataDefinitionAsset adfAsset in adfData.DataDefinition.AssetCollection)
 				{
@@ -729,12 +729,12 @@ namespace Dorrero.InsightII.ConfigurationManager
 			throw new NotImplementedException();
 		}
 
-        public void UploadConfigurationAndCalibration(Dorrero.InsightII.Interfaces.ConfigDataProvider configDataProvider)
+        public void UploadConfigurationAndCalibration(ConfigDataProvider configDataProvider)
         {
             throw new NotImplementedException("Upload functionality is not implemented in Offline mode.");
         }
 
-        public void UploadConfigurationAndCalibration(Dorrero.InsightII.Interfaces.ConfigDataProvider configDataProvider, 
+        public void UploadConfigurationAndCalibration(ConfigDataProvider configDataProvider, 
             System.Collections.Generic.Dictionary<ushort, System.Collections.Generic.Dictionary<ushort, 
                 System.Collections.Generic.List<ushort>>> readOnly_Dynamic_File_Object_Index, 
                 System.Collections.ObjectModel.ReadOnlyCollection<ushort> selectedAssetIDs, 

@@ -936,7 +936,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                         indices.Add(index);
                                         if (indexMetaData.IsUnUsed)
                                         {
-                                            indexTypes.Add(ItemsChoiceType.UnusedIndex);
+                                            indexTypes.Add(ItemsChoiceType.UnsedIndex);
                                         }
                                         else
                                         {
@@ -1167,7 +1167,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 indices.Add(index);
                                 if (indexMetaData.IsUnUsed)
                                 {
-                                    indexTypes.Add(ItemsChoiceType.UnusedIndex);
+                                    indexTypes.Add(ItemsChoiceType.UnsedIndex);
                                 }
                                 else if (objectIds.Contains((ushort)indexMetaData.ID))
                                 {
@@ -1789,7 +1789,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             List<UInt16> avaliableFileIDCollection = new List<UInt16>();
             if (adfMetaData != null)
             {
-                ActuatorDataDefinition adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
+                Actuator adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
                 foreach (ActuatorDataDefinitionAsset asset in adfData.DataDefinition.AssetCollection)
                 {
                     UInt16 assetID = CustomBitConverter.ToUInt16(asset.ID, 0);
@@ -1810,7 +1810,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             Dictionary<UInt16, UInt16> fileCalibFileID = new Dictionary<ushort, ushort>();
             if (adfMetaData != null)
             {
-                ActuatorDataDefinition adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
+                Actuator adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
                 foreach (ActuatorDataDefinitionAsset asset in adfData.DataDefinition.AssetCollection)
                 {
                     UInt16 assetID = CustomBitConverter.ToUInt16(asset.ID, 0);
@@ -1858,6 +1858,39 @@ namespace Dorrero.InsightII.ConfigurationManager
             catch (Exception) { status = false; }
 
             return status;
+        }
+
+        /// <summary>
+        /// The actuator reports its assets itself, so the ADF is not needed to find them.
+        /// </summary>
+        public List<ushort> GetAvaliableAssetIDs(ADFMetaData adfMetaData)
+        {
+            return GetAvaliableAssetIDs();
+        }
+
+        public void Remove()
+        {
+            throw new NotImplementedException("Remove is not implemented in online mode.");
+        }
+
+        public void SaveConfiguration(string fileName, byte[] rawConfiguration, BSTFile bstFile, IQ2FormatterType targetFormat)
+        {
+            throw new NotImplementedException();
+        }
+
+        public byte[] GetAvailableDataBlockIDs()
+        {
+            throw new NotImplementedException();
+        }
+
+        public byte[] GetDataLogBlock(byte blockID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public byte[] GetFieldData(string fieldID)
+        {
+            throw new NotImplementedException();
         }
 
         #endregion Device Methods

@@ -9,7 +9,6 @@ using Dorrero.InsightII.Utilities;
 using System.Text;
 using System.Runtime.Serialization;
 
-using AdfData = Dorrero.Common.ADFSchema;
 using Dorrero.InsightII.DataClient.Exceptions;
 #endregion
 
@@ -421,7 +420,7 @@ namespace  Dorrero.InsightII.DataClient
         {
             switch (IndexDataType)
             {
-                case DataTypeDefinition.BOOLEAN:
+                case DataTypeDefinition.Boolean:
                     {
                         //Get the relevant constraint
                         IndexBooleanConstraint constraint = BaseDataTypeConstraint as IndexBooleanConstraint;
@@ -443,7 +442,7 @@ namespace  Dorrero.InsightII.DataClient
                         Array.Clear(finalBytes, 0, 1);
                         break;
                     }
-                case DataTypeDefinition.STRING:
+                case DataTypeDefinition.String:
                     {
                         //Add the padding until the length is reached.
                         string stringValue = (string)_objectValue;
@@ -458,7 +457,7 @@ namespace  Dorrero.InsightII.DataClient
                         _rawDataValue = Encoding.ASCII.GetBytes(stringValue);
                         break;
                     }
-                case DataTypeDefinition.HEX:
+                case DataTypeDefinition.HexString:
                     {
                         StringBuilder builder = new StringBuilder((string)_objectValue);
                         builder.Replace("-", "");
@@ -475,7 +474,7 @@ namespace  Dorrero.InsightII.DataClient
                         _rawDataValue = HexEncoding.GetBytes(stringValue, out length);
                         break;
                     }
-                case DataTypeDefinition.SIGNEDINT8:
+                case DataTypeDefinition.Byte:
                     {
                         List<byte> byteArray = new List<byte>();
                         // The value is widened to Int16 and only byte 0 is kept. This gives the
@@ -485,28 +484,28 @@ namespace  Dorrero.InsightII.DataClient
                         _rawDataValue = byteArray.ToArray();
                         break;
                     }
-                case DataTypeDefinition.UNSIGNEDINT8:
+                case DataTypeDefinition.UnSignedByte:
                     {
                         List<byte> byteArray = new List<byte>(new byte[] { Convert.ToByte(_objectValue) });
                         _rawDataValue = byteArray.ToArray();
                         break;
                     }
-                case DataTypeDefinition.SIGNEDINT16:
+                case DataTypeDefinition.Short:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToInt16(_objectValue));
                         break;
                     }
-                case DataTypeDefinition.UNSIGNEDINT16:
+                case DataTypeDefinition.UnSignedShort:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToUInt16(_objectValue));
                         break;
                     }
-                case DataTypeDefinition.SIGNEDINT32:
+                case DataTypeDefinition.Integer:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToInt32(_objectValue));
                         break;
                     }
-                case DataTypeDefinition.UNSIGNEDINT32:
+                case DataTypeDefinition.UnSignedInteger:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToUInt32(_objectValue));
                         break;
@@ -525,7 +524,7 @@ namespace  Dorrero.InsightII.DataClient
         {
             switch (IndexDataType)
             {
-                case DataTypeDefinition.STRING:
+                case DataTypeDefinition.String:
                     {
                         string value = Encoding.ASCII.GetString(_rawDataValue);
 
@@ -535,7 +534,7 @@ namespace  Dorrero.InsightII.DataClient
                         _objectValue = value;
                         break;
                     }
-                case DataTypeDefinition.BOOLEAN:
+                case DataTypeDefinition.Boolean:
                     {
                         //Get the constraint associated with the index.
                         IndexBooleanConstraint constraint = BaseDataTypeConstraint as IndexBooleanConstraint;
@@ -548,37 +547,37 @@ namespace  Dorrero.InsightII.DataClient
                         _objectValue = Convert.ToInt32(res);
                         break;
                     }
-                case DataTypeDefinition.SIGNEDINT8:
+                case DataTypeDefinition.Byte:
                     {
                         _objectValue = (SByte)_rawDataValue[0];
                         break;
                     }
-                case DataTypeDefinition.UNSIGNEDINT8:
+                case DataTypeDefinition.UnSignedByte:
                     {
                         _objectValue = _rawDataValue[0];
                         break;
                     }
-                case DataTypeDefinition.SIGNEDINT16:
+                case DataTypeDefinition.Short:
                     {
                         _objectValue = CustomBitConverter.ToInt16(_rawDataValue, 0);
                         break;
                     }
-                case DataTypeDefinition.UNSIGNEDINT16:
+                case DataTypeDefinition.UnSignedShort:
                     {
                         _objectValue = CustomBitConverter.ToUInt16(_rawDataValue, 0);
                         break;
                     }
-                case DataTypeDefinition.SIGNEDINT32:
+                case DataTypeDefinition.Integer:
                     {
                         _objectValue = CustomBitConverter.ToInt32(_rawDataValue, 0);
                         break;
                     }
-                case DataTypeDefinition.UNSIGNEDINT32:
+                case DataTypeDefinition.UnSignedInteger:
                     {
                         _objectValue = CustomBitConverter.ToUInt32(_rawDataValue, 0);
                         break;
                     }
-                case DataTypeDefinition.HEX:
+                case DataTypeDefinition.HexString:
                     {
                         _objectValue = HexEncoding.ToHexFormatString(_rawDataValue);
                         break;

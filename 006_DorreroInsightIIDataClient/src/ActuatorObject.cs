@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Collections.ObjectModel;
 using Dorrero.InsightII.Interfaces;
 using System.Runtime.Serialization;
-using Dorrero.Common.ADFSchema;
 #endregion
 
 namespace Dorrero.InsightII.DataClient

@@ -841,7 +841,7 @@ namespace Dorrero.InsightII.DataClient
                     // check, so a model without a provider fails here even when there is nothing
                     // to send.
                     ConfigDataProvider dataProvider = configModel.GetConfigDataProvider();
-                    List<AssetFile> assetFileList = dataProvider.Files;
+                    var assetFileList = dataProvider.Files;
 
                     LogWriter.Write(LogWriter.Level.Debug, "IN: DataClient -> UpdateConfigModel(...)");
 

@@ -218,7 +218,7 @@ namespace Dorrero.InsightII.EventLogControls
 
                     switch (eventReference.EventType)
                     {
-                        case EventType.DigitalEvent:
+                        case EventType.Digital:
                             childBaseRow = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
                             childBaseRow.Properties.Caption = eventReference.DisplayHeaderName;
 
@@ -231,7 +231,7 @@ namespace Dorrero.InsightII.EventLogControls
 
                             break;
 
-                        case EventType.NumericEvent:
+                        case EventType.Analog:
                             childBaseRow = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
                             childBaseRow.Properties.Caption = eventReference.DisplayHeaderName;
 

@@ -424,7 +424,7 @@ namespace Dorrero.InsightII.EventLogControls
                         defaulTseriesCollection[i].MarkerStyle = GetMarkerStyle(lineChart.MarkerStyle);
                         defaulTseriesCollection[i].BorderWidth = lineChart.LineWidth;
                     }
-                    else if (definedChartType == ChartType.Dot)
+                    else if (definedChartType == ChartType.Point)
                     {
                         defaulTseriesCollection[i].ChartType = SeriesChartType.Point;
                         PointChart pointChart = (PointChart)_controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].Chart;

@@ -305,7 +305,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             foreach (BSTFile bstFile in currentWorkingFileInfo.BSTFiles)
                             {
                                 TreeNode bstFileTypeNode = null;
-                                if (bstFile._bstFileType == BSTFileType.DataLog)
+                                if (bstFile._bstFileType == BSTFileType.DATALOG)
                                 {
                                     bstFileTypeNode = new TreeNode(string.Format("{0}{1}({2})", "Configuration File", selectedBSTNode.Nodes[currentWorkingFileInfo.DeviceType].Nodes["Configuration_Files"].Nodes.Count + 1, bstDatalogFileGenTime));
                                     bstFileTypeNode.Name = bstFile._uniqueFileID.ToString();

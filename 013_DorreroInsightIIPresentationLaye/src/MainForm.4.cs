@@ -584,7 +584,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 EnableDisableMenu(InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL);
                 // ModeOne views keep their current login level.
-                if (UIController.UIControllerSingleton.Instance.CurrentView != null && UIController.UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode != InsightII.Interfaces.ModelCreationMode.ModeOne)
+                if (UIController.UIControllerSingleton.Instance.CurrentView != null && UIController.UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode != InsightII.Interfaces.ModelCreationMode.Online)
                 {
                     UIController.UIControllerSingleton.Instance.CurrentView.SetViewLoginLevel(InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL);
                 }
@@ -815,7 +815,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     // When a user opens a configuration and goes to the data logger tabs, they might have fetched some and not finished.
                     // In case of importing CDFs download all does not get all data logger view sections from the asset class.
                     // Download all only checks for AreDataLoggersFetched property.
-                    if (_currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.ModeOne || _currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.ModeTwo)
+                    if (_currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.Online || _currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.BST)
                     {
                         bool dataFetchDone = true;
 
@@ -823,7 +823,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         List<ushort> avaliableAssetIDs = new List<ushort>();
                         // ModeOne asks the client for asset IDs with no arguments, while ModeTwo
                         // asks using the ADF info of the model.
-                        if (_currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.ModeOne)
+                        if (_currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.Online)
                             avaliableAssetIDs = _currActiveBSTFileConfigHierarchy.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs();
                         else
                             avaliableAssetIDs = _currActiveBSTFileConfigHierarchy.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs(_currActiveBSTFileConfigHierarchy.ConfigurationModel.ADFInfo);

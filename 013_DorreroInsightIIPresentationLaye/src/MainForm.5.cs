@@ -98,13 +98,13 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
 					// Logs can be missing only for models built from a live device, whether
 					// discovered or restored. File-based models skip straight to saving.
-					if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.DISCOVER_ONLINE
-						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.RESTORE_ONLINE)
+					if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online
+						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.BST)
 					{
 						bool atleastOneLoggerDefined = true;
 						List<ushort> assetIDCollection = new List<ushort>();
 
-						if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.DISCOVER_ONLINE)
+						if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online)
 						{
 							assetIDCollection = this._currActiveConfigHierarchy.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs();
 						}
@@ -175,8 +175,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 						// ICF of the selected tree node, falling back to the temporary ICF when
 						// that path does not exist. An empty path from GetCurrentIcfFilePath also
 						// falls back.
-						bool isConfigDownloadedOnline = this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.DISCOVER_ONLINE
-						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.RESTORE_ONLINE;
+						bool isConfigDownloadedOnline = this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online
+						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.BST;
 						if (isConfigDownloadedOnline)
 						{
 							parentICF = actualFileName;

@@ -9,7 +9,6 @@ using DevExpress.XtraPrinting;
 using Dorrero.InsightII.Resources;
 using Dorrero.Resources;
 
-using Dorrero.InsightII.ACFSchema;
 using Dorrero.InsightII.BaseDataLogControls;
 using Dorrero.InsightII.CommunicationManager;
 using Dorrero.InsightII.CommunicationManager.Bluetooth;

@@ -243,7 +243,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         return;
                     }
 
-                    SetUpMissionForm setUpMissionForm = new SetUpMissionForm(firmwareFileName, BSTFileType.Firmware);
+                    SetUpMissionForm setUpMissionForm = new SetUpMissionForm(firmwareFileName, BSTFileType.FIRMWARE);
                     if (setUpMissionForm.ShowDialog() == DialogResult.OK)
                     {
                         // Refreshing the missions also updates _hasCustomMissionOnBST, which
@@ -497,7 +497,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             // A configuration file is set up as a mission. On OK, the BST missions and the custom
             // mission flag are refreshed.
-            SetUpMissionForm setUpMissionForm = new SetUpMissionForm(OfflineConfiguration, BSTFileType.Configuration);
+            SetUpMissionForm setUpMissionForm = new SetUpMissionForm(OfflineConfiguration, BSTFileType.CONFIG);
             if (setUpMissionForm.ShowDialog() == DialogResult.OK)
             {
                 this.FetchOnlineBSTMissions(bst, out this._hasCustomMissionOnBST);

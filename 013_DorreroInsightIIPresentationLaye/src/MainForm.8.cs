@@ -252,7 +252,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
-                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.ActuatorFromUCF)
+                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.Online)
                         {
                             tbSend.Enabled = true;
                         }
@@ -294,7 +294,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
-                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.ActuatorFromUCF)
+                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.Online)
                         {
                             tbSend.Enabled = true;
                         }
@@ -336,7 +336,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
-                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.ActuatorFromUCF)
+                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.Online)
                         {
                             tbSend.Enabled = true;
                         }
@@ -621,7 +621,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             SetUpMissionForm setMissionForm = new SetUpMissionForm(missionOpIdentifier.BSTMissionOperation, true);
             // The form is built before this check, but it is never shown for
             // RemoveConfigurationFile5 operations.
-            if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.RemoveConfigurationFile5)
+            if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.CUSTOM_MISSION)
             {
                 return;
             }
@@ -675,7 +675,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     return;
                 }
                 SetUpMissionForm setMissionForm = new SetUpMissionForm(missionOpIdentifier.BSTMissionOperation, true);
-                if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.RemoveConfigurationFile5)
+                if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.CUSTOM_MISSION)
                 {
                     return;
                 }
@@ -827,11 +827,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                 // The filter is set only for configuration and log files. Any other type keeps the
                 // dialog's previous filter.
-                if (selectedBSTFile._bstFileType == BSTFileType.ConfigurationFile6)
+                if (selectedBSTFile._bstFileType == BSTFileType.IQ2_CONFIG)
                 {
                     saveIQ1FileFromBTSTDialog.Filter = "Configuration Files (*.ucf )| *.ucf";
                 }
-                else if (selectedBSTFile._bstFileType == BSTFileType.LogFile7)
+                else if (selectedBSTFile._bstFileType == BSTFileType.IQ2_DATALOG)
                 {
                     saveIQ1FileFromBTSTDialog.Filter = "Datalog Files (*.dfg )| *.dfg";
                 }
@@ -853,7 +853,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                     // For log files, the message names the saved file by its bare name, passed
                     // twice to IQ2_FILE_SAVED_AS.
-                    if (selectedBSTFile._bstFileType == BSTFileType.LogFile7)
+                    if (selectedBSTFile._bstFileType == BSTFileType.IQ2_DATALOG)
                     {
                         string filenameWithoutExtension = Path.GetFileNameWithoutExtension(saveIQ1FileFromBTSTDialog.FileName);
                         fileWithExtension = string.Format(Dorrero.Resources.CommonAppResources.IQ2_FILE_SAVED_AS, filenameWithoutExtension, filenameWithoutExtension);

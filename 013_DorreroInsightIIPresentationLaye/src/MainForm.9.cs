@@ -105,7 +105,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
                 return;
             }
 
-            List<MissionOperation> defFoundOperations = DefinedMissions.Instance.GetMissionOperations(BSTFileType.CustomMission);
+            List<MissionOperation> defFoundOperations = DefinedMissions.Instance.GetMissionOperations(BSTFileType.CUSTOM_MISSION);
 
             // There should be one and only one Mission file.
             if (defFoundOperations.Count > 0 && defFoundOperations.Count == 1) {

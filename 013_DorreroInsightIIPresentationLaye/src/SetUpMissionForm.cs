@@ -130,7 +130,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 {
                     this.comboMissionType.SelectedItem = DefinedMissions.Instance.GetMissionOperation(_missionOperation.OperationID).OperationDispalyName.Trim();
 
-                    if (op.FileType == BSTFileType.CMF)
+                    if (op.FileType == BSTFileType.CUSTOM_MISSION)
                     {
                         if (isUpdateing)
                         {
@@ -262,16 +262,16 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 switch (_missionOperation.FileType)
                 {
 
-                    case BSTFileType.ICF:
+                    case BSTFileType.CONFIG:
                         fdlgOpenFile.Filter = "(*.icf)|*.icf";
                         break;
-                    case BSTFileType.Firmware:
+                    case BSTFileType.FIRMWARE:
                         fdlgOpenFile.Filter = "(*.stm)|*.stm|(*.cv)|*.cv";
                         break;
-                    case BSTFileType.CMF:
+                    case BSTFileType.CUSTOM_MISSION:
                         fdlgOpenFile.Filter = "(*.cmf)|*.cmf";
                         break;
-                    case BSTFileType.LNG:
+                    case BSTFileType.LANGUAGE:
                         fdlgOpenFile.Filter = "(*.lng)|*.lng";
                         break;
                     default:
@@ -280,7 +280,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
  
                 if (fdlgOpenFile.ShowDialog() == DialogResult.OK)
                 {
-                    if (_missionOperation.FileType == BSTFileType.Firmware)
+                    if (_missionOperation.FileType == BSTFileType.FIRMWARE)
                     {
                         if (FirmwareManager.FirmwareManager.Instance.IsValidFirmware(fdlgOpenFile.FileName))
                         {
@@ -294,7 +294,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             return;
                         }
                     }
-                    else if (_missionOperation.FileType == BSTFileType.ICF)
+                    else if (_missionOperation.FileType == BSTFileType.CONFIG)
                     {
                         try
                         {
@@ -332,7 +332,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             MissionOperation operation = DefinedMissions.Instance.Missions[(sender as ComboBoxEdit).SelectedIndex];
             display = operation.OperationDispalyName;
             //custom mission.
-            if (operation.FileType == BSTFileType.CMF)
+            if (operation.FileType == BSTFileType.CUSTOM_MISSION)
             {
               lblPassword.Visible = false;
               lblSerialNumber.Visible = false;
@@ -449,22 +449,22 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                 if (this.txtFilePath.Text != string.Empty)
                 {
-                    if (_missionOperation.FileType == BSTFileType.ICF && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".icf", true) != 0)
+                    if (_missionOperation.FileType == BSTFileType.CONFIG && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".icf", true) != 0)
                     {
                         this.txtFilePath.Text = string.Empty;
                         return;
                     }
-                    if ((_missionOperation.FileType == BSTFileType.Firmware && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".cv", true) != 0 && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".stm", true) != 0))
+                    if ((_missionOperation.FileType == BSTFileType.FIRMWARE && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".cv", true) != 0 && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".stm", true) != 0))
                     {
                         this.txtFilePath.Text = string.Empty;
                         return;
                     }
-                    if (_missionOperation.FileType == BSTFileType.LNG && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".lan", true) != 0)
+                    if (_missionOperation.FileType == BSTFileType.LANGUAGE && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".lan", true) != 0)
                     {
                         this.txtFilePath.Text = string.Empty;
                         return;
                     }
-                    if (_missionOperation.FileType == BSTFileType.CMF && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".cmf", true) != 0)
+                    if (_missionOperation.FileType == BSTFileType.CUSTOM_MISSION && string.Compare(Path.GetExtension(this.txtFilePath.Text), ".cmf", true) != 0)
                     {
                         this.txtFilePath.Text = string.Empty;
                         return;
@@ -568,7 +568,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 return;
             }
 
-            if (UIControllerSingleton.Instance.GetBSTMissionOperations().Count > 0 && _missionOperation.FileType == BSTFileType.CMF)
+            if (UIControllerSingleton.Instance.GetBSTMissionOperations().Count > 0 && _missionOperation.FileType == BSTFileType.CUSTOM_MISSION)
             {
                 MessageBox.Show(CommonAppResources.LOAD_CUSTOM_MISSION_DELETE_ALL_MISSIONS, CommonAppResources.LOAD_CUSTOM_MISSION_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -593,7 +593,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 return;
             }
 
-            if (_missionOperation.FileType == BSTFileType.CMF)
+            if (_missionOperation.FileType == BSTFileType.CUSTOM_MISSION)
             {
                 string tempFilePath = this.txtFilePath.Text;
                 bool unzipisSuccessful = UnZipFile(tempFilePath);
@@ -648,7 +648,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             if (this.checkedListActuatorTypes.CheckedItems.Count != 0)
             {
-                if (DefinedMissions.Instance.Missions[this.comboMissionType.SelectedIndex].FileType == BSTFileType.ICF)
+                if (DefinedMissions.Instance.Missions[this.comboMissionType.SelectedIndex].FileType == BSTFileType.CONFIG)
                 {
                     if (this.checkedListActuatorTypes.CheckedItems.Count > 1)
                     {

@@ -15,6 +15,8 @@ namespace Dorrero.InsightII.Interfaces
         UnSignedShort,
         Integer,
         UnSignedInteger,
-        HexString
+        HexString,
+        Long,
+        UnSignedLong
     }
 }

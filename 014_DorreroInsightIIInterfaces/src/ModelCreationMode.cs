@@ -7,6 +7,8 @@ namespace Dorrero.InsightII.Interfaces
     {
         Offline = 0,
         Online,
-        BST
+        BST,
+        // No model (a view without one, an empty query).
+        None
     }
 }

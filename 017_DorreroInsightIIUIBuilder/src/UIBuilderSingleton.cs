@@ -217,15 +217,15 @@ namespace Dorrero.InsightII.UIBuilder
                     // the wrong subtype reaches the viewer as null.
                     switch (dataLoggerBaseModel.DataLogEntry.LogType)
                     {
-                        case DataLoggerType.BluetoothLogFile:
+                        case DataLoggerType.Bluetooth:
                             dataLogControl = new BlueToothLogViewerControl(dataLoggerBaseModel as BluetoothDataLoggerBaseModel);
                             break;
 
-                        case DataLoggerType.EventLog:
+                        case DataLoggerType.Event:
                             dataLogControl = new EventLogHost(dataLoggerBaseModel as EventDataLoggerBaseModel);
                             break;
 
-                        case DataLoggerType.MiscellaneousAndMaintenance:
+                        case DataLoggerType.MiscData:
                             {
                             MiscAndMaintenanceDataLoggerBaseModel dataLogBaseModel =
                                 dataLoggerBaseModel as MiscAndMaintenanceDataLoggerBaseModel;
@@ -237,11 +237,11 @@ namespace Dorrero.InsightII.UIBuilder
                             break;
                             }
 
-                        case DataLoggerType.GenericLog:
+                        case DataLoggerType.Generic:
                             dataLogControl = new GenericLogViewerControl(dataLoggerBaseModel as GenericDataLoggerBaseModel);
                             break;
 
-                        case DataLoggerType.SettingsLog:
+                        case DataLoggerType.Settings:
                             dataLogControl = new SettingsLogViewerControl(dataLoggerBaseModel as SettingsDataLoggerBaseModel);
                             break;
 

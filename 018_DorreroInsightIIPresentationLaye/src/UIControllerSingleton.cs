@@ -1183,7 +1183,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
             // other creation mode passes the model's ADFInfo. The resulting list drives all asset
             // filtering below and may be null or empty, which CheckAssetReference treats as "show
             // everything".
-            if (configModel.CreationMode == ModelCreationMode.CreateBSTBasedCofiguration)
+            if (configModel.CreationMode == ModelCreationMode.Online)
             {
                 avaliableAssetIDs = configModel.ConfigurationClient.GetAvaliableAssetIDs();
             }

@@ -57,7 +57,7 @@ namespace Dorrero.InsightII.DataClient.ConfigurationBlocks
             ParamEditorRelation paramEditorRelation = base.MemberwiseClone() as ParamEditorRelation;
             paramEditorRelation.PrimaryParameterValue = !paramEditorRelation.PrimaryParameterValue;
             // Any action other than HideTarget becomes HideTarget.
-            paramEditorRelation.ActionOnTargetSection = ((paramEditorRelation.ActionOnTargetSection == EditorAction.HideTarget) ? EditorAction.DisplayTarget : EditorAction.HideTarget);
+            paramEditorRelation.ActionOnTargetSection = ((paramEditorRelation.ActionOnTargetSection == EditorAction.Disable) ? EditorAction.Enable : EditorAction.Disable);
             return paramEditorRelation;
         }
     }

@@ -25,6 +25,6 @@ namespace Dorrero.InsightII.DataClient.EventArguments
         /// Shared instance with no parameters and file ID 0. It is static, so a DataLogInfoProvider
         /// set on it is seen by every user.
         /// </summary>
-        public static readonly DataLogQueryEventArgs Empty = new DataLogQueryEventArgs(ModelCreationMode.CREATE_BY_CONFIG_PARAMS_INT, null, 0);
+        public static readonly DataLogQueryEventArgs Empty = new DataLogQueryEventArgs(ModelCreationMode.None, null, 0);
     }
 }

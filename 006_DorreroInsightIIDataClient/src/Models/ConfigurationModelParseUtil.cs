@@ -16,9 +16,6 @@ using Dorrero.InsightII.DataClient.Models;
 using Dorrero.InsightII.DataClient.Models.DataLoggers.EventlogViewer;
 using Dorrero.InsightII.DataClient.Models.DataLoggers.SettingsLogViewer;
 using Dorrero.InsightII.DataClient.Models.DataLoggers.GenericDataLogViewer;
-using Dorrero.InsightII.DataClient.DataLog;
-using Dorrero.InsightII.DataClient.DataLog.EventLogProcessor;
-using Dorrero.InsightII.DataClient.DataLog.DataLogProcessor;
 using Dorrero.InsightII.DataClient.Models.DataLoggers;
 using Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogViewer;
 using Dorrero.InsightII.DataClient.Exceptions;
@@ -344,7 +341,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     AssetDeviceTypeCode = assetDeviceTypeCode,
                     AssetBootDeviceTypeCode = assetDeviceBootTypeCode,
                     AssetSWVersion = assetSWVersion,
-                    AssetFirmwareIdentifier = assetFirmwareIdentifier
+                    AssetFirmwareIdentifier = assetFirmwareIdentifier.ToString()
             };
 
             // When the file gives no upgrade flags, both reconnect and authentication default to
@@ -531,7 +528,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
             // TypeInt32 is only an initial value. Each data type branch below assigns its own
             // type, and an index whose type matches no branch produces no entries.
-            DataTypeDefinition scalarType = DataTypeDefinition.TypeInt32;
+            DataTypeDefinition scalarType = DataTypeDefinition.Integer;
             IIndexConstraint baseDataTypeConstraint = null;
             #endregion
 
@@ -685,7 +682,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     switch (indexNode.NoOfBytes)
                     {
                         case 1:
-                            scalarType = DataTypeDefinition.TypeInt8;
+                            scalarType = DataTypeDefinition.Byte;
                             sbyte minValue_sbyte = sbyte.Parse(minValue);
                             sbyte maxValue_sbyte = sbyte.Parse(maxValue);
 
@@ -698,7 +695,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                             break;
                         case 2:
-                            scalarType = DataTypeDefinition.TypeInt16;
+                            scalarType = DataTypeDefinition.Short;
                             Int16 minValue_Int16 = Int16.Parse(minValue);
                             Int16 maxValue_Int16 = Int16.Parse(maxValue);
 
@@ -711,7 +708,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                             break;
                         case 4:
-                            scalarType = DataTypeDefinition.TypeInt32;
+                            scalarType = DataTypeDefinition.Integer;
                             Int32 minValue_Int32 = Int32.Parse(minValue);
                             Int32 maxValue_Int32 = Int32.Parse(maxValue);
 
@@ -770,7 +767,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     switch (indexNode.NoOfBytes)
                     {
                         case 1:
-                            scalarType = DataTypeDefinition.TypeUInt8;
+                            scalarType = DataTypeDefinition.UnSignedByte;
                             byte minValue_Byte = Byte.Parse(minValue);
                             byte maxValue_Byte = Byte.Parse(maxValue);
 
@@ -783,7 +780,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                             break;
                         case 2:
-                            scalarType = DataTypeDefinition.TypeUInt16;
+                            scalarType = DataTypeDefinition.UnSignedShort;
                             UInt16 minValue_UInt16 = UInt16.Parse(minValue);
                             UInt16 maxValue_UInt16 = UInt16.Parse(maxValue);
 
@@ -796,7 +793,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                             break;
                         case 4:
-                            scalarType = DataTypeDefinition.TypeUInt32;
+                            scalarType = DataTypeDefinition.UnSignedInteger;
                             UInt32 minValue_UInt32 = UInt32.Parse(minValue);
                             UInt32 maxValue_UInt32 = UInt32.Parse(maxValue);
 
@@ -909,7 +906,7 @@ namespace Dorrero.InsightII.DataClient.Models
                             DataLoggerDisplayName = displayName,
                             DataLoggerID = key,
                             ModuleID = eventNode.DataLoggerDetails.ModuleID,
-                            LogType = DataLoggerType.EventLog
+                            LogType = DataLoggerType.Event
                         };
 
                         DataLoggerBaseModel eventModel = null;
@@ -935,7 +932,7 @@ namespace Dorrero.InsightII.DataClient.Models
                             DataLoggerDisplayName = displayName,
                             DataLoggerID = key,
                             ModuleID = genericViewer.DataLoggerDetails.ModuleID,
-                            LogType = DataLoggerType.DataLogViewer
+                            LogType = DataLoggerType.Generic
                         };
 
                         DataLoggerBaseModel kwhModel = null;
@@ -960,7 +957,7 @@ namespace Dorrero.InsightII.DataClient.Models
                             DataLoggerDisplayName = displayName,
                             DataLoggerID = key,
                             ModuleID = settingsNode.DataLoggerDetails.ModuleID,
-                            LogType = DataLoggerType.SettingsLog
+                            LogType = DataLoggerType.Settings
                         };
 
                         List<SettingsEntry> settingsParameters = new List<SettingsEntry>();
@@ -1001,7 +998,7 @@ namespace Dorrero.InsightII.DataClient.Models
                         DataLoggerDisplayName = displayName,
                         DataLoggerID = key,
                         ModuleID = bluetoothLogNode.DataLoggerDetails.ModuleID,
-                        LogType = DataLoggerType.BluetoothDataLog
+                        LogType = DataLoggerType.Bluetooth
                     };
 
                     DataLoggerBaseModel bluetoothModel = new BluetoothDataLoggerBaseModel(bluetoothLogEntry);
@@ -1024,7 +1021,7 @@ namespace Dorrero.InsightII.DataClient.Models
                             DataLoggerDisplayName = displayName,
                             DataLoggerID = key,
                             ModuleID = 6,           //Hard Coded to module ID 6 to fetch records.
-                            LogType = DataLoggerType.MiscAndMaintenanceLog
+                            LogType = DataLoggerType.MiscData
                         };
 
                         DataLoggerBaseModel miscAndMaintenanceModel = null;
@@ -1173,7 +1170,7 @@ namespace Dorrero.InsightII.DataClient.Models
             #region STEP 0 : define constraining parameters for the field data type.
             // As with indices, the type and constraint variables are reassigned by each branch. A
             // data entry of an unknown type adds no field.
-            Dorrero.InsightII.Interfaces.DataTypeDefinition scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeInt32;
+            Dorrero.InsightII.Interfaces.DataTypeDefinition scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.Integer;
             IIndexConstraint baseDataTypeConstraint = null;
             #endregion
             
@@ -1322,7 +1319,7 @@ namespace Dorrero.InsightII.DataClient.Models
                             switch (dataEntry.NoOfBytes)
                             {
                                 case 1:
-                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeInt8;
+                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.Byte;
                                     sbyte minValue_sbyte = sbyte.Parse(minValue);
                                     sbyte maxValue_sbyte = sbyte.Parse(maxValue);
 
@@ -1335,7 +1332,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                                     break;
                                 case 2:
-                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeInt16;
+                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.Short;
                                     Int16 minValue_Int16 = Int16.Parse(minValue);
                                     Int16 maxValue_Int16 = Int16.Parse(maxValue);
 
@@ -1348,7 +1345,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                                     break;
                                 case 4:
-                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeInt32;
+                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.Integer;
                                     Int32 minValue_Int32 = Int32.Parse(minValue);
                                     Int32 maxValue_Int32 = Int32.Parse(maxValue);
 
@@ -1404,7 +1401,7 @@ namespace Dorrero.InsightII.DataClient.Models
                             switch (dataEntry.NoOfBytes)
                             {
                                 case 1:
-                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeUInt8;
+                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.UnSignedByte;
                                     byte minValue_Byte = Byte.Parse(minValue);
                                     byte maxValue_Byte = Byte.Parse(maxValue);
 
@@ -1417,7 +1414,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                                     break;
                                 case 2:
-                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeUInt16;
+                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.UnSignedShort;
                                     UInt16 minValue_UInt16 = UInt16.Parse(minValue);
                                     UInt16 maxValue_UInt16 = UInt16.Parse(maxValue);
 
@@ -1430,7 +1427,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
                                     break;
                                 case 4:
-                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.TypeUInt32;
+                                    scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.UnSignedInteger;
                                     UInt32 minValue_UInt32 = UInt32.Parse(minValue);
                                     UInt32 maxValue_UInt32 = UInt32.Parse(maxValue);
 
@@ -2376,7 +2373,7 @@ namespace Dorrero.InsightII.DataClient.Models
             {
                 foreach (ParameterGroupCollectionEditorRelation editorRelMasterEntry in paramGroupCollectionEntry.ParamEditorRelations)
                 {
-                    TargetType targetTypeEnum = TargetType.ParamGrp;
+                    TargetType targetTypeEnum = TargetType.Parameter;
                     string primaryParamRefString = editorRelMasterEntry.PrimaryParameterReference;
                     ActuatorIndex primaryIndex = null;
                     // Parameter IDs are resolved lazily and memoised per call. The search covers
@@ -2434,11 +2431,11 @@ namespace Dorrero.InsightII.DataClient.Models
                             continue;
                         }
 
-                        targetTypeEnum = TargetType.ParamGrp;
+                        targetTypeEnum = TargetType.Parameter;
                     }
                     else
                     {
-                        targetTypeEnum = TargetType.Node;
+                        targetTypeEnum = TargetType.ParameterGroup;
                     }
 
                     EditorAction action = GetEnum<EditorAction>(editorRelMasterEntry.OnPrimaryParameterValue.ActionOnTargetSection.ToString());
@@ -2593,8 +2590,8 @@ namespace Dorrero.InsightII.DataClient.Models
             Nullable<float> scalingFactor = null;
             Nullable<int> noOfDecimalPlaces = null;
 
-            MetricUnit metricUnitEnum = MetricUnit.Neutral; 
-            NeutralUnit neutralUnitEnum = NeutralUnit.Neutral; 
+            MetricUnit metricUnitEnum = MetricUnit.None; 
+            NeutralUnit neutralUnitEnum = NeutralUnit.None; 
 
             Nullable<bool> isMappedToMetricUnit=null;
             string unitsOfMeasure = string.Empty;
@@ -2659,7 +2656,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
             // The following two checks only uses editor type.
             if (indexReference.IndexDataType == DataTypeDefinition.String && 
-                (editorTypeEnum != ParamEditorType.TextBox && editorTypeEnum != ParamEditorType.ReadOnlyTextBox)
+                (editorTypeEnum != ParamEditorType.TextBox && editorTypeEnum != ParamEditorType.StaticText)
                 )
             {
                 throw new InvalidParameterDefinitionException(
@@ -2703,7 +2700,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     if (isMappedToMetricUnit.HasValue)
                     {
                         LogWriter.Write(LogWriter.Level.High, "Enum data type constraint cannot be clubbed with data types defined in Unit system.");
-                        metricUnitEnum = MetricUnit.Neutral;
+                        metricUnitEnum = MetricUnit.None;
                     }
 
                     // Enum values are shown as literals, so any scaling or decimal-place setting
@@ -2827,7 +2824,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     {
                         switch (indexReference.IndexDataType)
                         {
-                            case DataTypeDefinition.TypeInt8:
+                            case DataTypeDefinition.Byte:
                                 // The extra range is also checked against the raw width of the
                                 // index type. A value outside it is rethrown as a parameter
                                 // definition error.
@@ -2837,35 +2834,35 @@ namespace Dorrero.InsightII.DataClient.Models
                                     throw new OverflowException();
                                 }
                                 break;
-                            case DataTypeDefinition.TypeInt32:
+                            case DataTypeDefinition.Integer:
                                 if (!(Int32.MaxValue >= range.Min && Int32.MinValue <= range.Min &&
                                     Int32.MaxValue >= range.Max && Int32.MinValue <= range.Max))
                                 {
                                     throw new OverflowException();
                                 }
                                 break;
-                            case DataTypeDefinition.TypeInt16:
+                            case DataTypeDefinition.Short:
                                 if (!(Int16.MaxValue >= range.Min && Int16.MinValue <= range.Min &&
                                     Int16.MaxValue >= range.Max && Int16.MinValue <= range.Max))
                                 {
                                     throw new OverflowException();
                                 }
                                 break;
-                            case DataTypeDefinition.TypeUInt8:
+                            case DataTypeDefinition.UnSignedByte:
                                 if (!(byte.MaxValue >= range.Min && byte.MinValue <= range.Min
                                     && byte.MaxValue >= range.Max && byte.MinValue <= range.Max))
                                 {
                                     throw new OverflowException();
                                 }
                                 break;
-                            case DataTypeDefinition.TypeUInt32:
+                            case DataTypeDefinition.UnSignedInteger:
                                 if (!(UInt32.MaxValue >= range.Min && UInt32.MinValue <= range.Min &&
                                     UInt32.MaxValue >= range.Max && UInt32.MinValue <= range.Max))
                                 {
                                     throw new OverflowException();
                                 }
                                 break;
-                            case DataTypeDefinition.TypeUInt16:
+                            case DataTypeDefinition.UnSignedShort:
                                 if (!(UInt16.MaxValue >= range.Min && UInt16.MinValue <= range.Min &&
                                     UInt16.MaxValue >= range.Max && UInt16.MinValue <= range.Max))
                                 {
@@ -2981,17 +2978,17 @@ namespace Dorrero.InsightII.DataClient.Models
         {
             switch (indexReference.IndexDataType)
             {
-                case DataTypeDefinition.TypeInt8:
-                case DataTypeDefinition.TypeInt16:
-                case DataTypeDefinition.TypeInt32:
+                case DataTypeDefinition.Byte:
+                case DataTypeDefinition.Short:
+                case DataTypeDefinition.Integer:
                     {
                         minVal = (indexReference.BaseDataTypeConstraint as IndexIntegerRangeConstraint).MinValue;
                         maxVal = (indexReference.BaseDataTypeConstraint as IndexIntegerRangeConstraint).MaxValue;
                     }
                     break;
-                case DataTypeDefinition.TypeUInt8:
-                case DataTypeDefinition.TypeUInt16:
-                case DataTypeDefinition.TypeUInt32:
+                case DataTypeDefinition.UnSignedByte:
+                case DataTypeDefinition.UnSignedShort:
+                case DataTypeDefinition.UnSignedInteger:
                     {
                         minVal = (indexReference.BaseDataTypeConstraint as IndexUIntegerRangeConstraint).MinValue;
                         maxVal = (indexReference.BaseDataTypeConstraint as IndexUIntegerRangeConstraint).MaxValue;

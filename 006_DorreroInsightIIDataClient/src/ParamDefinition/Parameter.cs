@@ -506,7 +506,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
         private object ReverseScalingOperationsIfNeeded(object value)
         {
             //No need for scaling if the index data is boolean or string, simply return the value for further use
-            if (this.IndexReference.IndexDataType == DataTypeDefinition.Bool ||
+            if (this.IndexReference.IndexDataType == DataTypeDefinition.Boolean ||
                 this.IndexReference.IndexDataType == DataTypeDefinition.String)
             {
                 // Bool and String indexes carry no scale, so they are written through unchanged.
@@ -528,20 +528,20 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
             //Convert it back to its original type for further passing.
             switch (this.IndexReference.IndexDataType)
             {
-                case DataTypeDefinition.Int8:
+                case DataTypeDefinition.Byte:
                     // The Convert methods round to the nearest integer, with midpoints going to
                     // even. A quotient outside the target type's range throws OverflowException,
                     // which the setter does not catch.
                     return (Convert.ToSByte(scaledValue));
-                case DataTypeDefinition.UInt8:
+                case DataTypeDefinition.UnSignedByte:
                     return (Convert.ToByte(scaledValue));
-                case DataTypeDefinition.Int16:
+                case DataTypeDefinition.Short:
                     return (Convert.ToInt16(scaledValue));
-                case DataTypeDefinition.UInt16:
+                case DataTypeDefinition.UnSignedShort:
                     return (Convert.ToUInt16(scaledValue));
-                case DataTypeDefinition.Int32:
+                case DataTypeDefinition.Integer:
                     return (Convert.ToInt32(scaledValue));
-                case DataTypeDefinition.UInt32:
+                case DataTypeDefinition.UnSignedInteger:
                     return (Convert.ToUInt32(scaledValue));
                 default:
                     break;
@@ -561,7 +561,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
         private object DoScalingOperationsIfNeeded(object value)
         {
             //No need for scaling if the data type is boolean or string.
-            if (this.IndexReference.IndexDataType == DataTypeDefinition.Bool ||
+            if (this.IndexReference.IndexDataType == DataTypeDefinition.Boolean ||
                 this.IndexReference.IndexDataType == DataTypeDefinition.String)
             {
                 return value;
@@ -622,7 +622,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
             DataTypeDefinition definition = parameter.IndexReference.IndexDataType;
             // Bool and String values cannot be unit-converted, so they pass through with
             // isToggleRequired left false.
-            if (definition == DataTypeDefinition.Bool || definition == DataTypeDefinition.String)
+            if (definition == DataTypeDefinition.Boolean || definition == DataTypeDefinition.String)
             {
                 return currentParameterValue;
             }

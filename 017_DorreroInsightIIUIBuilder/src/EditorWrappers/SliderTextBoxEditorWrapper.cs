@@ -2,8 +2,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraVerticalGrid.Rows;
-using Dorrero.InsightII.DataClient.ParameterDefinitions;
-using Dorrero.InsightII.DataClient.ParameterDefinitions.Sy6;
 using Dorrero.InsightII.UIBuilder.BaseClasses;
 using Dorrero.InsightII.UIBuilder.RepositoryItems;
 using Dorrero.InsightII.UIBuilder.Utilities;

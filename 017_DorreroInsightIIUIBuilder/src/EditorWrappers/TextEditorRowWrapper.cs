@@ -96,7 +96,7 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             int length = newValStr.Length;
 
             //Handle case where editor is for a hex string parameter
-            if (_parameter.IndexReference.IndexDataType == DataTypeDefinition.hex_str)
+            if (_parameter.IndexReference.IndexDataType == DataTypeDefinition.HexString)
             {
                 // Dashes are removed so text with separators between byte pairs is accepted.
                 StringBuilder sb = new StringBuilder(newValStr);

@@ -273,12 +273,12 @@ namespace Dorrero.InsightII.UIBuilder.ExtraDisplayObjects
         {
             // Only integer types up to 32 bits are accepted. 64-bit and floating types make
             // validation fail.
-            return (parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt8 ||
-                    parameter.IndexReference.IndexDataType == DataTypeDefinition.Int8 ||
-                    parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt16 ||
-                    parameter.IndexReference.IndexDataType == DataTypeDefinition.Int16 ||
-                    parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt32 ||
-                    parameter.IndexReference.IndexDataType == DataTypeDefinition.Int32);
+            return (parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedByte ||
+                    parameter.IndexReference.IndexDataType == DataTypeDefinition.Byte ||
+                    parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedShort ||
+                    parameter.IndexReference.IndexDataType == DataTypeDefinition.Short ||
+                    parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedInteger ||
+                    parameter.IndexReference.IndexDataType == DataTypeDefinition.Integer);
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
          // radio group; every other editor type on a dynamic index falls through to the read-only
          // text row below.
          if((parameter.IndexReference.IsDynamic &&
-             (parameter.EditorType == ParamEditorType.CheckEdit ||
+             (parameter.EditorType == ParamEditorType.CheckBox ||
               parameter.EditorType == ParamEditorType.RadioGroup)) || 
               parameter.IndexReference.IsDynamic == false)
          {
@@ -89,7 +89,7 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
             // for it.
             switch(parameter.EditorType)
             {
-               case ParamEditorType.CheckEdit: 
+               case ParamEditorType.CheckBox: 
                   reporsitoryItem = VGridUtility.CreateCheckEdit();
 
                   editorRow.Properties.RowEdit = reporsitoryItem;
@@ -105,7 +105,7 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
 
                   break;
 
-               case ParamEditorType.NumericEdit: 
+               case ParamEditorType.NumericTextBox: 
                   reporsitoryItem = VGridUtility.CreateNumericEdit();
 
                   editorRow.Properties.RowEdit = reporsitoryItem;
@@ -121,18 +121,18 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
 
                   break;
 
-               case ParamEditorType.TextEdit: 
+               case ParamEditorType.StaticText: 
                   reporsitoryItem = VGridUtility.CreateTextEdit();
                   editorRow.Properties.RowEdit = reporsitoryItem;
 
                   // Only the six integer index types get the integer text wrapper; any other index
                   // type, including floating point and string, gets the plain text wrapper.
-                  if(parameter.IndexReference.IndexDataType == DataTypeDefinition.Int32Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt32Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Int64Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt64Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Int16Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt16Type)
+                  if(parameter.IndexReference.IndexDataType == DataTypeDefinition.Integer ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedInteger ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Long ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedLong ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Short ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedShort)
                   {
                      editRow = new IntTextEditorRowWrapper(editorRow, parameter);
                   }
@@ -147,16 +147,16 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
 
                   break;
 
-               case ParamEditorType.Int32TextEdit: 
+               case ParamEditorType.TextBox: 
                   reporsitoryItem = VGridUtility.CreateTextEdit();
                   editorRow.Properties.RowEdit = reporsitoryItem;
 
-                  if(parameter.IndexReference.IndexDataType == DataTypeDefinition.Int32Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt32Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Int64Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt64Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Int16Type ||
-                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UInt16Type)
+                  if(parameter.IndexReference.IndexDataType == DataTypeDefinition.Integer ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedInteger ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Long ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedLong ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.Short ||
+                     parameter.IndexReference.IndexDataType == DataTypeDefinition.UnSignedShort)
                   {
                      editRow = new IntTextEditorRowWrapper(editorRow, parameter);
                   }
@@ -167,7 +167,7 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
                   
                   break;
 
-               case ParamEditorType.TrackBar: 
+               case ParamEditorType.Slider: 
                   reporsitoryItem = VGridUtility.CreateZoomTrackBarEdit(parameter);
 
                   editorRow.Properties.RowEdit = reporsitoryItem;
@@ -177,7 +177,7 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
                // Slider-with-textbox rows use a MultiEditorRow and assign no repository item here,
                // so the wrapper must build its own editors; the plain EditorRow created above goes
                // unused on this path.
-               case ParamEditorType.TrackBarWithTextbox:
+               case ParamEditorType.SliderWithReadOnlyTextBox:
                {
                   MultiEditorRow multiEditorRow = new MultiEditorRow();
                   multiEditorRow.Name = parameter.ParameterID;
@@ -188,7 +188,7 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
                   break;
                }
 
-               case ParamEditorType.CenterTrackBarWithTextbox: 
+               case ParamEditorType.SliderWithTextBox: 
                {
                   MultiEditorRow multiEditorRow = new MultiEditorRow();
                   multiEditorRow.Name = parameter.ParameterID;

@@ -33,7 +33,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
         /// </summary>
         internal LineChart()
         {
-            MarkerStyle = MarkerStyle.none;
+            MarkerStyle = MarkerStyle.None;
             LineWidth = 1;
             MarkerSize = 1;
         }

@@ -25,7 +25,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
         /// </summary>
         internal PointChart()
         {
-            MarkerStyle = MarkerStyle.none;
+            MarkerStyle = MarkerStyle.None;
             MarkerSize = 1;
         }
 

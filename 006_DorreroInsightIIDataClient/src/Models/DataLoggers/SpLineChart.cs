@@ -35,7 +35,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
         /// </summary>
         internal SpLineChart()
         {
-            MarkerStyle = MarkerStyle.none;
+            MarkerStyle = MarkerStyle.None;
             LineWidth = 1;
             MarkerSize = 1;
         }
@@ -44,8 +44,8 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
         /// </summary>
         public ChartType Type
         {
-            // This class reports ChartType.StepLine; that is the value chart consumers receive.
-            get { return ChartType.StepLine; }
+            // This class reports ChartType.SpLine; that is the value chart consumers receive.
+            get { return ChartType.SpLine; }
         }
 
        

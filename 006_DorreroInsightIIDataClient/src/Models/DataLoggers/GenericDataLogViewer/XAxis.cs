@@ -67,7 +67,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.GenericDataLogViewer
         /// </summary>
         public AxisDataProviderType DataProviderType
         {
-            get { return AxisDataProviderType.Parameter; }
+            get { return AxisDataProviderType.FieldBased; }
         }
     }
 

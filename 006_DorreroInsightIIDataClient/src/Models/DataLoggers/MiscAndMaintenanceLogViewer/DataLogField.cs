@@ -200,7 +200,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
         {
             switch (FieldDataType)
             {
-                case DataTypeDefinition.BOOL:
+                case DataTypeDefinition.Boolean:
                     {
                         IndexBooleanConstraint constraint = BaseDataTypeConstraint as IndexBooleanConstraint;
                         byte[] temp = new byte[1];
@@ -218,7 +218,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         Array.Clear(temp, 0, 1);
                     }
                     break;
-                case DataTypeDefinition.STR:
+                case DataTypeDefinition.String:
                     {
                         string result = (string)_objectValue;
                         // Pads with NUL up to Length, so "AB" with Length 4 becomes 41 42 00 00. A
@@ -230,7 +230,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         _rawDataValue = Encoding.ASCII.GetBytes(result);
                     }
                     break;
-                case DataTypeDefinition.HEX:
+                case DataTypeDefinition.HexString:
                     {
                         StringBuilder strBuilder = new StringBuilder((string)_objectValue);
                         // Dashes are removed, so "0A-1B" and "0A1B" encode the same. The padding
@@ -245,7 +245,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         _rawDataValue = HexEncoding.GetBytes(result, out bytesRead);
                     }
                     break;
-                case DataTypeDefinition.INT8:
+                case DataTypeDefinition.Byte:
                     {
                         // Convert.ToSByte throws OverflowException outside -128..127. On a
                         // little-endian machine the low byte of the short is the two's-complement
@@ -254,30 +254,30 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         _rawDataValue = bs.ToArray();
                     }
                     break;
-                case DataTypeDefinition.UINT8:
+                case DataTypeDefinition.UnSignedByte:
                     {
                         List<byte> bs = new List<byte> { Convert.ToByte(_objectValue) };
                         _rawDataValue = bs.ToArray();
                     }
                     break;
-                case DataTypeDefinition.INT16:
+                case DataTypeDefinition.Short:
                     {
                         // Multi-byte types go through CustomBitConverter on both the encode and
                         // decode sides, so the byte order round-trips.
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToInt16(_objectValue));
                     }
                     break;
-                case DataTypeDefinition.UINT16:
+                case DataTypeDefinition.UnSignedShort:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToUInt16(_objectValue));
                     }
                     break;
-                case DataTypeDefinition.INT32:
+                case DataTypeDefinition.Integer:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToInt32(_objectValue));
                     }
                     break;
-                case DataTypeDefinition.UINT32:
+                case DataTypeDefinition.UnSignedInteger:
                     {
                         _rawDataValue = CustomBitConverter.GetBytes(Convert.ToUInt32(_objectValue));
                     }
@@ -298,14 +298,14 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
         {
             switch (FieldDataType)
             {
-                case DataTypeDefinition.STR:
+                case DataTypeDefinition.String:
                     {
                         // Leading and trailing tab, NUL and space are stripped, so the NUL padding
                         // added by encoding does not appear in Value.
                         _objectValue = Encoding.ASCII.GetString(_rawDataValue).Trim(new char[]{'\t','\0',' '});
                     }
                     break;
-                case DataTypeDefinition.BOOL:
+                case DataTypeDefinition.Boolean:
                     {
                         IndexBooleanConstraint constraint = BaseDataTypeConstraint as IndexBooleanConstraint;
                         int byteIndex = Length - 1 - constraint.ByteIndex;
@@ -314,14 +314,14 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         _objectValue = Convert.ToInt32(bitVector[constraint.BitIndex]);
                     }
                     break;
-                case DataTypeDefinition.INT8:
+                case DataTypeDefinition.Byte:
                     {
                         //Cast bytes to SByte -128 to 127
                         _objectValue = (SByte)_rawDataValue[0];
 
                     }
                     break;
-                case DataTypeDefinition.UINT8:
+                case DataTypeDefinition.UnSignedByte:
                     {
                         //Cast bytes to byte 0 to 255
                         _objectValue = _rawDataValue[0];
@@ -329,27 +329,27 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                     }
                     break;
 
-                case DataTypeDefinition.INT16:
+                case DataTypeDefinition.Short:
                     {
                         _objectValue = CustomBitConverter.ToInt16(_rawDataValue, 0);
                     }
                     break;
-                case DataTypeDefinition.UINT16:
+                case DataTypeDefinition.UnSignedShort:
                     {
                         _objectValue = CustomBitConverter.ToUInt16(_rawDataValue, 0);
                     }
                     break;
-                case DataTypeDefinition.INT32:
+                case DataTypeDefinition.Integer:
                     {
                         _objectValue = CustomBitConverter.ToInt32(_rawDataValue, 0);
                     }
                     break;
-                case DataTypeDefinition.UINT32:
+                case DataTypeDefinition.UnSignedInteger:
                     {
                         _objectValue = CustomBitConverter.ToUInt32(_rawDataValue, 0);
                     }
                     break;
-                case DataTypeDefinition.HEX:
+                case DataTypeDefinition.HexString:
                     {
                        _objectValue = HexEncoding.ToHexFormatString(_rawDataValue);
                     }

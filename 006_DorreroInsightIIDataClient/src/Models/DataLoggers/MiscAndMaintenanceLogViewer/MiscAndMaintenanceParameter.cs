@@ -52,7 +52,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
         internal MiscAndMaintenanceParameter(DataLogField dataBlockRef, string displayName, LoginLevel viewLoginLevel,float? scalingFactor,int? noOfDecimalPlaces)
         {
             DataBlockRef = dataBlockRef;
-            EditorType = ParamEditorType.ParamEditorTypeLabelReadOnlyData;
+            EditorType = ParamEditorType.StaticText;
             ScalingFactor = scalingFactor;
             NumberOfDecimalPlaces = noOfDecimalPlaces;
             DisplayName = displayName;
@@ -161,8 +161,8 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
         private object DoScalingOperationsIfNeeded(object value)
         {
             // STR and BOOL fields are never scaled, whatever ScalingFactor holds.
-            if (DataBlockRef.FieldDataType == DataTypeDefinition.STR ||
-                DataBlockRef.FieldDataType == DataTypeDefinition.BOOL)
+            if (DataBlockRef.FieldDataType == DataTypeDefinition.String ||
+                DataBlockRef.FieldDataType == DataTypeDefinition.Boolean)
             {
                 return value;
             }
