@@ -13,7 +13,7 @@ namespace Dorrero.InsightII.Tests
     public class SchemaTests : IDisposable
     {
         private static readonly string SampleData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleData");
-        private static readonly string SampleIcf = Path.Combine(SampleData, "DA_101.icf");
+        private static readonly string SampleIcf = Path.Combine(SampleData, "DAM_101.icf");
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "SchemaTests" + Guid.NewGuid().ToString("N"));
 
         public SchemaTests()
@@ -36,7 +36,7 @@ namespace Dorrero.InsightII.Tests
         [Fact]
         public void SampleDefinitionReadsWithTheMembersTheParserUses()
         {
-            Actuator actuator = ADFDataProvider.GetADFData(Path.Combine(SampleData, "DA_101.adf"));
+            Actuator actuator = ADFDataProvider.GetADFData(Path.Combine(SampleData, "DAM_101.adf"));
 
             Assert.Equal(33, actuator.DeviceInfo.DeviceTypeDesc.DeviceTypeCode);
             Assert.Equal(101u, actuator.DeviceInfo.DeviceTypeDesc.SwVersion);
@@ -107,7 +107,7 @@ namespace Dorrero.InsightII.Tests
         [InlineData("</Actuator>", "")]
         public void BrokenDefinitionIsRefusedWithTheReasonInside(string good, string broken)
         {
-            string path = WriteFile("broken.adf", File.ReadAllText(Path.Combine(SampleData, "DA_101.adf")).Replace(good, broken));
+            string path = WriteFile("broken.adf", File.ReadAllText(Path.Combine(SampleData, "DAM_101.adf")).Replace(good, broken));
 
             // The program lists such a file as an InvalidAdfNotification made of the file name
             // and the inner exception's message.
@@ -127,7 +127,7 @@ namespace Dorrero.InsightII.Tests
             ActuatorConfigurationData data = ACFDataProvider.GetConfigurationData(SampleIcf);
             Assert.Equal(2, data.Items.Length);
             ActuatorConfigurationDataFile file = (ActuatorConfigurationDataFile)data.Items[0];
-            Assert.Equal(new byte[] { 0x01, 0x01 }, file.CalibrationFileID);
+            Assert.Equal(new byte[] { 0x01, 0x02 }, file.CalibrationFileID);
             ActuatorConfigurationDataFileObject limits = (ActuatorConfigurationDataFileObject)file.Items[1];
             Assert.Equal(new byte[] { 0x03, 0xE8 }, limits.Indices.Items[3].Value);
             Assert.Equal(ItemsChoiceType.Index, limits.Indices.ItemsElementName[3]);
@@ -182,7 +182,7 @@ namespace Dorrero.InsightII.Tests
                     } }
                 } }
             };
-            string path = Path.Combine(_folder, "DA_101_{638506661890000000}.dlf");
+            string path = Path.Combine(_folder, "DAM_101_{638506661890000000}.dlf");
             DLFDataProvider.SaveDataLoggerData(path, loggers);
 
             AssetDataLoggersDataLogger read = DLFDataProvider.GetDataLoggerData(path).DataLogger.Single();
