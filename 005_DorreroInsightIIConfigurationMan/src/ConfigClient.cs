@@ -530,10 +530,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                 _dataLoggerCollection.DataLogger = dataLoggers.ToArray();
 
                 DLFDataProvider.SaveDataLoggerData(
-                    string.Format("{0}\\{1}_{{{2}}}.dlf",
-                    System.IO.Path.GetDirectoryName(acfFilename),
+                    System.IO.Path.Combine(System.IO.Path.GetDirectoryName(acfFilename),
+                    string.Format("{0}_{{{1}}}.dlf",
                     System.IO.Path.GetFileNameWithoutExtension(acfFilename),
-                    System.DateTime.Now.Ticks),
+                    System.DateTime.Now.Ticks)),
                  _dataLoggerCollection);
             }
         }

@@ -45,7 +45,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 throw new ADFStoreNotFoundException(string.Format(AppResources.ADF_STORE_NOT_FOUND, mdfDirectoryPath));
             }
 
-            string definedMissionFilePath = string.Format("{0}\\{1}", mdfDirectoryPath, "Missions.emsf");
+            string definedMissionFilePath = Path.Combine(mdfDirectoryPath, "Missions.emsf");
             if (!File.Exists(definedMissionFilePath))
             {
                 throw new MissionDescriptionFileNotFoundException(CommonAppResources.DEFINED_MISSION_FILE_NOT_FOUND);

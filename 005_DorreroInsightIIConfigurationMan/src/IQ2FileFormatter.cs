@@ -157,7 +157,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                     // The configuration file sits beside the data log with the same base name,
                     // e.g. "C:\Logs\V12.dat" gives "C:\Logs\V12.ucf".
                     configurationFilePath = Path.GetDirectoryName(filePath) +
-                                            "\\" +
+                                            Path.DirectorySeparatorChar +
                                             Path.GetFileNameWithoutExtension(filePath) +
                                             ".ucf"; // The configuration file ends in .ucf
                 }

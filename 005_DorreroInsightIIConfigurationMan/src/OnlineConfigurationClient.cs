@@ -1012,10 +1012,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                     assetDataLoggers.DataLogger = dataLoggerNodes.ToArray();
 
                     DLFDataProvider.SaveDataLoggerData(
-                        string.Format("{0}\\{1}_{{{2}}}.dlf",
-                        Path.GetDirectoryName(acfFileName),
+                        Path.Combine(Path.GetDirectoryName(acfFileName),
+                        string.Format("{0}_{{{1}}}.dlf",
                         Path.GetFileNameWithoutExtension(acfFileName),
-                        DateTime.Now.Ticks),
+                        DateTime.Now.Ticks)),
                         assetDataLoggers);
                 }
             }
@@ -1333,10 +1333,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                     assetDataLoggers.DataLogger = dataLoggerNodes.ToArray();
 
                     DLFDataProvider.SaveDataLoggerData(
-                        string.Format("{0}\\{1}_{{{2}}}.dlf",
-                        Path.GetDirectoryName(acfFileName),
+                        Path.Combine(Path.GetDirectoryName(acfFileName),
+                        string.Format("{0}_{{{1}}}.dlf",
                         Path.GetFileNameWithoutExtension(acfFileName),
-                        DateTime.Now.Ticks),
+                        DateTime.Now.Ticks)),
                         assetDataLoggers);
                 }
             }

@@ -3042,7 +3042,7 @@ namespace Dorrero.InsightII.DataClient.Models
         }
 
 
-        public static string GetCultureSpecificInfo1(CultureNeutralString cultNeutralStringEntry, System.Globalization.CultureInfo cultureInfo)
+        public static string GetCultureSpecificInfo1(this CultureNeutralString cultNeutralStringEntry, System.Globalization.CultureInfo cultureInfo)
         {
             return Dorrero.InsightII.ActuatorResources.CulturSpecificUtility.GetResource(cultNeutralStringEntry.Key, cultureInfo);
         }
