@@ -20,6 +20,7 @@ using Dorrero.InsightII.DataClient.ConfigurationBlocks;
 using System.Threading;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.Interfaces.Enums;
+using Dorrero.InsightII.Schema.ADFSchema;
 
 namespace Dorrero.InsightII.PresentationLayer.UIController
 {
