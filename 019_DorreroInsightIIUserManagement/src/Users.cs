@@ -190,10 +190,11 @@ namespace Dorrero.InsightII.UserManagement
 		public bool Update(User user,string newName,string description,string oldPwd,string newPwd)
 		{
 			IUserInfo userInfo=_thisUsers[user.ID];
-			if(user.ValidatePassword(oldPwd))
+			if(!user.ValidatePassword(oldPwd))
 			{
-			userInfo = _thisProvider.UpdateUser(userInfo, newName, description, userInfo.HashPassword,CreateSaltedPasswordHash(newPwd));
+				return false;
 			}
+			userInfo = _thisProvider.UpdateUser(userInfo, newName, description, userInfo.HashPassword,CreateSaltedPasswordHash(newPwd));
 			if(userInfo!=null)
 			{
 				_thisUsers[user.ID]=userInfo;

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Dorrero.InsightII.Interfaces;
+using Dorrero.InsightII.PresentationLayer.InsightIIApp;
+using Dorrero.InsightII.PresentationLayer.UIController;
+using Dorrero.InsightII.UserManagement;
+using Dorrero.InsightII.Utilities;
+using Xunit;
+
+namespace Dorrero.InsightII.Tests
+{
+    /// <summary>
+    /// The program's dialogs that hold logic of their own, shown modally as MainForm shows them and
+    /// filled in and confirmed once they are up.
+    /// </summary>
+    public class DialogTests
+    {
+        /// <summary>
+        /// Shows <paramref name="form"/> modally, sets the named text boxes once it is shown and
+        /// presses its OK button; returns the result the caller sees.
+        /// </summary>
+        private static DialogResult Confirm(Form form, params string[] namesAndTexts)
+        {
+            // A message box the dialog opens would block the test: the guard closes it and the dialog.
+            Timer guard = new Timer { Interval = 10000 };
+            guard.Tick += (sender, e) =>
+            {
+                guard.Stop();
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(open => open != form).ToList())
+                {
+                    open.Close();
+                }
+                form.Close();
+            };
+            guard.Start();
+            form.Shown += (sender, e) =>
+            {
+                for (int i = 0; i < namesAndTexts.Length; i += 2)
+                {
+                    form.Controls.Find(namesAndTexts[i], true)[0].Text = namesAndTexts[i + 1];
+                }
+                form.AcceptButton.PerformClick();
+            };
+            using (form)
+            using (guard)
+            {
+                return form.ShowDialog();
+            }
+        }
+
+        [Fact]
+        public void ApplicationPasswordChangeIsRefusedOnAWrongOldPasswordOrAMismatchedConfirmation()
+        {
+            LoginLevel loggedIn = GlobalConstants.CURRENT_USER_LOGIN_LEVEL;
+            GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.User;
+            try
+            {
+                Assert.Equal(DialogResult.Abort, Confirm(new ChangeApplicationPasswordForm(),
+                    "txtOldPassword", "viewer123", "txtNewPassword", "changed1", "txtConfirmPassword", "changed1"));
+                Assert.Equal(DialogResult.Abort, Confirm(new ChangeApplicationPasswordForm(),
+                    "txtOldPassword", "user123", "txtNewPassword", "changed1", "txtConfirmPassword", "changed2"));
+
+                UserManagementService.Instance.Initialize();
+                Assert.True(UserManagementService.Instance.Authenticate("User", "user123"));
+                Assert.False(UserManagementService.Instance.Authenticate("User", "changed1"));
+            }
+            finally
+            {
+                GlobalConstants.CURRENT_USER_LOGIN_LEVEL = loggedIn;
+            }
+        }
+
+        [Fact]
+        public void InstallingTheAdfPackageReplacesTheStoreAndItsDefinitionIsListed()
+        {
+            // ADFStore.zip is the install package the build lays beside the tests (024's ADFStore.targets).
+            string package = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ADFStore.zip");
+            Directory.CreateDirectory(GlobalConstants.ADF_STORE_PATH);
+            string stale = Path.Combine(GlobalConstants.ADF_STORE_PATH, "Stale.eadf");
+            File.WriteAllText(stale, "left from an earlier install");
+
+            try
+            {
+                Assert.Equal(DialogResult.OK, Confirm(new InstallADF_Form(), "txtPackage", package));
+
+                Assert.False(File.Exists(stale));
+                Assert.True(File.Exists(Path.Combine(GlobalConstants.ADF_STORE_PATH, "DA_101.eadf")));
+                Assert.Contains("DA", UIControllerSingleton.Instance.GetAvailableActuatorTypes().Select(adf => adf.ActuatorType));
+            }
+            finally
+            {
+                File.Delete(stale);
+            }
+        }
+    }
+}
