@@ -86,8 +86,8 @@ namespace Dorrero.InsightII.Tests
                 Assert.Equal(DialogResult.OK, Confirm(new InstallADF_Form(), "txtPackage", package));
 
                 Assert.False(File.Exists(stale));
-                Assert.True(File.Exists(Path.Combine(GlobalConstants.ADF_STORE_PATH, "DA_101.eadf")));
-                Assert.Contains("DA", UIControllerSingleton.Instance.GetAvailableActuatorTypes().Select(adf => adf.ActuatorType));
+                Assert.True(File.Exists(Path.Combine(GlobalConstants.ADF_STORE_PATH, "DAM_101.eadf")));
+                Assert.Contains("DAM", UIControllerSingleton.Instance.GetAvailableActuatorTypes().Select(adf => adf.ActuatorType));
             }
             finally
             {
