@@ -1,0 +1,91 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using Dorrero.DeviceStandIn;
+using Dorrero.InsightII.CommunicationManager;
+using Dorrero.InsightII.CommunicationManager.Bluetooth;
+using Dorrero.InsightII.CommunicationManager.Commands;
+using Dorrero.InsightII.ConfigurationManager;
+using Dorrero.InsightII.DataClient;
+using Dorrero.InsightII.DataClient.ConfigurationBlocks;
+using Dorrero.InsightII.DataClient.Models;
+using Dorrero.InsightII.DataClient.ParamDefinition;
+using Dorrero.InsightII.Interfaces;
+using Xunit;
+
+namespace Dorrero.InsightII.Tests
+{
+    /// <summary>
+    /// Models of the sample actuator read from and written to the device stand-in through
+    /// DataClientSingleton, connected as the program connects (Bluetooth stand-in).
+    /// </summary>
+    [Collection("Device stand-in")]
+    public class DataClientTests : IDisposable
+    {
+        private static readonly string Folder = Path.GetDirectoryName(new Uri(typeof(DataClientTests).Assembly.CodeBase).LocalPath);
+
+        private readonly Device _device;
+        private readonly BluetoothCommunicationClient _client;
+
+        public DataClientTests()
+        {
+            ReadOnlyCollection<InvalidAdfNotification> invalid;
+            DataClientSingleton.Instance.GetADFList(out invalid);
+            _device = Device.Load(Path.Combine(Folder, "actuator.dev")).Start(0);
+            BluetoothFactory.Devices = _device.Name + "@" + _device.Port;
+            _client = (BluetoothCommunicationClient)CommunicationManagerSingleton.Instance.CommunicationClient;
+            _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == _device.Name).DeviceAddress, BluetoothService.SerialPort);
+        }
+
+        public void Dispose()
+        {
+            _client.Close();
+            _device.Dispose();
+        }
+
+        internal static ConfigurationNode Node(ConfigurationModel model, string parameterID, out Parameter parameter)
+        {
+            ConfigurationLevel1Node root = model.GetUIModel().GetConfigurationNode();
+            var nodes = new[] { root.ConfigNode }.Concat(root.ConfigLevel2NodeCollection.SelectMany(n2 => new[] { n2.ConfigNode }
+                .Concat(n2.ConfigLevel3NodeCollection.SelectMany(n3 => new[] { n3.ConfigNode }.Concat(n3.ConfigLevel4NodeCollection.Select(n4 => n4.ConfigNode))))));
+            foreach (ConfigurationNode node in nodes.Where(n => n != null && n.IsConfigurationPresent))
+            {
+                foreach (ParameterGroup group in node.ParameterGroupsView)
+                {
+                    parameter = group.FirstOrDefault(p => p.ParameterID == parameterID);
+                    if (parameter != null)
+                        return node;
+                }
+            }
+            throw new InvalidOperationException(parameterID);
+        }
+
+        private byte[] DeviceIndex(ushort objectID, byte index)
+        {
+            ReadIndex read = new ReadIndex(new byte[] { (byte)(objectID >> 8), (byte)objectID }, index, 0);
+            Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(read));
+            return read.IndexData;
+        }
+
+        [Fact]
+        public void OnlineConfigurationIsReadEditedAndSentBack()
+        {
+            Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(new WriteIndex(new byte[] { 0x01, 0x20 }, 0x02, 1, new byte[] { 0x55 })));
+            ConfigurationModel model = DataClientSingleton.Instance.GetOnlineConfigModel();
+            Assert.Equal(ModelCreationMode.Online, model.CreationMode);
+            Parameter openTorque;
+            ConfigurationNode node = Node(model, "P_OPEN_TORQUE", out openTorque);
+            Assert.Equal((byte)0x55, openTorque.IndexReference.Value);
+
+            openTorque.Value = 90;
+            DataClientSingleton.Instance.UpdateConfigModel(model, node);
+            Assert.Equal(new byte[] { 90 }, DeviceIndex(0x0120, 0x02));
+
+            _client.ExecuteCommand(new WriteIndex(new byte[] { 0x01, 0x30 }, 0x04, 1, new byte[] { 0x63 }));
+            DataClientSingleton.Instance.SendOnlineConfigModel(model);
+            Assert.Equal(new byte[] { 0x0A }, DeviceIndex(0x0130, 0x04));
+            Assert.Equal(new byte[] { 90 }, DeviceIndex(0x0120, 0x02));
+        }
+    }
+}
