@@ -3,34 +3,113 @@ using System.Collections.ObjectModel;
 using System.IO;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
+using Dorrero.InsightII.DataClient.ConfigurationBlocks;
+using Dorrero.InsightII.DataClient.Exceptions;
 using Dorrero.InsightII.DataClient.Models;
+using Dorrero.InsightII.DataClient.ParamDefinition;
 using Dorrero.InsightII.Interfaces;
+using Dorrero.InsightII.Utilities;
 using Xunit;
 
 namespace Dorrero.InsightII.Tests
 {
     /// <summary>
-    /// Configuration models from the sample definition (ADF store laid by the build) through
-    /// DataClientSingleton, as the program calls it.
+    /// Configuration models of the sample configuration (definitions from the ADF store the build
+    /// lays) through DataClientSingleton, as the program calls it; each test works on a copy.
     /// </summary>
     [Collection("Device stand-in")]
-    public class ConfigurationTests
+    public class ConfigurationTests : IDisposable
     {
         private static readonly string SampleData = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ConfigurationTests).Assembly.CodeBase).LocalPath), "SampleData");
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "configuration-" + Guid.NewGuid().ToString("N"));
+        private readonly string _icf;
 
         public ConfigurationTests()
         {
             ReadOnlyCollection<InvalidAdfNotification> invalid;
             DataClientSingleton.Instance.GetADFList(out invalid);
+            Directory.CreateDirectory(_folder);
+            _icf = Path.Combine(_folder, "sample.icf");
+            File.Copy(Path.Combine(SampleData, "DAM_101.icf"), _icf);
+        }
+
+        public void Dispose()
+        {
+            GlobalConstants.CURRENT_APPLICATION_UNIT_SYSTEM = UnitSystem.Metric;
+            Directory.Delete(_folder, true);
+        }
+
+        private static Parameter Find(ConfigurationModel model, string parameterID)
+        {
+            Parameter parameter;
+            DataClientTests.Node(model, parameterID, out parameter);
+            return parameter;
         }
 
         [Fact]
         public void SampleConfigurationOpensWithItsValues()
         {
-            ConfigurationModel model = DataClientSingleton.Instance.GetOfflineConfigModel(Path.Combine(SampleData, "DAM_101.icf"));
+            ConfigurationModel model = DataClientSingleton.Instance.GetOfflineConfigModel(_icf);
 
             Assert.Equal(ModelCreationMode.Offline, model.CreationMode);
-            Assert.Equal((byte)80, model.GetDataModel().GetIndex("OPEN_TORQUE").Value);
+            Assert.Equal((byte)80, Find(model, "P_OPEN_TORQUE").Value);
+            Assert.Equal("VALVE-101", Find(model, "P_VALVE_TAG").Value);
+        }
+
+        [Fact]
+        public void SavedConfigurationOpensWithTheEdit()
+        {
+            ConfigurationModel model = DataClientSingleton.Instance.GetOfflineConfigModel(_icf);
+            Parameter closeTorque;
+            ConfigurationNode node = DataClientTests.Node(model, "P_CLOSE_TORQUE", out closeTorque);
+            closeTorque.Value = 75;
+            DataClientSingleton.Instance.UpdateConfigModel(model, node);
+
+            string saved = Path.Combine(_folder, "saved.icf");
+            DataClientSingleton.Instance.SaveConfigModel(saved, model);
+
+            Assert.Equal((byte)75, Find(DataClientSingleton.Instance.GetOfflineConfigModel(saved), "P_CLOSE_TORQUE").Value);
+        }
+
+        [Fact]
+        public void UnitSystemToggleConvertsMetricParameters()
+        {
+            ConfigurationModel model = DataClientSingleton.Instance.GetOfflineConfigModel(_icf);
+            Parameter pressure = Find(model, "P_SUPPLY_PRESSURE");
+            Parameter temperature = Find(model, "P_MOTOR_TEMP_LIMIT");
+            Parameter torque = Find(model, "P_OPEN_TORQUE");
+
+            GlobalConstants.CURRENT_APPLICATION_UNIT_SYSTEM = UnitSystem.Imperial;
+            model.ToggleDisplayValueForUnitSystem();
+            Assert.Equal(145.04, Convert.ToDouble(pressure.Value), 1);
+            Assert.Equal(194.0, Convert.ToDouble(temperature.Value), 1);
+            Assert.Equal(80.0, Convert.ToDouble(torque.Value));
+
+            GlobalConstants.CURRENT_APPLICATION_UNIT_SYSTEM = UnitSystem.Metric;
+            model.ToggleDisplayValueForUnitSystem();
+            Assert.Equal(10.0, Convert.ToDouble(pressure.Value), 1);
+            Assert.Equal(90.0, Convert.ToDouble(temperature.Value), 1);
+        }
+
+        [Fact]
+        public void ValueOutsideItsConstraintIsRefused()
+        {
+            ConfigurationModel model = DataClientSingleton.Instance.GetOfflineConfigModel(_icf);
+            Parameter openTorque = Find(model, "P_OPEN_TORQUE");
+
+            Assert.Throws<ConstraintFailedException>(() => openTorque.Constraint.Validate(120));
+            openTorque.Value = 120;
+            Assert.Equal((byte)80, openTorque.Value);
+            Assert.False(openTorque.IsDirty);
+        }
+
+        [Fact]
+        public void ConfigurationOfAnUndefinedDeviceTypeIsReported()
+        {
+            File.WriteAllText(_icf, File.ReadAllText(_icf).Replace("<DeviceTypeCode>33<", "<DeviceTypeCode>99<"));
+
+            UnknownActuatorTypeException e = Assert.Throws<UnknownActuatorTypeException>(() => DataClientSingleton.Instance.GetOfflineConfigModel(_icf));
+            Assert.Equal("99", e.ActuatorType);
         }
     }
 }

@@ -10,6 +10,8 @@ using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.DataClient.ConfigurationBlocks;
 using Dorrero.InsightII.DataClient.Models;
+using Dorrero.InsightII.DataClient.Models.DataLoggers;
+using Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogViewer;
 using Dorrero.InsightII.DataClient.ParamDefinition;
 using Dorrero.InsightII.Interfaces;
 using Xunit;
@@ -86,6 +88,54 @@ namespace Dorrero.InsightII.Tests
             DataClientSingleton.Instance.SendOnlineConfigModel(model);
             Assert.Equal(new byte[] { 0x0A }, DeviceIndex(0x0130, 0x04));
             Assert.Equal(new byte[] { 90 }, DeviceIndex(0x0120, 0x02));
+        }
+
+        [Fact]
+        public void DataLogsAreDownloadedParsedAndKeptBesideTheSavedConfiguration()
+        {
+            ConfigurationModel online = DataClientSingleton.Instance.GetOnlineConfigModel();
+            CheckDataLogs(online);
+
+            string folder = Path.Combine(Path.GetTempPath(), "dataclient-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                DataClientSingleton.Instance.SaveConfigModel(Path.Combine(folder, "saved.icf"), online);
+                Assert.Single(Directory.GetFiles(folder, "saved_{*}.dlf"));
+
+                _device.Silent = true;
+                CheckDataLogs(DataClientSingleton.Instance.GetOfflineConfigModel(Path.Combine(folder, "saved.icf")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static void CheckDataLogs(ConfigurationModel model)
+        {
+            var events = (EventDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "DL_EVENT_LOG");
+            Assert.Equal(DataLoggerType.Event, events.DataLogEntry.LogType);
+            Assert.Equal(new byte[] { 10, 100, 90, 0, 0, 0 }, events.FieldDataProvider.GetFieldData(1, 8).Select(r => r[0]));
+
+            var settings = (SettingsDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "DL_SETTINGS_LOG");
+            Assert.Equal(DataLoggerType.Settings, settings.DataLogEntry.LogType);
+            Assert.Equal(new byte[] { 0x50, 0x46, 0x01 }, settings.FieldDataProvider.GetFieldData(2, 31).Select(r => r[0]));
+
+            var generic = (GenericDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "DL_TORQUE_PROFILE");
+            Assert.Equal(DataLoggerType.Generic, generic.DataLogEntry.LogType);
+            Assert.NotNull(generic.ViewModel.GraphInstance2);
+            Assert.Equal(101, generic.FieldDataProvider.GetFieldData(3, 21).Count);
+
+            var misc = (MiscAndMaintenanceDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "DL_MAINTENANCE_LOG");
+            Assert.Equal(DataLoggerType.MiscData, misc.DataLogEntry.LogType);
+            DataLogField starts = misc.GetDataLogRef("TOTAL_STARTS");
+            starts.SetValue(misc.FieldDataProvider.GetFieldData(6, 50)[0]);
+            Assert.Equal(1234L, Convert.ToInt64(starts.Value));
+
+            var bluetooth = model.GetDataLogBaseModel("DLS_BLUETOOTH", "DL_BLUETOOTH_LOG");
+            Assert.Equal(DataLoggerType.Bluetooth, bluetooth.DataLogEntry.LogType);
+            Assert.Equal(new byte[] { 0, 0, 1, 0x2C }, bluetooth.FieldDataProvider.GetFieldData(4, 37)[0]);
         }
     }
 }
