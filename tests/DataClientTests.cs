@@ -112,6 +112,34 @@ namespace Dorrero.InsightII.Tests
             }
         }
 
+        [Fact]
+        public void BstStoredConfigurationsAndMissionsAreListed()
+        {
+            _client.Close();
+            using (Device bst = Device.Load(Path.Combine(Folder, "bst.dev")).Start(0))
+            {
+                BluetoothFactory.Devices = bst.Name + "@" + bst.Port;
+                _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == bst.Name).DeviceAddress, BluetoothService.SerialPort);
+                ConfigurationManagerSingleton.Instance.PopulateDefinedMissions();
+
+                BSTFileInfo stored = Assert.Single(Assert.Single(DataClientSingleton.Instance.GetBSTConfigurationList()).FileInfoList);
+                Assert.Equal("DAM", stored.DeviceType);
+                Assert.Equal("DA0001234", stored.DeviceSerialNumber);
+                ConfigurationModel model = DataClientSingleton.Instance.GetBSTConfigModel(stored);
+                Assert.Equal(ModelCreationMode.BST, model.CreationMode);
+                Parameter openTorque;
+                Node(model, "P_OPEN_TORQUE", out openTorque);
+                Assert.Equal((byte)0x55, openTorque.Value);
+
+                ReadOnlyCollection<MissionOperation> missions = ConfigurationManagerSingleton.Instance.GetBSTMissionOperationList();
+                Assert.Equal(new ushort[] { 1, 6 }, missions.Select(m => m.OperationID));
+                Assert.All(missions, m => Assert.Equal(BSTFileType.NONE, m.FileType));
+                Assert.Equal(3, missions[1].Commands.Count);
+                Assert.Equal(MissionExecutionPermission.MODIFY, missions[1].Permission);
+                _client.Close();
+            }
+        }
+
         private static void CheckDataLogs(ConfigurationModel model)
         {
             var events = (EventDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "DL_EVENT_LOG");
