@@ -14,6 +14,7 @@ using Dorrero.InsightII.DataClient.Models.DataLoggers;
 using Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogViewer;
 using Dorrero.InsightII.DataClient.ParamDefinition;
 using Dorrero.InsightII.Interfaces;
+using Dorrero.InsightII.Utilities;
 using Xunit;
 
 namespace Dorrero.InsightII.Tests
@@ -79,6 +80,7 @@ namespace Dorrero.InsightII.Tests
             Parameter openTorque;
             ConfigurationNode node = Node(model, "P_OPEN_TORQUE", out openTorque);
             Assert.Equal((byte)0x55, openTorque.IndexReference.Value);
+            Assert.Equal(new ushort[] { 0x07FC, 0x0900 }, model.ConfigurationClient.GetAvaliableAssetIDs(model.ADFInfo));
 
             openTorque.Value = 90;
             DataClientSingleton.Instance.UpdateConfigModel(model, node);
@@ -110,6 +112,17 @@ namespace Dorrero.InsightII.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void DataLogModuleReachingPastTheFileIsRefused()
+        {
+            byte[] file = { 0x00, 0x01, 0, 0, 0, 0, 0, 0, 0x01, 0x00, 0x00, 0x00 };
+            Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(new WriteFile(new byte[] { 0x01, 0x80 }, GlobalConstants.REQUESTER_ID, file.Length, file)));
+            ConfigurationModel model = DataClientSingleton.Instance.GetOnlineConfigModel();
+
+            Exception e = Assert.ThrowsAny<Exception>(() => model.GetDataLogBaseModel("DLS_MAIN", "DL_EVENT_LOG"));
+            Assert.IsType<InvalidDataException>(e.InnerException);
         }
 
         [Fact]
