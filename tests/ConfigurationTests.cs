@@ -1,6 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.DataClient.ConfigurationBlocks;
@@ -110,6 +113,35 @@ namespace Dorrero.InsightII.Tests
 
             UnknownActuatorTypeException e = Assert.Throws<UnknownActuatorTypeException>(() => DataClientSingleton.Instance.GetOfflineConfigModel(_icf));
             Assert.Equal("99", e.ActuatorType);
+        }
+        [Fact]
+        public void StoreListsTheSampleDefinitionAndReportsABrokenOne()
+        {
+            // As the build lays the store: the definition encrypted as CryptoGrapher.DecryptFile reads it.
+            byte[] plain = Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(SampleData, "DAM_101.adf")).Replace("</Actuator>", ""));
+            byte[] key = new UnicodeEncoding().GetBytes("XXXXXXXX");
+            string broken = Path.Combine(GlobalConstants.ADF_STORE_PATH, "Broken_1.eadf");
+            using (RijndaelManaged rijndael = new RijndaelManaged())
+            {
+                File.WriteAllBytes(broken, rijndael.CreateEncryptor(key, key).TransformFinalBlock(plain, 0, plain.Length));
+            }
+            try
+            {
+                // A store read afresh, as the program reads it at start.
+                ConfigurationManagerSingleton store = (ConfigurationManagerSingleton)Activator.CreateInstance(typeof(ConfigurationManagerSingleton), true);
+                ReadOnlyCollection<InvalidAdfNotification> invalid;
+                Assert.Single(store.GetADFsList(out invalid));
+                Assert.Equal(broken, invalid.Single().FileName);
+                Assert.False(string.IsNullOrEmpty(invalid.Single().Reason));
+            }
+            finally
+            {
+                File.Delete(broken);
+            }
+
+            ADFMetaData sample = DataClientSingleton.Instance.GetADFList(out _).Single();
+            Assert.Equal("DAM", sample.ActuatorType);
+            Assert.Equal(101, sample.SoftwareVersion);
         }
     }
 }
