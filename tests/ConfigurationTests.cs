@@ -114,6 +114,7 @@ namespace Dorrero.InsightII.Tests
             UnknownActuatorTypeException e = Assert.Throws<UnknownActuatorTypeException>(() => DataClientSingleton.Instance.GetOfflineConfigModel(_icf));
             Assert.Equal("99", e.ActuatorType);
         }
+
         [Fact]
         public void StoreListsTheSampleDefinitionAndReportsABrokenOne()
         {
