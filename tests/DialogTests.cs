@@ -1,10 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.PresentationLayer.InsightIIApp;
-using Dorrero.InsightII.PresentationLayer.UIController;
 using Dorrero.InsightII.UserManagement;
 using Dorrero.InsightII.Utilities;
 using Xunit;
@@ -13,8 +14,10 @@ namespace Dorrero.InsightII.Tests
 {
     /// <summary>
     /// The program's dialogs that hold logic of their own, shown modally as MainForm shows them and
-    /// filled in and confirmed once they are up.
+    /// filled in and confirmed once they are up. (In the collection of the other tests that use the
+    /// ADF store, as the install replaces it.)
     /// </summary>
+    [Collection("Device stand-in")]
     public class DialogTests
     {
         /// <summary>
@@ -85,9 +88,13 @@ namespace Dorrero.InsightII.Tests
             {
                 Assert.Equal(DialogResult.OK, Confirm(new InstallADF_Form(), "txtPackage", package));
 
-                Assert.False(File.Exists(stale));
+                // The store read afresh, as the program reads it at its next start: the package's
+                // definition alone, the stale file gone.
+                ConfigurationManagerSingleton store = (ConfigurationManagerSingleton)Activator.CreateInstance(typeof(ConfigurationManagerSingleton), true);
+                ReadOnlyCollection<InvalidAdfNotification> invalid;
+                Assert.Single(store.GetADFsList(out invalid));
+                Assert.Empty(invalid);
                 Assert.True(File.Exists(Path.Combine(GlobalConstants.ADF_STORE_PATH, "DAM_101.eadf")));
-                Assert.Contains("DAM", UIControllerSingleton.Instance.GetAvailableActuatorTypes().Select(adf => adf.ActuatorType));
             }
             finally
             {
