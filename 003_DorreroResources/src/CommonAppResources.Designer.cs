@@ -673,6 +673,12 @@ namespace Dorrero.Resources {
             }
         }
 
+        public static string DORREROENGINEER {
+            get {
+                return ResourceManager.GetString("DORREROENGINEER", resourceCulture);
+            }
+        }
+
         public static string ERROR {
             get {
                 return ResourceManager.GetString("ERROR", resourceCulture);
@@ -2038,6 +2044,168 @@ namespace Dorrero.Resources {
         public static string ZOOM_LIMIT_REACHED {
             get {
                 return ResourceManager.GetString("ZOOM_LIMIT_REACHED", resourceCulture);
+            }
+        }
+
+        public static string MENU_ALL_SET_EVENTS {
+            get {
+                return ResourceManager.GetString("MENU_ALL_SET_EVENTS", resourceCulture);
+            }
+        }
+
+        public static string MENU_CP_CHAT {
+            get {
+                return ResourceManager.GetString("MENU_CP_CHAT", resourceCulture);
+            }
+        }
+
+        public static string MENU_DELETE {
+            get {
+                return ResourceManager.GetString("MENU_DELETE", resourceCulture);
+            }
+        }
+
+        public static string MENU_DELETE_MISSION {
+            get {
+                return ResourceManager.GetString("MENU_DELETE_MISSION", resourceCulture);
+            }
+        }
+
+        public static string MENU_DEVICE {
+            get {
+                return ResourceManager.GetString("MENU_DEVICE", resourceCulture);
+            }
+        }
+
+        public static string MENU_DISCONNECT {
+            get {
+                return ResourceManager.GetString("MENU_DISCONNECT", resourceCulture);
+            }
+        }
+
+        public static string MENU_DISCOVER_DEVICES {
+            get {
+                return ResourceManager.GetString("MENU_DISCOVER_DEVICES", resourceCulture);
+            }
+        }
+
+        public static string MENU_EXIT {
+            get {
+                return ResourceManager.GetString("MENU_EXIT", resourceCulture);
+            }
+        }
+
+        public static string MENU_EXPORT {
+            get {
+                return ResourceManager.GetString("MENU_EXPORT", resourceCulture);
+            }
+        }
+
+        public static string MENU_FILE {
+            get {
+                return ResourceManager.GetString("MENU_FILE", resourceCulture);
+            }
+        }
+
+        public static string MENU_HELP {
+            get {
+                return ResourceManager.GetString("MENU_HELP", resourceCulture);
+            }
+        }
+
+        public static string MENU_NEW_CONFIGURATION {
+            get {
+                return ResourceManager.GetString("MENU_NEW_CONFIGURATION", resourceCulture);
+            }
+        }
+
+        public static string MENU_ONLY_CHANGED_EVENTS {
+            get {
+                return ResourceManager.GetString("MENU_ONLY_CHANGED_EVENTS", resourceCulture);
+            }
+        }
+
+        public static string MENU_OPEN_CONFIGURATION {
+            get {
+                return ResourceManager.GetString("MENU_OPEN_CONFIGURATION", resourceCulture);
+            }
+        }
+
+        public static string MENU_POINTS_AROUND_MID {
+            get {
+                return ResourceManager.GetString("MENU_POINTS_AROUND_MID", resourceCulture);
+            }
+        }
+
+        public static string MENU_PRINT {
+            get {
+                return ResourceManager.GetString("MENU_PRINT", resourceCulture);
+            }
+        }
+
+        public static string MENU_READ_CONFIGURATION {
+            get {
+                return ResourceManager.GetString("MENU_READ_CONFIGURATION", resourceCulture);
+            }
+        }
+
+        public static string MENU_RELOAD_DATA_LOGGERS {
+            get {
+                return ResourceManager.GetString("MENU_RELOAD_DATA_LOGGERS", resourceCulture);
+            }
+        }
+
+        public static string MENU_REMOVE_ALL {
+            get {
+                return ResourceManager.GetString("MENU_REMOVE_ALL", resourceCulture);
+            }
+        }
+
+        public static string MENU_REMOVE_FROM_LIST {
+            get {
+                return ResourceManager.GetString("MENU_REMOVE_FROM_LIST", resourceCulture);
+            }
+        }
+
+        public static string MENU_RETRIEVE_FILE {
+            get {
+                return ResourceManager.GetString("MENU_RETRIEVE_FILE", resourceCulture);
+            }
+        }
+
+        public static string MENU_SAVE {
+            get {
+                return ResourceManager.GetString("MENU_SAVE", resourceCulture);
+            }
+        }
+
+        public static string MENU_SAVE_AS {
+            get {
+                return ResourceManager.GetString("MENU_SAVE_AS", resourceCulture);
+            }
+        }
+
+        public static string MENU_SEND {
+            get {
+                return ResourceManager.GetString("MENU_SEND", resourceCulture);
+            }
+        }
+
+        public static string MENU_TIME_AROUND_MID {
+            get {
+                return ResourceManager.GetString("MENU_TIME_AROUND_MID", resourceCulture);
+            }
+        }
+
+        public static string MENU_TOOLS {
+            get {
+                return ResourceManager.GetString("MENU_TOOLS", resourceCulture);
+            }
+        }
+
+        public static string MENU_UPLOAD_LANGUAGE_FILE {
+            get {
+                return ResourceManager.GetString("MENU_UPLOAD_LANGUAGE_FILE", resourceCulture);
             }
         }
     }

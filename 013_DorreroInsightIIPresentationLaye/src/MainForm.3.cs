@@ -16,10 +16,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
     using ICSharpCode.SharpZipLib.Zip;
 
     using Dorrero.InsightII.CommunicationManager.Bluetooth;
-    using Dorrero.InsightII.DataLoggerClient;
     using Dorrero.InsightII.FirmwareManager;
     using Dorrero.InsightII.Interfaces;
-    using Dorrero.InsightII.PresentationLayer.UIBuilder;
+    using Dorrero.InsightII.UIBuilder;
     using Dorrero.InsightII.PresentationLayer.UIController;
     using Dorrero.InsightII.Resources;
     using Dorrero.InsightII.Utilities;

@@ -582,6 +582,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             appLoginForm.AutoLogin = false;
             if (appLoginForm.ShowDialog() == DialogResult.OK)
             {
+                CurrentLoginLevel = InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL;
                 EnableDisableMenu(InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL);
                 // ModeOne views keep their current login level.
                 if (UIController.UIControllerSingleton.Instance.CurrentView != null && UIController.UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode != InsightII.Interfaces.ModelCreationMode.ModeOne)

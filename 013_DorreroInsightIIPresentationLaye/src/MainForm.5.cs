@@ -10,23 +10,18 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
 
-using Dorrero.Connectivity;
 using Dorrero.InsightII.BaseDataLogControls;
 using Dorrero.InsightII.CommunicationManager;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
-using Dorrero.InsightII.Framework;
 using Dorrero.InsightII.FirmwareManager;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.PresentationLayer.UIController;
-using Dorrero.InsightII.PresentationLayer.UIController.Common;
 using Dorrero.InsightII.Resources;
 using Dorrero.InsightII.Utilities;
 using Dorrero.Resources;
 
-using BasicSchema;
 
-using InsightIIDataTypes;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {

@@ -9,7 +9,7 @@ using DevExpress.XtraPrinting;
 using Dorrero.InsightII.Resources;
 using Dorrero.Resources;
 
-using Dorrero.InsightII.ACFSchema;
+using Dorrero.InsightII.Schema.ACFSchema;
 using Dorrero.InsightII.BaseDataLogControls;
 using Dorrero.InsightII.CommunicationManager;
 using Dorrero.InsightII.CommunicationManager.Bluetooth;
@@ -24,6 +24,7 @@ using Dorrero.InsightII.SubscriptionManager;
 using Dorrero.InsightII.UIBuilder;
 using Dorrero.InsightII.UserManagement;
 using Dorrero.InsightII.Utilities;
+using ResourceUtility = Dorrero.Resources.ResourceUtility;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {
@@ -235,7 +236,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // firmware nodes, BST config files, and mission nodes. Mission nodes are accepted
                 // only when the login level is not USER.
                 if ((destNode.Tag is ConfigNodeIdentifier &&
-                    (destNode.Tag as ConfigNodeIdentifier).RootConfigNodeType == RootConfigNodeType.OFFLINE &&
+                    (destNode.Tag as ConfigNodeIdentifier).RootConfigNodeType == ConfigurationType.Offline &&
                     (destNode.Level - _offlineActuatorHeadNode.Level - 2) == 0) ||
                     destNode.Tag is FirmwareNodeIdentifier ||
                     destNode.Tag is BSTConfigFileIdentifier || 
@@ -281,7 +282,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         // _offlineActuatorHeadNode are uploadable. For example, with the head at
                         // level 1, only nodes at level 3 qualify.
                         if (draggedNode.Tag is ConfigNodeIdentifier &&
-                            (draggedNode.Tag as ConfigNodeIdentifier).RootConfigNodeType == RootConfigNodeType.OFFLINE &&
+                            (draggedNode.Tag as ConfigNodeIdentifier).RootConfigNodeType == ConfigurationType.Offline &&
                             (draggedNode.Level - _offlineActuatorHeadNode.Level - 2) == 0)
                         {
                             if (destNode.Tag is OnlineActuatorConfigNodeIdentifier)

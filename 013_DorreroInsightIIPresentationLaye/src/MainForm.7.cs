@@ -3,23 +3,20 @@ using System.Windows.Forms;
 using System.IO;
 using DevExpress.XtraEditors;
 using System.Collections.Generic;
-using Dorrero.InsightII.PresentationLayer.UIController.UIControls;
 using Dorrero.InsightII.UIBuilder;
 using Dorrero.InsightII.DataClient.Models;
 using Dorrero.InsightII.PresentationLayer.UIController;
 using Dorrero.InsightII.DataClient;
 using System.Globalization;
 using Dorrero.InsightII.Utilities;
-using Dorrero.InsightII.PresentationLayer.Properties;
+using Dorrero.InsightII.PresentationLayer.InsightIIApp.Properties;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.Resources;
 using Dorrero.InsightII.ConfigurationManager;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.ObjectModel;
 using DevExpress.XtraVerticalGrid.Rows;
-using Dorrero.InsightII.PresentationLayer.UIController.UITables;
 using Dorrero.InsightII.FirmwareManager;
-using Dorrero.InsightII.Utilities.CommonUtilities;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {
@@ -334,7 +331,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             }
                             // If the option is neither value, nothing is uploaded, but the
                             // configuration is still fetched again below.
-                            if (uploadConfigOptForm.UploadConfigDataOption == UploadConfigurationDataOption.Configuration)
+                            if (uploadConfigOptForm.UploadConfigDataOption == UploadConfigurationDataOption.ConfigurationOnly)
                             {
                                 // The data comes from the offline file, while the client and ADF
                                 // info come from the online configuration.
@@ -438,7 +435,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             {
                                 return;
                             }
-                            if (uploadConfigOptForm.UploadConfigDataOption == UploadConfigurationDataOption.Configuration)
+                            if (uploadConfigOptForm.UploadConfigDataOption == UploadConfigurationDataOption.ConfigurationOnly)
                             {
                                 // The upload runs through the BST file's client, with the
                                 // actuator's object indices and ADF info.

@@ -10,16 +10,9 @@ using System.Xml.Serialization;
 using System.Configuration;
 using System.Net.NetworkInformation;
 
-using Dorrero.Comms;
-using Dorrero.InsightII.PresentationLayer.DeviceController;
 using Dorrero.InsightII.PresentationLayer.UIController;
-using Dorrero.InsightII.PresentationLayer.UIController.DataLogManagement;
-using Dorrero.InsightII.PresentationLayer.SubscriptionManager;
-using Dorrero.InsightII.PresentationLayer.FirmwareManager;
-using Dorrero.InsightII.ActuatorBaseUIViews;
-using Dorrero.InsightII.ActuatorUIForms;
-using Dorrero.InsightII.UControls;
-using Dorrero.InsightII.FormControls;
+using Dorrero.InsightII.SubscriptionManager;
+using Dorrero.InsightII.FirmwareManager;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.Interfaces;
@@ -31,8 +24,6 @@ using DevExpress.XtraVerticalGrid.Rows;
 using ICSharpCode.SharpZipLib.Zip;
 using FileMode = System.IO.FileMode;
 using Path = System.IO.Path;
-using Dorrero.InsightII.InsightIIApp;
-using UserManagement.UI;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {
@@ -53,7 +44,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             MissionOperation missionOperation = (modeTreeView.SelectedNode.Tag as MissionOperationIdentifier).BSTMissionOperation;
             // The login level must be at least the operation's permission value, both compared as
             // ints.
-            if (Dorrero.InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)missionOperation.Permission)
+            if ((int)Dorrero.InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)missionOperation.Permission)
             {
                 MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.MISSION_DELETE_DENIED, (modeTreeView.SelectedNode.Parent.Parent.Tag as BTDeviceNodeIdentifier).Device.Name.Trim()), Dorrero.InsightII.Resources.AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -193,7 +184,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // online actuator node whose actuator is still connected. This method only ever
                 // enables Save-As and never disables it.
                 if ((curNode.Tag is ConfigNodeIdentifier) &&
-                     (((ConfigNodeIdentifier)curNode.Tag).RootConfigNodeType == UINodeType.Configuration &&
+                     (((ConfigNodeIdentifier)curNode.Tag).RootConfigNodeType == ConfigurationType.Offline &&
                       curNode.Level - _offlineActuatorHeadNode.Level - 2 == 0)
                          ||
                      (curNode.Tag is OnlineActuatorConfigNodeIdentifier &&

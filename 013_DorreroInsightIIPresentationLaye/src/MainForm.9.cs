@@ -7,25 +7,13 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.Zip;
-using Dorrero.Eurotork.Common;
-using Dorrero.InsightII.App.Models;
-using Dorrero.InsightII.App.Rtypes;
-using Dorrero.InsightII.Common;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.DataClient.Models;
 using Dorrero.InsightII.PresentationLayer.UIController;
-using Dorrero.InsightII.PresentationLayer.UIController.DataGridDataObjects;
-using Dorrero.InsightII.PresentationLayer.UIController.TreeNodes;
-using Dorrero.InsightII.PresentationLayer.WorkerForms;
-using Dorrero.InsightII.PresentationLayer.WorkerForms.DataLogs;
-using Dorrero.InsightII.PresentationLayer.WorkerForms.RuntimeOperations;
 using Dorrero.InsightII.Resources;
 using Dorrero.InsightII.Utilities;
-using Dorrero.InsightII.Utilities.Firmware;
 using Dorrero.Resources;
-using DataLogEntry = Dorrero.InsightII.DataClient.DataLogEntry;
-using Interfaces;
 using DevExpress.XtraEditors;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {

@@ -5,18 +5,13 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Dorrero.InsightII.FirmwareManager;
 using Dorrero.InsightII.Interfaces;
-using Dorrero.InsightII.Interfaces.Datastructures.ConfigData;
 using Dorrero.InsightII.PresentationLayer.UIController;
 using Dorrero.InsightII.UIBuilder;
 using Dorrero.InsightII.Utilities;
 using Dorrero.Resources;
 using Dorrero.InsightII.SubscriptionManager;
 using Dorrero.InsightII.Resources;
-using Dorrero.InsightII.SubscriptionManager.Responses;
-using Interfaces.Datastructures.ConfigData;
 using ICSharpCode.SharpZipLib.Zip;
-using Dorrero.InsightII.PresentationLayer.CommonAppControls;
-using Dorrero.InsightII.Firmware;
 using Dorrero.InsightII.CommunicationManager;
 
 
@@ -31,11 +26,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         /// </summary>
         void ModeTreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            bool isLockTaken = false;
             try
             {
                 // Waits at most 5000 ms for _syncRoot, so a selection does not rebuild the panel
                 // while a configuration removal holds the lock.
-                System.Threading.Monitor.TryEnter(_syncRoot, 5000);
+                isLockTaken = System.Threading.Monitor.TryEnter(_syncRoot, 5000);
                 TreeNode previousNode = e.Node;
                 TreeNode selectedNode = (sender as TreeView).SelectedNode;
 
@@ -373,8 +369,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             finally
             {
                 // Runs on every path, including the early returns in the OnlineActuator and BST
-                // branches.
-                System.Threading.Monitor.Exit(_syncRoot);
+                // branches; the lock is released only when it was taken.
+                if (isLockTaken)
+                {
+                    System.Threading.Monitor.Exit(_syncRoot);
+                }
             }
         }
 

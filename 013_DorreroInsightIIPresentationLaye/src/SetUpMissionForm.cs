@@ -9,7 +9,7 @@ using Dorrero.InsightII.CommunicationManager;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient.Models;
 using Dorrero.InsightII.FirmwareManager;
-using Dorrero.InsightII.PresentationLayer.UIBuilder;
+using Dorrero.InsightII.UIBuilder;
 using Dorrero.InsightII.PresentationLayer.UIController;
 using Dorrero.InsightII.Schema.ACFSchema;
 using Dorrero.InsightII.Interfaces;
