@@ -37,6 +37,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             resources.ApplyResources(btnLogin, "btnLogin");
             resources.ApplyResources(btnCancel, "btnCancel");
             resources.ApplyResources(this, "$this");
+            lblLoginLevel.AutoSize = true;
+            lblPassword.AutoSize = true;
             this.cmbLoginLevels.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbLoginLevels.SelectedIndexChanged += (sender, e) => this.txtPassword.Text = string.Empty;
             btnLogin.Click += new EventHandler(this.BtnLogin_Click);

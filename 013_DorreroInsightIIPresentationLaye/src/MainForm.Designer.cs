@@ -228,7 +228,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
         private static ToolStripButton NewToolButton(string text, Image image, System.EventHandler click)
         {
-            return new ToolStripButton(text, image, click) { DisplayStyle = ToolStripItemDisplayStyle.Image };
+            return new ToolStripButton(text, image, click);
         }
 
         private ContextMenuStrip NewContextMenu(params ToolStripItem[] items)
