@@ -36,7 +36,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             {
                 return _formattersMap[type];
             }
-            if (type == IQ2FormatterType.Insight1)
+            if (type == IQ2FormatterType.Insight1_Formatter)
             {
                 IFileFormatter i1Formatter = new IQ2Insight1FileFormatter();
                 _formattersMap.Add(type, i1Formatter);
@@ -157,7 +157,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                     // The configuration file sits beside the data log with the same base name,
                     // e.g. "C:\Logs\V12.dat" gives "C:\Logs\V12.ucf".
                     configurationFilePath = Path.GetDirectoryName(filePath) +
-                                            "\\" +
+                                            Path.DirectorySeparatorChar +
                                             Path.GetFileNameWithoutExtension(filePath) +
                                             ".ucf"; // The configuration file ends in .ucf
                 }

@@ -517,24 +517,24 @@ namespace Dorrero.InsightII.ConfigurationManager
                     case CmdResult.Success:
                         //As no action is required return from here.
                         break;
-                    case CmdResult.Fail:
+                    case CmdResult.Error:
                         switch (e.ErrorCode)
                         {
                             // A refused requester ID write surfaces as
                             // UnauthorizedAccessException, which UpdateConfiguration rethrows
                             // unchanged so the caller can treat it as an access problem.
-                            case ErrorCode.Nack_RequesterIDWrite:
+                            case ErrorCode.NOT_AUTHENTICATED:
                                 throw new UnauthorizedAccessException();
                             default:
                                 //As no action is required return from here.
                                 break;
                         }
                         break;
-                    case CmdResult.DeviceBusy:
+                    case CmdResult.Busy:
                         throw new Dorrero.InsightII.Interfaces.CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"));
                     case CmdResult.Timeout:
                         throw new Dorrero.InsightII.Interfaces.CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"));
-                    case CmdResult.Internal:
+                    case CmdResult.CommunicationFailed:
                         if (e.innerException != null)
                         {
                             throw e.innerException;
@@ -543,7 +543,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                         {
                             throw new Dorrero.InsightII.Interfaces.CommandFailedException(String.Format(CommonAppResources.COMMAND_FAILURE, "Communication failed."), e.Result);
                         }
-                    case CmdResult.BTDisconnected:
+                    case CmdResult.BluetoothDisconnected:
                         throw new Dorrero.InsightII.Interfaces.CommandFailedException("Bluetooth has unexpectedly disconnected.", e.innerException);
                 }
             }
@@ -936,7 +936,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                         indices.Add(index);
                                         if (indexMetaData.IsUnUsed)
                                         {
-                                            indexTypes.Add(ItemsChoiceType.UnusedIndex);
+                                            indexTypes.Add(ItemsChoiceType.UnsedIndex);
                                         }
                                         else
                                         {
@@ -1012,10 +1012,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                     assetDataLoggers.DataLogger = dataLoggerNodes.ToArray();
 
                     DLFDataProvider.SaveDataLoggerData(
-                        string.Format("{0}\\{1}_{{{2}}}.dlf",
-                        Path.GetDirectoryName(acfFileName),
+                        Path.Combine(Path.GetDirectoryName(acfFileName),
+                        string.Format("{0}_{{{1}}}.dlf",
                         Path.GetFileNameWithoutExtension(acfFileName),
-                        DateTime.Now.Ticks),
+                        DateTime.Now.Ticks)),
                         assetDataLoggers);
                 }
             }
@@ -1167,7 +1167,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 indices.Add(index);
                                 if (indexMetaData.IsUnUsed)
                                 {
-                                    indexTypes.Add(ItemsChoiceType.UnusedIndex);
+                                    indexTypes.Add(ItemsChoiceType.UnsedIndex);
                                 }
                                 else if (objectIds.Contains((ushort)indexMetaData.ID))
                                 {
@@ -1333,10 +1333,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                     assetDataLoggers.DataLogger = dataLoggerNodes.ToArray();
 
                     DLFDataProvider.SaveDataLoggerData(
-                        string.Format("{0}\\{1}_{{{2}}}.dlf",
-                        Path.GetDirectoryName(acfFileName),
+                        Path.Combine(Path.GetDirectoryName(acfFileName),
+                        string.Format("{0}_{{{1}}}.dlf",
                         Path.GetFileNameWithoutExtension(acfFileName),
-                        DateTime.Now.Ticks),
+                        DateTime.Now.Ticks)),
                         assetDataLoggers);
                 }
             }
@@ -1789,7 +1789,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             List<UInt16> avaliableFileIDCollection = new List<UInt16>();
             if (adfMetaData != null)
             {
-                ActuatorDataDefinition adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
+                Actuator adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
                 foreach (ActuatorDataDefinitionAsset asset in adfData.DataDefinition.AssetCollection)
                 {
                     UInt16 assetID = CustomBitConverter.ToUInt16(asset.ID, 0);
@@ -1810,7 +1810,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             Dictionary<UInt16, UInt16> fileCalibFileID = new Dictionary<ushort, ushort>();
             if (adfMetaData != null)
             {
-                ActuatorDataDefinition adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
+                Actuator adfData = ADFDataProvider.GetADFData(adfMetaData.ADFFileName);
                 foreach (ActuatorDataDefinitionAsset asset in adfData.DataDefinition.AssetCollection)
                 {
                     UInt16 assetID = CustomBitConverter.ToUInt16(asset.ID, 0);
@@ -1858,6 +1858,39 @@ namespace Dorrero.InsightII.ConfigurationManager
             catch (Exception) { status = false; }
 
             return status;
+        }
+
+        /// <summary>
+        /// The actuator reports its assets itself, so the ADF is not needed to find them.
+        /// </summary>
+        public List<ushort> GetAvaliableAssetIDs(ADFMetaData adfMetaData)
+        {
+            return GetAvaliableAssetIDs();
+        }
+
+        public void Remove()
+        {
+            throw new NotImplementedException("Remove is not implemented in online mode.");
+        }
+
+        public void SaveConfiguration(string fileName, byte[] rawConfiguration, BSTFile bstFile, IQ2FormatterType targetFormat)
+        {
+            throw new NotImplementedException();
+        }
+
+        public byte[] GetAvailableDataBlockIDs()
+        {
+            throw new NotImplementedException();
+        }
+
+        public byte[] GetDataLogBlock(byte blockID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public byte[] GetFieldData(string fieldID)
+        {
+            throw new NotImplementedException();
         }
 
         #endregion Device Methods
