@@ -403,7 +403,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 switch (_missionOperation.Permission)
                 {
-                    case MissionExecutionPermission.Engineer :
+                    case MissionExecutionPermission.MODIFY :
                         if ((int)GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)_missionOperation.Permission)
                         {
                             errorProviderForPermission.SetError(this.comboMissionType, CommonAppResources.MISSION_SELECTION_DENIED);
@@ -415,7 +415,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         }
                          lblPrivilegeLevel.Text = string.Format("({0})",CommonAppResources.USER);
                         break;
-                    case MissionExecutionPermission.Viewer:
+                    case MissionExecutionPermission.READONLY:
                         if ((int)GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)_missionOperation.Permission)
                         {
                             errorProviderForPermission.SetError(this.comboMissionType, CommonAppResources.MISSION_SELECTION_DENIED);
@@ -427,7 +427,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         }
                          lblPrivilegeLevel.Text = string.Format("({0})", CommonAppResources.VIEWER);
                         break;
-                    case MissionExecutionPermission.SystemAdministrator:
+                    case MissionExecutionPermission.DORRERO:
                         if ((int)GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)_missionOperation.Permission)
                         {
                             errorProviderForPermission.SetError(this.comboMissionType, CommonAppResources.MISSION_SELECTION_DENIED);
