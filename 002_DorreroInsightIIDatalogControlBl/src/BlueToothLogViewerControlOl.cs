@@ -215,10 +215,10 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                         break;
                     }
                    
-                    Times.Add(new DateTime());
-                    sFriendlyNames.Add(string.Empty);
                     byte[] b = iTicks[0];
-                    sMACAddr.Add(CustomBitConverter.ToUInt32(b, 0).ToString());
+                    Times.Add(CalculateTicks(CustomBitConverter.ToUInt32(b, 0)));
+                    sFriendlyNames.Add(string.Empty);
+                    sMACAddr.Add(string.Empty);
                     connectionMode.Add(new byte[0]);                             
                 }
 

@@ -1,5 +1,5 @@
 using System;
-using System.Reflection;
+using System.Linq;
 using System.Windows.Forms;
 
 using Dorrero.InsightII.Utilities;
@@ -35,14 +35,19 @@ namespace Dorrero.InsightII.EventLogControls
                 Document.PrinterSettings = _preConfiguredPrinterSettings;
             }
 
-            //add our customized layout button and hook its event handler
-            ToolStrip ts = typeof(PrintPreviewDialog).GetField("toolStrip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this) as ToolStrip;
+            //add our customized layout button and hook its event handler; a dialog without a tool
+            //strip of its own (Mono's has a tool bar) gets one for it
+            ToolStrip ts = this.Controls.OfType<ToolStrip>().FirstOrDefault();
+            if (ts == null)
+            {
+                ts = new ToolStrip();
+                this.Controls.Add(ts);
+            }
             _customLayoutButton = new ToolStripButton();
-            _customLayoutButton.ToolTipText = Resources.CommonAppResources.PAGE_SETTINGS_STR;
+            _customLayoutButton.ToolTipText = Dorrero.Resources.CommonAppResources.PAGE_SETTINGS_STR;
             _customLayoutButton.Image = Properties.Resources.page_settings;
             _customLayoutButton.Click += new EventHandler(CustomLayoutButton_Click);
-            // The button is inserted into the base dialog's own toolbar, read through its
-            // non-public field; index 0 places it first.
+            // Index 0 places the button first.
             ts.Items.Insert(0, _customLayoutButton);
             
             InitializeComponent();

@@ -147,7 +147,7 @@ namespace Dorrero.InsightII.EventLogControls
 
         public override DataLoggerType DataLogType
         {
-            get { return DataLoggerType.Eventlog; }
+            get { return DataLoggerType.Event; }
         }
 
         /// <summary>
@@ -747,7 +747,7 @@ namespace Dorrero.InsightII.EventLogControls
                 throw new DataLogPlotNotPossibleException(
                                     string.Format("Length : {0} for the integer type field is invalid. The only valid values are 1, 2 and 4.",
                                     rawData[0].Length),
-                                    DataLoggerType.Eventlog);
+                                    DataLoggerType.Event);
             }
 
             foreach (var nextItem in rawData)

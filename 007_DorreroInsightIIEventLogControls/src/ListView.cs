@@ -10,12 +10,8 @@ namespace Dorrero.InsightII.EventLogControls {
     using System.Linq;
     using System.Windows.Forms;
 
-    using CommonResources.Resource_Handlers;
-
     using DevExpress.XtraVerticalGrid.Rows;
     using DevExpress.XtraVerticalGrid.Events;
-
-    using Dorrero.InsightII.DataClient.Common;
 
     using Timer = System.Windows.Forms.Timer;
     using System.Threading;

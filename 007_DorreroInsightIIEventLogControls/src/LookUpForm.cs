@@ -1,13 +1,10 @@
 namespace Dorrero.InsightII.EventLogControls {
-    using CommonAppResources;
     using Dorrero.InsightII.DataClient.Models.DataLoggers.EventlogViewer;
 
     using DevExpress.XtraEditors;
 
     using System;
     using System.Windows.Forms;
-
-    using CommonResources.Resource_Handlers;
 
     internal partial class LookUpForm : Form {
         private IFilterInfoProvider _filterInfoProvider;

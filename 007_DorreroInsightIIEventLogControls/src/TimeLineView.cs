@@ -218,7 +218,7 @@ namespace Dorrero.InsightII.EventLogControls
 
                     switch (eventReference.EventType)
                     {
-                        case EventType.DigitalEvent:
+                        case EventType.Digital:
                             childBaseRow = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
                             childBaseRow.Properties.Caption = eventReference.DisplayHeaderName;
 
@@ -231,7 +231,7 @@ namespace Dorrero.InsightII.EventLogControls
 
                             break;
 
-                        case EventType.NumericEvent:
+                        case EventType.Analog:
                             childBaseRow = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
                             childBaseRow.Properties.Caption = eventReference.DisplayHeaderName;
 
@@ -345,7 +345,7 @@ namespace Dorrero.InsightII.EventLogControls
             }
             else
             {
-                MessageBox.Show(string.Format(Resources.CommonAppResources.PREV_DIG_EVT_NOT_FOUND, (this.cmbEvents.SelectedItem as DigitalEvent).DisplayName), Resources.CommonAppResources.MB_TITLE_DIG_EVT_NOT_FOUND, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.PREV_DIG_EVT_NOT_FOUND, (this.cmbEvents.SelectedItem as DigitalEvent).DisplayName), Dorrero.Resources.CommonAppResources.MB_TITLE_DIG_EVT_NOT_FOUND, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -366,7 +366,7 @@ namespace Dorrero.InsightII.EventLogControls
             }
             else
             {
-                MessageBox.Show(string.Format(Resources.CommonAppResources.NEXT_DIG_EVT_NOT_FOUND, (this.cmbEvents.SelectedItem as DigitalEvent).DisplayName), Resources.CommonAppResources.MB_TITLE_DIG_EVT_NOT_FOUND, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.NEXT_DIG_EVT_NOT_FOUND, (this.cmbEvents.SelectedItem as DigitalEvent).DisplayName), Dorrero.Resources.CommonAppResources.MB_TITLE_DIG_EVT_NOT_FOUND, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -406,7 +406,7 @@ namespace Dorrero.InsightII.EventLogControls
         private void UpdateData(EventDataEntry eventData)
         {
             // UPDATE ALL THE DIGITAL FIELDS
-            List<DigitalEventBit> digitalEventBits = eventData.ToBitCollection();
+            ICollection<DigitalEventBit> digitalEventBits = eventData.ToBitCollection();
             
             foreach (DigitalEventBit digEventBit in digitalEventBits)
             {

@@ -302,9 +302,8 @@ namespace Dorrero.InsightII.EventLogControls
             this.dataGridView1.CellValueChanged -= new DataGridViewCellEventHandler(this.dataGridView1_CellValueChanged);
 
             // The handler is detached while the rows are filled so the initial values do not run
-            // the selection logic. This expects at least eight digital events, since indices 0 to
-            // 7 are read from both the image list and the name list.
-            for (int index = 0; index < 8; index++)
+            // the selection logic. With fewer than eight digital events the last rows stay empty.
+            for (int index = 0; index < 8 && index < digitalTraces.Count; index++)
             {
                 ((DataGridViewImageCell)this.dataGridView1.Rows[index].Cells[0]).Value = digitalImageList.Images[index];
                 ((DataGridViewComboBoxCell)this.dataGridView1.Rows[index].Cells[1]).DataSource = digitalTraces;
@@ -424,7 +423,7 @@ namespace Dorrero.InsightII.EventLogControls
                         defaulTseriesCollection[i].MarkerStyle = GetMarkerStyle(lineChart.MarkerStyle);
                         defaulTseriesCollection[i].BorderWidth = lineChart.LineWidth;
                     }
-                    else if (definedChartType == ChartType.Dot)
+                    else if (definedChartType == ChartType.Point)
                     {
                         defaulTseriesCollection[i].ChartType = SeriesChartType.Point;
                         PointChart pointChart = (PointChart)_controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].Chart;
@@ -1162,7 +1161,7 @@ namespace Dorrero.InsightII.EventLogControls
             }
         }
 
-        public ListView GetUpdatedAnalogTracesList(out System.Drawing.Size size, out System.Drawing.Point location)
+        public System.Windows.Forms.ListView GetUpdatedAnalogTracesList(out System.Drawing.Size size, out System.Drawing.Point location)
         {
             // The same clone list is cleared, rebuilt and returned on each call; no new control is
             // created.

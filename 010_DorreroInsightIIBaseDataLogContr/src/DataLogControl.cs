@@ -81,5 +81,27 @@ namespace Dorrero.InsightII.BaseDataLogControls
         {
             throw new NotImplementedException("This functionality is to be overriden by the concrete control.");
         }
+
+        /// <summary>
+        /// Draws the control with its visible children, back to front, as the viewers' printable
+        /// bitmaps need; Mono's Control.DrawToBitmap draws the control alone.
+        /// </summary>
+        public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
+        {
+            DrawWithChildren(this, bitmap, targetBounds);
+        }
+
+        private static void DrawWithChildren(Control control, Bitmap bitmap, Rectangle targetBounds)
+        {
+            control.DrawToBitmap(bitmap, targetBounds);
+            for (int index = control.Controls.Count - 1; index >= 0; index--)
+            {
+                Control child = control.Controls[index];
+                if (child.Visible)
+                {
+                    DrawWithChildren(child, bitmap, new Rectangle(targetBounds.X + child.Left, targetBounds.Y + child.Top, child.Width, child.Height));
+                }
+            }
+        }
     }
 }

@@ -594,7 +594,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                 {
                     _serCharttype = SeriesChartType.Line;
                 }
-                else if (dataChart.Type == ChartType.Spline)
+                else if (dataChart.Type == ChartType.SpLine)
                 {
                     _serCharttype = SeriesChartType.Spline;
                 }
@@ -1049,7 +1049,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                     axis.TitleAlignment = StringAlignment.Center;
                 }
 
-                if (xAxis.AxisDataProvider.DataProviderType == AxisDataProviderType.Field)
+                if (xAxis.AxisDataProvider.DataProviderType == AxisDataProviderType.FieldBased)
                 {
                     XAxisDataProviderField xAxisDataProvider = (XAxisDataProviderField)xAxis.AxisDataProvider;
                     List<byte[]> lstFieldData = _fieldDataProvider.GetFieldData(xAxisDataProvider.ModuleID, xAxisDataProvider.FieldReferenceID);

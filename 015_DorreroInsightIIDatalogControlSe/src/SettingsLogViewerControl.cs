@@ -339,14 +339,14 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
 
                                         break;
 
-                                    case DataTypeDefinition.Unsigned:
+                                    case DataTypeDefinition.UnSignedByte:
                                         // Unsigned values take the first byte of each buffer
                                         // directly, without going through IndexReference.
                                         strOldValue = bOldValue[0].ToString();
                                         strNewValue = bNewValue[0].ToString(); 
                                         break;
 
-                                    case DataTypeDefinition.Unsigned32:
+                                    case DataTypeDefinition.UnSignedInteger:
                                         setting.IndexReference.SetValue(bOldValue);
                                         strOldValue = ((UInt32)setting.IndexReference.Value).ToString();
 
@@ -355,7 +355,7 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
 
                                         break;
 
-                                    case DataTypeDefinition.Unsigned16:
+                                    case DataTypeDefinition.UnSignedShort:
                                         setting.IndexReference.SetValue(bOldValue);
                                         strOldValue = ((UInt16)setting.IndexReference.Value).ToString();
 
