@@ -10,23 +10,18 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
 
-using Dorrero.Connectivity;
 using Dorrero.InsightII.BaseDataLogControls;
 using Dorrero.InsightII.CommunicationManager;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
-using Dorrero.InsightII.Framework;
 using Dorrero.InsightII.FirmwareManager;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.PresentationLayer.UIController;
-using Dorrero.InsightII.PresentationLayer.UIController.Common;
 using Dorrero.InsightII.Resources;
 using Dorrero.InsightII.Utilities;
 using Dorrero.Resources;
 
-using BasicSchema;
 
-using InsightIIDataTypes;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {
@@ -98,13 +93,13 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
 					// Logs can be missing only for models built from a live device, whether
 					// discovered or restored. File-based models skip straight to saving.
-					if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.DISCOVER_ONLINE
-						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.RESTORE_ONLINE)
+					if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online
+						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.BST)
 					{
 						bool atleastOneLoggerDefined = true;
 						List<ushort> assetIDCollection = new List<ushort>();
 
-						if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.DISCOVER_ONLINE)
+						if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online)
 						{
 							assetIDCollection = this._currActiveConfigHierarchy.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs();
 						}
@@ -175,8 +170,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 						// ICF of the selected tree node, falling back to the temporary ICF when
 						// that path does not exist. An empty path from GetCurrentIcfFilePath also
 						// falls back.
-						bool isConfigDownloadedOnline = this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.DISCOVER_ONLINE
-						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.RESTORE_ONLINE;
+						bool isConfigDownloadedOnline = this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online
+						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.BST;
 						if (isConfigDownloadedOnline)
 						{
 							parentICF = actualFileName;

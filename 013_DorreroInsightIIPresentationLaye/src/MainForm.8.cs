@@ -10,16 +10,9 @@ using System.Xml.Serialization;
 using System.Configuration;
 using System.Net.NetworkInformation;
 
-using Dorrero.Comms;
-using Dorrero.InsightII.PresentationLayer.DeviceController;
 using Dorrero.InsightII.PresentationLayer.UIController;
-using Dorrero.InsightII.PresentationLayer.UIController.DataLogManagement;
-using Dorrero.InsightII.PresentationLayer.SubscriptionManager;
-using Dorrero.InsightII.PresentationLayer.FirmwareManager;
-using Dorrero.InsightII.ActuatorBaseUIViews;
-using Dorrero.InsightII.ActuatorUIForms;
-using Dorrero.InsightII.UControls;
-using Dorrero.InsightII.FormControls;
+using Dorrero.InsightII.SubscriptionManager;
+using Dorrero.InsightII.FirmwareManager;
 using Dorrero.InsightII.ConfigurationManager;
 using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.Interfaces;
@@ -31,8 +24,6 @@ using DevExpress.XtraVerticalGrid.Rows;
 using ICSharpCode.SharpZipLib.Zip;
 using FileMode = System.IO.FileMode;
 using Path = System.IO.Path;
-using Dorrero.InsightII.InsightIIApp;
-using UserManagement.UI;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {
@@ -53,7 +44,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             MissionOperation missionOperation = (modeTreeView.SelectedNode.Tag as MissionOperationIdentifier).BSTMissionOperation;
             // The login level must be at least the operation's permission value, both compared as
             // ints.
-            if (Dorrero.InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)missionOperation.Permission)
+            if ((int)Dorrero.InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL < (int)missionOperation.Permission)
             {
                 MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.MISSION_DELETE_DENIED, (modeTreeView.SelectedNode.Parent.Parent.Tag as BTDeviceNodeIdentifier).Device.Name.Trim()), Dorrero.InsightII.Resources.AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -193,7 +184,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // online actuator node whose actuator is still connected. This method only ever
                 // enables Save-As and never disables it.
                 if ((curNode.Tag is ConfigNodeIdentifier) &&
-                     (((ConfigNodeIdentifier)curNode.Tag).RootConfigNodeType == UINodeType.Configuration &&
+                     (((ConfigNodeIdentifier)curNode.Tag).RootConfigNodeType == ConfigurationType.Offline &&
                       curNode.Level - _offlineActuatorHeadNode.Level - 2 == 0)
                          ||
                      (curNode.Tag is OnlineActuatorConfigNodeIdentifier &&
@@ -252,7 +243,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
-                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.ActuatorFromUCF)
+                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.Online)
                         {
                             tbSend.Enabled = true;
                         }
@@ -294,7 +285,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
-                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.ActuatorFromUCF)
+                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.Online)
                         {
                             tbSend.Enabled = true;
                         }
@@ -336,7 +327,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
-                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.ActuatorFromUCF)
+                            UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode == ModelCreationMode.Online)
                         {
                             tbSend.Enabled = true;
                         }
@@ -621,7 +612,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             SetUpMissionForm setMissionForm = new SetUpMissionForm(missionOpIdentifier.BSTMissionOperation, true);
             // The form is built before this check, but it is never shown for
             // RemoveConfigurationFile5 operations.
-            if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.RemoveConfigurationFile5)
+            if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.CUSTOM_MISSION)
             {
                 return;
             }
@@ -675,7 +666,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     return;
                 }
                 SetUpMissionForm setMissionForm = new SetUpMissionForm(missionOpIdentifier.BSTMissionOperation, true);
-                if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.RemoveConfigurationFile5)
+                if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.CUSTOM_MISSION)
                 {
                     return;
                 }
@@ -827,11 +818,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                 // The filter is set only for configuration and log files. Any other type keeps the
                 // dialog's previous filter.
-                if (selectedBSTFile._bstFileType == BSTFileType.ConfigurationFile6)
+                if (selectedBSTFile._bstFileType == BSTFileType.IQ2_CONFIG)
                 {
                     saveIQ1FileFromBTSTDialog.Filter = "Configuration Files (*.ucf )| *.ucf";
                 }
-                else if (selectedBSTFile._bstFileType == BSTFileType.LogFile7)
+                else if (selectedBSTFile._bstFileType == BSTFileType.IQ2_DATALOG)
                 {
                     saveIQ1FileFromBTSTDialog.Filter = "Datalog Files (*.dfg )| *.dfg";
                 }
@@ -853,7 +844,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                     // For log files, the message names the saved file by its bare name, passed
                     // twice to IQ2_FILE_SAVED_AS.
-                    if (selectedBSTFile._bstFileType == BSTFileType.LogFile7)
+                    if (selectedBSTFile._bstFileType == BSTFileType.IQ2_DATALOG)
                     {
                         string filenameWithoutExtension = Path.GetFileNameWithoutExtension(saveIQ1FileFromBTSTDialog.FileName);
                         fileWithExtension = string.Format(Dorrero.Resources.CommonAppResources.IQ2_FILE_SAVED_AS, filenameWithoutExtension, filenameWithoutExtension);
