@@ -33,16 +33,13 @@ namespace Dorrero.InsightII.EventLogControls.Components
 
         public event EventHandler<ColumnFilterEditEventArgs> OnFilterPreferenceChanged;
 
+        /// <summary>
+        /// Called once the column is in its grid; a click on the header's button then opens the list.
+        /// </summary>
         public void InitializeFilters(IFilterInfoProvider filterInfoProvider)
         {
             _filterInfoProvider = filterInfoProvider;
-        }
-
-        public override object Clone()
-        {
-            var clone = (DataGridViewAutoFilterColumnHeaderCell)base.Clone();
-            clone._filterInfoProvider = _filterInfoProvider;
-            return clone;
+            this.DataGridView.ColumnHeaderMouseClick += DataGridView_ColumnHeaderMouseClick;
         }
 
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
@@ -60,15 +57,13 @@ namespace Dorrero.InsightII.EventLogControls.Components
             }
         }
 
-        protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
+        private void DataGridView_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (_filterInfoProvider != null && e.Button == MouseButtons.Left
-                && GetButtonBounds(this.Size).Contains(e.X, e.Y))
+            if (e.ColumnIndex == this.ColumnIndex && e.Button == MouseButtons.Left
+                && GetButtonBounds(this.DataGridView.GetCellDisplayRectangle(this.ColumnIndex, -1, false).Size).Contains(e.X, e.Y))
             {
                 ShowDropDownList();
-                return;
             }
-            base.OnMouseDown(e);
         }
 
         private static Rectangle GetButtonBounds(Size cellSize)
@@ -99,7 +94,7 @@ namespace Dorrero.InsightII.EventLogControls.Components
         /// <summary>
         /// Keeps the chosen items and tells the listeners when the choice differs from the last one.
         /// </summary>
-        internal void ApplyFilters(object[] filterItems)
+        private void ApplyFilters(object[] filterItems)
         {
             if (filterItems.SequenceEqual(_appliedFilters))
             {
