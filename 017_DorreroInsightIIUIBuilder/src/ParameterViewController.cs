@@ -167,7 +167,7 @@ namespace Dorrero.InsightII.UIBuilder
                 throw new ArgumentNullException("configModel");
             }
 
-            // configNodeID is required even for Level0, where the lookup ignores it, because the
+            // configNodeID is required even for Level_1, where the lookup ignores it, because the
             // Identifier hash always uses it.
             if (String.IsNullOrEmpty(configNodeID))
             {
@@ -190,15 +190,15 @@ namespace Dorrero.InsightII.UIBuilder
                 // Now confirm the corresponding configuration view exists in the configuration model
                 ConfigurationNode configNode = null;
                 ConfigurationLevel1Node tsmConfigNode = configModel.GetUIModel().GetConfigurationNode();
-                // Only Level0 assigns ID. For the other levels, and for any unlisted level, ID
+                // Only Level_1 assigns ID. For the other levels, and for any unlisted level, ID
                 // stays null and configNode stays null if no node matches.
                 switch (nodeLevel)
                 {
-                    case NodeLevel.Level0:
+                    case NodeLevel.Level_1:
                         configNode = tsmConfigNode.ConfigNode;
                         ID = tsmConfigNode.ConfigNodeID;
                         break;
-                    case NodeLevel.Level1:
+                    case NodeLevel.Level_2:
                         // Till L2 we have nothing other than a List<>
                         foreach (ConfigurationLevel2Node config2Node in tsmConfigNode.ConfigLevel2NodeCollection)
                         {
@@ -211,7 +211,7 @@ namespace Dorrero.InsightII.UIBuilder
                             }
                         }
                         break;
-                    case NodeLevel.Level2:
+                    case NodeLevel.Level_3:
                         // Till L3 we have nothing other than a List<>
                         foreach (ConfigurationLevel2Node config2Node in tsmConfigNode.ConfigLevel2NodeCollection)
                         {
@@ -228,7 +228,7 @@ namespace Dorrero.InsightII.UIBuilder
                             }
                         }
                         break;
-                    case NodeLevel.Level3:
+                    case NodeLevel.Level_4:
                         // Till L4 we have nothing other than a List<>
                         foreach (ConfigurationLevel2Node config2Node in tsmConfigNode.ConfigLevel2NodeCollection)
                         {
@@ -336,7 +336,7 @@ namespace Dorrero.InsightII.UIBuilder
                 // not stored in the editor maps, so IsViewReadOnly and SetViewLoginLevel never
                 // touch them.
                 if ((null != actionButtonGroup) &&
-                    (_configurationModel.CreationMode == ModelCreationMode.GenuineActuator) &&
+                    (_configurationModel.CreationMode == ModelCreationMode.Online) &&
                     PermissionUtil.IsEditElement(actionButtonGroup.Permission, GlobalConstants.CURRENT_ACTUATOR_LOGIN_LEVEL))
                 {
                     BaseRow categoryActionButtonGroup = VGridUtility.GetCategoryRow(actionButtonGroup);
@@ -506,7 +506,7 @@ namespace Dorrero.InsightII.UIBuilder
             {
                 LogWriter.Write(LogWriter.Level.Verbose, "Enter : ParameterViewController -> CreateExtraDisplayForm");
 
-                if (_configurationNode.ExtraDisplay.DisplayControl == DisplayUIType.Interrupter)
+                if (_configurationNode.ExtraDisplay.DisplayControl == DisplayUIType.ValveStrokeDiagram)
                 {
                     // Note : preset objects are correctly created.
                     if (null == _extraDisplayObject)
@@ -585,7 +585,7 @@ namespace Dorrero.InsightII.UIBuilder
                         // target untouched.
                         switch (editorRelation.ActionOnTargetSection)
                         {
-                            case EditorAction.ReadOnly:
+                            case EditorAction.Disable:
                                 {
                                     // If checkbox is not checked, this could even be true, so we need to
                                     // get a false back!
@@ -607,7 +607,7 @@ namespace Dorrero.InsightII.UIBuilder
                         List<BaseEditRowWrapper> listBaseRows = _mapGroupIDToBaseEditors[editorRelation.TargetReference];
                         switch (editorRelation.ActionOnTargetSection)
                         {
-                            case EditorAction.ReadOnly:
+                            case EditorAction.Disable:
                                 {
                                     foreach (BaseEditRowWrapper editRow in listBaseRows)
                                     {
@@ -1352,7 +1352,7 @@ namespace Dorrero.InsightII.UIBuilder
                 // A model that is not a genuine actuator, or a missing node, gives an empty
                 // collection rather than null.
                 if ((null != _configurationModel) 
-                    && (_configurationModel.CreationMode == ModelCreationMode.GenuineActuator)
+                    && (_configurationModel.CreationMode == ModelCreationMode.Online)
                     && (null != _configurationNode))
                 {
                     foreach (ActuatorIndex index in _configurationNode.GetDynamicIndexes())

@@ -118,7 +118,7 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             {
                 // Only boolean indexes may drive editor relations, because the relation event
                 // carries a boolean state.
-                if (_parameter.IndexReference.IndexDataType != IndexDataType.Boolean && value == true)
+                if (_parameter.IndexReference.IndexDataType != DataTypeDefinition.Boolean && value == true)
                 {
                     throw new InvalidOperationException("Editor relations can only be mapped with boolean editors.");
                 }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraVerticalGrid.Rows;
 using Dorrero.InsightII.DataClient.ParamDefinition;
-using Dorrero.InsightII.DataClient.ParamUtilities;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.UIBuilder.Utilities;
 using System;

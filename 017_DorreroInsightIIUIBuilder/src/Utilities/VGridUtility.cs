@@ -12,7 +12,6 @@ using Dorrero.InsightII.Interfaces;
 
 using Dorrero.InsightII.UIBuilder.EditorWrappers;
 using Dorrero.InsightII.UIBuilder.RepositoryItems;
-using Dorrero.InsightII.UIBuilder.General;
 
 using Dorrero.InsightII.Utilities;
 
