@@ -568,11 +568,11 @@ namespace Dorrero.InsightII.UIBuilder
 
             // Bug Fix : 14/10/2015 - Wrong calc in XOR.
             // Pg. 55 - A TH configuration causes LTL to behave like being in LH! in the case of checkbox.
-            bool doInvert = (isEditorChecked != editorRelation.PrimaryParameterValue);
-            // doInvert is true when the checkbox state differs from the relation's
+            bool doInvert = (isEditorChecked == editorRelation.PrimaryParameterValue);
+            // doInvert is true when the checkbox state equals the relation's
             // PrimaryParameterValue. For example, with PrimaryParameterValue true: checked gives
-            // doInvert false, so a ReadOnly action leaves the target editable and an Enable action
-            // locks it; unchecked reverses both. IsReadOnly is assigned outright here, replacing
+            // doInvert true, so a Disable action locks the target and an Enable action leaves it
+            // editable; unchecked reverses both. IsReadOnly is assigned outright here, replacing
             // whatever the edit login level had set.
             switch (editorRelation.EditorTargetType)
             {
@@ -581,7 +581,7 @@ namespace Dorrero.InsightII.UIBuilder
                         // The target must have an editor, or this lookup throws
                         // KeyNotFoundException.
                         BaseEditRowWrapper editRow = _mapParameterIDToBaseEditor[editorRelation.TargetReference];
-                        // For a single parameter, actions other than ReadOnly and Enable leave the
+                        // For a single parameter, actions other than Disable and Enable leave the
                         // target untouched.
                         switch (editorRelation.ActionOnTargetSection)
                         {
@@ -616,7 +616,7 @@ namespace Dorrero.InsightII.UIBuilder
                                     }
                                     break;
                                 }
-                            // For a group, every action other than ReadOnly is treated as Enable.
+                            // For a group, every action other than Disable is treated as Enable.
                             default:
                                 {
                                     foreach (BaseEditRowWrapper editRow in listBaseRows)
