@@ -279,5 +279,29 @@ namespace Dorrero.InsightII.Tests
                 Assert.Equal(new object[] { "64", true }, new[] { position.Properties.Value.ToString(), openLimit.Properties.Value });
             }
         }
+    
+        [Fact]
+        public void EachDataLoggerGetsItsViewerOnce()
+        {
+            using (new Actuator())
+            {
+                ConfigurationModel model = DataClientSingleton.Instance.GetOnlineConfigModel();
+                Dictionary<string, Type> viewers = new Dictionary<string, Type>
+                {
+                    { "DLS_MAIN/DL_EVENT_LOG", typeof(EventLogControls.EventLogHost) },
+                    { "DLS_MAIN/DL_SETTINGS_LOG", typeof(DatalogControl.SettingsLogViewerControl.SettingsLogViewerControl) },
+                    { "DLS_MAIN/DL_TORQUE_PROFILE", typeof(DatalogControl.GenericLogViewerControl.GenericLogViewerControl) },
+                    { "DLS_MAIN/DL_MAINTENANCE_LOG", typeof(DatalogControl.MiscAndMaintenanceLogViewerControl.MiscAndMaintenanceLogViewerControl) },
+                    { "DLS_BLUETOOTH/DL_BLUETOOTH_LOG", typeof(DatalogControl.BlueToothLogViewerControl.BlueToothLogViewerControl) },
+                };
+                foreach (KeyValuePair<string, Type> viewer in viewers)
+                {
+                    string[] keys = viewer.Key.Split('/');
+                    Control view = UIBuilderSingleton.Instance.GetDataLogView(_root, keys[0], model.GetDataLogBaseModel(keys[0], keys[1]), model);
+                    Assert.IsType(viewer.Value, view);
+                    Assert.Same(view, UIBuilderSingleton.Instance.GetDataLogView(_root, keys[0], model.GetDataLogBaseModel(keys[0], keys[1]), model));
+                }
+            }
+        }
     }
 }
