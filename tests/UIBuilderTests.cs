@@ -23,7 +23,7 @@ using Xunit;
 namespace Dorrero.InsightII.Tests
 {
     /// <summary>
-    /// Parameter pages of the sample actuator DA_101, asked of UIBuilderSingleton.GetConfigControl as
+    /// Parameter pages of the sample actuator DAM_101, asked of UIBuilderSingleton.GetConfigControl as
     /// 018's UIControllerSingleton asks it, shown on a form and worked with the mouse: a click on a value
     /// opens the row's editor; taking the focus off the row closes it (validated) or drops it (refused).
     /// </summary>
@@ -57,7 +57,7 @@ namespace Dorrero.InsightII.Tests
         {
             if (!File.Exists(_file))
             {
-                File.Copy(Path.Combine(Folder, "SampleData", "DA_101.icf"), _file);
+                File.Copy(Path.Combine(Folder, "SampleData", "DAM_101.icf"), _file);
             }
             return DataClientSingleton.Instance.GetOfflineConfigModel(_file);
         }
