@@ -63,6 +63,6 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         /// <summary>
         /// The asset id the tool reports once connected.
         /// </summary>
-        public byte AssetID { get; set; }
+        public ushort AssetID { get; set; }
     }
 }

@@ -262,12 +262,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 switch ((FirmwareUpdateUploadStatus)e.Result)
                 {
                     // Knob found so is in wrong state, need user to update knob
-                    case FirmwareUpdateUploadStatus.KnobFound:
+                    case FirmwareUpdateUploadStatus.CheckingKnobPosition:
                         MessageBox.Show(CommonAppResources.FIRMWARE_KNOB_ERROR, CommonAppResources.FIRMWARE_UPLOAD_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
 
                     // The boot code sent was wrong
-                    case FirmwareUpdateUploadStatus.WaitingForDeviceToBeInDownLoadMode:
+                    case FirmwareUpdateUploadStatus.ConfirmBootloaderMode:
                         // The bootloader code passed to the constructor is formatted into the
                         // mismatch message.
                         MessageBox.Show(String.Format(CommonAppResources.BOOTCODE_MISMATCH, _bootLoaderDeviceTypeCode) + "\n" +
@@ -277,19 +277,19 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             MessageBoxIcon.Hand);
                         break;
 
-                    case FirmwareUpdateUploadStatus.FailedToEnterBootMode:
+                    case FirmwareUpdateUploadStatus.ReadMaxPacketSize:
                         MessageBox.Show(CommonAppResources.FIRMWARE_READ_PACKET, CommonAppResources.FIRMWARE_UPLOAD_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
 
-                    case FirmwareUpdateUploadStatus.KeyExchangeMade:
+                    case FirmwareUpdateUploadStatus.WriteFileSize:
                         MessageBox.Show(CommonAppResources.FIRMWARE_WRITE_SIZE, CommonAppResources.FIRMWARE_UPLOAD_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
-                    case FirmwareUpdateUploadStatus.WaitingForDeviceToReset:
+                    case FirmwareUpdateUploadStatus.Reconnecting:
                         MessageBox.Show(CommonAppResources.FIRMWARE_RECONNECT, CommonAppResources.FIRMWARE_UPLOAD_TITLE,
                             MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
 
-                    case FirmwareUpdateUploadStatus.WASBOOT:
+                    case FirmwareUpdateUploadStatus.EnteringBootloader:
                         MessageBox.Show(CommonAppResources.FIRMWARE_ENTER_BOOTLOADER, CommonAppResources.FIRMWARE_UPLOAD_TITLE,
                             MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
@@ -302,7 +302,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             }
 
             // Close the firmware dialog unless the upload succeeded
-            if (e.Error != null || (FirmwareUpdateUploadStatus)e.Result != FirmwareUpdateUploadStatus.FirmwareUploadedSucessfully)
+            if (e.Error != null || (FirmwareUpdateUploadStatus)e.Result != FirmwareUpdateUploadStatus.UpdateComplete)
             {
                 // After a successful upload the dialog stays open so the completion tick is
                 // visible. The user closes it with CloseButton, which setUpdateCompleteUi enables.
@@ -350,25 +350,25 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             switch (updateProgressEvent.Status)
             {
                 // Finding knob (1%)
-                case FirmwareUpdateUploadStatus.FindingKnob:
+                case FirmwareUpdateUploadStatus.Start:
                     // Status-only states set a fixed primary percentage and empty the secondary
                     // bar.
                     updateProgressBars(1, 0);
                     break;
                 // Waiting for user to boot knob (4%)
-                case FirmwareUpdateUploadStatus.WaitingForDeviceToBeInBoot:
+                case FirmwareUpdateUploadStatus.RetryCheckingKnobPosition:
                     updateProgressBars(4, 0);
                     break;
                 // Knob found, user is warned below (8%)
-                case FirmwareUpdateUploadStatus.KnobFound:
+                case FirmwareUpdateUploadStatus.CheckingKnobPosition:
                     updateProgressBars(8, 0);
                     break;
                 // Device is in boot mode (8%)
-                case FirmwareUpdateUploadStatus.WASBOOT:
+                case FirmwareUpdateUploadStatus.EnteringBootloader:
                     updateProgressBars(8, 0);
                     break;
                 // Awaiting device reconnection (10% - 30%)
-                case FirmwareUpdateUploadStatus.InformUserReconnectDeviceAndRestart:
+                case FirmwareUpdateUploadStatus.SleepingBeforeReconnect:
                     // Primary progress maps onto 10–30. For example, Bytes 5000 of TotalBytes
                     // 20000 gives 10 + 5 = 15. The remaining figure uses integer division, so
                     // 15999 left shows "15 sec remaining".
@@ -378,14 +378,14 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     updateProgressBars(percent, dialogProgressState.Bytes, dialogProgressState.TotalBytes, "Awaiting device reconnection...", waitTime);
                     break;
                 // Waiting for device to reconnect (31%)
-                case FirmwareUpdateUploadStatus.WaitingForDeviceToReset:
+                case FirmwareUpdateUploadStatus.Reconnecting:
                     // Passing -1 keeps the Maximum. Once the bar switches to Marquee, the value of
                     // 100 is not drawn.
                     updateProgressBars(31, 100, -1, "Reconnecting...", "Please wait...");
                     secondaryProgress.Style = ProgressBarStyle.Marquee;
                     break;
                 // Device not found yet, still searching (31%)
-                case FirmwareUpdateUploadStatus.DeviceHasBeenRestarted:
+                case FirmwareUpdateUploadStatus.RetryingReconnect:
                     // This is a percentage, and the call sets Maximum to 100 to match.
                     double searchProgressPer = (double)dialogProgressState.Bytes / (double)dialogProgressState.TotalBytes * 100;
                     string waitTimeSec = ((dialogProgressState.TotalBytes - dialogProgressState.Bytes)/1000).ToString() + " sec remaining";
@@ -393,19 +393,19 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     updateProgressBars(31, searchProgressPer, 100, "Unable to find device. Searching...", waitTimeSec);
                     break;
                 // Waiting for device to be put into boot loader mode (31%)
-                case FirmwareUpdateUploadStatus.WaitingForDeviceToBeInDownLoadMode:
+                case FirmwareUpdateUploadStatus.ConfirmBootloaderMode:
                     updateProgressBars(31, 0);
                     break;
                 // Key exchange happened (33%)
-                case FirmwareUpdateUploadStatus.KeyExchangeMade:
+                case FirmwareUpdateUploadStatus.WriteFileSize:
                     updateProgressBars(33, 0);
                     break;
                 // Failed to enter boot mode (34%)
-                case FirmwareUpdateUploadStatus.FailedToEnterBootMode:
+                case FirmwareUpdateUploadStatus.ReadMaxPacketSize:
                     updateProgressBars(34, 0);
                     break;
                 // Login failed (35%)
-                case FirmwareUpdateUploadStatus.LoginFailed:
+                case FirmwareUpdateUploadStatus.IssueDownloadCommand:
                     updateProgressBars(35, 0);
                     break;
                 // Uploading firmware, 35% - 100%
@@ -424,14 +424,14 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     updateProgressBars(primaryPerc, dialogProgressState.Bytes, dialogProgressState.TotalBytes, "Uploading...", secondaryText);
                     break;
                 // Successful upload
-                case FirmwareUpdateUploadStatus.FirmwareUploadedSucessfully:
+                case FirmwareUpdateUploadStatus.UpdateComplete:
                     setUpdateCompleteUi();
                     break;
             }
 
             // This runs after the switch, so the 8% bar is drawn before the modal warning blocks
             // the UI. Choosing OK lets the upload continue; choosing Cancel aborts it.
-            if (updateProgressEvent.Status == FirmwareUpdateUploadStatus.KnobFound)
+            if (updateProgressEvent.Status == FirmwareUpdateUploadStatus.CheckingKnobPosition)
             {
                 if (MessageBox.Show(CommonAppResources.FIRMWARE_KNOB_WARNING, CommonAppResources.FIRMWARE_UPLOAD_TITLE, 
                         MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)

@@ -115,7 +115,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         {
                             this._subscripMngr.Stop();
                         }
-                        FirmwareDeviceType deviceType = FirmwareDeviceType.New_CVMA_CVA_RDM;
+                        FirmwareDeviceType deviceType = FirmwareDeviceType.OTHER;
                         // Any actuator type containing "CVA" in any letter case is treated as CVA,
                         // for example "cva-200". All other types fall back to New_CVMA_CVA_RDM.
                         if (actuator.ActuatorType.ToUpper(CultureInfo.InvariantCulture).Contains("CVA"))
@@ -165,11 +165,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         private void Instance_OnFirmwareUpdateProgressEventHandler(object sender, FirmwareUpdateProgressEventArgs e)
         {
             // Only COMPLETED and FAILED produce a message. All other statuses are ignored.
-            if (e.Status == FirmwareUpdateUploadStatus.COMPLETED)
+            if (e.Status == FirmwareUpdateUploadStatus.UpdateComplete)
             {
                 MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.UPLOAD_FIRMWARE_SUCCESS), Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_TITLE);
             }
-            else if (e.Status == FirmwareUpdateUploadStatus.FAILED)
+            else if (e.Status == FirmwareUpdateUploadStatus.UpdateFailed)
             {
                 MessageBox.Show(Dorrero.Resources.CommonAppResources.UPLOAD_FIRMWARE_FAIL, Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_TITLE);
             }
@@ -225,7 +225,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                     FirmwareUploadProgress upgradeProg = new FirmwareUploadProgress(firmwareFileName,
                                                     bst.DeviceInfo,
-                                                    bst.AssetID, bstAssetFileId, FirmwareDeviceType.ESP32_LTE_Modem, this);
+                                                    bst.AssetID, bstAssetFileId, FirmwareDeviceType.BSEM0, this);
 
                     upgradeProg.StartOperation();
                     DisconnectDevice(bst);
