@@ -539,10 +539,17 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         Directory.CreateDirectory(adfFilePath);
                     }
 
+                    try
+                    {
                     DirectoryInfo dirInfo = new System.IO.DirectoryInfo(adfFilePath);
                     System.Security.AccessControl.DirectorySecurity dirSecurity = dirInfo.GetAccessControl();
                     dirSecurity.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.InheritOnly, System.Security.AccessControl.AccessControlType.Allow));
                     Directory.SetAccessControl(adfFilePath, dirSecurity);
+                    }
+                    catch (PlatformNotSupportedException)
+                    {
+                        // Mono keeps no access-control lists: the folder keeps the user's own rights.
+                    }
 
                     using (ZipFile zip = new ZipFile(File.OpenRead(InputPathOfZipFile)))
                     {

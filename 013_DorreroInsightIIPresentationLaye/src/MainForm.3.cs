@@ -298,6 +298,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 {
                     throw ex;
                 }
+                // The definitions are read once: the program starts again to load those installed.
+                Application.Restart();
             }
             catch (ADFStoreNotFoundException ex)
             {
@@ -309,6 +311,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 {
                     throw ex;
                 }
+                // The definitions are read once: the program starts again to load those installed.
+                Application.Restart();
             }
             catch (MissionDescriptionFileNotFoundException ex)
             {

@@ -135,7 +135,10 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
 
         private void installActuatorDevicesToolStripMenuItem_Click(object sender, EventArgs e) {
             InstallADF_Form ADF_Form = new InstallADF_Form();
-            ADF_Form.ShowDialog(this);
+            if (ADF_Form.ShowDialog(this) == DialogResult.OK) {
+                // The definitions are read once: the program starts again to load those installed.
+                Application.Restart();
+            }
         }
 
         /// <summary>
@@ -348,6 +351,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             if (!Directory.Exists(strTempFolder)) {
                 Directory.CreateDirectory(strTempFolder);
 
+                try {
                 DirectoryInfo dirInfo = new DirectoryInfo(strTempFolder);
                 DirectorySecurity dirSec = dirInfo.GetAccessControl();
                 // The rule grants the world SID full control with ObjectInherit and InheritOnly.
@@ -361,6 +365,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
                     AccessControlType.Allow));
 
                 Directory.SetAccessControl(strTempFolder, dirSec);
+                } catch (PlatformNotSupportedException) {
+                    // Mono keeps no access-control lists: the folder keeps the user's own rights.
+                }
             }
 
             return strTempFolder;

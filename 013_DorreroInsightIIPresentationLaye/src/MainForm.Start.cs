@@ -83,6 +83,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             modeTreeView.Nodes.AddRange(new TreeNode[] { offlineNode, bluetoothNode, _bstRootNode });
 
             FirmwareManager.FirmwareManager.Instance.OnFirmwareUpdateProgressEventHandler += Instance_OnFirmwareUpdateProgressEventHandler;
+            // The views marshal live values onto this form's thread and open their extra displays over it.
+            UIBuilder.UIBuilderConstants.SYNC_INVOKER = this;
+            UIBuilder.UIBuilderConstants.OWNER_FORM = this;
 
             StartUp();
             modeTreeView.ExpandAll();

@@ -319,7 +319,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                     // The model built from the ADF's default ACF is not added to any of the
                     // dictionaries here. It reaches the caller only through the returned
                     // hierarchy.
-                    ConfigurationModel configModel = DataClientSingleton.Instance.GetOfflineConfigModel(adfMetaData.DefaultACFName);
+                    ConfigurationModel configModel = DataClientSingleton.Instance.GetOfflineConfigModel(System.IO.Path.Combine(GlobalConstants.ADF_STORE_PATH, adfMetaData.DefaultACFName));
 
                     return CreateConfigurationHierarchy(configModel);
                 }

@@ -10,7 +10,7 @@ namespace Dorrero.InsightII.ADFStoreBuilder
     /// <summary>
     /// Lays the ADF store from the readable definitions: every *.adf becomes *.eadf and every
     /// *.msf becomes *.emsf, encrypted as ConfigurationManager's CryptoGrapher.DecryptFile reads
-    /// them; other files (help pages) are copied. The same files are packed into the ADF install
+    /// them; other files (help pages, the default configuration each ADF names) are copied. The same files are packed into the ADF install
     /// package, a zip with the password GlobalConstants.ADF_STORE_ZIP_PASSWORD.
     /// Usage: Dorrero.InsightII.ADFStoreBuilder dataFolder storeFolder installPackage.zip
     /// </summary>
@@ -30,10 +30,6 @@ namespace Dorrero.InsightII.ADFStoreBuilder
                 foreach (string source in Directory.GetFiles(args[0]))
                 {
                     string extension = Path.GetExtension(source).ToLowerInvariant();
-                    if (extension == ".icf")
-                    {
-                        continue; // a configuration file, not part of the store
-                    }
                     bool encrypt = extension == ".adf" || extension == ".msf";
                     string name = Path.GetFileNameWithoutExtension(source) + (encrypt ? ".e" + extension.Substring(1) : extension);
                     byte[] content = File.ReadAllBytes(source);

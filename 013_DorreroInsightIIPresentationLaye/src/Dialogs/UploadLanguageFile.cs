@@ -7,13 +7,16 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 {
     /// <summary>
     /// Chooses a language file and the actuator's language slot to put it in. The slots are listed
-    /// main slots first, then auxiliary slots; usLanguageSlot is the chosen slot's position in that
-    /// list, counted from 0 (main slot n is n - 1, auxiliary slot n is mainSlots + n - 1).
+    /// main slots first, then auxiliary slots; usLanguageSlot is the file object of the chosen slot,
+    /// which the caller writes the file to: the slots' objects follow the language file object
+    /// LANGUAGE_FILE_OBJECT_ID in that order, at even ids (main slot 1 = 0x0170, 2 = 0x0172, ...).
     /// </summary>
     public class UploadLanguageFile : PlainDialog
     {
         private readonly ComboBox _slot = new ComboBox { Name = "cmbSlot", DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly TextBox _file;
+
+        private const ushort LANGUAGE_FILE_OBJECT_ID = 0x0170;
 
         public UploadLanguageFile(ushort mainSlots, ushort auxSlots)
             : base("Upload Language File")
@@ -38,7 +41,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         }
 
         /// <summary>
-        /// The slot chosen: its position among the main, then auxiliary slots, from 0.
+        /// The file object of the slot chosen.
         /// </summary>
         public ushort usLanguageSlot { get; private set; }
 
@@ -65,7 +68,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 Warn(CommonAppResources.INVALID_LNG_FILE_SPECIFIED);
                 return;
             }
-            usLanguageSlot = (ushort)_slot.SelectedIndex;
+            usLanguageSlot = (ushort)(LANGUAGE_FILE_OBJECT_ID + 2 * _slot.SelectedIndex);
             FilePath = _file.Text.Trim();
             this.DialogResult = DialogResult.OK;
         }
