@@ -180,6 +180,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             this.lblViewName.Dock = DockStyle.Fill;
             this.lblViewName.Font = new Font("Segoe UI", 11F, FontStyle.Bold);
             this.lblViewName.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblViewName.UseMnemonic = false;
             this.splitTitleConfig = NewSplitContainer(Orientation.Horizontal, new Size(760, 524), 35, this.lblViewName, null);
             PictureBox picLogo = new PictureBox();
             picLogo.Dock = DockStyle.Fill;

@@ -185,6 +185,12 @@ namespace DevExpress.XtraVerticalGrid
 
         internal void OnCellValueSet(RowProperties cell)
         {
+            // Live device values are set from the polling thread; Mono's invalidation is not thread-safe.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => OnCellValueSet(cell)));
+                return;
+            }
             if (cell == editedCell && ActiveEditor != null)
             {
                 ActiveEditor.Silent = true;
