@@ -76,6 +76,40 @@ namespace Dorrero.InsightII.Tests
         }
 
         [Fact]
+        public void ANewConfigurationIsMadeFromTheDefaultConfigurationItsDefinitionNames()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                OpenNewConfigurationForm form = new OpenNewConfigurationForm();
+                Assert.Equal(DialogResult.OK, Confirm(form, "cmbDefinition", "DAM Multi-turn (101)", "txtFileName", "New", "txtLocation", folder));
+                Assert.Equal(Path.Combine(folder, "New.icf"), form.ConfigurationPath);
+                Assert.Contains("<Value>56414C56452D31303100000000000000</Value>", File.ReadAllText(form.ConfigurationPath));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ALanguageSlotIsTheFileObjectOfItsPlace()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                UploadLanguageFile form = new UploadLanguageFile(2, 1);
+                Assert.Equal(DialogResult.OK, Confirm(form, "cmbSlot", "Auxiliary language slot 1", "txtFile", file));
+                Assert.Equal(0x0174, form.usLanguageSlot);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void InstallingTheAdfPackageReplacesTheStoreAndItsDefinitionIsListed()
         {
             // ADFStore.zip is the install package the build lays beside the tests (024's ADFStore.targets).
