@@ -24,7 +24,7 @@ namespace Dorrero.InsightII.Tests
         /// Shows <paramref name="form"/> modally, sets the named text boxes once it is shown and
         /// presses its OK button; returns the result the caller sees.
         /// </summary>
-        private static DialogResult Confirm(Form form, params string[] namesAndTexts)
+        internal static DialogResult Confirm(Form form, params string[] namesAndTexts)
         {
             // A message box the dialog opens would block the test: the guard closes it and the dialog.
             Timer guard = new Timer { Interval = 10000 };

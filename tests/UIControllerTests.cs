@@ -8,6 +8,7 @@ using Dorrero.DeviceStandIn;
 using Dorrero.InsightII.CommunicationManager.Bluetooth;
 using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.Interfaces;
+using Dorrero.InsightII.PresentationLayer.InsightIIApp;
 using Dorrero.InsightII.PresentationLayer.UIController;
 using Dorrero.InsightII.Utilities;
 using Xunit;
@@ -65,6 +66,19 @@ namespace Dorrero.InsightII.Tests
             Assert.Equal(LoginLevel.User, GlobalConstants.CURRENT_ACTUATOR_LOGIN_LEVEL);
             Assert.True(UIControllerSingleton.Instance.LoginToActuator(LoginLevel.Administrator, "3333"));
             Assert.True(UIControllerSingleton.Instance.LoginToActuator(LoginLevel.DorreroEngineer, "4444"));
+        }
+
+        [Fact]
+        public void ChangedActuatorPasswordIsTheOneItsLevelLogsInWith()
+        {
+            Assert.True(UIControllerSingleton.Instance.LoginToActuator(LoginLevel.ServiceEngineer, "3333"));
+            // As MainForm's change-password menu opens it: the application's and the actuator's
+            // levels, the password the actuator was logged in with.
+            Assert.Equal(DialogResult.OK, DialogTests.Confirm(new ChangeActuatorPasswordForm(LoginLevel.Administrator, LoginLevel.ServiceEngineer, "3333", _device.Name),
+                "txtOldPassword", "3333", "txtNewPassword", "5678", "txtConfirmPassword", "5678"));
+
+            Assert.False(UIControllerSingleton.Instance.LoginToActuator(LoginLevel.ServiceEngineer, "3333"));
+            Assert.True(UIControllerSingleton.Instance.LoginToActuator(LoginLevel.ServiceEngineer, "5678"));
         }
 
         [Fact]

@@ -497,6 +497,12 @@ namespace Dorrero.DeviceStandIn
             if (Get(key) == null)
                 return Ack(rid, 0x08, Knows(obj) ? UNSUPPORTED_INDEX : UNSUPPORTED_OBJECT);
             _table[Resolve(key)] = data;
+            if (obj == LOGIN_OBJECT && (index == 0x09 || index == 0x0A))
+            {
+                // A password change: 09 is the user's (login level 2), 0A the engineer's (level 3);
+                // a login sends the first 4 characters.
+                _table[Key("LOGIN", obj, (byte)(index - 7))] = data.Take(4).ToArray();
+            }
             return Ack(rid, 0x08, OK);
         }
 
