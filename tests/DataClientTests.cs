@@ -121,7 +121,7 @@ namespace Dorrero.InsightII.Tests
             Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(new WriteFile(new byte[] { 0x01, 0x80 }, GlobalConstants.REQUESTER_ID, file.Length, file)));
             ConfigurationModel model = DataClientSingleton.Instance.GetOnlineConfigModel();
 
-            Exception e = Assert.ThrowsAny<Exception>(() => model.GetDataLogBaseModel("DLS_MAIN", "DL_EVENT_LOG"));
+            Exception e = Assert.ThrowsAny<Exception>(() => model.GetDataLogBaseModel("DLS_MAIN", "EVT_LOG"));
             Assert.IsType<InvalidDataException>(e.InnerException);
         }
 
@@ -155,7 +155,7 @@ namespace Dorrero.InsightII.Tests
 
         private static void CheckDataLogs(ConfigurationModel model)
         {
-            var events = (EventDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "DL_EVENT_LOG");
+            var events = (EventDataLoggerBaseModel)model.GetDataLogBaseModel("DLS_MAIN", "EVT_LOG");
             Assert.Equal(DataLoggerType.Event, events.DataLogEntry.LogType);
             Assert.Equal(new byte[] { 10, 100, 90, 0, 0, 0 }, events.FieldDataProvider.GetFieldData(1, 8).Select(r => r[0]));
 

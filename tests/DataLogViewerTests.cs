@@ -109,7 +109,7 @@ namespace Dorrero.InsightII.Tests
 
         private EventLogHost ShowEventLog()
         {
-            return Show(new EventLogHost(Model("DL_EVENT_LOG") as EventDataLoggerBaseModel));
+            return Show(new EventLogHost(Model("EVT_LOG") as EventDataLoggerBaseModel));
         }
 
         [Fact]
@@ -128,7 +128,7 @@ namespace Dorrero.InsightII.Tests
 
             string[][] list = Rows(Find<DataGridView>(host, "dgvListView"));
             Assert.Equal(new[] { "Opening", "Open limit", "Closing", "Closed limit", "ESD active", "Motor over-temperature" }, list.Select(row => row[1]));
-            Assert.Equal(new[] { TickTime("DL_EVENT_LOG", 0x1F40, "dd/MM/yyyy HH:mm:ss.fff"), "Motor over-temperature", "1", "0", "0" }, list.Last());
+            Assert.Equal(new[] { TickTime("EVT_LOG", 0x1F40, "dd/MM/yyyy HH:mm:ss.fff"), "Motor over-temperature", "1", "0", "0" }, list.Last());
         }
 
         [Fact]
@@ -273,7 +273,7 @@ namespace Dorrero.InsightII.Tests
         {
             var viewers = new (Func<DataLogControl> Create, Color[] Shown)[]
             {
-                (() => new EventLogHost(Model("DL_EVENT_LOG") as EventDataLoggerBaseModel), new[] { GlobalConstants.HORZLINE_BACKCOLOR }),
+                (() => new EventLogHost(Model("EVT_LOG") as EventDataLoggerBaseModel), new[] { GlobalConstants.HORZLINE_BACKCOLOR }),
                 (() => new GenericLogViewerControl(Model("DL_TORQUE_PROFILE") as GenericDataLoggerBaseModel), new[] { Color.Blue, Color.Red }),
                 (() => new SettingsLogViewerControl(Model("DL_SETTINGS_LOG") as SettingsDataLoggerBaseModel), new[] { GlobalConstants.CAT_BACKCOLOR }),
                 (() => new MiscAndMaintenanceLogViewerControl(Model("DL_MAINTENANCE_LOG") as MiscAndMaintenanceDataLoggerBaseModel), new[] { GlobalConstants.CAT_BACKCOLOR }),

@@ -288,7 +288,7 @@ namespace Dorrero.InsightII.Tests
                 ConfigurationModel model = DataClientSingleton.Instance.GetOnlineConfigModel();
                 Dictionary<string, Type> viewers = new Dictionary<string, Type>
                 {
-                    { "DLS_MAIN/DL_EVENT_LOG", typeof(EventLogControls.EventLogHost) },
+                    { "DLS_MAIN/EVT_LOG", typeof(EventLogControls.EventLogHost) },
                     { "DLS_MAIN/DL_SETTINGS_LOG", typeof(DatalogControl.SettingsLogViewerControl.SettingsLogViewerControl) },
                     { "DLS_MAIN/DL_TORQUE_PROFILE", typeof(DatalogControl.GenericLogViewerControl.GenericLogViewerControl) },
                     { "DLS_MAIN/DL_MAINTENANCE_LOG", typeof(DatalogControl.MiscAndMaintenanceLogViewerControl.MiscAndMaintenanceLogViewerControl) },

@@ -140,7 +140,7 @@ namespace Dorrero.InsightII.Tests
         {
             ConfigurationHierarchy hierarchy = OpenOnlineWithDataLogs();
             string csv = TempFile("events.csv");
-            Control view = UIControllerSingleton.Instance.GetOnlineDataLogControl("00001", "DLS_MAIN", "DL_EVENT_LOG");
+            Control view = UIControllerSingleton.Instance.GetOnlineDataLogControl("00001", "DLS_MAIN", "EVT_LOG");
 
             ExportCSV.ExportEventDataLogs(hierarchy, csv, view);
 

@@ -58,9 +58,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     System.IO.FileInfo finfo = new System.IO.FileInfo(fldgExportConfig.FileName);
                     // Data logs go to a sibling file prefixed with "DataLogger_". For example,
                     // C:\exp\valve.csv gives C:\exp\DataLogger_valve.csv.
-                    string dataLogFile = string.Format("{0}\\{1}_{2}", finfo.DirectoryName,
+                    string dataLogFile = string.Format("{0}{3}{1}_{2}", finfo.DirectoryName,
                                                        "DataLogger",
-                                                       finfo.Name);
+                                                       finfo.Name, System.IO.Path.DirectorySeparatorChar);
 
                     if (_currActiveConfigHierarchy.ConfigurationModel.AssetDataLoggerCollection.Count > 0)
                     {

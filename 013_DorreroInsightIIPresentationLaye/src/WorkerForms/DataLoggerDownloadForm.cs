@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Dorrero.InsightII.DataClient;
+using Dorrero.InsightII.Resources;
 using Dorrero.Resources;
 
 namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
@@ -25,6 +26,19 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         protected override void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             _assetDataLoggerInfo.LoadDataLogger(_reload);
+        }
+
+        /// <summary>
+        /// A failure is shown here; the caller goes on without these logs.
+        /// </summary>
+        protected override void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(this, e.Error.Message, AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            RaiseAsyncResult(e);
+            Close();
         }
     }
 }
