@@ -2,10 +2,16 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Dorrero.DeviceStandIn;
+using Dorrero.InsightII.CommunicationManager.Bluetooth;
 using Dorrero.InsightII.ConfigurationManager;
+using Dorrero.InsightII.DataClient;
 using Dorrero.InsightII.Interfaces;
 using Dorrero.InsightII.PresentationLayer.InsightIIApp;
+using Dorrero.InsightII.PresentationLayer.UIController;
+using Dorrero.Resources;
 using Dorrero.InsightII.UserManagement;
 using Dorrero.InsightII.Utilities;
 using Xunit;
@@ -133,6 +139,116 @@ namespace Dorrero.InsightII.Tests
             finally
             {
                 File.Delete(stale);
+            }
+        }
+    
+        /// <summary>The sample BST (stand-in) connected as MainForm connects it, with the defined missions loaded.</summary>
+        private static Device ConnectBst()
+        {
+            Device bst = Device.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bst.dev")).Start(0);
+            BluetoothFactory.Devices = bst.Name + "@" + bst.Port;
+            DeviceManagement.SetCommunicationType(CommunicationType.Bluetooth);
+            DeviceManagement.ConnectDevice(DeviceManagement.DiscoverDevices().Single());
+            DeviceManagement.SetCommunicationBufferSize();
+            ConfigurationManagerSingleton.Instance.PopulateDefinedMissions();
+            return bst;
+        }
+
+        [Fact]
+        public void ALoadedCustomMissionFileIsWhatTheBstThenHolds()
+        {
+            // A .cmf package: one mission file, here operation 6 "Reset limits" as bst.dev holds it.
+            byte[] mission = new byte[] { 0x00, 0x1F, 0x01, 0x00, 0x06, 0x0C }.Concat(System.Text.Encoding.ASCII.GetBytes("Reset limits"))
+                .Concat(new byte[] { 0x01, 0x21, 0x00, 0x00 }).Concat(System.Text.Encoding.ASCII.GetBytes("        ")).Concat(new byte[] { 0x02, 0x03, 0xA2,
+                0x00, 0x09, 0x11, 0x00, 0x01, 0x50, 0x01, 0x01, 0x01, 0xCB, 0x76, 0x00, 0x07, 0x77, 0x00, 0x00, 0x00, 0x02, 0x7D, 0x6F }).ToArray();
+            string package = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".cmf");
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(package)))
+            {
+                zip.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry("mission.cmf"));
+                zip.Write(mission, 0, mission.Length);
+            }
+            LoginLevel loggedIn = GlobalConstants.CURRENT_USER_LOGIN_LEVEL;
+            GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.DorreroEngineer;
+            using (ConnectBst())
+            {
+                try
+                {
+                    // As MainForm's "Load Custom Mission": all missions deleted first, then the one custom operation.
+                    DeviceManagement.DeleteAllMissions();
+                    SetUpMissionForm form = new SetUpMissionForm(DefinedMissions.Instance.GetMissionOperations(BSTFileType.CUSTOM_MISSION).Single(), false);
+                    form.AcceptButton = (Button)form.Controls.Find("btnOK", true)[0];
+                    Assert.Equal(DialogResult.OK, Confirm(form, "txtFilePath", package));
+
+                    Assert.Equal((ushort)6, Assert.Single(UIControllerSingleton.Instance.GetBSTMissionOperations()).OperationID);
+                }
+                finally
+                {
+                    GlobalConstants.CURRENT_USER_LOGIN_LEVEL = loggedIn;
+                    DeviceManagement.DisconnectDevice();
+                    File.Delete(package);
+                }
+            }
+        }
+
+        [Fact]
+        public void ADataLogTheBstDoesNotHoldIsReportedAndTheCallerGoesOn()
+        {
+            using (ConnectBst())
+            {
+                Timer closer = new Timer { Interval = 500 };
+                try
+                {
+                    BSTFileInfo stored = DataClientSingleton.Instance.GetBSTConfigurationList().Single().FileInfoList.Single();
+                    AssetDataLoggerInfo logs = DataClientSingleton.Instance.GetBSTConfigModel(stored).AssetDataLoggerCollection.First(a => a.IsDataLoggerDefined);
+                    // The failure's message box is closed as the user would close it.
+                    closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(open => open.Close());
+                    closer.Start();
+
+                    new DataLoggerDownloadForm(logs, false, null).StartOperation();
+
+                    Assert.False(logs.AreDataLoggersFetched);
+                }
+                finally
+                {
+                    closer.Dispose();
+                    DeviceManagement.DisconnectDevice();
+                }
+            }
+        }
+
+        [Fact]
+        public void EachApplicationLevelSetsTheGatedMenusWhateverTheLevelBefore()
+        {
+            LoginLevel loggedIn = GlobalConstants.CURRENT_USER_LOGIN_LEVEL;
+            IWin32Window owner = UIBuilder.UIBuilderConstants.OWNER_FORM;
+            System.ComponentModel.ISynchronizeInvoke invoker = UIBuilder.UIBuilderConstants.SYNC_INVOKER;
+            GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.Viewer;
+            MainForm form = new MainForm();
+            try
+            {
+                form.Show();
+                ToolStripItem openFirmware = ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == CommonAppResources.OPEN_FIRMWARE_TITLE);
+                Assert.False(openFirmware.Enabled);
+
+                // The privilege changed, then a tree node selected: MainForm sets its menus for the new level.
+                GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.DorreroEngineer;
+                Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+                all = control => control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(all(child)));
+                TreeView tree = all(form).OfType<TreeView>().Single();
+                tree.SelectedNode = tree.Nodes[1];
+
+                Assert.True(openFirmware.Enabled);
+            }
+            finally
+            {
+                // MainForm hooks itself into the firmware manager and the UI builder; unhook it for the other tests.
+                EventInfo progress = typeof(FirmwareManager.FirmwareManager).GetEvent("OnFirmwareUpdateProgressEventHandler");
+                progress.RemoveEventHandler(FirmwareManager.FirmwareManager.Instance, Delegate.CreateDelegate(progress.EventHandlerType, form,
+                    typeof(MainForm).GetMethod("Instance_OnFirmwareUpdateProgressEventHandler", BindingFlags.Instance | BindingFlags.NonPublic)));
+                UIBuilder.UIBuilderConstants.OWNER_FORM = owner;
+                UIBuilder.UIBuilderConstants.SYNC_INVOKER = invoker;
+                form.Dispose();
+                GlobalConstants.CURRENT_USER_LOGIN_LEVEL = loggedIn;
             }
         }
     }

@@ -209,6 +209,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             // previous login. changeActuatorPasswordToolStripMenuItem is only ever disabled here.
             switch (insightLogin)
             {
+                case LoginLevel.DorreroEngineer:
                 case LoginLevel.Administrator:
                     openFirmwareToolStripMenuItem.Enabled = true;
                     openFirmwareContextMenu.Enabled = true;

@@ -228,7 +228,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
 
                     // This rebuilds the chosen path from its directory and file name, giving the
                     // same full path.
-                    String path = fileInfo.DirectoryName + @"\" + fileInfo.Name;
+                    String path = fileInfo.DirectoryName + Path.DirectorySeparatorChar + fileInfo.Name;
                     try {
                         //ensure the event logs have been fetched
                         if (!_currActiveConfigHierarchy.ConfigurationModel.AssetDataLoggerCollection[0].AreDataLoggersFetched) {
