@@ -542,7 +542,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     // Selection moves to the parent before the node is removed, so the tree is
                     // never left with a removed node selected.
                     this.modeTreeView.SelectedNode = parent;
-                    this.modeTreeView.Nodes.Remove(currentNode);
+                    currentNode.Remove();
                 }
             }
             catch (BSTFileRemoveException ex)
