@@ -35,6 +35,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 MessageBox.Show(AppResources.START_UP_FAILED, AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
+            Application.ThreadException += (sender, e) =>
+            {
+                LogWriter.Write(e.Exception);
+                MessageBox.Show(e.Exception.Message, AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            };
             Application.Run(mainForm);
         }
     }
