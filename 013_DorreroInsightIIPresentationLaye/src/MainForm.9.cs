@@ -343,11 +343,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             }
         }
         private string CreateTempFolder() {
-            // The folder name is a timestamp down to milliseconds. "hh" is a 12-hour clock with no
-            // AM/PM marker, so two times 12 hours apart give the same name.
-            string strTempFolder = Path.Combine(
+            // The folder name is a timestamp down to milliseconds ("hh" is a 12-hour clock with no
+            // AM/PM marker); a name whose folder exists is passed over, so each call gets a new folder.
+            string strTempFolder;
+            do strTempFolder = Path.Combine(
                 Path.GetTempPath(), "Dorrero Controls_" + DateTime.Now.ToString("ddMMyyhhmmssfff"));
-            // An existing folder is returned as it is, without the access rule below being added.
+            while (Directory.Exists(strTempFolder));
             if (!Directory.Exists(strTempFolder)) {
                 Directory.CreateDirectory(strTempFolder);
 
