@@ -85,12 +85,12 @@ namespace Dorrero.InsightII.Tests
             return grid.Rows.SelectMany(c => new[] { c }.Concat(c.ChildRows)).Single(r => r.Properties.Caption == caption);
         }
 
-        /// <summary>Clicks the value cell of a row (rows are stacked in order, all of one height).</summary>
-        private static void Click(VGridControl grid, BaseRow row)
+        /// <summary>Clicks the value cell of a row, or moves the mouse onto it (rows are stacked in order, all of one height).</summary>
+        private static void Click(VGridControl grid, BaseRow row, string handler = "OnMouseDown")
         {
             BaseRow[] shown = grid.Rows.Where(c => c.Visible).SelectMany(c => new[] { c }.Concat(c.ChildRows.Where(r => r.Visible))).ToArray();
             int height = grid.Font.Height + 8;
-            MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo mouseDown = typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
             mouseDown.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, grid.ClientSize.Width * 3 / 4, Array.IndexOf(shown, row) * height + height / 2, 0) });
             Application.DoEvents();
         }
@@ -139,6 +139,13 @@ namespace Dorrero.InsightII.Tests
             Assert.True(Edit(grid, strokeTime, "120"));
             Assert.Equal("120", strokeTime.Properties.Value.ToString());
             Assert.True(view.IsViewDirty());
+
+            // A number typed into a spin editor is taken when the editor closes.
+            BaseRow strokeLength = Row(grid, "Stroke length (mm)");
+            Click(grid, strokeLength);
+            Controls(grid.ActiveEditor).OfType<TextBox>().Single().Text = "250";
+            grid.FocusedRow = null;
+            Assert.Equal("250", strokeLength.Properties.Value.ToString());
         }
 
         [Fact]
@@ -246,6 +253,10 @@ namespace Dorrero.InsightII.Tests
                         }
                     };
                     closer.Start();
+                    foreach (BaseRow button in grid.Rows[0].ChildRows)
+                    {
+                        Click(grid, button, "OnMouseMove");
+                    }
                     Click(grid, Row(grid, "Reset limits"));
                 }
                 Assert.Single(messages);

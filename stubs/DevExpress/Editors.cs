@@ -106,6 +106,9 @@ namespace DevExpress.XtraEditors
         /// <summary>Puts the edit value into the hosted control.</summary>
         internal abstract void ShowValueCore();
 
+        /// <summary>Takes what the user typed into the hosted control as the edit value.</summary>
+        internal virtual void CommitText() { }
+
         /// <summary>Passes the click that opened an in-place editor on to the part under the mouse.</summary>
         internal virtual void ActivateAt(Point point) { }
 
@@ -434,11 +437,17 @@ namespace DevExpress.XtraEditors
     /// <summary>The in-place editor of a <see cref="RepositoryItemSpinEdit"/>.</summary>
     class SpinEdit : BaseEdit
     {
-        NumericUpDown Box => (NumericUpDown)Inner;
+        /// <summary>A spin box whose typed text can be validated into its value.</summary>
+        class SpinBox : NumericUpDown
+        {
+            internal void Commit() => ValidateEditText();
+        }
+
+        SpinBox Box => (SpinBox)Inner;
 
         internal override Control CreateInner()
         {
-            var box = new NumericUpDown();
+            var box = new SpinBox();
             box.ValueChanged += (sender, e) => SetValueFromInner(box.Value);
             return box;
         }
@@ -452,6 +461,8 @@ namespace DevExpress.XtraEditors
             Box.Maximum = Math.Max(item.MinValue, item.MaxValue);
             Box.ReadOnly = item.ReadOnly;
         }
+
+        internal override void CommitText() => Box.Commit();
 
         internal override void ShowValueCore()
         {

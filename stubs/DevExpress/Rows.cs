@@ -62,7 +62,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
             Appearance.Changed += (sender, e) => Grid?.Invalidate();
         }
 
-        public string Name { get; set; }
+        public string Name { get; set; } = string.Empty;
         public bool Visible { get { return visible; } set { visible = value; Grid?.LayoutChanged(); } }
         public VGridRows ChildRows { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();

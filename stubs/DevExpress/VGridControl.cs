@@ -342,13 +342,14 @@ namespace DevExpress.XtraVerticalGrid
         }
 
         /// <summary>
-        /// Validates a changed value with the item's Validating handlers (the editor is the sender), posts it and
+        /// Takes the typed text, validates a changed value with the item's Validating handlers (the editor is the sender), posts it and
         /// removes the editor; false, with the editor left open, when a handler cancels.
         /// </summary>
         bool CloseEditor()
         {
             BaseEdit editor = ActiveEditor;
             if (editor == null) return true;
+            editor.CommitText();
             if (editor.IsModified)
             {
                 var e = new CancelEventArgs();
