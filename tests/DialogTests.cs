@@ -238,6 +238,15 @@ namespace Dorrero.InsightII.Tests
                 tree.SelectedNode = tree.Nodes[1];
 
                 Assert.True(openFirmware.Enabled);
+
+                // With an actuator connected, each level may open the change of its password.
+                ToolStripItem changeActuatorPassword = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                    .Single(i => i.Text == CommonAppResources.CHANGE_ACTUATOR_PASSWORD_TITLE);
+                Assert.False(changeActuatorPassword.Enabled);
+                typeof(MainForm).GetField("_currentlyConnectedBTDevice", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Activator.CreateInstance(typeof(MainForm).Assembly.GetType(typeof(MainForm).Namespace + ".Actuator")));
+                GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.Viewer;
+                tree.SelectedNode = tree.Nodes[0];
+                Assert.True(changeActuatorPassword.Enabled);
             }
             finally
             {

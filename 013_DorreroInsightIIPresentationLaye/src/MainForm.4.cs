@@ -266,6 +266,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         CheckPrivilegeLevel(loginLevel);
                         // Set the Last login level to Selected Login Level
                         (btDevice as Actuator).LastLoginLevel = loginLevel;
+                        (btDevice as Actuator).Password = loginForm.LastEnteredPassword;
 
                         statusBar.Items[0].Text = string.Format(Dorrero.Resources.CommonAppResources.STATUS_CONNECTED, btDevice.Name.Trim());
                         statusBar.Items[0].ToolTipText = string.Format(Dorrero.Resources.CommonAppResources.STATUS_CONNECTED, btDevice.Name.Trim());
@@ -359,7 +360,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
             BlueToothDevice device = _availableBTDevices[onlineActuConfigNodeIdentifier.OnlineActuator.Name];
 
-            ChangeLoginLevel(device, Interfaces.LoginLevel.DorreroEngineer);
+            ChangeLoginLevel(device, Interfaces.LoginLevel.ServiceEngineer);
         }
 
         private void DorreroEngineerToolStripMenuItem_Click(object sender, EventArgs e)

@@ -206,7 +206,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             }
 
             // Each level sets the same group of items so that no state is carried over from a
-            // previous login. changeActuatorPasswordToolStripMenuItem is only ever disabled here.
+            // previous login.
             switch (insightLogin)
             {
                 case LoginLevel.DorreroEngineer:
@@ -241,6 +241,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         serviceEngineerToolStripMenuItem.Enabled = true;
                         zeroThrustToolStripMenuItem.Enabled = true;
                         sensorCalibrationToolStripMenuItem.Enabled = true;
+                        changeActuatorPasswordToolStripMenuItem.Enabled = true;
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
@@ -283,6 +284,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         serviceEngineerToolStripMenuItem.Enabled = true;
                         zeroThrustToolStripMenuItem.Enabled = true;
                         sensorCalibrationToolStripMenuItem.Enabled = true;
+                        changeActuatorPasswordToolStripMenuItem.Enabled = true;
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
@@ -325,6 +327,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         serviceEngineerToolStripMenuItem.Enabled = false;
                         zeroThrustToolStripMenuItem.Enabled = false;
                         sensorCalibrationToolStripMenuItem.Enabled = false;
+                        changeActuatorPasswordToolStripMenuItem.Enabled = true;
 
                         //Toolbar
                         if (UIControllerSingleton.Instance.CurrentView != null &&
@@ -367,6 +370,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         serviceEngineerToolStripMenuItem.Enabled = false;
                         zeroThrustToolStripMenuItem.Enabled = false;
                         sensorCalibrationToolStripMenuItem.Enabled = false;
+                        changeActuatorPasswordToolStripMenuItem.Enabled = true;
 
                         //Toolbar
                         tbSend.Enabled = false;
