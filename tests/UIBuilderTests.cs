@@ -90,8 +90,8 @@ namespace Dorrero.InsightII.Tests
         {
             BaseRow[] shown = grid.Rows.Where(c => c.Visible).SelectMany(c => new[] { c }.Concat(c.ChildRows.Where(r => r.Visible))).ToArray();
             int height = grid.Font.Height + 8;
-            MethodInfo mouseDown = typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
-            mouseDown.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, grid.ClientSize.Width * 3 / 4, Array.IndexOf(shown, row) * height + height / 2, 0) });
+            MethodInfo mouseEvent = typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
+            mouseEvent.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, grid.ClientSize.Width * 3 / 4, Array.IndexOf(shown, row) * height + height / 2, 0) });
             Application.DoEvents();
         }
 
