@@ -87,11 +87,13 @@ namespace Dorrero.InsightII.Tests
             Assert.Equal(145.04, Convert.ToDouble(pressure.Value), 1);
             Assert.Equal(194.0, Convert.ToDouble(temperature.Value), 1);
             Assert.Equal(80.0, Convert.ToDouble(torque.Value));
+            temperature.IndexReference.SetValue(new byte[] { 100 });
+            Assert.Equal(212.0, Convert.ToDouble(temperature.Value), 1);
 
             GlobalConstants.CURRENT_APPLICATION_UNIT_SYSTEM = UnitSystem.Metric;
             model.ToggleDisplayValueForUnitSystem();
             Assert.Equal(10.0, Convert.ToDouble(pressure.Value), 1);
-            Assert.Equal(90.0, Convert.ToDouble(temperature.Value), 1);
+            Assert.Equal(100.0, Convert.ToDouble(temperature.Value), 1);
         }
 
         [Fact]

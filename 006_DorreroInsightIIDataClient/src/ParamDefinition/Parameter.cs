@@ -39,6 +39,8 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
         private readonly object _syncRoot = new object();
         //This flag is used to ignore the index data notification when the index value is modified by the Parameter framework itself.
         private bool _ignoreIndexNotification = false;
+        //True once the display value has been toggled to imperial: a value read later from the index is converted too.
+        private bool _isDisplayedInImperial = false;
 
         #endregion Private Members Region
 
@@ -183,6 +185,9 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
 
             //All operations which require scaling for the parameter value is bundled together here.
             newValue = DoScalingOperationsIfNeeded(this.IndexReference.Value);
+            bool converted = false;
+            if (_isDisplayedInImperial)
+                newValue = GetToggleDisplayParameterValue(this, newValue, true, out converted);
 
             //Run against the given constraint, if the validation exception gets thrown not much that we can do, the
             //error state is recorded for the parameter.
@@ -191,8 +196,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
                 // The scaled value is validated here. In the setter, by contrast, the value is
                 // validated before it is reverse-scaled.
                 this.Constraint.Validate(newValue);
-                // This value is not converted to the current unit system, unlike the value the
-                // setter stores.
+                // Like the value the setter stores, this value is in the displayed unit system.
                 _paramValue = newValue;
             }
             catch (ConstraintFailedException ce)
@@ -475,7 +479,8 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
             // Converts the cached value into whichever unit system is now current. When the
             // current system is Imperial, the cached value is treated as SI and converted forward;
             // otherwise it is reversed.
-            _paramValue = GetToggleDisplayParameterValue(this, _paramValue, (GlobalConstants.CURRENT_APPLICATION_UNIT_SYSTEM == UnitSystem.Imperial), out result);
+            _isDisplayedInImperial = (GlobalConstants.CURRENT_APPLICATION_UNIT_SYSTEM == UnitSystem.Imperial);
+            _paramValue = GetToggleDisplayParameterValue(this, _paramValue, _isDisplayedInImperial, out result);
             // result is false for null, bool, string and unmapped parameters. In those cases the
             // constraint bounds stay as they are and no toggle event is raised.
             if (result)
