@@ -143,6 +143,12 @@ namespace Dorrero.InsightII.Tests
                 Parameter openTorque;
                 Node(model, "P_OPEN_TORQUE", out openTorque);
                 Assert.Equal((byte)0x55, openTorque.Value);
+                // A stored configuration is a whole one: each of its views opens.
+                foreach (string view in new[] { "CS_DA_NODE_LIMITS", "CS_DA_NODE_CONTROL", "CS_DA_NODE_STATUS", "CS_DA_NODE_BLUETOOTH" })
+                {
+                    Assert.NotNull(UIBuilder.UIBuilderSingleton.Instance.GetConfigControl("bst", model, NodeLevel.Level_2, view).GetParameterGroupsControl());
+                }
+                UIBuilder.UIBuilderSingleton.Instance.ClearControlCache("bst");
 
                 ReadOnlyCollection<MissionOperation> missions = ConfigurationManagerSingleton.Instance.GetBSTMissionOperationList();
                 Assert.Equal(new ushort[] { 1, 6 }, missions.Select(m => m.OperationID));

@@ -54,36 +54,41 @@ namespace Dorrero.InsightII.Tests
                 BluetoothFactory.Devices = device.Name + "@" + device.Port;
                 DeviceManagement.SetAvailableDeviceTypes(new[] { "DAM" }.ToList().AsReadOnly());
                 BluetoothDeviceInfo deviceInfo = DeviceManagement.DiscoverDevices().Single();
-                Assert.True(DeviceManagement.ConnectDevice(deviceInfo));
-                Assert.True(DeviceManagement.LoginToActuator(LoginLevel.ServiceEngineer, "3333"));
-
-                List<FirmwareUpdateProgressEventArgs> progress = new List<FirmwareUpdateProgressEventArgs>();
-                OnFirmwareUpdateProgress handler = (sender, e) => progress.Add(new FirmwareUpdateProgressEventArgs(e.Status,
-                    e.dialogProgressState == null ? null : new FwUpdateDialogProgressState(0, e.dialogProgressState.Bytes, e.dialogProgressState.TotalBytes)));
-                FirmwareManager.FirmwareManager.Instance.OnFirmwareUpdateProgressEventHandler += handler;
-                FirmwareUpdateUploadStatus result;
-                try
+                for (int run = 0; run < 2; run++)
                 {
-                    result = FirmwareManager.FirmwareManager.Instance.UpdateFirmware(Sample, deviceInfo, 0x07FC, 0x01F0, FirmwareDeviceType.OTHER, false, 34,
-                        DeviceManagement.GetByteLevelIndexFromLoginLevel(LoginLevel.ServiceEngineer), DeviceManagement.GeneratePassword("3333"), true, true);
-                }
-                finally
-                {
-                    FirmwareManager.FirmwareManager.Instance.OnFirmwareUpdateProgressEventHandler -= handler;
-                }
+                    Assert.True(DeviceManagement.ConnectDevice(deviceInfo));
+                    Assert.True(DeviceManagement.LoginToActuator(LoginLevel.ServiceEngineer, "3333"));
 
-                Assert.Equal(FirmwareUpdateUploadStatus.UpdateComplete, result);
-                FirmwareUpdateUploadStatus[] steps = progress.Select(p => p.Status).Distinct().ToArray();
-                Assert.Equal(new[] { FirmwareUpdateUploadStatus.EnteringBootloader, FirmwareUpdateUploadStatus.SleepingBeforeReconnect,
-                    FirmwareUpdateUploadStatus.Reconnecting, FirmwareUpdateUploadStatus.ConfirmBootloaderMode, FirmwareUpdateUploadStatus.WriteFileSize,
-                    FirmwareUpdateUploadStatus.ReadMaxPacketSize, FirmwareUpdateUploadStatus.IssueDownloadCommand, FirmwareUpdateUploadStatus.UploadingFirmware,
-                    FirmwareUpdateUploadStatus.UpdateComplete }, steps.Skip(1).ToArray());
-                int length = (int)new FileInfo(Sample).Length;
-                FwUpdateDialogProgressState lastPacket = progress.Last(p => p.Status == FirmwareUpdateUploadStatus.UploadingFirmware).dialogProgressState;
-                Assert.Equal(length, lastPacket.Bytes);
-                Assert.Equal(length, lastPacket.TotalBytes);
-                Assert.False(device.InBootloader);
-                Assert.False(DeviceManagement.DeviceConnected);
+                    List<FirmwareUpdateProgressEventArgs> progress = new List<FirmwareUpdateProgressEventArgs>();
+                    OnFirmwareUpdateProgress handler = (sender, e) => progress.Add(new FirmwareUpdateProgressEventArgs(e.Status,
+                        e.dialogProgressState == null ? null : new FwUpdateDialogProgressState(0, e.dialogProgressState.Bytes, e.dialogProgressState.TotalBytes)));
+                    FirmwareManager.FirmwareManager.Instance.OnFirmwareUpdateProgressEventHandler += handler;
+                    FirmwareUpdateUploadStatus result;
+                    try
+                    {
+                        result = FirmwareManager.FirmwareManager.Instance.UpdateFirmware(Sample, deviceInfo, 0x07FC, 0x01F0, FirmwareDeviceType.OTHER, false, 34,
+                            DeviceManagement.GetByteLevelIndexFromLoginLevel(LoginLevel.ServiceEngineer), DeviceManagement.GeneratePassword("3333"), true, true);
+                    }
+                    finally
+                    {
+                        FirmwareManager.FirmwareManager.Instance.OnFirmwareUpdateProgressEventHandler -= handler;
+                    }
+
+                    Assert.Equal(FirmwareUpdateUploadStatus.UpdateComplete, result);
+                    // A second upload starts from the start, not from the first one's end.
+                    Assert.Equal(FirmwareUpdateUploadStatus.Start, progress[0].Status);
+                    FirmwareUpdateUploadStatus[] steps = progress.Select(p => p.Status).Distinct().ToArray();
+                    Assert.Equal(new[] { FirmwareUpdateUploadStatus.EnteringBootloader, FirmwareUpdateUploadStatus.SleepingBeforeReconnect,
+                        FirmwareUpdateUploadStatus.Reconnecting, FirmwareUpdateUploadStatus.ConfirmBootloaderMode, FirmwareUpdateUploadStatus.WriteFileSize,
+                        FirmwareUpdateUploadStatus.ReadMaxPacketSize, FirmwareUpdateUploadStatus.IssueDownloadCommand, FirmwareUpdateUploadStatus.UploadingFirmware,
+                        FirmwareUpdateUploadStatus.UpdateComplete }, steps.Skip(1).ToArray());
+                    int length = (int)new FileInfo(Sample).Length;
+                    FwUpdateDialogProgressState lastPacket = progress.Last(p => p.Status == FirmwareUpdateUploadStatus.UploadingFirmware).dialogProgressState;
+                    Assert.Equal(length, lastPacket.Bytes);
+                    Assert.Equal(length, lastPacket.TotalBytes);
+                    Assert.False(device.InBootloader);
+                    Assert.False(DeviceManagement.DeviceConnected);
+                }
             }
         }
     }

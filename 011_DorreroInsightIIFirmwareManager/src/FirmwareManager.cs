@@ -266,8 +266,9 @@ namespace Dorrero.InsightII.FirmwareManager
                 LogWriter.Write(LogWriter.Level.DebugInfo, "In: Upload Firmware");
 
                 // The completion flag is a field shared with AbortUpload, so it must be cleared
-                // before each run.
+                // before each run; the status starts again too.
                 boolStateMachineCompleted = false;
+                _firmwareStatus = FirmwareUpdateUploadStatus.Start;
 
                 // Max Packet Size
                 int iMaxPacketSize = 0;

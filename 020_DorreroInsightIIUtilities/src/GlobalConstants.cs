@@ -83,9 +83,9 @@ namespace Dorrero.InsightII.Utilities
         public static readonly byte[] BT_CONNECTION_OBJECT_ID = { 0x07, 0xA4 };
 
         /// <summary>
-        /// Added to a BST's asset id to give the object id of its firmware file.
+        /// Added to a BST's asset id (0x0700) to give the object id of its firmware file (0x07F0).
         /// </summary>
-        public const int BST_FIRMWARE_FILE_OFFSET = 2;
+        public const int BST_FIRMWARE_FILE_OFFSET = 0xF0;
 
         #endregion
 
