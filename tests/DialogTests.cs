@@ -238,6 +238,9 @@ namespace Dorrero.InsightII.Tests
                 tree.SelectedNode = tree.Nodes[1];
 
                 Assert.True(openFirmware.Enabled);
+                // A node without a view of its own keeps the application help, which the store holds, as the help.
+                HelpProvider help = (HelpProvider)typeof(MainForm).GetField("appHelpProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.Equal(Path.Combine(GlobalConstants.ADF_STORE_PATH, "InsightII.html"), help.HelpNamespace);
 
                 // With an actuator connected, each level may open the change of its password.
                 ToolStripItem changeActuatorPassword = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
