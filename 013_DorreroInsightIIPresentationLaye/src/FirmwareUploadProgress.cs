@@ -335,7 +335,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             if (this.InvokeRequired)
             {
                 // Invoke is synchronous, so the worker thread waits until this update finishes.
-                // That includes the modal KnobFound warning below, so an AbortUpload from Cancel
+                // That includes the modal CheckingKnobPosition warning below, so an AbortUpload from Cancel
                 // happens before the manager continues. The recursive call runs on the UI thread,
                 // where InvokeRequired is false.
                 this.Invoke(new Action(()=>

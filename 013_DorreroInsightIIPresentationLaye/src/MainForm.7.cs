@@ -117,7 +117,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         }
                         FirmwareDeviceType deviceType = FirmwareDeviceType.OTHER;
                         // Any actuator type containing "CVA" in any letter case is treated as CVA,
-                        // for example "cva-200". All other types fall back to New_CVMA_CVA_RDM.
+                        // for example "cva-200". All other types fall back to OTHER.
                         if (actuator.ActuatorType.ToUpper(CultureInfo.InvariantCulture).Contains("CVA"))
                         {
                             deviceType = FirmwareDeviceType.CVA;
@@ -164,7 +164,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         /// <param name="e">e</param>
         private void Instance_OnFirmwareUpdateProgressEventHandler(object sender, FirmwareUpdateProgressEventArgs e)
         {
-            // Only COMPLETED and FAILED produce a message. All other statuses are ignored.
+            // Only UpdateComplete and UpdateFailed produce a message. All other statuses are ignored.
             if (e.Status == FirmwareUpdateUploadStatus.UpdateComplete)
             {
                 MessageBox.Show(string.Format(Dorrero.Resources.CommonAppResources.UPLOAD_FIRMWARE_SUCCESS), Dorrero.Resources.CommonAppResources.FIRMWARE_UPLOAD_TITLE);
