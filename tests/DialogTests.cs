@@ -232,9 +232,7 @@ namespace Dorrero.InsightII.Tests
 
                 // The privilege changed, then a tree node selected: MainForm sets its menus for the new level.
                 GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.DorreroEngineer;
-                Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
-                all = control => control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(all(child)));
-                TreeView tree = all(form).OfType<TreeView>().Single();
+                TreeView tree = UIBuilderTests.Controls(form).OfType<TreeView>().Single();
                 tree.SelectedNode = tree.Nodes[1];
 
                 Assert.True(openFirmware.Enabled);

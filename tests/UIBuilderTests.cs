@@ -75,7 +75,7 @@ namespace Dorrero.InsightII.Tests
             return Controls(page).OfType<VGridControl>().Single();
         }
 
-        private static IEnumerable<Control> Controls(Control control)
+        internal static IEnumerable<Control> Controls(Control control)
         {
             return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Controls));
         }
