@@ -349,10 +349,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             do strTempFolder = Path.Combine(
                 Path.GetTempPath(), "Dorrero Controls_" + DateTime.Now.ToString("ddMMyyhhmmssfff"));
             while (Directory.Exists(strTempFolder));
-            if (!Directory.Exists(strTempFolder)) {
-                Directory.CreateDirectory(strTempFolder);
+            Directory.CreateDirectory(strTempFolder);
 
-                try {
+            try {
                 DirectoryInfo dirInfo = new DirectoryInfo(strTempFolder);
                 DirectorySecurity dirSec = dirInfo.GetAccessControl();
                 // The rule grants the world SID full control with ObjectInherit and InheritOnly.
@@ -366,9 +365,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
                     AccessControlType.Allow));
 
                 Directory.SetAccessControl(strTempFolder, dirSec);
-                } catch (PlatformNotSupportedException) {
-                    // Mono keeps no access-control lists: the folder keeps the user's own rights.
-                }
+            } catch (PlatformNotSupportedException) {
+                // Mono keeps no access-control lists: the folder keeps the user's own rights.
             }
 
             return strTempFolder;
