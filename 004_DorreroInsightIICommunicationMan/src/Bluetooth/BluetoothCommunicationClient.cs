@@ -186,12 +186,13 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
                         {
                             // Parse the COM port attributes
                             int iBaudRate = 9600;
-                            int iCharSize = 0;
+                            int iCharSize = 8;
 
                             // Only the baud rate and character size come from the BaudRate and
                             // CharSize app settings; parity and stop bits are fixed.
-                            int.TryParse(ConfigurationManager.AppSettings["BaudRate"], out iBaudRate);
-                            int.TryParse(ConfigurationManager.AppSettings["CharSize"], out iCharSize);
+                            int iParsed;
+                            if (int.TryParse(ConfigurationManager.AppSettings["BaudRate"], out iParsed)) { iBaudRate = iParsed; }
+                            if (int.TryParse(ConfigurationManager.AppSettings["CharSize"], out iParsed)) { iCharSize = iParsed; }
 
                             this._iCommInterface = new SerialCommunication(
                                 strVCom,
