@@ -146,9 +146,9 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                         // The copy length comes from the constructor's value length, not from the
                         // message.
                         int count = _valueLength;
-                        // The copy starts at offset 3, the scale byte itself, so the stored value
-                        // begins with the scale and is one byte short of the value data.
-                        if (count > resMessage.Length - SCALE_DATA_LOCATION
+                        // The copy starts at offset 4, the first byte of the value data, just after
+                        // the scale byte.
+                        if (count > resMessage.Length - VALUE_DATA_LOCATION
                             || _totalResponseData == null || count > _totalResponseData.Length - _bytesProcessed)
                         {
                             _currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
@@ -156,10 +156,10 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                         else
                         {
                             _currentResponseData = new Byte[count];
-                            Array.Copy(resMessage, SCALE_DATA_LOCATION, _currentResponseData, 0, count);
+                            Array.Copy(resMessage, VALUE_DATA_LOCATION, _currentResponseData, 0, count);
 
                             //Add to the complete data buffer to maintain object state
-                            Array.Copy(resMessage, SCALE_DATA_LOCATION, _totalResponseData, _bytesProcessed, count);
+                            Array.Copy(resMessage, VALUE_DATA_LOCATION, _totalResponseData, _bytesProcessed, count);
                             _bytesProcessed += count;
 
                             // Bytes are added at _bytesProcessed, so a second matching response
