@@ -258,16 +258,15 @@ namespace Dorrero.InsightII.ConfigurationManager
                 int i = 524;
                 byte blockID = bytesToPropogate[i];
 
-                // The loop keeps going while either condition holds. It stops only once block 0xF0
-                // has been read and the end of the buffer has been reached. Without a 0xF0 block,
-                // the indexer eventually throws past the end, and the catch only logs it.
+                // The loop keeps going while both conditions hold. It stops once block 0xF0
+                // has been read or the end of the buffer has been reached.
                 do
                 {
                     blockID = bytesToPropogate[i];
                     _dataLogBlockProvider[blockID] = bytesToPropogate.Skip(i).Take(131).ToArray();
                     i += 131;
 
-                } while ((blockID != 0xF0) || (i < bytesToPropogate.Length));
+                } while ((blockID != 0xF0) && (i < bytesToPropogate.Length));
             }
             catch (Exception ex)
             {
