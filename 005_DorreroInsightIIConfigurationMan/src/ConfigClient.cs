@@ -80,7 +80,7 @@ namespace Dorrero.InsightII.ConfigurationManager
         protected void CreateConfigDataProvider(ref ConfigDataProvider _configDataProvider,byte[] _actuatorFileID, byte[] rawData)
         {
             ConfigFileMetaData configFile = new ConfigFileMetaData(_actuatorFileID);
-            short index = DATA_LENGTH_BYTES;
+            int index = DATA_LENGTH_BYTES;
             Dictionary<byte[], Dictionary<byte, IndexMetaData>> objectCollection = new Dictionary<byte[], Dictionary<byte, IndexMetaData>>(new ByteArrayComparer());
             while(index < rawData.Length)
             {
@@ -255,7 +255,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                         if (wrapCount != 0)
                         {
                             ptr = 0;
-                            int stopAt = (wrapCount - 1) * fieldMetaInfo.NoBytes;
+                            int stopAt = wrapCount * fieldMetaInfo.NoBytes;
                             while (ptr < stopAt)
                             {
                                 byte[] rowData = new byte[fieldMetaInfo.NoBytes];
