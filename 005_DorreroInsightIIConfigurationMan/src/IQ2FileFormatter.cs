@@ -58,7 +58,7 @@ namespace Dorrero.InsightII.ConfigurationManager
         {
             int startIndex = 0;
             int endIndex = rawBinaryData.Length - 1;
-            StringBuilder hexString = new StringBuilder((endIndex - startIndex) * 2);
+            StringBuilder hexString = new StringBuilder((endIndex - startIndex + 1) * 2);
 
             for (int decHeaderLoop = startIndex; decHeaderLoop <= endIndex; decHeaderLoop++)
             {
