@@ -370,12 +370,11 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             binaryWriter.Write(CustomBitConverter.GetBytes(_assetID));
             binaryWriter.Write(CustomBitConverter.GetBytes(_firmwareAssetID));
             binaryWriter.Write(CustomBitConverter.GetBytes(_fileCRC));
-            // Writes a length byte, then BinaryWriter.Write(string) adds its own length prefix and
-            // UTF-8 bytes, so for a non-empty version the length is sent twice.
+            // Writes a length byte, then the version as ASCII bytes with no further prefix.
             binaryWriter.Write((byte)_swVersion.Length);
             if (_swVersion.Length > 0)
             {
-                binaryWriter.Write(_swVersion);
+                binaryWriter.Write(ASCIIEncoding.ASCII.GetBytes(_swVersion));
             }
             // write the "Force Reconnect" flag if needed
             if (_extraByte == 0x01)
