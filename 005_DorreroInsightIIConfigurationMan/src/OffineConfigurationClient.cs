@@ -110,10 +110,10 @@ namespace Dorrero.InsightII.ConfigurationManager
 				String absolutePath = String.Format(CommonAppResources.INVALID_PATH, directoryInfo.FullName);
 				throw new DataLogProviderCreationFailedException(string.Format(CommonAppResources.DATA_LOG_CREATION_FAILED, absolutePath));
 			}
-			// Matches files that start with the configuration file's base name and end in .dlf;
-			// for "Valve.acf" the pattern is "Valve*.dlf", so "Valve{638000000000000000}.dlf"
+			// Matches files named as the configuration file's base name, an underscore and a braced timestamp;
+			// for "Valve.acf" the pattern is "Valve_{*}.dlf", so "Valve_{638000000000000000}.dlf"
 			// matches.
-			string searchPattern = string.Format("{0}*.dlf", Path.GetFileNameWithoutExtension(acfInfo.Name));
+			string searchPattern = string.Format("{0}_{{*}}.dlf", Path.GetFileNameWithoutExtension(acfInfo.Name));
 
 			FileInfo[] filesSearched = directoryInfo.GetFiles(searchPattern);
 			// Starting at DateTime.MinValue.Ticks (zero) means any positive timestamp wins the
@@ -440,9 +440,8 @@ namespace Dorrero.InsightII.ConfigurationManager
 				// Converts the header to usable format.
 				ConfigurationHeader configurationHeader = new ConfigurationHeader();
 				configurationHeader.DeviceType = acfHeader.DeviceTypeCode;
-				// Only the device type is copied into the returned header; this line assigns the
-				// schema header's version to itself, so SwVersion on the result keeps its default.
-				acfHeader.SwVersion = acfHeader.SwVersion;
+				// The device type and software version are copied into the returned header.
+				configurationHeader.SwVersion = acfHeader.SwVersion;
 
 				return configurationHeader ;
 			}
