@@ -403,9 +403,8 @@ namespace Dorrero.InsightII.ConfigurationManager
                             List<Byte[]> indexData = new List<byte[]>();
                             // When wrapped, rows are reordered oldest first: from the write
                             // position to the end, then from the start. For example with 5 records
-                            // of 2 bytes and position 3, rows 3 and 4 come first, then rows 0 and
-                            // 1; the row just before the position, row 2, is left out by the
-                            // (position - 1) bound.
+                            // of 2 bytes and position 3, rows 3 and 4 come first, then rows 0, 1
+                            // and 2.
                             if (isSequenceNoFieldFound)
                             {
                                 // A position past the record count would read outside the field
@@ -427,7 +426,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 if (selectedIndexID != 0)
                                 {
                                     indexByteTill = 0;
-                                    Int32 endCount = (selectedIndexID - 1) * fieldRawDataWrapper.NoBytes;
+                                    Int32 endCount = selectedIndexID * fieldRawDataWrapper.NoBytes;
                                     while (indexByteTill < endCount)
                                     {
                                         Byte[] rawIndexData = new byte[fieldRawDataWrapper.NoBytes];
@@ -1173,7 +1172,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 {
                                     continue;
                                 }
-                                indexTypes.Add(ItemsChoiceType.Index);
+                                else
+                                {
+                                    indexTypes.Add(ItemsChoiceType.Index);
+                                }
                                 objectIds.Add((ushort)indexMetaData.ID);
                             }
 
