@@ -41,6 +41,10 @@ namespace Dorrero.InsightII.DataClient.ConfigurationBlocks
             this._parameterList = new ReadOnlyCollection<Parameter>(
                 new List<Parameter>(paramCollection)
                 );
+            foreach (Parameter param in this._parameterList)
+            {
+                this._parameterIDMap[param.ParameterID] = param;
+            }
         }
 
         /// <summary>
