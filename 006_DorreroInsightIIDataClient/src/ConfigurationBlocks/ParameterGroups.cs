@@ -56,6 +56,10 @@ namespace Dorrero.InsightII.DataClient.ConfigurationBlocks
             // Copies the input into a new list, so later changes to the caller's collection do not
             // show here. A null parameterGroups throws.
             _parameterGroups = new ReadOnlyCollection<ParameterGroup>(new List<ParameterGroup>(parameterGroups));
+            foreach (ParameterGroup grp in _parameterGroups)
+            {
+                _parameterGroupIDMap[grp.ParameterGroupID] = grp;
+            }
             //If there are parameter editor relations add them to the collection. 
             if (paramEditorRelations != null)
             {
@@ -69,8 +73,7 @@ namespace Dorrero.InsightII.DataClient.ConfigurationBlocks
 
         /// <summary>
         /// Looks up a group by its ID and returns null when no group has that ID. The map is filled
-        /// only by OnDeserialization, so on an instance built with the constructor this always
-        /// returns null.
+        /// by the constructor and by OnDeserialization.
         /// </summary>
         public ParameterGroup this[string paramGroupID]
         {
