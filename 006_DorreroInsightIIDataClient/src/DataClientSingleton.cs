@@ -859,6 +859,7 @@ namespace Dorrero.InsightII.DataClient
                     ConfigurationBlocks.ParameterGroup paramGroup;
                     ParamDefinition.Parameter parameter;
                     ushort tempCalibrationFileID;
+                    List<ParamDefinition.Parameter> dirtyParameters = new List<ParamDefinition.Parameter>();
 
                     foreach (ConfigurationBlocks.ParameterGroup paramGroup1 in configNode.ParameterGroupsView)
                     {
@@ -901,10 +902,9 @@ namespace Dorrero.InsightII.DataClient
                                     }
                                     #endregion
 
-                                    // Every dirty parameter is synchronized and marked clean, even
+                                    // Every dirty parameter is collected for synchronizing, even
                                     // when its index was already queued by an earlier parameter.
-                                    actIndex.Synchronize();
-                                    parameter.IsDirty = false;
+                                    dirtyParameters.Add(parameter);
                                 }
                             }
                     }
@@ -912,6 +912,12 @@ namespace Dorrero.InsightII.DataClient
                     // All collected indexes go to the client in one call after the loop. An empty
                     // list is still sent when nothing was dirty.
                     configModel.ConfigurationClient.UpdateConfiguration(indexMetadataCollection.AsReadOnly());
+
+                    foreach (ParamDefinition.Parameter dirtyParameter in dirtyParameters)
+                    {
+                        dirtyParameter.IndexReference.Synchronize();
+                        dirtyParameter.IsDirty = false;
+                    }
                 }
                 catch (OnlineActuatorUpdateFailedException updateEx)
                 {
