@@ -967,10 +967,12 @@ namespace Dorrero.InsightII.DataClient.Models
                             GetCultureSpecificInfo(settingParamNode.CS_DISPLAY_NAME, out paramKey,out paramDisplayName);
                             
                             ActuatorIndex indexReference;
-                            // There is no null check here. A settings parameter that points to an
-                            // unknown index fails on the Clone call, and the whole model build
-                            // stops.
+                            // A settings parameter that points to an unknown index is skipped.
                             GetIndexReference(dataModel, settingParamNode.IndexReferencing, out indexReference);
+                            if (indexReference == null)
+                            {
+                                continue;
+                            }
                             // Each settings entry gets its own clone of the index, so values shown
                             // in the log do not share state with the live data model.
                             SettingsEntry settEntry = new SettingsEntry((indexReference.Clone() as ActuatorIndex), paramDisplayName);
@@ -2907,7 +2909,7 @@ namespace Dorrero.InsightII.DataClient.Models
             }
                     
 
-            if (isEnumDataTypeConstrained && isNumericRangeConstrained && !isBooleanEditor && !indexReference.IsDynamic)
+            if (!isEnumDataTypeConstrained && isBooleanEditor && !isOfIntegerType && !indexReference.IsDynamic)
             {
                 throw new InvalidParameterDefinitionException(
                     "Cannot associate a group type editor with an integer data type until and unless enum constraint is defined along with the parameter.");
