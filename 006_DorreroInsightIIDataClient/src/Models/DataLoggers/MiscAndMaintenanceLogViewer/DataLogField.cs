@@ -204,6 +204,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                     {
                         IndexBooleanConstraint constraint = BaseDataTypeConstraint as IndexBooleanConstraint;
                         byte[] temp = new byte[1];
+                        if (_rawDataValue == null) _rawDataValue = new byte[Length];
                         // Byte indices count from the end of the field. With Length 4 and
                         // ByteIndex 0, array index 3 is edited.
                         int byteIndex = Length - 1 - constraint.ByteIndex;
@@ -213,7 +214,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         bitVector[constraint.BitIndex] = Convert.ToBoolean(_objectValue);
                         bitVector.CopyTo(temp, 0);
                         // Only one bit is rewritten in place, so the other bits and bytes are
-                        // kept. A raw array must already exist.
+                        // kept. A missing raw array starts as Length zero bytes.
                         _rawDataValue[byteIndex] = temp[0];
                         Array.Clear(temp, 0, 1);
                     }
