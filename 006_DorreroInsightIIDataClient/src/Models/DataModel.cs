@@ -41,8 +41,8 @@ namespace Dorrero.InsightII.DataClient.Models
         [NonSerialized]
         private Dictionary<String, ActuatorIndex> _indexQueryCache;
         /// <summary>
-        /// Serialized and never cleared, so objects added or removed after the first
-        /// GetDynamicIndexes call are not reflected.
+        /// Serialized; cleared when objects are added or removed, so the next
+        /// GetDynamicIndexes call rebuilds it.
         /// </summary>
         private ReadOnlyCollection<ActuatorIndex> _dynamicIndexList;
         #endregion
@@ -290,6 +290,8 @@ namespace Dorrero.InsightII.DataClient.Models
             LogWriter.Write(LogWriter.Level.Diag, "Entering ActuatorObject=>AddObject(..).");
             _objectList.Add(actuatorObject);
             _objectIdMap[actuatorObject.Id] = actuatorObject;
+            _dynamicIndexList = null;
+            _indexQueryCache.Clear();
             LogWriter.Write(LogWriter.Level.Diag, "Exit ActuatorObject=>AddObject(..).");
         }
 
@@ -301,6 +303,8 @@ namespace Dorrero.InsightII.DataClient.Models
                 ActuatorObject obj = _objectIdMap[objectID];
                 _objectList.Remove(obj);
                 _objectIdMap.Remove(objectID);
+                _dynamicIndexList = null;
+                _indexQueryCache.Clear();
             }
             LogWriter.Write(LogWriter.Level.Diag, "Exit ActuatorObject=>RemoveObject(..).");
         }
