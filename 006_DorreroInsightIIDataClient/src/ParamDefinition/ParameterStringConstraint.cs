@@ -78,9 +78,8 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
                 throw new ConstraintFailedException(ConstraintName, ERROR_MESSAGE);
             }
 
-            // When nulls are allowed, a value that passes is still replaced by an empty string,
-            // whatever was entered.
-            if (_stringConstraint.IsNullAllowed)
+            // When nulls are allowed, an empty value that passes is returned as an empty string.
+            if (_stringConstraint.IsNullAllowed && string.IsNullOrEmpty((string)valueToValidate))
             {
                 valueToValidate = string.Empty;
             }
