@@ -319,8 +319,8 @@ namespace Dorrero.InsightII.EventLogControls
             _tempBitMap = new Bitmap(ctrl.Width, ctrl.Height);
             using (Graphics zGfx = Graphics.FromImage(_tempBitMap))
             {
-                System.Drawing.Point point = ctrl.PointToScreen(ctrl.Location);
-                zGfx.CopyFromScreen(point.X, point.Y, ctrl.Bounds.Left, ctrl.Bounds.Top, new Size(ctrl.Width, ctrl.Height));
+                System.Drawing.Point point = ctrl.PointToScreen(System.Drawing.Point.Empty);
+                zGfx.CopyFromScreen(point.X, point.Y, 0, 0, new Size(ctrl.Width, ctrl.Height));
             }
         }
 
@@ -1026,7 +1026,7 @@ namespace Dorrero.InsightII.EventLogControls
                 if (isSearchForNextEntry)
                 {
                     searchindex++;
-                    for (;searchindex <= _eventDataEntryLength; searchindex++)
+                    for (;searchindex < _eventDataEntryLength; searchindex++)
                     {
                         var nextEventEntry = _dataSourceEvents[searchindex];
                         // In change mode with the bit currently high, the forward search looks for
