@@ -413,7 +413,7 @@ namespace Dorrero.InsightII.EventLogControls
                 snapshots.Add(_mapEventSnapShotAnalogFieldValueCollection[entry.SeriesIndex]);
 
                 ChartType definedChartType = _controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].Chart.Type;
-                for (int i = 0; i < defaulTseriesCollection.Count(); i++)
+                for (int i = defaulTseriesCollection.Count() - 1; i < defaulTseriesCollection.Count(); i++)
                 {
                     if (definedChartType == ChartType.Line)
                     {
