@@ -317,7 +317,7 @@ namespace Dorrero.InsightII.FirmwareManager
                                 _firmwareStatus = FirmwareUpdateUploadStatus.UploadingFirmware;
                                 if (OnFirmwareUpdateProgressEventHandler != null)
                                 {
-                                    progress = new FirmwareUpdateProgressEventArgs(_firmwareStatus, null);
+                                    progress = new FirmwareUpdateProgressEventArgs(_firmwareStatus, state);
                                     OnFirmwareUpdateProgressEventHandler(this, progress);
                                     LogWriter.Write(LogWriter.Level.DebugInfo, "Progress: Upload Firmware: " + progress.Status);
                                 }
@@ -337,10 +337,11 @@ namespace Dorrero.InsightII.FirmwareManager
                         _firmwareStatus = FirmwareUpdateUploadStatus.UpdateFailed;
                         boolStateMachineCompleted = true;
                         MessageBox.Show("Firmware update failed. Please ensure the Setting Tool is close to your PC and that the batteries are fresh, and try again.");
+                        return _firmwareStatus;
                     }
 
                     // 4000 is the packet size used for BSEM0 raw data.
-                    if (UploadEspModemFirmware(firmwareFileName, 4000, progress))
+                    if (_firmwareStatus != FirmwareUpdateUploadStatus.UpdateFailed && UploadEspModemFirmware(firmwareFileName, 4000, progress))
                         _firmwareStatus = FirmwareUpdateUploadStatus.UpdateComplete;
                     else
                     {
@@ -381,6 +382,10 @@ namespace Dorrero.InsightII.FirmwareManager
                     {
                         // Device is a traditional UIB, other controller or Cloud UIB. 
                         reconnectionDelay = TRADITIONAL_UIB_DELAY;
+                        if (isInBootloaderMode)
+                            _firmwareStatus = FirmwareUpdateUploadStatus.ConfirmBootloaderMode;
+                        else
+                            _firmwareStatus = FirmwareUpdateUploadStatus.CheckingKnobPosition;
                     }
                     catch (Exception)
                     {
@@ -389,7 +394,7 @@ namespace Dorrero.InsightII.FirmwareManager
                 }
 
                 // Get the firmware file size.
-                FileStream fileStream = new FileStream(firmwareFileName, FileMode.Open);
+                FileStream fileStream = new FileStream(firmwareFileName, FileMode.Open, FileAccess.Read);
                 // The size is that of the whole file, header included, which matches the bytes
                 // UploadFirmware later sends.
                 uint firmwareFileSize = (uint)fileStream.Length;
@@ -842,10 +847,10 @@ namespace Dorrero.InsightII.FirmwareManager
             {
                 if (File.Exists(firmwareFileName))
                 {
-                    // This constructor opens the file for read and write. A file that cannot be
-                    // opened for writing therefore raises UnauthorizedAccessException, which is
+                    // This constructor opens the file for reading. A file that cannot be
+                    // read raises UnauthorizedAccessException, which is
                     // rethrown rather than reported as invalid.
-                    fileStream = new FileStream(firmwareFileName, FileMode.Open);
+                    fileStream = new FileStream(firmwareFileName, FileMode.Open, FileAccess.Read);
 
                     binaryReader = new BinaryReader(fileStream);
                     // Reads the first 64 bytes as fixed-width ASCII fields. Only the fields at
@@ -901,7 +906,7 @@ namespace Dorrero.InsightII.FirmwareManager
             BinaryReader binaryReader = null;
             try
             {
-                fileStream = new FileStream(firmwareFileName, FileMode.Open);
+                fileStream = new FileStream(firmwareFileName, FileMode.Open, FileAccess.Read);
 
                 binaryReader = new BinaryReader(fileStream);
                 // Header layout by offset: bytes 0–4 header text, 5–7 separator, 8–11 passed on as
@@ -982,7 +987,7 @@ namespace Dorrero.InsightII.FirmwareManager
 
             boolWriteSuccess = false;
 
-            FileStream fileStream = new FileStream(firmwareFileName, FileMode.Open);
+            FileStream fileStream = new FileStream(firmwareFileName, FileMode.Open, FileAccess.Read);
             BinaryReader reader = new BinaryReader(fileStream);
             Byte[] contents = reader.ReadBytes((int)reader.BaseStream.Length);
 
@@ -1012,7 +1017,8 @@ namespace Dorrero.InsightII.FirmwareManager
                 }
 
                 fwProgress.dialogProgressState.Bytes = offset;
-                this.OnFirmwareUpdateProgressEventHandler(this, fwProgress);
+                if (this.OnFirmwareUpdateProgressEventHandler != null)
+                    this.OnFirmwareUpdateProgressEventHandler(this, fwProgress);
 
                 LogWriter.Write(LogWriter.Level.DebugInfo, "Progress: Upload Firmware: " + fwProgress.Status);
 
@@ -1065,7 +1071,7 @@ namespace Dorrero.InsightII.FirmwareManager
         {
             boolWriteSuccess = false;
 
-            FileStream fileStream = new FileStream(firmwareFileName, FileMode.Open);
+            FileStream fileStream = new FileStream(firmwareFileName, FileMode.Open, FileAccess.Read);
 
             BinaryReader reader = new BinaryReader(fileStream);
             Byte[] contents = reader.ReadBytes((int)reader.BaseStream.Length);
