@@ -114,6 +114,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
             // Subscribes once at construction. VisibleChanged then removes and re-adds the handler
             // as visibility changes, so the subscriptions stay balanced.
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
+            this.Disposed += (s, args) => Application.ThreadException -= new ThreadExceptionEventHandler(Application_ThreadException);
             this.VisibleChanged += new EventHandler(GenericLogViewerControl_VisibleChanged);
             _datalogViewerModel = genericDataloggerBaseModel;
         }
@@ -133,6 +134,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
             }
             else
             {
+                Application.ThreadException -= new ThreadExceptionEventHandler(Application_ThreadException);
                 Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
             }
         }
@@ -370,8 +372,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
         /// </summary>
         private void ConstructGraph()
         {
-            // Panel 1 is cleared only when a first graph exists. Panel 2 is not cleared, so
-            // calling this again with a second graph adds another chart to panel 2.
+            // Each panel is cleared only when its graph exists.
             if (_datalogViewerModel.ViewModel.GraphInstance1 != null)
             {
                 // remove the previous chart from the panel
@@ -414,6 +415,8 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
 
             if (_datalogViewerModel.ViewModel.GraphInstance2 != null)
             {
+                this.spcSplitPanels.Panel2.Controls.Clear();
+
                 _chartControl2 = new Chart();
                 _chartControl2.SuppressExceptions = true;
                 
