@@ -540,6 +540,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                                 this._bstRootNode.Nodes.Add(btDevNode);
                             }
                             else if (this._availableActuatorTypes.Contains(actuatorType) &&
+                                this._onlineActuatorHeadNode.Nodes.ContainsKey(actuatorType) &&
                                 !this._availableBTDevices.ContainsKey(bdi.DeviceName))
                             {
                                 btDevice = new Actuator();
