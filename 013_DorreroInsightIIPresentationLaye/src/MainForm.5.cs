@@ -608,8 +608,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 			// Calculating image for panel
 			if (this._controlBitMap != null)
 			{
-				IntPtr hbitmap = this._controlBitMap.GetHbitmap();
-				controlImage = System.Drawing.Image.FromHbitmap(hbitmap);
+				controlImage = new Bitmap(this._controlBitMap);
 			}
 			#endregion
 
@@ -620,8 +619,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 			// Example: an 800x100 panel on a 650-wide margin gets height 100*650/800 = 81 after
 			// integer division.
 			Rectangle productImageRectangle = new Rectangle(e.MarginBounds.Left, e.MarginBounds.Top, e.MarginBounds.Width, productInfoBitMap.Height * e.MarginBounds.Width / productInfoBitMap.Width);
-			Image productImage = System.Drawing.Image.FromHbitmap(productInfoBitMap.GetHbitmap());
-			e.Graphics.DrawImage(productImage, productImageRectangle);
+			e.Graphics.DrawImage(productInfoBitMap, productImageRectangle);
 
 			//Draw Line
 			e.Graphics.DrawLine(Pens.Black,
@@ -665,6 +663,15 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
 			// Dates
 			e.Graphics.DrawString(DateTime.Now.ToString(), printFont, Brushes.Black, e.MarginBounds.Left, (e.MarginBounds.Bottom + 20));
+
+			if (controlImage != null)
+			{
+				controlImage.Dispose();
+			}
+
+			productInfoBitMap.Dispose();
+			printFont.Dispose();
+			boldFont.Dispose();
 		}
 
 		/// <summary>
