@@ -361,6 +361,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                                 Actuator newDevice = nodeID.OnlineActuator;
 
+                                if (newDevice == null)
+                                {
+                                    return;
+                                }
+
                                 if (!nodeID.OnlineActuator.IsConnected)
                                 {
                                     if (!ConnectDevice(newDevice))
@@ -376,6 +381,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                                 BTDeviceNodeIdentifier nodeID = destNode.Tag as BTDeviceNodeIdentifier;
 
                                 BST newDevice = (nodeID.Device as BST);
+
+                                if (newDevice == null)
+                                {
+                                    return;
+                                }
 
                                 // When the BST is connected here, its file list is fetched before
                                 // the firmware upload.
