@@ -86,7 +86,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         return;
                     }
 
-                    if (selectAssetForm.SelectedAsset != null)
+                    if (selectAssetForm.SelectedAsset != null && selectAssetForm.SelectedAsset.Count > 0)
                     {
                         // Only the first selected asset receives the firmware, even if more were
                         // chosen.
