@@ -471,8 +471,10 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     // form open, but the display settings below are still written.
                     if (result == DialogResult.Yes)
                     {
+                        e.Cancel = true;
                         UIControllerSingleton.Instance.CurrentView.Save();
                         SaveCurrentIdf();
+                        e.Cancel = false;
                     }
                     else if (result == DialogResult.Cancel)
                     {
