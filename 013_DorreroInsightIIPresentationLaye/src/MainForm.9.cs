@@ -171,11 +171,13 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
                 !(modeTreeView.SelectedNode.Tag is BSTConfigFileIdentifier)) return;
 
             // The actuator name is taken from the node only for an online actuator configuration
-            // node. For the other node types the lookup key stays string.Empty.
+            // node. For the other node types there is no actuator name and nothing is uploaded.
             string actuatorDevice = string.Empty;
             if (modeTreeView.SelectedNode.Tag is OnlineActuatorConfigNodeIdentifier) {
                 actuatorDevice = ((modeTreeView.SelectedNode.Tag as OnlineActuatorConfigNodeIdentifier) as OnlineActuatorConfigNodeIdentifier).OnlineActuator.Name;
             }
+
+            if (string.IsNullOrEmpty(actuatorDevice)) return;
 
             Actuator actuator = (Actuator)_availableBTDevices[actuatorDevice];
 
@@ -354,11 +356,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             try {
                 DirectoryInfo dirInfo = new DirectoryInfo(strTempFolder);
                 DirectorySecurity dirSec = dirInfo.GetAccessControl();
-                // The rule grants the world SID full control with ObjectInherit and InheritOnly.
+                // The rule grants the current user full control with ObjectInherit and InheritOnly.
                 // It therefore applies to files created inside the folder, not to the folder
                 // itself.
                 dirSec.AddAccessRule(new FileSystemAccessRule(
-                    new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+                    WindowsIdentity.GetCurrent().User,
                     FileSystemRights.FullControl,
                     InheritanceFlags.ObjectInherit,
                     PropagationFlags.InheritOnly,
