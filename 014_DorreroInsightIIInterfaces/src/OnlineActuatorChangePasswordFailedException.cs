@@ -3,8 +3,8 @@ using System;
 namespace Dorrero.InsightII.Interfaces
 {
     /// <summary>
-    /// This class is marked Serializable, but it lacks the serialization constructor, so
-    /// deserializing it across remoting would fail.
+    /// This class is marked Serializable and provides the serialization constructor, so
+    /// it can be deserialized across remoting.
     /// </summary>
     [Serializable()]
         public class OnlineActuatorChangePasswordFailedException : System.Exception    
@@ -14,6 +14,10 @@ namespace Dorrero.InsightII.Interfaces
         }
 
         public OnlineActuatorChangePasswordFailedException(string message, System.Exception inner) : base(message, inner)
+        {
+        }
+
+        protected OnlineActuatorChangePasswordFailedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
         }
     }
