@@ -33,12 +33,21 @@ namespace Dorrero.InsightII.Interfaces
         protected SchemaValidationFailedException(System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
-        { }
+        {
+            FileName = info.GetString("FileName");
+        }
 
         /// <summary>
-        /// FileName is a plain auto property and is not written into SerializationInfo. After
-        /// remoting deserialization it is null.
+        /// FileName is a plain auto property and is written into SerializationInfo, so it
+        /// survives remoting deserialization.
         /// </summary>
         public string FileName { get; set; }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("FileName", FileName);
+        }
     }
 }
