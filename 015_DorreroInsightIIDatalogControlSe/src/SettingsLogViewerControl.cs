@@ -279,6 +279,8 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
                 {
                     ushort index = setting.IndexReference.ID;
                     int intIndexRow = -1;
+                    strOldValue = String.Empty;
+                    strNewValue = String.Empty;
 
                     if (lstIndexIDs.Contains(index))
                     {
