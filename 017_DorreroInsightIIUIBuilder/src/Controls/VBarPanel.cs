@@ -53,9 +53,12 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 				return;
 			}
 			// Holds the object's SyncRoot for the whole paint so its values cannot change between
-			// the range checks and the drawing. The lock is released only by the Monitor.Exit at
-			// the end, so an exception inside the paint leaves it held.
-			Monitor.Enter(_interrupterObject.SyncRoot);
+			// the range checks and the drawing. The lock is released in the finally block, also
+			// when the paint throws.
+			object syncRoot = _interrupterObject.SyncRoot;
+			Monitor.Enter(syncRoot);
+			try
+			{
 			float fClosingInPercent, fvBarClosingHeight;
 			Graphics gPanel = e.Graphics;
 			// bar section contains 2 rectangles - one for interrupter Closing and one for interrupter Opening.
@@ -63,7 +66,7 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 			RectangleF rfvBarOpening = new RectangleF(new PointF(rfvBarClosing.X + Size.Width * 0.5F, rfvBarClosing.Y), new SizeF(Size.Width * 0.5F, Size.Height));
 
 			// Both bars are drawn off-screen into one bitmap that is blitted in a single call. The
-			// bitmap is not disposed here.
+			// bitmap is disposed after it is drawn.
 			Bitmap bmp = new Bitmap(Size.Width, Size.Height);            
 			using (Graphics g = Graphics.FromImage(bmp))
 			{
@@ -96,12 +99,11 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 				}
 				else
 				{
-					// Uses the magnitude of the value over the span of the range, without
-					// subtracting the minimum. For example, with a range of 0 to 200 and a value
+					// Uses the distance of the value from the minimum over the span of the range.
+					// For example, with a range of 0 to 200 and a value
 					// of 50 the result is 25 %, so the bottom quarter of a 100 px tall bar (25 px)
-					// gets the second brush. If the minimum is not 0, the bar does not show the
-					// value's position in its range.
-					fClosingInPercent = (Single)Math.Abs(_interrupterObject.ClosingValue) / (Single)Math.Abs(_interrupterObject.ClosingRangeMax - _interrupterObject.ClosingRangeMin) * 100.0F;
+					// gets the second brush. The bar shows the value's position in its range.
+					fClosingInPercent = (Single)Math.Abs(_interrupterObject.ClosingValue - _interrupterObject.ClosingRangeMin) / (Single)Math.Abs(_interrupterObject.ClosingRangeMax - _interrupterObject.ClosingRangeMin) * 100.0F;
 					fvBarClosingHeight = Height * fClosingInPercent / 100;
 					Brush firstBrushClosing = null, secondBrushClosing = null;
 					if (!_interrupterObject.IsStartOpen)
@@ -147,8 +149,8 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 				else
 				{
 					// Same share calculation as the closing bar, applied to the opening range. For
-					// example, a range of 10 to 30 with a value of 15 gives 15 / 20 = 75 %.
-					float fOpeningInPercent1 = (Single)Math.Abs(_interrupterObject.OpeningValue) / (Single)Math.Abs(_interrupterObject.OpeningRangeMax - _interrupterObject.OpeningRangeMin) * 100.0F;
+					// example, a range of 10 to 30 with a value of 15 gives (15 - 10) / 20 = 25 %.
+					float fOpeningInPercent1 = (Single)Math.Abs(_interrupterObject.OpeningValue - _interrupterObject.OpeningRangeMin) / (Single)Math.Abs(_interrupterObject.OpeningRangeMax - _interrupterObject.OpeningRangeMin) * 100.0F;
 					float fvBarOpeningHeight1 = Height * fOpeningInPercent1 / 100;
 					Brush firstBrushOpening = null, secondBrushOpening = null;
 					if (!_interrupterObject.IsStartOpen)
@@ -171,8 +173,12 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 			}
 
 			gPanel.DrawImage(bmp, ClientRectangle);
-
-			Monitor.Exit(_interrupterObject.SyncRoot);
+			bmp.Dispose();
+			}
+			finally
+			{
+				Monitor.Exit(syncRoot);
+			}
 		}
 		#endregion
 
