@@ -116,18 +116,22 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
                 float f = 0;
                 if (float.TryParse(s, out f) == true)
                 {
-                    // Convert.ToInt32 rounds half to even, so 2.5 is checked as 2 and 3.5 as 4. A
-                    // float outside the Int32 range throws OverflowException here rather than
-                    // cancelling.
-                    int i = Convert.ToInt32(f);
+                    // Convert.ToInt64 rounds half to even, so 2.5 is checked as 2 and 3.5 as 4. A
+                    // float outside the Int64 range, or NaN, cancels the edit.
+                    if (!(f >= long.MinValue && f < long.MaxValue))
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
+                    long i = Convert.ToInt64(f);
                     if ((i >= _intParameterMin) && (i <= _intParameterMax))
                     {
                         // Unsubscribing around the write stops the parameter's own change notice
                         // from reloading the row mid-edit.
                         UnSubscribeIndex();
-                        // The parsed float, not the rounded int, is stored. An entry of 7.4 passes
-                        // as 7 but writes 7.4.
-                        _parameter.Value = f;
+                        // The rounded number is stored, so an entry of 7.4 passes as 7 and writes 7;
+                        // a scaled parameter keeps the decimals its scaling gives.
+                        _parameter.Value = _parameter.ScalingFactor.HasValue ? f : (float)i;
                         SubscribeIndex();
                         SignalDirtyAppearance();
                         base.NotifyEditorValueDirty();
