@@ -62,10 +62,10 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
 
             if (sliderWithAdditionalScalingFactor == true)
             {   //Additional scaling factor exists so must divide by the factor first.
-                // When a scaling factor exists, this overwrites the decimal-scaled limits using
-                // the unscaled tmpMin and tmpMax, so decimal scaling does not apply to the limits.
-                float _sliderMin_ = tmpMin / ((float)_additionalScalingFactor);  //this will be converted to unit system value
-                float _sliderMax_ = tmpMax / ((float)_additionalScalingFactor);
+                // When a scaling factor exists, the decimal-scaled limits are divided by the factor,
+                // matching how the value is converted.
+                float _sliderMin_ = (float)(tmpMin * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
+                float _sliderMax_ = (float)(tmpMax * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);
                 _sliderMin = Convert.ToInt32(_sliderMin_);
                 _sliderMax = Convert.ToInt32(_sliderMax_);
             }
@@ -183,8 +183,8 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
 
             if (sliderWithAdditionalScalingFactor == true)
             {   //Additional scaling factor exists so must divide by the factor first.
-                float _sliderMin_ = tmpMin / ((float)_additionalScalingFactor);  //this will be converted to unit system value
-                float _sliderMax_ = tmpMax / ((float)_additionalScalingFactor);
+                float _sliderMin_ = (float)(tmpMin * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
+                float _sliderMax_ = (float)(tmpMax * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);
                 _sliderMin = Convert.ToInt32(_sliderMin_);
                 _sliderMax = Convert.ToInt32(_sliderMax_);
             }
