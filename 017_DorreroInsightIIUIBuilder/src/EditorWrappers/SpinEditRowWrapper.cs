@@ -146,9 +146,16 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             _repItemSpinEdit.MaxValue = _spinEditMax;
             _repItemSpinEdit.MinValue = _spinEditMin;
 
-            // Unlike the constructor and OnIndexValueChanged, this reload does not divide by the
+            // As in the constructor and OnIndexValueChanged, this reload divides by the
             // scaling factor. With a null value, Convert.ToInt32 gives 0.
-            this._baseRow.Properties.Value = Convert.ToInt32(this._parameter.Value);
+            if (_additionalScalingFactor != null)
+            {
+                this._baseRow.Properties.Value = Convert.ToInt32(Convert.ToSingle(this._parameter.Value) / (float)_additionalScalingFactor);
+            }
+            else
+            {
+                this._baseRow.Properties.Value = Convert.ToInt32(this._parameter.Value);
+            }
             this._baseRow.Properties.RowEdit.EditValueChanged += this._rowEdit_ValueChanged;
         }
         #endregion
