@@ -137,7 +137,7 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
                 UnSubscribeIndex();
                 // The text as typed, dashes included, is written to the parameter, not the decoded
                 // bytes.
-                _parameter.Value = newValStr;
+                _parameter.Value = _mapStringValToBaseIndexValue.ContainsKey(newValStr) ? _mapStringValToBaseIndexValue[newValStr].ToString() : newValStr;
                 SubscribeIndex();
                 SignalDirtyAppearance();
                 base.NotifyEditorValueDirty();
