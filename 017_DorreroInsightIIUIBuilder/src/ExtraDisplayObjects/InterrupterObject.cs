@@ -413,14 +413,23 @@ namespace Dorrero.InsightII.UIBuilder.ExtraDisplayObjects
                 }
                 else if(indexName == _openingPositionParameter.IndexReference.Name)
                 {
-                    // Value updates here skip the scaling factor, unlike the constructor and the
-                    // toggle handler. A scaled parameter can therefore end up with a value on a
-                    // different scale from its range.
-                    _openingValue = Convert.ToInt32(_openingPositionParameter.Value);
+                    // Value updates here apply the scaling factor, like the constructor and the
+                    // toggle handler, so the value stays on the same scale as its range.
+                    long min;
+                    long max;
+                    float? scalingFactor;
+                    _openingValue = IntegerParameterUtility.GetIntegerRangeForSlider(_openingPositionParameter, out min, out max, out scalingFactor)
+                        ? Convert.ToInt32(Convert.ToSingle(_openingPositionParameter.Value) / scalingFactor.Value)
+                        : Convert.ToInt32(_openingPositionParameter.Value);
                 }
                 else if (indexName == _closingPositionParameter.IndexReference.Name)
                 {
-                    _closingValue = Convert.ToInt32(_closingPositionParameter.Value);
+                    long min;
+                    long max;
+                    float? scalingFactor;
+                    _closingValue = IntegerParameterUtility.GetIntegerRangeForSlider(_closingPositionParameter, out min, out max, out scalingFactor)
+                        ? Convert.ToInt32(Convert.ToSingle(_closingPositionParameter.Value) / scalingFactor.Value)
+                        : Convert.ToInt32(_closingPositionParameter.Value);
                 }
             }
         }
