@@ -1283,6 +1283,11 @@ namespace Dorrero.InsightII.UIBuilder
                     }
                     else
                     {
+                        if (!_parameterView.Visible)
+                        {
+                            _parameterView.Visible = true;
+                        }
+
                         if (!_parameterView.vGridParameterView.Visible)
                         {
                             _parameterView.vGridParameterView.Visible = true;
@@ -1398,15 +1403,6 @@ namespace Dorrero.InsightII.UIBuilder
         #endregion // End of IParameterDataView Interface
 
         #region IDisposable Interface
-
-        /// <summary>
-        ///     Finalizer to release unmanaged resources.
-        /// </summary>
-        ~ParameterViewController()
-        {
-            // Runs only when Dispose was never called, since Dispose suppresses finalization.
-            this.Dispose();
-        }
 
         /// <summary>
         ///     Method to release any unmanaged resources.
