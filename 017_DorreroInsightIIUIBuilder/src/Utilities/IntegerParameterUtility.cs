@@ -22,13 +22,14 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
         /// <returns>true if the value is beyond the range supported by the slider control, false otherwise</returns>
         public static bool GetIntegerRangeForSlider(Parameter parameter, out long min, out long max, out float? scalingFactorIfNeeded)
         {
-            // If the constraint is not a numeric range, the "as" cast gives null and the next
-            // reads throw. The braces below are only a scope block, not a null check.
+            // If the constraint is not a numeric range, the "as" cast gives null and the
+            // limits stay at zero with no trim down reported.
             long minValue = 0;
             long maxValue = 0;
             bool isTrimDownNeeded = false;
             scalingFactorIfNeeded = null;
             ParameterNumericRangeConstraint numericRangeConstraint = parameter.Constraint as ParameterNumericRangeConstraint;
+            if (numericRangeConstraint != null)
             {
                 minValue = Convert.ToInt64(numericRangeConstraint.MinValue);
                 maxValue = Convert.ToInt64(numericRangeConstraint.MaxValue);
