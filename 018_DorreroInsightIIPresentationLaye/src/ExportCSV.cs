@@ -303,9 +303,9 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         {
             StringBuilder sb = new StringBuilder();
 
-            // These four fixed header names are joined with literal commas. Only the columns after
-            // them use ValueSeparator, so a different separator gives a mixed header.
-            sb.Append("Event Record,Date,Time,Event Time Ticks");
+            // These four fixed header names are joined with ValueSeparator, like the columns after
+            // them.
+            sb.Append(string.Join(ValueSeparator, "Event Record", "Date", "Time", "Event Time Ticks"));
 
             foreach (string header in headers_analog)
             {
@@ -376,6 +376,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                         List<string> lstMoreRows = new List<string>();
                         int noRow = 0;
                         StringBuilder sbData = new StringBuilder();
+                        StringBuilder sbSingle = new StringBuilder();
 
                         foreach (DataBlock dataBlock in module.DataBlocks)
                         {
@@ -439,12 +440,12 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
 
                                 #endregion
 
-                                sbData.Append(string.Format("{0}{1}{2}{3}", fieldName, ValueSeparator, sbOuput.ToString(), SINGLE_SEPARATOR));
+                                sbSingle.Append(string.Format("{0}{1}{2}{3}", fieldName, ValueSeparator, sbOuput.ToString(), SINGLE_SEPARATOR));
                             }
                         }
 
                         // The "Entry No." column is put in front only when a table exists. The
-                        // accumulated single-row lines are kept after it.
+                        // single-row lines are kept apart and written ahead of the table.
                         if (noRow > 1)
                         {
                             string header = sbData.ToString();
@@ -532,6 +533,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                             index++;
                         }
 
+                        sbCSVContent.Append(sbSingle.ToString());
                         sbCSVContent.Append(sbData.ToString());
                     }
 
@@ -792,8 +794,8 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         }
 
         /// <summary>
-        /// Raw index data is written byte by byte as decimal numbers with no separator between
-        /// them, despite the "Hex" label. For example, bytes 1 and 23 are written as "123".
+        /// Raw index data is written byte by byte as two-digit hex numbers with no separator
+        /// between them. For example, bytes 1 and 23 are written as "0117".
         /// </summary>
         private static string ExportIndex(Dictionary<UInt16, Dictionary<UInt16, Dat.ActuatorIndex>> mapObjectIDActuatorIndex, UInt16 objectID, IndexMetaData indexMetaData, bool isObjectUnused)
         {
@@ -806,7 +808,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                 StringBuilder sbRowData = new StringBuilder();
                 foreach (byte val in indexMetaData.Value)
                 {
-                    sbRowData.Append(string.Format("{0}", val.ToString()));
+                    sbRowData.Append(string.Format("{0}", val.ToString("X2")));
                 }
 
                 sbCSVContent.Append(string.Format("{0}{2}{1}{3}", INDEX_DATA, sbRowData.ToString(), ValueSeparator, SINGLE_SEPARATOR));
@@ -840,7 +842,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                         StringBuilder sbRowData = new StringBuilder();
                         foreach (byte val in indexMetaData.Value)
                         {
-                            sbRowData.Append(string.Format("{0}", val.ToString()));
+                            sbRowData.Append(string.Format("{0}", val.ToString("X2")));
                         }
 
                         sbCSVContent.Append(string.Format("{0}{2}{1}{3}", INDEX_DATA, sbRowData.ToString(), ValueSeparator, SINGLE_SEPARATOR));
