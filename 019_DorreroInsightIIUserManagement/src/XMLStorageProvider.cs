@@ -252,9 +252,14 @@ namespace Dorrero.InsightII.UserManagement
 									user.password = changePwd;
 								}
 							}
+							RunSerializer(typeof(UserDigest), _thisProviderPath, _thisUserDigest);
+							updatedUserInfo = new UserInfo(userInfo.ID, newName , newDes, user != null ? user.password : userInfo.HashPassword);
 						}
-						RunSerializer(typeof(UserDigest), _thisProviderPath, _thisUserDigest);
-						updatedUserInfo = new UserInfo(userInfo.ID, newName , newDes, user != null ? user.password : userInfo.HashPassword);
+						else
+						{
+							string msg = String.Format(CommonAppResources.USER_NOT_EXIST, userInfo.Name);
+							LogWriter.Write(LogWriter.Level.ERROR, msg);
+						}
 					}
 				}
 
@@ -523,7 +528,7 @@ namespace Dorrero.InsightII.UserManagement
                 StringBuilder str = new StringBuilder(content.Length);
                 foreach (char xmlchar in content)
                 {
-                    if (xmlchar < 127 && xmlchar > 1)
+                    if ((xmlchar < 127 && xmlchar > 1) || (xmlchar > 127 && xmlchar != '\uFEFF'))
                     {
                         str.Append(xmlchar);
                     }
