@@ -187,29 +187,29 @@ namespace Dorrero.InsightII.EventLogControls
                     // Property Grid 1 Image
                     Bitmap timeLineGrid1Bitmap = new Bitmap(_timeLineViewControl.VGrid1.Width, _timeLineViewControl.VGrid1.Height);
                     _timeLineViewControl.VGrid1.DrawToBitmap(timeLineGrid1Bitmap, _timeLineViewControl.VGrid1.ClientRectangle);
-                    Image vGrid1Image = Image.FromHbitmap(timeLineGrid1Bitmap.GetHbitmap());
                     Point timeLineGrid1ScreenPoint = _timeLineViewControl.VGrid1.PointToScreen(_timeLineViewControl.VGrid1.Location);
                     x = timeLineGrid1ScreenPoint.X - parentControlPoint.X - 10;
                     y = timeLineGrid1ScreenPoint.Y - parentControlPoint.Y - 15;
-                    bitmapGrphics.DrawImage(vGrid1Image, x, y);
+                    bitmapGrphics.DrawImage(timeLineGrid1Bitmap, x, y);
+                    timeLineGrid1Bitmap.Dispose();
 
                     // Property Grid 2 Image
                     Bitmap timeLineGrid2Bitmap = new Bitmap(_timeLineViewControl.VGrid2.Width, _timeLineViewControl.VGrid2.Height);
                     _timeLineViewControl.VGrid2.DrawToBitmap(timeLineGrid2Bitmap, _timeLineViewControl.VGrid2.ClientRectangle);
-                    Image vGrid2Image = Image.FromHbitmap(timeLineGrid2Bitmap.GetHbitmap());
                     Point timeLineGrid2ScreenPoint = _timeLineViewControl.VGrid2.PointToScreen(_timeLineViewControl.VGrid2.Location);
                     x = timeLineGrid2ScreenPoint.X - parentControlPoint.X - 10;
                     y = timeLineGrid2ScreenPoint.Y - parentControlPoint.Y - 15;
-                    bitmapGrphics.DrawImage(vGrid2Image, x, y);
+                    bitmapGrphics.DrawImage(timeLineGrid2Bitmap, x, y);
+                    timeLineGrid2Bitmap.Dispose();
 
                     // Property Grid 3 Image
                     Bitmap timeLineGrid3Bitmap = new Bitmap(_timeLineViewControl.VGrid3.Width, _timeLineViewControl.VGrid3.Height);
                     _timeLineViewControl.VGrid3.DrawToBitmap(timeLineGrid3Bitmap, _timeLineViewControl.VGrid3.ClientRectangle);
-                    Image vGrid3Image = Image.FromHbitmap(timeLineGrid3Bitmap.GetHbitmap());
                     Point timeLineGrid3ScreenPoint = _timeLineViewControl.VGrid3.PointToScreen(_timeLineViewControl.VGrid3.Location);
                     x = timeLineGrid3ScreenPoint.X - parentControlPoint.X - 10;
                     y = timeLineGrid3ScreenPoint.Y - parentControlPoint.Y - 15;
-                    bitmapGrphics.DrawImage(vGrid3Image, x, y);
+                    bitmapGrphics.DrawImage(timeLineGrid3Bitmap, x, y);
+                    timeLineGrid3Bitmap.Dispose();
                     break;
 
                 case 1:
@@ -218,6 +218,7 @@ namespace Dorrero.InsightII.EventLogControls
                 case 2:
                     break;
             }
+            bitmapGrphics.Dispose();
             return bitMap;
         }
 
