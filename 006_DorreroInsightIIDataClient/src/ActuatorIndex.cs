@@ -427,6 +427,7 @@ namespace  Dorrero.InsightII.DataClient
 
                         //Convert the value to a raw byte representation.
                         byte[] finalBytes = new byte[1];
+                        if (_rawDataValue == null) _rawDataValue = new byte[Length];
                         // ByteIndex is counted from the end of the buffer. With Length 4 and
                         // ByteIndex 0, the byte at position 3 is used.
                         int index = Length - 1 - constraint.ByteIndex;

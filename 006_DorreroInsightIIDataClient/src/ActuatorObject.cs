@@ -151,8 +151,8 @@ namespace Dorrero.InsightII.DataClient
         /// <returns>Collection of <see cref="ActuatorIndex"/> objects.</returns>
         public ReadOnlyCollection<ActuatorIndex> GetDynamicIndexes()
         {
-            // The result is built once and cached. Indexes added or removed afterwards are not
-            // reflected, and it includes only indexes that are dynamic and writable.
+            // The result is built once and cached until indexes are added or removed, and it
+            // includes only indexes that are dynamic and writable.
             if (_dynamicIndexList == null)
             {
                 List<ActuatorIndex> dynamicIndexArray = new List<ActuatorIndex>();
@@ -174,6 +174,7 @@ namespace Dorrero.InsightII.DataClient
         internal void AddIndex(ActuatorIndex actuatorIndex)
         {
             _indexList.Add(actuatorIndex);
+            _dynamicIndexList = null;
             // A second index with the same name replaces the first in the name map, but both stay
             // in _indexList and in the ID lists.
             _indexNameMap[actuatorIndex.Name] = actuatorIndex;
@@ -202,6 +203,7 @@ namespace Dorrero.InsightII.DataClient
                 }
             }
             _indexIDCollectionMap.Remove(indexID);
+            _dynamicIndexList = null;
         }
         #endregion
 
