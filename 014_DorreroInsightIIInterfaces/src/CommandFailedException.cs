@@ -53,6 +53,17 @@ namespace Dorrero.InsightII.Interfaces
         protected CommandFailedException(System.Runtime.Serialization.SerializationInfo info,
            System.Runtime.Serialization.StreamingContext context)
            : base(info, context)
-        { }
+        {
+            CommandResult = (CmdResult)info.GetValue("CommandResult", typeof(CmdResult));
+            Error = (ErrorCode)info.GetValue("Error", typeof(ErrorCode));
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("CommandResult", CommandResult);
+            info.AddValue("Error", Error);
+        }
     }
 }

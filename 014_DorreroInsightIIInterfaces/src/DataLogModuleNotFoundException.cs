@@ -32,11 +32,20 @@ namespace Dorrero.InsightII.Interfaces
         protected DataLogModuleNotFoundException(System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
-        { }
+        {
+            ModuleID = info.GetInt32("ModuleID");
+        }
 
         /// <summary>
-        /// ModuleID is not written to SerializationInfo, so it reads as 0 after remoting.
+        /// ModuleID is written to SerializationInfo, so it survives remoting.
         /// </summary>
         public int ModuleID { get; private set; }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ModuleID", ModuleID);
+        }
     }
 }

@@ -24,11 +24,20 @@ namespace Dorrero.InsightII.Interfaces
         protected DataLogPlotNotPossibleException(System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
-        { }
+        {
+            LogType = (DataLoggerType)info.GetValue("LogType", typeof(DataLoggerType));
+        }
 
         /// <summary>
-        /// LogType is not serialized. After remoting it reads as Event, the zero value.
+        /// LogType is serialized, so it survives remoting.
         /// </summary>
         public DataLoggerType LogType { get; internal set; }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("LogType", LogType);
+        }
     }
 }

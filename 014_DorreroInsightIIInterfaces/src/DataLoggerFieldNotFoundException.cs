@@ -35,12 +35,23 @@ namespace Dorrero.InsightII.Interfaces
         protected DataLoggerFieldNotFoundException(System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
-        { }
+        {
+            FieldID = info.GetInt32("FieldID");
+            ModuleID = info.GetInt32("ModuleID");
+        }
 
         /// <summary>
-        /// FieldID and ModuleID are not serialized. After remoting deserialization both are 0.
+        /// FieldID and ModuleID are serialized, so both survive remoting deserialization.
         /// </summary>
         public int FieldID { get; private set; }
         public int ModuleID { get; private set; }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("FieldID", FieldID);
+            info.AddValue("ModuleID", ModuleID);
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace Dorrero.InsightII.Interfaces
     {
         /// <summary>
         /// The internal setter lets only this assembly change the type after construction. The
-        /// value is not written into SerializationInfo, so it is null after remoting.
+        /// value is written into SerializationInfo, so it survives remoting.
         /// </summary>
         public string ActuatorType { get; internal set; }
 
@@ -30,6 +30,15 @@ namespace Dorrero.InsightII.Interfaces
         protected UnknownActuatorTypeException(System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
-        { }
+        {
+            ActuatorType = info.GetString("ActuatorType");
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ActuatorType", ActuatorType);
+        }
     }
 }
