@@ -327,7 +327,7 @@ namespace Dorrero.InsightII.EventLogControls {
             int indexer = 0;
             if (updateToNextEntry) {
                 indexer = _currScrollIndex + 1;
-                for (; indexer <= _currentGridSourceLength; indexer++) {
+                for (; indexer < _currentGridSourceLength; indexer++) {
                     var dataSourceLocation = _rowIndexToDataSourceMapping[indexer];
                     var rowEntry = _dataSource[dataSourceLocation];
                     if (rowEntry.ZeroBasedTickIndex == _controller.CurrentZeroBasedIndex) {
