@@ -628,7 +628,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             
                             this._bstRootNode.Nodes.Add(treeNode);
                         }
-                        else if (this._availableActuatorTypes.Contains(actuatorType))
+                        else if (this._availableActuatorTypes.Contains(actuatorType) &&
+                            this._onlineActuatorHeadNode.Nodes.ContainsKey(actuatorType))
                         {
                             if (this._availableBTDevices.ContainsKey(BTDeviceInfo.DeviceName))
                             {
