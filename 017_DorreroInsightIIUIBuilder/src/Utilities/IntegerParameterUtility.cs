@@ -61,6 +61,14 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
         public static bool GetFloatRange(Parameter parameter, out float min, out float max, out float? scalingFactorIfNeeded)
         {
             ParameterNumericRangeConstraint numericRangeConstraint = parameter.Constraint as ParameterNumericRangeConstraint;
+            // Without a numeric range the limits stay at zero with no trim down reported.
+            if (numericRangeConstraint == null)
+            {
+                min = 0;
+                max = 0;
+                scalingFactorIfNeeded = null;
+                return false;
+            }
             long minValue = 0;
             long maxValue = 0;
             bool isTrimDownNeeded = false;
