@@ -332,6 +332,7 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                 // destRect is drawn at the size computed above.
                 graphics.PageUnit = GraphicsUnit.Display;
                 graphics.DrawImage(bitmap, destRect);
+                bitmap.Dispose();
             }
 
             #endregion

@@ -456,6 +456,7 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
             graphics.PageUnit = GraphicsUnit.Display;
             
             graphics.DrawImage(bitmap, newBounds);
+            bitmap.Dispose();
         }
 
 
