@@ -66,6 +66,11 @@ namespace Dorrero.InsightII.Tests
             Parameter closeTorque;
             ConfigurationNode node = DataClientTests.Node(model, "P_CLOSE_TORQUE", out closeTorque);
             closeTorque.Value = 75;
+            // A save that fails keeps the edit for the next one.
+            File.Move(_icf, _icf + ".away");
+            Assert.Throws<FileNotFoundException>(() => DataClientSingleton.Instance.UpdateConfigModel(model, node));
+            File.Move(_icf + ".away", _icf);
+            Assert.True(closeTorque.IsDirty);
             DataClientSingleton.Instance.UpdateConfigModel(model, node);
 
             string saved = Path.Combine(_folder, "saved.icf");
@@ -106,6 +111,24 @@ namespace Dorrero.InsightII.Tests
             openTorque.Value = 120;
             Assert.Equal((byte)80, openTorque.Value);
             Assert.False(openTorque.IsDirty);
+        }
+
+        [Fact]
+        public void IntegerEnumOnAComboBoxIsKept()
+        {
+            string adf = File.ReadAllText(Path.Combine(SampleData, "DAM_101.adf"));
+            string combo = Path.Combine(_folder, "combo.adf");
+            File.WriteAllText(combo, adf.Replace("ParamEditorType=\"RadioGroup\">\n                  <CS_DISPLAY_NAME_ID Key=\"P_ESD_ACTION\"",
+                "ParamEditorType=\"ComboBox\">\n                  <CS_DISPLAY_NAME_ID Key=\"P_ESD_ACTION\""));
+            Schema.ADFSchema.Actuator actuator = Schema.ADFSchema.ADFDataProvider.GetADFData(combo);
+            DataModel dataModel;
+            ConfigurationModelParseUtil.ExtractDataModel(actuator, out dataModel);
+            ConfigurationLevel1Node root;
+            ConfigurationModelParseUtil.CreateConfigurationHierarchy(dataModel, actuator, out root);
+
+            Parameter esdAction = root.ConfigLevel2NodeCollection.SelectMany(n => n.ConfigNode.ParameterGroupsView).SelectMany(g => g).Single(p => p.ParameterID == "P_ESD_ACTION");
+            Assert.Equal(ParamEditorType.ComboBox, esdAction.EditorType);
+            Assert.IsType<EnumParamConstraint>(esdAction.Constraint);
         }
 
         [Fact]

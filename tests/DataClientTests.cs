@@ -104,6 +104,8 @@ namespace Dorrero.InsightII.Tests
             {
                 DataClientSingleton.Instance.SaveConfigModel(Path.Combine(folder, "saved.icf"), online);
                 Assert.Single(Directory.GetFiles(folder, "saved_{*}.dlf"));
+                // A newer data log of another configuration whose name starts alike is not this one's.
+                File.WriteAllText(Path.Combine(folder, "saved2_{" + long.MaxValue + "}.dlf"), "not a data log");
 
                 _device.Silent = true;
                 CheckDataLogs(DataClientSingleton.Instance.GetOfflineConfigModel(Path.Combine(folder, "saved.icf")));
@@ -111,6 +113,48 @@ namespace Dorrero.InsightII.Tests
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void WrappedDataLogKeepsItsNewestRecord()
+        {
+            ReadFile read = new ReadFile(new byte[] { 0x01, 0x80 }, GlobalConstants.REQUESTER_ID, 0);
+            Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(read));
+            byte[] file = read.FileData.Skip(4).ToArray();
+            file[0x5B] = 2;    // module 1: next write position 2
+            file[0x5D] = 1;    // wrapped
+            Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(new WriteFile(new byte[] { 0x01, 0x80 }, GlobalConstants.REQUESTER_ID, file.Length, file)));
+
+            var events = (EventDataLoggerBaseModel)DataClientSingleton.Instance.GetOnlineConfigModel().GetDataLogBaseModel("DLS_MAIN", "EVT_LOG");
+            Assert.Equal(new byte[] { 90, 0, 0, 0, 10, 100 }, events.FieldDataProvider.GetFieldData(1, 8).Select(r => r[0]));
+        }
+
+        [Fact]
+        public void IndexesTheDefinitionLacksAreAllSavedAsUnused()
+        {
+            _client.Close();
+            string text = File.ReadAllText(Path.Combine(Folder, "actuator.dev")).Replace("records 0100 = 0110 01 0110 02 0110 03",
+                "index 0110 08 = 08\nindex 0110 09 = 09\nrecords 0100 = 0110 08 0110 01 0110 09 0110 02 0110 03");
+            string folder = Path.Combine(Path.GetTempPath(), "dataclient-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            using (Device device = new Device(new StringReader(text)).Start(0))
+            {
+                try
+                {
+                    BluetoothFactory.Devices = device.Name + "@" + device.Port;
+                    _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == device.Name).DeviceAddress, BluetoothService.SerialPort);
+                    DataClientSingleton.Instance.SaveConfigModel(Path.Combine(folder, "saved.icf"), DataClientSingleton.Instance.GetOnlineConfigModel());
+
+                    string saved = File.ReadAllText(Path.Combine(folder, "saved.icf"));
+                    Assert.Matches(@"<UnsedIndex>\s*<IndexID>9</IndexID>", saved);
+                    Assert.Matches(@"<Index>\s*<IndexID>2</IndexID>", saved);
+                }
+                finally
+                {
+                    _client.Close();
+                    Directory.Delete(folder, true);
+                }
             }
         }
 
@@ -155,6 +199,26 @@ namespace Dorrero.InsightII.Tests
                 Assert.All(missions, m => Assert.Equal(BSTFileType.NONE, m.FileType));
                 Assert.Equal(3, missions[1].Commands.Count);
                 Assert.Equal(MissionExecutionPermission.MODIFY, missions[1].Permission);
+                _client.Close();
+            }
+        }
+
+        [Fact]
+        public void BstStoredConfigurationLongerThan32KBOpens()
+        {
+            _client.Close();
+            string padding = string.Concat(Enumerable.Repeat("\n    01 10 03 04 1A 2B 3C 4D", 4200));
+            string text = File.ReadAllText(Path.Combine(Folder, "bst.dev")).Replace("    01 10 03 04 1A 2B 3C 4D\n", "    01 10 03 04 1A 2B 3C 4D" + padding + "\n");
+            using (Device bst = new Device(new StringReader(text)).Start(0))
+            {
+                BluetoothFactory.Devices = bst.Name + "@" + bst.Port;
+                _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == bst.Name).DeviceAddress, BluetoothService.SerialPort);
+                ConfigurationManagerSingleton.Instance.PopulateDefinedMissions();
+
+                BSTFileInfo stored = Assert.Single(Assert.Single(DataClientSingleton.Instance.GetBSTConfigurationList()).FileInfoList);
+                Parameter openTorque;
+                Node(DataClientSingleton.Instance.GetBSTConfigModel(stored), "P_OPEN_TORQUE", out openTorque);
+                Assert.Equal((byte)0x55, openTorque.Value);
                 _client.Close();
             }
         }

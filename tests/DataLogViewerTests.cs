@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using DevExpress.XtraEditors;
@@ -235,6 +236,26 @@ namespace Dorrero.InsightII.Tests
             Assert.Equal(new[] { "Close torque", "65", "70" }, rows[1].Skip(1));
             Assert.Equal(new[] { "Control mode", "0", "1" }, rows[2].Skip(1));
             Assert.Equal(TickTime("DL_SETTINGS_LOG", 0x03E8, "G"), DateTime.Parse(rows[0][0]).ToString("G", GlobalConstants.FORMAT_PROVIDER_EN_US));
+        }
+
+        [Fact]
+        public void SettingThatCannotBeDecodedShowsNoValuesOfTheSettingBefore()
+        {
+            var model = Model("DL_SETTINGS_LOG") as SettingsDataLoggerBaseModel;
+            ActuatorIndex closeTorque = model.SettingsEntries[1].IndexReference;
+            PropertyInfo length = typeof(ActuatorIndex).GetProperty("Length");
+            int logged = closeTorque.Length;
+            // Longer than the logged values, so they are not decoded.
+            length.SetValue(closeTorque, 64);
+            try
+            {
+                SettingsLogViewerControl viewer = Show(new SettingsLogViewerControl(model));
+                Assert.Equal(new[] { "Close torque", "", "" }, Rows(viewer.Controls.OfType<DataGridView>().Single())[1].Skip(1));
+            }
+            finally
+            {
+                length.SetValue(closeTorque, logged);
+            }
         }
 
         [Fact]

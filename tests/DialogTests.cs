@@ -261,5 +261,103 @@ namespace Dorrero.InsightII.Tests
                 GlobalConstants.CURRENT_USER_LOGIN_LEVEL = loggedIn;
             }
         }
+
+        /// <summary>Shows a MainForm for <paramref name="test"/>, then unhooks and disposes it.</summary>
+        private static void WithMainForm(Action<MainForm> test)
+        {
+            IWin32Window owner = UIBuilder.UIBuilderConstants.OWNER_FORM;
+            System.ComponentModel.ISynchronizeInvoke invoker = UIBuilder.UIBuilderConstants.SYNC_INVOKER;
+            MainForm form = new MainForm();
+            try
+            {
+                form.Show();
+                test(form);
+            }
+            finally
+            {
+                EventInfo progress = typeof(FirmwareManager.FirmwareManager).GetEvent("OnFirmwareUpdateProgressEventHandler");
+                progress.RemoveEventHandler(FirmwareManager.FirmwareManager.Instance, Delegate.CreateDelegate(progress.EventHandlerType, form,
+                    typeof(MainForm).GetMethod("Instance_OnFirmwareUpdateProgressEventHandler", BindingFlags.Instance | BindingFlags.NonPublic)));
+                UIBuilder.UIBuilderConstants.OWNER_FORM = owner;
+                UIBuilder.UIBuilderConstants.SYNC_INVOKER = invoker;
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DiscoveryListsTheActuatorsBesideOneOfATypeTheTreeLeavesOut()
+        {
+            WithMainForm(form =>
+            {
+                // An installed IQ2 definition makes IQ2 a known type, which the online tree leaves out.
+                FieldInfo field = typeof(MainForm).GetField("_availableActuatorTypes", BindingFlags.Instance | BindingFlags.NonPublic);
+                ReadOnlyCollection<string> types = ((ReadOnlyCollection<string>)field.GetValue(form)).Concat(new[] { "IQ2" }).ToList().AsReadOnly();
+                field.SetValue(form, types);
+                DeviceManagement.SetAvailableDeviceTypes(types);
+                BluetoothFactory.Devices = "IQ2 00001@1;DAM 00002@2";
+
+                typeof(MainForm).GetMethod("ProcessDiscoveredBTDevices", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { DeviceManagement.DiscoverDevices() });
+
+                TreeView tree = UIBuilderTests.Controls(form).OfType<TreeView>().Single();
+                Assert.Single(tree.Nodes.Find("00002", true));
+            });
+        }
+
+        /// <summary>A changed view whose save is denied.</summary>
+        private sealed class DeniedView : IParameterDataView
+        {
+            public string ID { get { return "view"; } }
+            public string HelpID { get { return null; } }
+            public int Identifier { get { return 0; } }
+            public void Save() { throw new UnauthorizedAccessException(); }
+            public void Reset() { }
+            public void Print() { }
+            public System.Drawing.Bitmap GetPrintableBitmap(System.Drawing.Printing.PageSettings pageSettings) { return null; }
+            public bool IsViewDirty() { return true; }
+            public bool IsViewReadOnly { get; set; }
+            public void SetViewLoginLevel(LoginLevel loginLevel) { }
+            public ModelCreationMode ConfigModelCreationMode { get { return ModelCreationMode.Offline; } }
+            public Control GetParameterGroupsControl() { return null; }
+            public ReadOnlyCollection<IIndexDataView> GetDynamicIndexViews() { return null; }
+            public LoginLevel CurrentViewLoginLevel { get { return LoginLevel.Viewer; } }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void ClosingWithAChangedViewWhoseSaveIsDeniedKeepsTheProgramOpen()
+        {
+            FieldInfo current = typeof(UIControllerSingleton).GetField("_currentParameterView", BindingFlags.Instance | BindingFlags.NonPublic);
+            object before = current.GetValue(UIControllerSingleton.Instance);
+            string answer = "Yes";
+            // Answers the question whether to save, then confirms the error.
+            Timer clicker = new Timer { Interval = 300 };
+            clicker.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(open => !(open is MainForm)).ToList())
+                {
+                    Button[] buttons = UIBuilderTests.Controls(open).OfType<Button>().ToArray();
+                    (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == answer) ?? buttons.First(b => b.Text == "OK")).PerformClick();
+                }
+            };
+            try
+            {
+                WithMainForm(form =>
+                {
+                    current.SetValue(UIControllerSingleton.Instance, new DeniedView());
+                    clicker.Start();
+                    form.Close();
+                    Assert.True(form.Visible);
+
+                    answer = "No";
+                    form.Close();
+                    Assert.False(form.Visible);
+                });
+            }
+            finally
+            {
+                clicker.Dispose();
+                current.SetValue(UIControllerSingleton.Instance, before);
+            }
+        }
     }
 }

@@ -128,7 +128,8 @@ namespace Dorrero.InsightII.Tests
         public void ValueIsTakenWithinItsConstraintAndRefusedOutsideIt()
         {
             IParameterDataView view;
-            VGridControl grid = Page(Offline(), NodeLevel.Level_2, "CS_DA_NODE_LIMITS", out view);
+            ConfigurationModel model = Offline();
+            VGridControl grid = Page(model, NodeLevel.Level_2, "CS_DA_NODE_LIMITS", out view);
             BaseRow strokeTime = Row(grid, "Stroke time (sec)");
 
             Assert.True(Edit(grid, strokeTime, "700"));
@@ -139,6 +140,14 @@ namespace Dorrero.InsightII.Tests
             Assert.True(Edit(grid, strokeTime, "120"));
             Assert.Equal("120", strokeTime.Properties.Value.ToString());
             Assert.True(view.IsViewDirty());
+
+            // A fraction is taken as the whole number it rounds to; a number past the integer types is refused.
+            DataClient.ParamDefinition.Parameter parameter;
+            DataClientTests.Node(model, "P_STROKE_TIME", out parameter);
+            Assert.True(Edit(grid, strokeTime, "70.4"));
+            Assert.Equal(70f, Convert.ToSingle(parameter.Value));
+            Assert.True(Edit(grid, strokeTime, "99999999999"));
+            Assert.Equal(70f, Convert.ToSingle(parameter.Value));
 
             // A number typed into a spin editor is taken when the editor closes.
             BaseRow strokeLength = Row(grid, "Stroke length (mm)");
@@ -184,6 +193,19 @@ namespace Dorrero.InsightII.Tests
             view.SetViewLoginLevel(LoginLevel.ServiceEngineer);
             Assert.True(Edit(grid, timeout, "300"));
             Assert.Equal(new[] { "DA-VALVE-102", "300" }, new[] { name, timeout }.Select(r => r.Properties.Value.ToString()));
+        }
+
+        [Fact]
+        public void PageHiddenBelowItsViewLevelShowsAgainWhenTheLevelRises()
+        {
+            IParameterDataView view;
+            Page(Offline(), NodeLevel.Level_2, "CS_DA_NODE_LIMITS", out view);
+            view.GetType().GetField("_configurationViewVisibilityLoginLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view, LoginLevel.ServiceEngineer);
+
+            view.SetViewLoginLevel(LoginLevel.Viewer);
+            Assert.False(view.GetParameterGroupsControl().Visible);
+            view.SetViewLoginLevel(LoginLevel.ServiceEngineer);
+            Assert.True(view.GetParameterGroupsControl().Visible);
         }
 
         [Fact]
