@@ -118,7 +118,7 @@ namespace Dorrero.InsightII.Tests
         [Fact]
         public void InstallingTheAdfPackageReplacesTheStoreAndItsDefinitionIsListed()
         {
-            // ADFStore.zip is the install package the build lays beside the tests (024's ADFStore.targets).
+            // ADFStore.zip is the install package the build lays beside the tests (the ADF store builder's ADFStore.targets).
             string package = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ADFStore.zip");
             Directory.CreateDirectory(GlobalConstants.ADF_STORE_PATH);
             string stale = Path.Combine(GlobalConstants.ADF_STORE_PATH, "Stale.eadf");

@@ -24,7 +24,7 @@ namespace Dorrero.InsightII.Tests
 {
     /// <summary>
     /// Parameter pages of the sample actuator DAM_101, asked of UIBuilderSingleton.GetConfigControl as
-    /// 018's UIControllerSingleton asks it, shown on a form and worked with the mouse: a click on a value
+    /// the UI controller's UIControllerSingleton asks it, shown on a form and worked with the mouse: a click on a value
     /// opens the row's editor; taking the focus off the row closes it (validated) or drops it (refused).
     /// </summary>
     [Collection("Device stand-in")]

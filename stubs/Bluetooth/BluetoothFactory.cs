@@ -4,7 +4,7 @@
 // discovery returns the devices that the setting BLUETOOTH_DEVICES names, and a connection is a TCP
 // connection to 127.0.0.1 at the device's port, whose stream SocketCommunication uses unchanged.
 // The files are compiled into Dorrero.InsightII.CommunicationManager, because their types and the
-// Bluetooth types of 004 (BluetoothEndPoint, IBluetoothRadio) use each other.
+// Bluetooth types of the communication manager (BluetoothEndPoint, IBluetoothRadio) use each other.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
