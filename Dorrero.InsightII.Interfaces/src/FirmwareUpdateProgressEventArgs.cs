@@ -9,12 +9,12 @@ namespace Dorrero.InsightII.Interfaces
     public class FirmwareUpdateProgressEventArgs : EventArgs
     {
         private FirmwareUpdateUploadStatus _status;
-        private FwUpdateDialogProgressState _cmdEvtArgs;
+        private FwUpdateDialogProgressState _dialogProgressState;
 
-        public FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus status, FwUpdateDialogProgressState cmdEventArgs)
+        public FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus status, FwUpdateDialogProgressState dialogProgressState)
         {
             this._status = status;
-            this._cmdEvtArgs = cmdEventArgs;
+            this._dialogProgressState = dialogProgressState;
         }
 
         public FirmwareUpdateUploadStatus Status
@@ -25,7 +25,7 @@ namespace Dorrero.InsightII.Interfaces
 
         public FwUpdateDialogProgressState dialogProgressState
         {
-            get { return this._cmdEvtArgs; }
+            get { return this._dialogProgressState; }
         }
     }
 }
