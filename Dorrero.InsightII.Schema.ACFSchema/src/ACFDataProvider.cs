@@ -51,9 +51,9 @@ namespace Dorrero.InsightII.Schema.ACFSchema
             // The schema is read from a resource embedded in this assembly, so the resource name
             // must match the assembly's default namespace and folder path of the .xsd. A wrong
             // name yields a null stream and construction fails here.
-            XmlTextReader xsdTelePath = new XmlTextReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("Dorrero.InsightII.Schema.ACFSchema.ACFSchema.xsd"));
+            XmlTextReader xsdReader = new XmlTextReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("Dorrero.InsightII.Schema.ACFSchema.ACFSchema.xsd"));
             System.Xml.Schema.XmlSchemaSet schemas = new XmlSchemaSet();
-            schemas.Add(null, xsdTelePath);
+            schemas.Add(null, xsdReader);
 
             xmlDoc.Schemas = schemas;
 
