@@ -27,20 +27,18 @@ namespace Dorrero.InsightII.ActuatorResources
         /// </summary>
         public static string GetResource(string name)
         {
-            string s = resourceManager.GetString(
+            return resourceManager.GetString(
                  name
             );
-            return s;
         }
         /// <summary>
         /// A null culture means the current UI culture.
         /// </summary>
         public static string GetResource(string name, CultureInfo culture)
         {
-            string s = resourceManager.GetString(
+            return resourceManager.GetString(
                  name, culture
             );
-            return s;
         }
     }
 }
