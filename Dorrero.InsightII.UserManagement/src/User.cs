@@ -29,7 +29,7 @@ namespace Dorrero.InsightII.UserManagement
 
 		public bool ValidatePassword(string password)
 		{
-            bool    plsRetVal = false;
+            bool    isValid = false;
 
             try
             {
@@ -37,7 +37,7 @@ namespace Dorrero.InsightII.UserManagement
                 if (ValidatePasswordForUserDigest(password, _thisUserInfo.HashPassword))
                 {
                     // Yes, authenticated OK
-                    plsRetVal = true;
+                    isValid = true;
                 }
             }
             catch(Exception ex)
@@ -48,7 +48,7 @@ namespace Dorrero.InsightII.UserManagement
 			}
 
 			// Return to caller
-			return plsRetVal;
+			return isValid;
 		}
 		
 		#endregion
@@ -58,18 +58,18 @@ namespace Dorrero.InsightII.UserManagement
 		private bool ValidatePasswordForUserDigest(string password, string saltedHash)
 		{
 			// Get the salt from the end of the stored hash (24 character Base64 version)
-			string    plsSalt = saltedHash.Substring(saltedHash.Length - 24);
-			string    plsStoredHash = saltedHash.Substring(0, saltedHash.Length - 24);
+			string    salt = saltedHash.Substring(saltedHash.Length - 24);
+			string    storedHash = saltedHash.Substring(0, saltedHash.Length - 24);
 
 			// Add this salt to the password
-			string    plsNewSaltedPwd = password + plsSalt;
+			string    saltedPassword = password + salt;
 
 			// Hash using MD5
-			MD5CryptoServiceProvider    plsMD5 = new MD5CryptoServiceProvider();
-			string    plsNewSaltedHash = EncryptDecrypt.ByteArrayToString(plsMD5.ComputeHash(ASCIIEncoding.ASCII.GetBytes(plsNewSaltedPwd)));
+			MD5CryptoServiceProvider    md5 = new MD5CryptoServiceProvider();
+			string    newSaltedHash = EncryptDecrypt.ByteArrayToString(md5.ComputeHash(ASCIIEncoding.ASCII.GetBytes(saltedPassword)));
 
 			// Compare to stored hash
-			return (plsStoredHash.CompareTo(plsNewSaltedHash) == 0);
+			return (storedHash.CompareTo(newSaltedHash) == 0);
 		}		
 		
 		#endregion

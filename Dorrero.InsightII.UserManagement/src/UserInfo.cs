@@ -15,12 +15,12 @@ namespace Dorrero.InsightII.UserManagement
 		
 		#region Constructor
 
-		internal UserInfo(string Id, string name, string description, string password)
+		internal UserInfo(string id, string name, string description, string hashPassword)
 		{
-			thisID = Id;
+			thisID = id;
 			thisName = name;
 			thisDescription = description;
-			thisHashPassword = password;		
+			thisHashPassword = hashPassword;		
 		}
 
 		#endregion

@@ -51,19 +51,19 @@ namespace Dorrero.InsightII.UserManagement
 		private string CreateSaltedPasswordHash(string password)
 		{
 			// Generate a salt
-			RNGCryptoServiceProvider    plsRNG = new RNGCryptoServiceProvider();
-			byte[]    plsSaltBytes = new byte[16]; // MUST be stored
-			plsRNG.GetNonZeroBytes(plsSaltBytes);
-			string    plsBase64Salt = Convert.ToBase64String(plsSaltBytes); // MUST be stored
+			RNGCryptoServiceProvider    rng = new RNGCryptoServiceProvider();
+			byte[]    saltBytes = new byte[16]; // MUST be stored
+			rng.GetNonZeroBytes(saltBytes);
+			string    base64Salt = Convert.ToBase64String(saltBytes); // MUST be stored
 
 			// Add this salt to the password
-			string    plsNewSaltedPwd = password + plsBase64Salt;
+			string    saltedPassword = password + base64Salt;
 
 			// Hash using MD5
-			MD5CryptoServiceProvider    plsMD5 = new MD5CryptoServiceProvider();
-			string    plsNewSaltedHash = EncryptDecrypt.ByteArrayToString(plsMD5.ComputeHash(ASCIIEncoding.ASCII.GetBytes(plsNewSaltedPwd)));
+			MD5CryptoServiceProvider    md5 = new MD5CryptoServiceProvider();
+			string    newSaltedHash = EncryptDecrypt.ByteArrayToString(md5.ComputeHash(ASCIIEncoding.ASCII.GetBytes(saltedPassword)));
 
-			return plsNewSaltedHash + plsBase64Salt;
+			return newSaltedHash + base64Salt;
 		}		
 		
 		#endregion

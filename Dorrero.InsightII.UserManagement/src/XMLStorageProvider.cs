@@ -333,7 +333,7 @@ namespace Dorrero.InsightII.UserManagement
 			XmlSchemaSet schema = new XmlSchemaSet();
 			schema.Add(null, reader);
 			doc.Schemas = schema;
-			doc.Validate(new ValidationEventHandler(settings_ValidationEventHandler));
+			doc.Validate(new ValidationEventHandler(UserDigest_ValidationEventHandler));
 			}
 			catch(SchemaValidationFailedException)
 			{
@@ -377,7 +377,7 @@ namespace Dorrero.InsightII.UserManagement
 			}
 		}
 		
-		private void settings_ValidationEventHandler(object sender, ValidationEventArgs exp)
+		private void UserDigest_ValidationEventHandler(object sender, ValidationEventArgs exp)
 		{
 				{
 					LogWriter.Write(LogWriter.Level.ERROR,exp.Message);
@@ -491,22 +491,22 @@ namespace Dorrero.InsightII.UserManagement
 
                     ICryptoTransform decryptor = RMCrypto.CreateDecryptor();
 
-                    FileStream fsEncripted = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                    CryptoStream encriptedStream = new CryptoStream(fsEncripted, decryptor, CryptoStreamMode.Read);
+                    FileStream fsEncrypted = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                    CryptoStream decryptingStream = new CryptoStream(fsEncrypted, decryptor, CryptoStreamMode.Read);
 
-                    Byte[] encriptedData = new byte[fsEncripted.Length];
-                    encriptedStream.Read(encriptedData, 0, (int)fsEncripted.Length);
+                    Byte[] decryptedData = new byte[fsEncrypted.Length];
+                    decryptingStream.Read(decryptedData, 0, (int)fsEncrypted.Length);
 
                     UTF8Encoding utf8 = new UTF8Encoding();
-                    fsEncripted.Close();
+                    fsEncrypted.Close();
 
                     uniqueTempFilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
                     XmlDocument doc = new XmlDocument();
                     doc.XmlResolver = null;
-                    doc.LoadXml(charScrubber(utf8.GetString(encriptedData)));
+                    doc.LoadXml(charScrubber(utf8.GetString(decryptedData)));
                     doc.Save(uniqueTempFilePath);
 
-                    encriptedStream.Close();
+                    decryptingStream.Close();
                     return uniqueTempFilePath;
 			}
             catch (CryptographicException ex)
