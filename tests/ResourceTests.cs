@@ -13,7 +13,7 @@ namespace Dorrero.InsightII.Tests
         [Fact]
         public void EveryLoginLevelHasItsUpperCaseKey()
         {
-            // MainForm.2/4/6: ResourceUtility.GetResource(level.ToString().Trim().ToUpper()).
+            // MainForm (connecting, login levels, export and drag and drop): ResourceUtility.GetResource(level.ToString().Trim().ToUpper()).
             foreach (LoginLevel level in Enum.GetValues(typeof(LoginLevel)))
             {
                 string name = ResourceUtility.GetResource(level.ToString().Trim().ToUpper());
@@ -25,12 +25,12 @@ namespace Dorrero.InsightII.Tests
         [Fact]
         public void DeviceAndTreeNamesMatchTheirComparisons()
         {
-            // MainForm.3.cs: the first 3 characters of a Bluetooth name are compared with BST_NAME.
+            // MainForm's discovery: the first 3 characters of a Bluetooth name are compared with BST_NAME.
             Assert.Equal("BST", CommonAppResources.BST_NAME);
             // Firmware headers hold the device type in 5 characters (FirmwareManager.ParseFirmwareHeader).
             Assert.InRange(CommonAppResources.BST_FIRMWARE_IDENTIFIER.Length, 1, 5);
             Assert.InRange(CommonAppResources.BST_ESP32_MODEM_FIRMWARE_IDENTIFIER.Length, 1, 5);
-            // MainForm.6.cs: a drop target lies under OFFLINE\ACTUATORS or is the OFFLINE root node.
+            // MainForm's drag and drop: a drop target lies under OFFLINE\ACTUATORS or is the OFFLINE root node.
             Assert.Equal(CommonAppResources.TREE_NODE_OFFLINE + "\\" + CommonAppResources.TREE_NODE_ACTUATORS,
                 CommonAppResources.OFFLINE_NODE.ToUpper() + "\\" + CommonAppResources.ACTUATORS_NODE);
             Assert.Equal(".icf", CommonAppResources.ACF_FILE_EXTENSION);
@@ -45,7 +45,7 @@ namespace Dorrero.InsightII.Tests
             // Called with one and with two arguments.
             Assert.Contains("a", string.Format(CommonAppResources.FIRMWARE_UPLOAD_NO_ACCESS, "a"));
             Assert.Contains("a", string.Format(CommonAppResources.CONFIG_HEADER_RETREIVE_FAILED, "a"));
-            // Passed through string.Format with no argument (MainForm.5/7).
+            // Passed through string.Format with no argument (MainForm's saving, printing and uploads).
             Assert.Equal(CommonAppResources.CONFIRM_DISCARD, string.Format(CommonAppResources.CONFIRM_DISCARD));
             Assert.Equal(CommonAppResources.UPLOAD_FIRMWARE_SUCCESS, string.Format(CommonAppResources.UPLOAD_FIRMWARE_SUCCESS));
             Assert.Contains("a", string.Format(AppResources.STATUS_INSIGHTII_LOGIN_HEADER, "a"));
