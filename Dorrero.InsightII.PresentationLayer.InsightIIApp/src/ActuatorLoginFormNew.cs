@@ -24,7 +24,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         public ActuatorLoginFormNew(MainForm mainForm, LoginLevel desiredLoginLevel)
         {
             this.InitializeComponent();
-            this.ApplyColorScheme();
+            this.SetTitle();
             this._mainForm = mainForm;
 
             // Manager and Engineer share one "Engineer" entry in the list.
@@ -42,7 +42,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             this.cmbLoginLevels.SelectedIndex = 0;
         }
 
-        private void ApplyColorScheme()
+        private void SetTitle()
         {
             this.Text = AppResources.ACTUATOR_LOGIN_FORM_TITLE;
         }
@@ -54,7 +54,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         public ActuatorLoginFormNew(MainForm mainForm, string serialNo)
         {
             this.InitializeComponent();
-            this.ApplyColorScheme();
+            this.SetTitle();
             this._mainForm = mainForm;
             _serialNo = serialNo;
 
@@ -291,12 +291,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             var aes = new RijndaelManaged();
             aes.Key = key.GetBytes(aes.KeySize / 8);
             aes.IV = key.GetBytes(aes.BlockSize / 8);
-            byte[] cipherBytes = null;
+            byte[] plainBytes = null;
             // The whole file is read before FileMode.Create truncates it for the encrypted write.
             using (var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
-                cipherBytes = new byte[fs.Length];
-                fs.Read(cipherBytes, 0, (int)fs.Length);
+                plainBytes = new byte[fs.Length];
+                fs.Read(plainBytes, 0, (int)fs.Length);
                 fs.Close();
             }
 
@@ -305,7 +305,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 using (CryptoStream cs = new CryptoStream(fsCrypt, encryptor, CryptoStreamMode.Write))
                 {
-                    cs.Write(cipherBytes, 0, cipherBytes.Length);
+                    cs.Write(plainBytes, 0, plainBytes.Length);
                     cs.Close();
                     fsCrypt.Close();
                 }
@@ -326,11 +326,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 var aes = new RijndaelManaged();
                 aes.Key = key.GetBytes(aes.KeySize / 8);
                 aes.IV = key.GetBytes(aes.BlockSize / 8);
-                ICryptoTransform encryptor = aes.CreateDecryptor();
+                ICryptoTransform decryptor = aes.CreateDecryptor();
                 byte[] clearBytes = null;
                 using (var fsCrypt = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
-                    using (CryptoStream cs = new CryptoStream(fsCrypt, encryptor, CryptoStreamMode.Read))
+                    using (CryptoStream cs = new CryptoStream(fsCrypt, decryptor, CryptoStreamMode.Read))
                     {
                         // The buffer is sized to the ciphertext. PKCS7 padding makes the
                         // ciphertext 1 to 16 bytes longer than the text. The spare bytes stay zero

@@ -463,10 +463,10 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     configurationHierarchy = _tempConfigHierarchy;
                     _currentlyOpenedOnlineActuatorConfigurations[onlineActuator.SerialNo] = configurationHierarchy;
 
-                    List<TreeNode> slaveActuatorNodes = new List<TreeNode>();
+                    List<TreeNode> dataLoggerSectionNodes = new List<TreeNode>();
 
-                    TreeNode onlineConfigTreeNode = TreeNodeUtil.GetOnlineConfigurationNode(onlineActuator, configurationHierarchy, onlineActuator.SerialNo, out slaveActuatorNodes);
-                    foreach (TreeNode node in slaveActuatorNodes)
+                    TreeNode onlineConfigTreeNode = TreeNodeUtil.GetOnlineConfigurationNode(onlineActuator, configurationHierarchy, onlineActuator.SerialNo, out dataLoggerSectionNodes);
+                    foreach (TreeNode node in dataLoggerSectionNodes)
                     {
                         node.ContextMenuStrip = contextMenuStripReload;
                     }

@@ -727,7 +727,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             case BTDeviceType.Actuator:
                                 Actuator act = BTDevice as Actuator;
 
-                                // Only Level1 and Level2 may upload firmware in boot-loader mode.
+                                // Only service and Dorrero engineers may upload firmware in boot-loader mode.
                                 // Any other level is refused and the device is disconnected.
                                 if ((act.LastLoginLevel == LoginLevel.ServiceEngineer) ||
                                     (act.LastLoginLevel == LoginLevel.DorreroEngineer))
@@ -818,7 +818,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     this._currActiveConfigHierarchy = null;
                 }
 
-                ConfigurationHierarchy configModel = null;
+                ConfigurationHierarchy configHierarchy = null;
 
                 FetchOnlineConfigForm frmFetchConfig = new FetchOnlineConfigForm(onlineActuator.SerialNo, this._isInBootLoaderMode, this);
                 frmFetchConfig.OnAsyncResult += new EventHandler<AsyncOperationEventArgs>(ConfigurationFetch_OnAsyncResult);
@@ -834,21 +834,21 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // header are left as they were.
                 if (this._tempConfigHierarchy != null)
                 {
-                    configModel = this._tempConfigHierarchy;
-                    this._currentlyOpenedOnlineActuatorConfigurations[onlineActuator.SerialNo] = configModel;
+                    configHierarchy = this._tempConfigHierarchy;
+                    this._currentlyOpenedOnlineActuatorConfigurations[onlineActuator.SerialNo] = configHierarchy;
 
-                    List<TreeNode> treeNodeListTemp = new List<TreeNode>();
-                    TreeNode configRootNode = TreeNodeUtil.GetOnlineConfigurationNode(onlineActuator, configModel, 
-                    onlineActuator.SerialNo, out treeNodeListTemp);
+                    List<TreeNode> dataLoggerSectionNodes = new List<TreeNode>();
+                    TreeNode configRootNode = TreeNodeUtil.GetOnlineConfigurationNode(onlineActuator, configHierarchy, 
+                    onlineActuator.SerialNo, out dataLoggerSectionNodes);
 
                     modeTreeView.SuspendLayout();
 
                     // The existing serial node is kept. Only its text, tag and menu are taken from
                     // the newly built node, so its position and expansion state stay the same.
-                    TreeNode temp = this._onlineActuatorHeadNode.Nodes[onlineActuator.ActuatorType].Nodes[onlineActuator.SerialNo];
-                    temp.Text = configRootNode.Text;
-                    temp.Tag = configRootNode.Tag;
-                    temp.ContextMenuStrip = this.connectedDeviceMenu;
+                    TreeNode actuatorNode = this._onlineActuatorHeadNode.Nodes[onlineActuator.ActuatorType].Nodes[onlineActuator.SerialNo];
+                    actuatorNode.Text = configRootNode.Text;
+                    actuatorNode.Tag = configRootNode.Tag;
+                    actuatorNode.ContextMenuStrip = this.connectedDeviceMenu;
 
                     modeTreeView.ResumeLayout();
 
@@ -858,9 +858,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     {
                         this.splitContainerProductInfo.Panel1.Controls.Remove(this.actuatorHeader);
                     }
-                    this.actuatorHeader = new UCActuatorHeaderControl(configModel.ConfigurationModel);
+                    this.actuatorHeader = new UCActuatorHeaderControl(configHierarchy.ConfigurationModel);
                     this.splitContainerProductInfo.Panel1.Controls.Add(this.actuatorHeader);
-					this._currActiveConfigHierarchy = configModel;
+					this._currActiveConfigHierarchy = configHierarchy;
                 }
 
                 // Expanded whether or not the fetch succeeded.

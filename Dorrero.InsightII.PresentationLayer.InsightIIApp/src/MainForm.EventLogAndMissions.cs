@@ -174,7 +174,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             // node. For the other node types there is no actuator name and nothing is uploaded.
             string actuatorDevice = string.Empty;
             if (modeTreeView.SelectedNode.Tag is OnlineActuatorConfigNodeIdentifier) {
-                actuatorDevice = ((modeTreeView.SelectedNode.Tag as OnlineActuatorConfigNodeIdentifier) as OnlineActuatorConfigNodeIdentifier).OnlineActuator.Name;
+                actuatorDevice = (modeTreeView.SelectedNode.Tag as OnlineActuatorConfigNodeIdentifier).OnlineActuator.Name;
             }
 
             if (string.IsNullOrEmpty(actuatorDevice)) return;
@@ -239,15 +239,15 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
                                 // and the hierarchy has data logger sections.
                                 if (ade.IsDataLoggerDefined && !ade.AreDataLoggersFetched
                                     && _currActiveConfigHierarchy.DataLoggerSections != null && _currActiveConfigHierarchy.DataLoggerSections.Count > 0) {
-                                    DataLoggerDownloadForm _DataLoggerDownloadForm1 = new DataLoggerDownloadForm(ade, false, this);
-                                    _DataLoggerDownloadForm1.StartOperation();
+                                    DataLoggerDownloadForm downloadForm = new DataLoggerDownloadForm(ade, false, this);
+                                    downloadForm.StartOperation();
                                 }
                             }
                         }
 
                         // If the selected node is not a data logger node this is null, and the
                         // export fails into the catch below, which shows the error as a message.
-                        DataLoggerIdentifier dataLogNodeIdentifer = (modeTreeView.SelectedNode.Tag as IAppNodeIdentifier) as DataLoggerIdentifier;
+                        DataLoggerIdentifier dataLogNodeIdentifer = modeTreeView.SelectedNode.Tag as DataLoggerIdentifier;
                         Control dataLogControl = GetDataLogControl(dataLogNodeIdentifer.RootConfigNodeType, dataLogNodeIdentifer.RootNodeID, dataLogNodeIdentifer.DataLoggerSectionID, dataLogNodeIdentifer.DataLoggerID);
                         ExportCSV.ExportEventDataLogs(this._currActiveConfigHierarchy, path, dataLogControl);
                         MessageBox.Show(CommonAppResources.EXPORT_EVENTLOG_SUCCESS, CommonAppResources.EXPORT_EVENTLOG_TITLE,
@@ -300,7 +300,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             onlyChangedEventsToolStripMenuItem.Checked = false;
             allSetEventsToolStripMenuItem.Checked = true;
 
-            DataLoggerIdentifier dataLogNodeIdentifer = (modeTreeView.SelectedNode.Tag as IAppNodeIdentifier) as DataLoggerIdentifier;
+            DataLoggerIdentifier dataLogNodeIdentifer = modeTreeView.SelectedNode.Tag as DataLoggerIdentifier;
             // The filter applies only to the events data logger. For other loggers only the check
             // marks change.
             if (dataLogNodeIdentifer != null && dataLogNodeIdentifer.DataLoggerID == "EVT_LOG") { //only for events data logger
@@ -314,7 +314,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             onlyChangedEventsToolStripMenuItem.Checked = true;
             allSetEventsToolStripMenuItem.Checked = false;
 
-            DataLoggerIdentifier dataLogNodeIdentifer = (modeTreeView.SelectedNode.Tag as IAppNodeIdentifier) as DataLoggerIdentifier;
+            DataLoggerIdentifier dataLogNodeIdentifer = modeTreeView.SelectedNode.Tag as DataLoggerIdentifier;
             if (dataLogNodeIdentifer != null && dataLogNodeIdentifer.DataLoggerID == "EVT_LOG") { //only for events data logger
                 Control dataLogControl = GetDataLogControl(dataLogNodeIdentifer.RootConfigNodeType, dataLogNodeIdentifer.RootNodeID, dataLogNodeIdentifer.DataLoggerSectionID, dataLogNodeIdentifer.DataLoggerID);
                 ExportCSV.SetListviewFilterMode(allSetEventsToolStripMenuItem.Checked, dataLogControl);
@@ -327,7 +327,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             timeAroundMidToolStripMenuItem.Checked = false;
             pointsAroundMidToolStripMenuItem.Checked = true;
 
-            DataLoggerIdentifier dataLogNodeIdentifer = (modeTreeView.SelectedNode.Tag as IAppNodeIdentifier) as DataLoggerIdentifier;
+            DataLoggerIdentifier dataLogNodeIdentifer = modeTreeView.SelectedNode.Tag as DataLoggerIdentifier;
             if (dataLogNodeIdentifer != null && dataLogNodeIdentifer.DataLoggerID == "EVT_LOG") { //only for events data logger
                 Control dataLogControl = GetDataLogControl(dataLogNodeIdentifer.RootConfigNodeType, dataLogNodeIdentifer.RootNodeID, dataLogNodeIdentifer.DataLoggerSectionID, dataLogNodeIdentifer.DataLoggerID);
                 ExportCSV.SetTraceviewMode(pointsAroundMidToolStripMenuItem.Checked, dataLogControl, false);
@@ -338,7 +338,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp {
             timeAroundMidToolStripMenuItem.Checked = true;
             pointsAroundMidToolStripMenuItem.Checked = false;
 
-            DataLoggerIdentifier dataLogNodeIdentifer = (modeTreeView.SelectedNode.Tag as IAppNodeIdentifier) as DataLoggerIdentifier;
+            DataLoggerIdentifier dataLogNodeIdentifer = modeTreeView.SelectedNode.Tag as DataLoggerIdentifier;
             if (dataLogNodeIdentifer != null && dataLogNodeIdentifer.DataLoggerID == "EVT_LOG") { //only for events data logger
                 Control dataLogControl = GetDataLogControl(dataLogNodeIdentifer.RootConfigNodeType, dataLogNodeIdentifer.RootNodeID, dataLogNodeIdentifer.DataLoggerSectionID, dataLogNodeIdentifer.DataLoggerID);
                 ExportCSV.SetTraceviewMode(pointsAroundMidToolStripMenuItem.Checked, dataLogControl, false);

@@ -34,11 +34,11 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             string key = string.Empty ;
             if (selectedNode.Tag is BTDeviceNodeIdentifier)
             {
-                key = ((selectedNode.Tag as BTDeviceNodeIdentifier) as BTDeviceNodeIdentifier).Device.Name;
+                key = (selectedNode.Tag as BTDeviceNodeIdentifier).Device.Name;
             }
             else if (selectedNode.Tag is OnlineActuatorConfigNodeIdentifier)
             {
-                key = ((selectedNode.Tag as OnlineActuatorConfigNodeIdentifier) as OnlineActuatorConfigNodeIdentifier).OnlineActuator.Name;
+                key = (selectedNode.Tag as OnlineActuatorConfigNodeIdentifier).OnlineActuator.Name;
             }
 
             // For a BST file node, retrieving and exporting/saving exclude each other: once the
@@ -585,7 +585,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             {
                 CurrentLoginLevel = InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL;
                 EnableDisableMenu(InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL);
-                // ModeOne views keep their current login level.
+                // Online views keep their current login level.
                 if (UIController.UIControllerSingleton.Instance.CurrentView != null && UIController.UIControllerSingleton.Instance.CurrentView.ConfigModelCreationMode != InsightII.Interfaces.ModelCreationMode.Online)
                 {
                     UIController.UIControllerSingleton.Instance.CurrentView.SetViewLoginLevel(InsightII.Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL);
@@ -792,7 +792,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 fldlgSaveToACF.FileName = "";
                 if (defaultFileName != null && defaultFileName.Length > 0)
                 {
-                    //Fix for validating file name.
+                    //Make the default name a valid file name.
                     StringBuilder sbDefaultFileName = new StringBuilder(defaultFileName);
                     // '/' and ':' cannot appear in a Windows file name, so they become '-'. For
                     // example "A/B:C" becomes "A-B-C".
@@ -823,8 +823,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
 
                         List<ushort> avaliableAssetIDs = new List<ushort>();
-                        // ModeOne asks the client for asset IDs with no arguments, while ModeTwo
-                        // asks using the ADF info of the model.
+                        // An online model asks the client for asset IDs with no arguments, while
+                        // the others ask using the ADF info of the model.
                         if (_currActiveBSTFileConfigHierarchy.ConfigurationModel.CreationMode == Interfaces.ModelCreationMode.Online)
                             avaliableAssetIDs = _currActiveBSTFileConfigHierarchy.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs();
                         else

@@ -572,18 +572,18 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 //eg. IQ -> 12 -> (section 1,section2, section 3) and ("MCM-5000",Payload Id is 11), ("LD3-FDA1",Payload Id is 12)
                 //If the actuator config contains two asset objects - one with MCM-5000 and one with LD3-FDA1
                 ushort id = _currActiveConfigHierarchy.ConfigurationModel.GetUIModel().GetDataLoggerSection(selectedAssetNode.AssetID).AssetID;
-                AssetDataLoggerInfo dl = null;
-                foreach (AssetDataLoggerInfo temp in _currActiveConfigHierarchy.ConfigurationModel.AssetDataLoggerCollection)
+                AssetDataLoggerInfo assetDataLogger = null;
+                foreach (AssetDataLoggerInfo assetInfo in _currActiveConfigHierarchy.ConfigurationModel.AssetDataLoggerCollection)
                 {
                     //get the asset object for which the selected section belongs to
-                    if (temp.AssetObject.ID == id)
+                    if (assetInfo.AssetObject.ID == id)
                     {
-                        dl = temp;
+                        assetDataLogger = assetInfo;
                         break;
                     }
                 }
 
-                if (dl != null)
+                if (assetDataLogger != null)
                 {
                     // The control panel and the cached online records for this actuator serial are
                     // cleared before downloading again, so the records are replaced rather than
@@ -593,7 +593,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     //use the serial number of the connected actuator to identify the correct device instance
                     UIControllerSingleton.Instance.ClearOnlineDataLoggers((_currentlyConnectedBTDevice as Actuator).SerialNo);
 
-                    DataLoggerDownloadForm DLForm = new DataLoggerDownloadForm(dl,true,this);
+                    DataLoggerDownloadForm DLForm = new DataLoggerDownloadForm(assetDataLogger,true,this);
                     DLForm.StartOperation();
                 }
             }
@@ -618,7 +618,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             }
             SetUpMissionForm setMissionForm = new SetUpMissionForm(missionOpIdentifier.BSTMissionOperation, true);
             // The form is built before this check, but it is never shown for
-            // RemoveConfigurationFile5 operations.
+            // custom mission operations.
             if (missionOpIdentifier.BSTMissionOperation.FileType == BSTFileType.CUSTOM_MISSION)
             {
                 return;
@@ -648,8 +648,8 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             }
             else if (e.Node.Tag is OnlineActuatorConfigNodeIdentifier)
             {
-                OnlineActuatorConfigNodeIdentifier onaci = e.Node.Tag as OnlineActuatorConfigNodeIdentifier;
-                if (onaci.OnlineActuator != null && !onaci.OnlineActuator.IsConnected)
+                OnlineActuatorConfigNodeIdentifier actuatorIdentifier = e.Node.Tag as OnlineActuatorConfigNodeIdentifier;
+                if (actuatorIdentifier.OnlineActuator != null && !actuatorIdentifier.OnlineActuator.IsConnected)
                 {
                     ConnectToolStripMenuItem_Click(sender, e);
                     return;

@@ -96,7 +96,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 					if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online
 						|| this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.BST)
 					{
-						bool atleastOneLoggerDefined = true;
+						bool allDataLoggersFetched = true;
 						List<ushort> assetIDCollection = new List<ushort>();
 
 						if (this._currActiveConfigHierarchy.ConfigurationModel.CreationMode == ModelCreationMode.Online)
@@ -119,20 +119,20 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 									if (this._currActiveConfigHierarchy.DataLoggerSections != null
 										&& this._currActiveConfigHierarchy.DataLoggerSections.Count > 0)
 									{
-										// Despite its name, the flag turns false when a defined
+										// The flag turns false when a defined
 										// logger has not been fetched yet. The logger's asset must
 										// be among the available IDs, and an empty list counts
 										// every asset as available. The hierarchy must also have
 										// data logger sections. The loop stops at the first such
 										// logger.
-										atleastOneLoggerDefined = false;
+										allDataLoggersFetched = false;
 										break;
 									}
 								}
 							}
 						}
 
-						if (atleastOneLoggerDefined == false)
+						if (allDataLoggersFetched == false)
 						{
 							// If the user cancels or selects no assets, the save continues without
 							// the missing logs.
@@ -525,14 +525,14 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 					return; //Panel is empty when user clicks on collapsed node of navigation tree.
 				}
 
-				PrintDialog printPageSetupDlg = new PrintDialog();
-				printPageSetupDlg.UseEXDialog = true;
+				PrintDialog printDialog = new PrintDialog();
+				printDialog.UseEXDialog = true;
 				PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog();
 				printPreviewDialog.ShowIcon = false;
 				printPreviewDialog.Document = this.print_doc;
-				printPageSetupDlg.Document = this.print_doc;
+				printDialog.Document = this.print_doc;
 
-				if (printPageSetupDlg.ShowDialog() == DialogResult.OK)
+				if (printDialog.ShowDialog() == DialogResult.OK)
 				{
 					// The node type selects which control supplies the bitmap. For data logger and
 					// firmware nodes, the first control in the panel must be of the matching type.
@@ -683,32 +683,31 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 		/// <returns>The optimized(reduced) control image size that could be accommodated in available area</returns>
 		private Size GetOptimizedControlImageSize(Size availableControlAreaSize, Size controlImageSize)
 		{
-			// Here "X" holds the available height and "Y" the available width. The first candidate
-			// fills the height; the second fills the width.
-			int availableXSize = availableControlAreaSize.Height;
-			int availableYSize = availableControlAreaSize.Width;
+			// The first candidate fills the height; the second fills the width.
+			int availableHeight = availableControlAreaSize.Height;
+			int availableWidth = availableControlAreaSize.Width;
 
-			int finalXSize = availableXSize;
+			int fillHeightHeight = availableHeight;
 			// The image must have non-zero width and height, or this integer division throws.
 			// Example: area 600 wide by 900 high, image 400x300. Filling the height gives width
 			// 900*400/300 = 1200, which exceeds 600, so it fails. Filling the width gives height
 			// 600*300/400 = 450, which fits, so the result is 600x450.
-			int finalYSize = availableXSize * controlImageSize.Width / controlImageSize.Height;
+			int fillHeightWidth = availableHeight * controlImageSize.Width / controlImageSize.Height;
 
-			int finalXSize_1 = availableYSize * controlImageSize.Height / controlImageSize.Width;
-			int finalYSize_1 = availableYSize;
+			int fillWidthHeight = availableWidth * controlImageSize.Height / controlImageSize.Width;
+			int fillWidthWidth = availableWidth;
 
-			bool isFirstCalculationSuccessfull = true;
-			bool isSecondCalculationSuccessfull = true;
+			bool fillHeightFits = true;
+			bool fillWidthFits = true;
 
-			if (finalYSize > availableYSize)
+			if (fillHeightWidth > availableWidth)
 			{
-				isFirstCalculationSuccessfull = false;
+				fillHeightFits = false;
 			}
 
-			if (finalXSize_1 > availableXSize)
+			if (fillWidthHeight > availableHeight)
 			{
-				isSecondCalculationSuccessfull = false;
+				fillWidthFits = false;
 			}
 
 			int finalHeight = 0;
@@ -717,32 +716,31 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 			// When both candidates fit, a taller-than-wide image fills the height; otherwise it
 			// fills the width. Smaller images are scaled up, not just down. If neither candidate
 			// fits, 0x0 is returned.
-			if (isFirstCalculationSuccessfull && isSecondCalculationSuccessfull)
+			if (fillHeightFits && fillWidthFits)
 			{
 				if (controlImageSize.Height > controlImageSize.Width)
 				{
-					finalHeight = finalXSize;
-					finalWidth = finalYSize;
+					finalHeight = fillHeightHeight;
+					finalWidth = fillHeightWidth;
 				}
 				else
 				{
-					finalHeight = finalXSize_1;
-					finalWidth = finalYSize_1;
+					finalHeight = fillWidthHeight;
+					finalWidth = fillWidthWidth;
 				}
 			}
-			else if (isFirstCalculationSuccessfull)
+			else if (fillHeightFits)
 			{
-				finalHeight = finalXSize;
-				finalWidth = finalYSize;
+				finalHeight = fillHeightHeight;
+				finalWidth = fillHeightWidth;
 			}
-			else if (isSecondCalculationSuccessfull)
+			else if (fillWidthFits)
 			{
-				finalHeight = finalXSize_1;
-				finalWidth = finalYSize_1;
+				finalHeight = fillWidthHeight;
+				finalWidth = fillWidthWidth;
 			}
 
-			Size size = new Size(finalWidth, finalHeight);
-			return size;
+			return new Size(finalWidth, finalHeight);
 		}
 
 		/// <summary>

@@ -42,12 +42,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     return;
                 }
 
-                bool doLoop = false;
+                bool hasUploadAccess = false;
 
                 // The loop ends only when the actuator session is at Admin or Engineer level, or
                 // when the login dialog is cancelled. A login that returns a lower level shows the
                 // no-access message and the dialog again.
-                while (!doLoop)
+                while (!hasUploadAccess)
                 {
                     if (actuator.LastLoginLevel != LoginLevel.Administrator && actuator.LastLoginLevel != LoginLevel.ServiceEngineer)
                     {
@@ -65,7 +65,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     }
                     else
                     {
-                        doLoop = true;
+                        hasUploadAccess = true;
                     }
                 }
 
@@ -289,14 +289,14 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     // so the upload is shaped by what the connected actuator holds.
                     Dictionary<UInt16, Dictionary<UInt16, List<UInt16>>> fileObjectIndices = configObject_Online.ConfigurationModel.GetReadonly_dynamic_File_Object_Indices(configObject_Online.ConfigurationModel.GetDataModel().ObjectCollection);
 
-                    String deviceType = actuator.DeviceInfo.DeviceName;
+                    String deviceName = actuator.DeviceInfo.DeviceName;
                     // Compatibility is decided by prefix. The first three characters of the file's
                     // actuator type must start the connected device name, ignoring case. Substring
                     // requires ActuatorType to have at least three characters.
                     String chosenConfigType = configObject.ConfigurationModel.ADFInfo.ActuatorType.Substring(0, 3);
 
                     #region Upload
-                    if (deviceType.StartsWith(chosenConfigType, StringComparison.InvariantCultureIgnoreCase))
+                    if (deviceName.StartsWith(chosenConfigType, StringComparison.InvariantCultureIgnoreCase))
                     {
                         // The dialog gets the asset IDs the device offers and the IDs the file's
                         // ADF allows.
@@ -378,20 +378,20 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             }
         }
 
-        private void UploadConfigurationOnActuatorFromBST(Actuator actuator, BST bst, string BSTFileConfiguration, string BSTSerialNumber, long BSTFileID)
+        private void UploadConfigurationOnActuatorFromBST(Actuator actuator, BST bst, string BSTFileConfiguration, string bstName, long BSTFileID)
         {
             try
             {
                 // BST files are fetched only if this file ID is not cached. The check is repeated
                 // below, and a file still missing ends the method silently.
-                if (!_oldOpenedBSTConfigurations[BSTSerialNumber].ContainsKey(BSTFileID))
+                if (!_oldOpenedBSTConfigurations[bstName].ContainsKey(BSTFileID))
                     FetchOnlineBSTFiles(bst);
                 
                 UploadConfigurationOptionForm uploadConfigOptForm = new UploadConfigurationOptionForm(Utilities.GlobalConstants.CURRENT_USER_LOGIN_LEVEL);
 
-                if (_oldOpenedBSTConfigurations[BSTSerialNumber].ContainsKey(BSTFileID))
+                if (_oldOpenedBSTConfigurations[bstName].ContainsKey(BSTFileID))
                 {
-                    ConfigurationHierarchy BSTConfigObject = _oldOpenedBSTConfigurations[BSTSerialNumber][BSTFileID];
+                    ConfigurationHierarchy BSTConfigObject = _oldOpenedBSTConfigurations[bstName][BSTFileID];
 
                     DataModel BSTDataModel = BSTConfigObject.ConfigurationModel.GetDataModel();
                     // The actuator configuration is always fetched again here, so the indices
@@ -402,13 +402,13 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     Dictionary<UInt16, Dictionary<UInt16, List<UInt16>>> fileObjectIndices = actuatorConfigObject.ConfigurationModel.GetReadonly_dynamic_File_Object_Indices(actuatorConfigObject.ConfigurationModel.GetDataModel().ObjectCollection);
 
                     // This is the same entry as BSTConfigObject.
-                    ConfigurationHierarchy configObject = _oldOpenedBSTConfigurations[BSTSerialNumber][BSTFileID];
+                    ConfigurationHierarchy configObject = _oldOpenedBSTConfigurations[bstName][BSTFileID];
 
-                    String deviceType = actuator.DeviceInfo.DeviceName;
+                    String deviceName = actuator.DeviceInfo.DeviceName;
                     String chosenConfigType = configObject.ConfigurationModel.ADFInfo.ActuatorType.Substring(0, 3);
 
                     #region Upload
-                    if (deviceType.StartsWith(chosenConfigType, StringComparison.InvariantCultureIgnoreCase))
+                    if (deviceName.StartsWith(chosenConfigType, StringComparison.InvariantCultureIgnoreCase))
                     {
                         SelectAssetFormNew selectAssetForm = new SelectAssetFormNew(actuatorConfigObject.ConfigurationModel.GetDataModel().AssetCollection,
                            actuatorConfigObject.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs(), configObject.ConfigurationModel.ConfigurationClient.GetAvaliableAssetIDs(configObject.ConfigurationModel.ADFInfo));
@@ -522,10 +522,10 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     return;
                 }
 
-                BSTConfigFileIdentifier fileInfo = currentNode.Tag as BSTConfigFileIdentifier;
+                BSTConfigFileIdentifier fileIdentifier = currentNode.Tag as BSTConfigFileIdentifier;
 
                 // Files of device type "IQ2" cannot be deleted from the BST.
-                if (fileInfo.FileInfo.DeviceType == "IQ2")
+                if (fileIdentifier.FileInfo.DeviceType == "IQ2")
                 {
                     MessageBox.Show(Dorrero.Resources.CommonAppResources.DELETE_IQ2_FILE_FROM_BST_NOT_SUPPORTED,
                         AppResources.INSIGHT_II, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -537,7 +537,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                      AppResources.INSIGHT_II, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
                 {
                     // The file is deleted on the BST first. If Delete throws, the tree node stays.
-                    fileInfo.FileInfo.Delete();
+                    fileIdentifier.FileInfo.Delete();
                     TreeNode parent = currentNode.Parent;
                     // Selection moves to the parent before the node is removed, so the tree is
                     // never left with a removed node selected.

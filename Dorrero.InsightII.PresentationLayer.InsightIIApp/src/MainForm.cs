@@ -32,8 +32,6 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // Waits at most 5000 ms for _syncRoot, so a selection does not rebuild the panel
                 // while a configuration removal holds the lock.
                 isLockTaken = System.Threading.Monitor.TryEnter(_syncRoot, 5000);
-                TreeNode previousNode = e.Node;
-                TreeNode selectedNode = (sender as TreeView).SelectedNode;
 
                 lblViewName.Text = String.Empty;
                 if (e.Node.Tag == null)
@@ -58,7 +56,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         case AppNodeType.Configuration:
                             {
                                 AddHeading(e.Node);
-                                ConfigNodeIdentifier configIdentfier = (object)appIdentfier as ConfigNodeIdentifier;
+                                ConfigNodeIdentifier configIdentfier = appIdentfier as ConfigNodeIdentifier;
                                     
                                  switch (configIdentfier.RootConfigNodeType)
                                  {
@@ -148,23 +146,23 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                                             _currActiveConfigHierarchy = null;
                                             // RootNodeID must hold a '~'. The text before the
                                             // first '~' is the outer dictionary key and the text
-                                            // after it is the actuator serial number. "B1~1234"
-                                            // gives key "B1" and serial 1234. If the serial does
+                                            // after it is the file's mission time. "B1~1234"
+                                            // gives key "B1" and file 1234. If the file does
                                             // not parse, it stays 0.
                                             string bstRootNodeKey = configIdentfier.RootNodeID.Substring(0, configIdentfier.RootNodeID.IndexOf('~'));
-                                            long actuatorSerialNo = 0;
-                                            long.TryParse(configIdentfier.RootNodeID.Substring(configIdentfier.RootNodeID.IndexOf('~') + 1), out actuatorSerialNo);
+                                            long fileID = 0;
+                                            long.TryParse(configIdentfier.RootNodeID.Substring(configIdentfier.RootNodeID.IndexOf('~') + 1), out fileID);
                                             //In case of no actuators connected
-                                            if (!_currentlyOpenedBSTConfigurations[bstRootNodeKey].ContainsKey(actuatorSerialNo))
+                                            if (!_currentlyOpenedBSTConfigurations[bstRootNodeKey].ContainsKey(fileID))
                                             {
                                                 // Leaves the panel erased and skips the header and
                                                 // menu refresh below. The outer key must exist, or
                                                 // the indexer above throws KeyNotFoundException.
                                                 return;
                                             }
-                                            if (_currentlyOpenedBSTConfigurations[bstRootNodeKey][actuatorSerialNo] != null)
+                                            if (_currentlyOpenedBSTConfigurations[bstRootNodeKey][fileID] != null)
                                             {
-                                                _currActiveConfigHierarchy = _currentlyOpenedBSTConfigurations[bstRootNodeKey][actuatorSerialNo];
+                                                _currActiveConfigHierarchy = _currentlyOpenedBSTConfigurations[bstRootNodeKey][fileID];
                                             }
                                             // Subtracts 3 instead of 2, so the level is counted
                                             // one node deeper than for actuators. A root at Level
@@ -204,7 +202,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         case AppNodeType.DataLoggerEntry:
                             {
                                 AddHeading(e.Node);
-                                DataLoggerIdentifier dataLoggerIdentfier = (object)appIdentfier as DataLoggerIdentifier;
+                                DataLoggerIdentifier dataLoggerIdentfier = appIdentfier as DataLoggerIdentifier;
                                 string rootNodeKey = dataLoggerIdentfier.RootNodeID;
                                 // The current login level is passed to the UI builder before the
                                 // log control is fetched.
@@ -222,12 +220,12 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
 
                                     case ConfigurationType.BST:
                                         string bstRootNodeKey = dataLoggerIdentfier.RootNodeID.Substring(0, dataLoggerIdentfier.RootNodeID.IndexOf('~'));
-                                        long actuatorSerialNo = 0;
-                                        long.TryParse(dataLoggerIdentfier.RootNodeID.Substring(dataLoggerIdentfier.RootNodeID.IndexOf('~') + 1), out actuatorSerialNo);
+                                        long fileID = 0;
+                                        long.TryParse(dataLoggerIdentfier.RootNodeID.Substring(dataLoggerIdentfier.RootNodeID.IndexOf('~') + 1), out fileID);
                                         // This lookup has no ContainsKey check. A missing key
                                         // throws KeyNotFoundException, which is logged and
                                         // rethrown by the general handler.
-                                        _currActiveConfigHierarchy = _currentlyOpenedBSTConfigurations[bstRootNodeKey][actuatorSerialNo];
+                                        _currActiveConfigHierarchy = _currentlyOpenedBSTConfigurations[bstRootNodeKey][fileID];
                                         break;
                                 }
                                 if (splitContainerProductInfo.Panel1.Controls.Contains(actuatorHeader))
@@ -252,10 +250,10 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         case AppNodeType.BTDevice:
                             {
                                 AddHeading(e.Node);
-                                BTDeviceNodeIdentifier btDevice = (object)appIdentfier as BTDeviceNodeIdentifier;
-                                if (btDevice.Device is Actuator)
+                                BTDeviceNodeIdentifier deviceIdentifier = appIdentfier as BTDeviceNodeIdentifier;
+                                if (deviceIdentifier.Device is Actuator)
                                 {
-                                    Actuator actuator = btDevice.Device as Actuator;
+                                    Actuator actuator = deviceIdentifier.Device as Actuator;
                                     if (actuator.IsConnected)
                                     {
                                         NodeLevel nodeLevel = (NodeLevel)(e.Node.Level - _onlineActuatorHeadNode.Level - 2);
@@ -273,13 +271,13 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                                         }
                                     }
                                 }
-                                else if (btDevice.Device is BST)
+                                else if (deviceIdentifier.Device is BST)
                                 {
                                     if (splitContainerProductInfo.Panel1.Controls.Contains(actuatorHeader))
                                     {
                                         splitContainerProductInfo.Panel1.Controls.Remove(actuatorHeader);
                                     }
-                                    BST bst = btDevice.Device as BST;
+                                    BST bst = deviceIdentifier.Device as BST;
                                     if (bst.IsConnected)
                                     {
                                         // A BST header is built from the device name, since no
@@ -439,18 +437,18 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
         {
             try
             {
-                ConfigurationHierarchy confgtionHierarchy = null;
-                ConfigNodeIdentifier configNodeIdentifier = (object)nodeIdentifier as ConfigNodeIdentifier;
+                ConfigurationHierarchy configHierarchy = null;
+                ConfigNodeIdentifier configNodeIdentifier = nodeIdentifier as ConfigNodeIdentifier;
                 switch (configNodeIdentifier.RootConfigNodeType)
                 {
                             
                     // Offline and online roots are looked up by RootNodeID. A missing key throws
                     // KeyNotFoundException, which is logged and rethrown.
                     case ConfigurationType.Offline:
-                        confgtionHierarchy = _currentlyOpenedOfflineConfigFiles[configNodeIdentifier.RootNodeID];
+                        configHierarchy = _currentlyOpenedOfflineConfigFiles[configNodeIdentifier.RootNodeID];
                         break;
                     case ConfigurationType.OnlineActuator:
-                        confgtionHierarchy = _currentlyOpenedOnlineActuatorConfigurations[configNodeIdentifier.RootNodeID];
+                        configHierarchy = _currentlyOpenedOnlineActuatorConfigurations[configNodeIdentifier.RootNodeID];
                         break;
                     case ConfigurationType.BST:
                         break;
@@ -458,7 +456,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                 // Nothing is saved when the dialog is cancelled.
                 if (fldlgSaveToACF.ShowDialog() == DialogResult.OK)
                 {
-                    UIControllerSingleton.Instance.SaveAsConfiguration(fldlgSaveToACF.FileName, confgtionHierarchy);
+                    UIControllerSingleton.Instance.SaveAsConfiguration(fldlgSaveToACF.FileName, configHierarchy);
                 }
             }
             catch (System.UnauthorizedAccessException ue)

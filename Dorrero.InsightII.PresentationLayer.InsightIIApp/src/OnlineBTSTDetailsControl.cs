@@ -21,9 +21,9 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             this.ApplyColorScheme();
             // A single category row is the parent of all five editor rows, so collapsing it hides
             // every value.
-            DevExpress.XtraVerticalGrid.Rows.CategoryRow categoryRowFirmware = new DevExpress.XtraVerticalGrid.Rows.CategoryRow("BST Information");
-            categoryRowFirmware.Name = "categoryRowOnlineBTSTDetails";
-            this.vGridFirmwaredetails.Rows.Add(categoryRowFirmware);
+            DevExpress.XtraVerticalGrid.Rows.CategoryRow categoryRowBstInfo = new DevExpress.XtraVerticalGrid.Rows.CategoryRow("BST Information");
+            categoryRowBstInfo.Name = "categoryRowOnlineBTSTDetails";
+            this.vGridFirmwaredetails.Rows.Add(categoryRowBstInfo);
 
             DevExpress.XtraVerticalGrid.Rows.EditorRow editorRowFirmwareVer = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
             // Each row gets its own read-only text editor, so the user can see values but not edit
@@ -37,7 +37,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             editorRowFirmwareVer.Properties.Caption = "Firmware Version";
             editorRowFirmwareVer.Properties.CustomizationCaption = "Firmware Ver.";
             editorRowFirmwareVer.Properties.ToolTip = "Firmware Version";
-            categoryRowFirmware.ChildRows.Add(editorRowFirmwareVer);
+            categoryRowBstInfo.ChildRows.Add(editorRowFirmwareVer);
 
             DevExpress.XtraVerticalGrid.Rows.EditorRow editorRowBatStatus = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
             DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repItemTxtEditBatStatus = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
@@ -47,7 +47,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             editorRowBatStatus.Properties.Caption = "Battery Status (mV)";
             editorRowBatStatus.Properties.CustomizationCaption = "Bat. Status";
             editorRowBatStatus.Properties.ToolTip = "Battery Status (mV)";
-            categoryRowFirmware.ChildRows.Add(editorRowBatStatus);
+            categoryRowBstInfo.ChildRows.Add(editorRowBatStatus);
 
             DevExpress.XtraVerticalGrid.Rows.EditorRow editorRowNoOfFiles = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
             DevExpress.XtraEditors.Repository.RepositoryItemTextEdit reposItemTxtEditNoOfFiles = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
@@ -57,7 +57,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             editorRowNoOfFiles.Properties.Caption = "Number of Files";
             editorRowNoOfFiles.Properties.CustomizationCaption = "No. of Files";
             editorRowNoOfFiles.Properties.ToolTip = "Number of Files";
-            categoryRowFirmware.ChildRows.Add(editorRowNoOfFiles);
+            categoryRowBstInfo.ChildRows.Add(editorRowNoOfFiles);
 
             DevExpress.XtraVerticalGrid.Rows.EditorRow editorRowFreeSpace = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
             DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositItemTxtEditFreeSpace = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
@@ -67,7 +67,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             editorRowFreeSpace.Properties.Caption = "Free Space on BST (Bytes)";
             editorRowFreeSpace.Properties.CustomizationCaption = "Free Space";
             editorRowFreeSpace.Properties.ToolTip = "Free Space on BST (Bytes)";
-            categoryRowFirmware.ChildRows.Add(editorRowFreeSpace);
+            categoryRowBstInfo.ChildRows.Add(editorRowFreeSpace);
 
             DevExpress.XtraVerticalGrid.Rows.EditorRow editorRowFlashMemory = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
             DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repItemTxtEditFlashMemory = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
@@ -77,7 +77,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
             editorRowFlashMemory.Properties.Caption = "Flash Memory size on BST (Bytes)";
             editorRowFlashMemory.Properties.CustomizationCaption = "Flash Memory size";
             editorRowFlashMemory.Properties.ToolTip = "Flash Memory size on BST (Bytes)";
-            categoryRowFirmware.ChildRows.Add(editorRowFlashMemory);
+            categoryRowBstInfo.ChildRows.Add(editorRowFlashMemory);
 
             OnlineBSTDetails onlineBstDetails = null;
             try

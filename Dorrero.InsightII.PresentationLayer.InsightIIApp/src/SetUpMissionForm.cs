@@ -664,10 +664,10 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         actuatorMetaData = _actuatorTypes[this.checkedListActuatorTypes.CheckedIndices[0]];
                     {
 
-                        ConfigurationModel configuaration
+                        ConfigurationModel configurationModel
                             = ConfigurationModelParseUtil.GetConfigurationModel(actuatorMetaData.ActuatorTypeCode, actuatorMetaData.SoftwareVersion);
                         readonly_dynamicFile_Object_Indices
-                            = configuaration.GetReadonly_dynamic_File_Object_Indices(configuaration.GetDataModel().ObjectCollection);
+                            = configurationModel.GetReadonly_dynamic_File_Object_Indices(configurationModel.GetDataModel().ObjectCollection);
 
                     }
                 }
@@ -734,36 +734,36 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                         //TO check whether the password is changed alone
                         bool isPasswordChange = false;
 
-                        string oldSingDigestKey = string.Empty;
+                        string oldMissionKey = string.Empty;
                         //When actuator type is null
                         if (_oldMissionOperation.ActuatorTypes != null)
                         {
-                            oldSingDigestKey = string.Format(_oldMissionOperation.OperationID + _oldMissionOperation.SerialNumber + CustomBitConverter.ToString(_oldMissionOperation.ActuatorTypes));
+                            oldMissionKey = string.Format(_oldMissionOperation.OperationID + _oldMissionOperation.SerialNumber + CustomBitConverter.ToString(_oldMissionOperation.ActuatorTypes));
 
                         }else
                         {
-                            oldSingDigestKey = string.Format(_oldMissionOperation.OperationID + _oldMissionOperation.SerialNumber);
+                            oldMissionKey = string.Format(_oldMissionOperation.OperationID + _oldMissionOperation.SerialNumber);
                         }
 
-                        string newSingDigestKey = string.Empty;
+                        string newMissionKey = string.Empty;
                         //When actuator type is null
                         if (actuatorTypes!=null)
                         {
-                            newSingDigestKey = string.Format(_missionOperation.OperationID + this.txtSerialNumber.Text.Trim() + CustomBitConverter.ToString(actuatorTypes));
+                            newMissionKey = string.Format(_missionOperation.OperationID + this.txtSerialNumber.Text.Trim() + CustomBitConverter.ToString(actuatorTypes));
                         }
                         else
                         {
-                            newSingDigestKey = string.Format( _missionOperation.OperationID + this.txtSerialNumber.Text.Trim());
+                            newMissionKey = string.Format( _missionOperation.OperationID + this.txtSerialNumber.Text.Trim());
                         }
 
                         
 
-                        if (oldSingDigestKey == newSingDigestKey && Rot13.ReTransform(_oldMissionOperation.Password).Trim() != this.txtPassword.Text.Trim())
+                        if (oldMissionKey == newMissionKey && Rot13.ReTransform(_oldMissionOperation.Password).Trim() != this.txtPassword.Text.Trim())
                         {
                             isPasswordChange = true;                            
                         }
                             //Delete the existing mission 
-                            BSTMissionDeleteWriteWaitForm deleteForm = new BSTMissionDeleteWriteWaitForm(_oldMissionOperation, newSingDigestKey, isPasswordChange,this);
+                            BSTMissionDeleteWriteWaitForm deleteForm = new BSTMissionDeleteWriteWaitForm(_oldMissionOperation, newMissionKey, isPasswordChange,this);
                             deleteForm.StartOperation();
 
                             //Write the new mission 

@@ -219,23 +219,23 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
 
             try
             {
-                List<string> dDataList = new List<string>();
+                List<string> rows = new List<string>();
 
                 for (int i = 0; i < LogViewControl.DataSourceMainLength; i++)
                 {
                     EventDataEntry eventData = LogViewControl.DataSourceMain[i];
 
                     // Record numbers start at 1, not 0, to match the "Event Record" header column.
-                    string temp = (i + 1).ToString();
+                    string row = (i + 1).ToString();
 
                     // The date always uses a fixed day/month/year pattern, so the column layout
                     // stays the same whatever the UI culture.
-                    temp += ValueSeparator + eventData.TimeStamp.ToString("dd/MM/yyyy"); //DATE
-                    temp += ValueSeparator + eventData.TimeStamp.TimeOfDay.ToString(); //TIME
-                    temp += ValueSeparator + eventData.TickValue.ToString(); //EVENT TICKS
+                    row += ValueSeparator + eventData.TimeStamp.ToString("dd/MM/yyyy"); //DATE
+                    row += ValueSeparator + eventData.TimeStamp.TimeOfDay.ToString(); //TIME
+                    row += ValueSeparator + eventData.TickValue.ToString(); //EVENT TICKS
                     // This separator ends the tick column, so each analog and digital value that
                     // follows adds its separator after itself.
-                    temp += ValueSeparator;
+                    row += ValueSeparator;
                     // The six analog slots are fixed. A slot is written only when
                     // IsAnalogFieldDefined marks it, so the column count changes with the device
                     // constants. The header row takes its analog names from DefinedAnalogEvents,
@@ -244,7 +244,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                     {
                         if (LogViewControl.GetEventLogConstants().IsAnalogFieldDefined[j])
                         {
-                            temp += GetAnalogField(eventData, j) + ValueSeparator;
+                            row += GetAnalogField(eventData, j) + ValueSeparator;
                         }
                     }
 
@@ -252,15 +252,15 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                     {
                         // Each defined digital event becomes 0 or 1. The bit is read from the data
                         // field named by FieldID at BitPosition.
-                        temp += Convert.ToInt32(eventData.GetBitValue((ushort)digital.FieldID, digital.BitPosition)) + ValueSeparator; //EVENT
+                        row += Convert.ToInt32(eventData.GetBitValue((ushort)digital.FieldID, digital.BitPosition)) + ValueSeparator; //EVENT
                     }
 
                     // Drops the trailing separator left by the last column; this assumes
                     // ValueSeparator is one character long. If it is longer, part of the separator
                     // remains at the end of the row.
-                    dDataList.Add(temp.Substring(0, temp.Length - 1));
+                    rows.Add(row.Substring(0, row.Length - 1));
                 }
-                WriteEventLogsToCSV(CSVFile, LogViewControl.DefinedAnalogEvents.Select(e => e.DisplayName).ToArray(), LogViewControl.DefinedDigitalEvents.Select(e => e.DisplayName).ToArray(), dDataList.ToArray());
+                WriteEventLogsToCSV(CSVFile, LogViewControl.DefinedAnalogEvents.Select(e => e.DisplayName).ToArray(), LogViewControl.DefinedDigitalEvents.Select(e => e.DisplayName).ToArray(), rows.ToArray());
             }
             catch (Exception ex)
             {
@@ -318,9 +318,9 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
             }
             sb.Append(SINGLE_SEPARATOR);
 
-            foreach (string temp in data)
+            foreach (string row in data)
             {
-                sb.Append(string.Format("{0}{1}", temp, SINGLE_SEPARATOR));
+                sb.Append(string.Format("{0}{1}", row, SINGLE_SEPARATOR));
             }
 
             FileInfo objFile = new FileInfo(fileName);
@@ -773,21 +773,21 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         {
             StringBuilder sbCSVContent = new StringBuilder(string.Empty);
             sbCSVContent.Append(DOUBLE_SEPARATOR);
-            bool isFileUnusedForIndex = true;
+            bool isObjectUnused = true;
             if (isFileUnused || objectMetaData.IsUnUsed)
             {
                 sbCSVContent.Append(string.Format("{0}{3}{1}{3}{2}{4}", OBJECT_ID, objectMetaData.ID, UNUSED, ValueSeparator, SINGLE_SEPARATOR));
-                isFileUnusedForIndex = true;
+                isObjectUnused = true;
             }
             else
             {
                 sbCSVContent.Append(string.Format("{0}{3}{1}{3}{2}{4}", OBJECT_ID, objectMetaData.ID, USED, ValueSeparator, SINGLE_SEPARATOR));
-                isFileUnusedForIndex = false;
+                isObjectUnused = false;
             }
 
             foreach (IndexMetaData indexMetaData in objectMetaData.IndexCollection)
             {
-                sbCSVContent.Append(ExportIndex(mapObjectIDActuatorIndex, objectMetaData.ID, indexMetaData, isFileUnusedForIndex));
+                sbCSVContent.Append(ExportIndex(mapObjectIDActuatorIndex, objectMetaData.ID, indexMetaData, isObjectUnused));
             }
 
             return sbCSVContent.ToString();

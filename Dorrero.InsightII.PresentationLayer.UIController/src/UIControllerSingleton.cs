@@ -179,8 +179,8 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         /// <exception cref="ConfigProviderCreationFailedException">An error occurered while trying to create a config provider.</exception>
         /// <exception cref="ConfigHeaderCreationFailedException">An error occurered while trying to create ADF or ACF header objects.</exception>
         /// <exception cref="InsufficientFileSecurityPermissionsException">Application does not have sufficient security permissions to open the specified configuration file.</exception>
-        /// <exception cref="CannotFindADFFileException">Cannot find the Android Descriptor File (ADF).</exception>
-        /// <exception cref="CorruptADFFileException">The Android Descriptor File (ADF) is corrupt.</exception>
+        /// <exception cref="CannotFindADFFileException">Cannot find the actuator definition file (ADF).</exception>
+        /// <exception cref="CorruptADFFileException">The actuator definition file (ADF) is corrupt.</exception>
         /// <exception cref="SchemaVersionMismatchException">The backing confiugrations schema version does not match any recognised ACF schema version.</exception>
         /// <exception cref="CorruptBackingFileException">The configuration backing file has been compromised and cannot be opened.</exception>
         public ConfigurationHierarchy OpenOfflineConfigurations(string acfFileName)
@@ -297,7 +297,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         /// Create virgin actuator offline configurations based on a manufacturer provided actuator definition file (ADF).
         /// Uses the default ACF for that ADF.
         /// </summary>
-        /// <param name="adfMetaData">Android Descriptor File (ADF) used to create an actuator configuration file (ACF).</param>
+        /// <param name="adfMetaData">Actuator definition file (ADF) used to create an actuator configuration file (ACF).</param>
         /// <param name="creationFileName">The initial configuration file name used for the backing save file.  The SW user will have the opportunity to change this filename befoer the start of configurations</param>
         /// <returns>A client configuration hierarchy object used to define the configuration object model and the actuator configuration tree.</returns>
         /// <exception cref="ADFFileNotFoundException">Node file could not be found.</exception>
@@ -931,9 +931,9 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         }
 
         /// <summary>
-        /// Get a list of Android Descriptor Files supported by the host platform.
+        /// Get a list of actuator definition files supported by the host platform.
         /// </summary>
-        /// <returns>A list of Android Descriptor Files.</returns>
+        /// <returns>A list of actuator definition files.</returns>
         /// <exception cref="InsufficientFileSecurityPermissionsException">Application does not have sufficient security permissions to load ADF files.</exception>
         /// <exception cref="ADFStoreNotFoundException">An error occured while searching for ADF files on the host platform.</exception>
         public ReadOnlyCollection<ADFMetaData> GetAvailableActuatorTypes()
@@ -1179,7 +1179,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
             ConfigurationHierarchy hierarchy = new ConfigurationHierarchy();
 
             List<UInt16> avaliableAssetIDs;
-            // BST-based models ask the configuration client for asset IDs without ADF info. Every
+            // Online models ask the configuration client for asset IDs without ADF info. Every
             // other creation mode passes the model's ADFInfo. The resulting list drives all asset
             // filtering below and may be null or empty, which CheckAssetReference treats as "show
             // everything".
@@ -1319,7 +1319,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
         /// <returns>True if asset is active.</returns>
         private bool CheckAssetReference(UInt16 assetReference, List<UInt16> availableAssetIDs)
         {
-            bool closeWindow = false;
+            bool isAssetActive = false;
 
             // An asset reference of 0 means the node has no asset association, so it is always
             // shown whatever the available list holds.
@@ -1327,19 +1327,19 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
             {
                 // 0 means that there is no special asset association...
 
-                closeWindow = true;
+                isAssetActive = true;
             }
             else if (availableAssetIDs == null || availableAssetIDs.Contains(assetReference) || availableAssetIDs.Count == 0)
             {
                 // asset id is referenced AND the asset is known to be active OR the file does not support an asset id list AND asset id list is empty...
 
-                closeWindow = true;
+                isAssetActive = true;
             }
 
             // A node with a non-zero reference is shown when the available list is null, is empty,
             // or contains the reference. For example, reference 5 with list {3, 5} gives true,
             // with {3} gives false, and with {} gives true.
-            return closeWindow;
+            return isAssetActive;
         }
 
         /// <summary>
