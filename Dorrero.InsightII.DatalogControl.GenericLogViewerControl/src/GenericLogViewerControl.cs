@@ -41,7 +41,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
         /// <summary>
         /// Module ID
         /// </summary>
-        private ushort _intModuleID = 0;
+        private ushort _moduleID = 0;
 
         /// <summary>
         /// ChartControl1
@@ -92,8 +92,8 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
         /// </summary>
         private System.ComponentModel.IContainer components;
 
-        private int iActiveSeries1;
-        private int iActiveSeries2;
+        private int _primarySeriesShown1;
+        private int _primarySeriesShown2;
         private ToolStripMenuItem saveAsImageToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripMenuItem zoomableYAxisToolStripMenuItem;
@@ -108,7 +108,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
         /// </summary>
         /// <param name="genericDataloggerBaseModel">Instance of GenericDataLoggerBaseModel</param>
         public GenericLogViewerControl(GenericDataLoggerBaseModel genericDataloggerBaseModel)
-            : base((DataLoggerBaseModel)genericDataloggerBaseModel)
+            : base(genericDataloggerBaseModel)
         {
             InitializeComponent();
             // Subscribes once at construction. VisibleChanged then removes and re-adds the handler
@@ -203,7 +203,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
             }
            
             var hitRes = _currControl.HitTest(e.X, e.Y);
-            int iActSer = 0;
+            int primarySeriesShown = 0;
             if (hitRes != null && hitRes.Object != null && hitRes.Object is LegendItem)
             {
                 var currLegendItem = (LegendItem)hitRes.Object;
@@ -214,11 +214,11 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                 {
                     if (_currControl.Equals(_chartControl1))
                     {
-                        iActSer = iActiveSeries1;
+                        primarySeriesShown = _primarySeriesShown1;
                     }
                     else
                     {
-                        iActSer = iActiveSeries2;
+                        primarySeriesShown = _primarySeriesShown2;
                     }
 
                     string _imagesDirPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lib");
@@ -228,7 +228,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                     {
                         // A primary series can be hidden only while more than one primary series
                         // is visible. Secondary series can always be hidden.
-                        if ((iActSer > 1)||(currSeries.YAxisType == AxisType.Secondary))
+                        if ((primarySeriesShown > 1)||(currSeries.YAxisType == AxisType.Secondary))
                         {
                             currSeries.Enabled = false;
 
@@ -240,7 +240,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
 
                             if (currSeries.YAxisType == AxisType.Primary)
                             {
-                                iActSer--;
+                                primarySeriesShown--;
                             }
                         }
                     }
@@ -256,17 +256,17 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
 
                         if (currSeries.YAxisType == AxisType.Primary)
                         {
-                            iActSer++;
+                            primarySeriesShown++;
                         }
                     }
 
                     if (_currControl.Equals(_chartControl1))
                     {
-                        iActiveSeries1 = iActSer;
+                        _primarySeriesShown1 = primarySeriesShown;
                     }
                     else
                     {
-                        iActiveSeries2 = iActSer;
+                        _primarySeriesShown2 = primarySeriesShown;
                     }
                 }
             }
@@ -345,7 +345,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
             try
             {
                 _fieldDataProvider = _datalogViewerModel.FieldDataProvider;
-                _intModuleID = _datalogViewerModel.DataLogEntry.ModuleID;
+                _moduleID = _datalogViewerModel.DataLogEntry.ModuleID;
 
                 ConstructGraph();               
 
@@ -464,7 +464,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
 
             // Keeps the context-menu check marks in step with the zoomable Y axis of the chart
             // that was clicked.
-            if (((ChartArea)_currSelectedChart.ChartAreas[0]).CursorY.AxisType == AxisType.Primary)
+            if (_currSelectedChart.ChartAreas[0].CursorY.AxisType == AxisType.Primary)
             {
                 toolStripPrimary_Y_AxisMenuItem.Checked = true;
                 toolStripSecondary_Y_AxisMenuItem.Checked = false;
@@ -485,7 +485,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
         {
             _currSelectedChart = _chartControl1;
 
-            if (((ChartArea)_currSelectedChart.ChartAreas[0]).CursorY.AxisType == AxisType.Primary)
+            if (_currSelectedChart.ChartAreas[0].CursorY.AxisType == AxisType.Primary)
             {
                 toolStripPrimary_Y_AxisMenuItem.Checked = true;
                 toolStripSecondary_Y_AxisMenuItem.Checked = false;
@@ -575,7 +575,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
         /// <param name="dataChart">DataChart</param>
         /// <param name="_chartControl">Chart</param>
         private void FillYAxisData(GenericDataLogViewer.YAxis yAxis, AxisType axisType, 
-            IChart dataChart, ref Chart _chartControl)
+            IChart dataChart, ref Chart chartControl)
         {
             try
             {
@@ -614,13 +614,13 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                 List<int> itemsToBeRemoved = new List<int>();
                 // Starting at double.MinValue means the first x value is always kept, even when it
                 // is negative.
-                double d = double.MinValue;
+                double highestX = double.MinValue;
                 // Mark the repeated count which needs to be removed.
                 for (int count = 0; count < _xAxis.Count; count++)
                 {
-                    if (_xAxis[count] > d)
+                    if (_xAxis[count] > highestX)
                     {
-                        d = _xAxis[count];
+                        highestX = _xAxis[count];
                     }
                     else
                     {
@@ -656,7 +656,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                         series.MarkerSize = plotField.PlotPointMarkerSize;
                     }                
 
-                    List<byte[]> lstFieldData = _fieldDataProvider.GetFieldData(_intModuleID, plotField.FieldReferenceID);
+                    List<byte[]> lstFieldData = _fieldDataProvider.GetFieldData(_moduleID, plotField.FieldReferenceID);
                     List<double> lstSeriesData = GetSeriesData(plotField.FieldReferenceID, lstFieldData, plotField.ScalingFactor, plotField.IsUnsigned);
 
                     if (lstSeriesData.Count > 0)
@@ -666,7 +666,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
 
                         if (plotField.X_FieldReferenceID != 0)
                         {
-                            lstXFieldData = _fieldDataProvider.GetFieldData(_intModuleID, plotField.X_FieldReferenceID);
+                            lstXFieldData = _fieldDataProvider.GetFieldData(_moduleID, plotField.X_FieldReferenceID);
                             lstXSeriesData = GetSeriesData(plotField.X_FieldReferenceID, lstXFieldData, 
                                 plotField.X_ScalingFactor, plotField.X_IsUnsigned);
                             // The x field is only treated as a timestamp when the x axis is
@@ -743,7 +743,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                                 // The x label format is set on the chart area each time a
                                 // timestamp series is added, so the last series added decides the
                                 // format.
-                                _chartControl.ChartAreas[0].AxisX.LabelStyle.Format = "{dd/MM/yyyy \n HH:mm:ss}";
+                                chartControl.ChartAreas[0].AxisX.LabelStyle.Format = "{dd/MM/yyyy \n HH:mm:ss}";
                             }
                         }
                         else
@@ -762,7 +762,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                                 }
                                 series.ToolTip = "Y: #VALY \n X: #VALX{dd/MM/yyyy HH:mm:ss.fff}";
                                 series.XValueType = ChartValueType.Time;
-                                _chartControl.ChartAreas[0].AxisX.LabelStyle.Format = "{dd/MM/yyyy \n HH:mm:ss}";
+                                chartControl.ChartAreas[0].AxisX.LabelStyle.Format = "{dd/MM/yyyy \n HH:mm:ss}";
 
                             }
                             else
@@ -783,27 +783,27 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                         {
                             UpdateXAxisLabel(series);
                         }
-                        series.ChartArea = _chartControl.ChartAreas[0].Name;
+                        series.ChartArea = chartControl.ChartAreas[0].Name;
                         // The built-in legend entry is hidden. A custom legend item carries the
                         // checkbox image and toggles the series when clicked.
                         series.IsVisibleInLegend = false;
 
                         System.Windows.Forms.DataVisualization.Charting.LegendItem itm = CreateLegendItem(series);
-                        _chartControl.Legends[_chartControl.ChartAreas[0].Name].CustomItems.Add(itm);
+                        chartControl.Legends[chartControl.ChartAreas[0].Name].CustomItems.Add(itm);
 
-                        _chartControl.Series.Add(series);
+                        chartControl.Series.Add(series);
 
                         // Only series on the primary axis are counted. The legend handler uses
                         // this count so that at least one primary series always stays visible.
                         if (series.YAxisType == AxisType.Primary)
                         {
-                            if (_chartControl.Equals(_chartControl1))
+                            if (chartControl.Equals(_chartControl1))
                             {
-                                this.iActiveSeries1++;
+                                this._primarySeriesShown1++;
                             }
                             else
                             {
-                                this.iActiveSeries2++;
+                                this._primarySeriesShown2++;
                             }
                         }
                     }
@@ -811,9 +811,9 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                 
                 // When this chart has at most one series, the checkbox cell is removed from each
                 // legend item, because toggling is turned off in the mouse-down handler.
-                if (_chartControl.Series.Count <= 1)
+                if (chartControl.Series.Count <= 1)
                 {
-                    foreach (System.Windows.Forms.DataVisualization.Charting.LegendItem itm in _chartControl.Legends[_chartControl.ChartAreas[0].Name].CustomItems)
+                    foreach (System.Windows.Forms.DataVisualization.Charting.LegendItem itm in chartControl.Legends[chartControl.ChartAreas[0].Name].CustomItems)
                     {
                         // Removes cell 0, which CreateLegendItem always fills with the checkbox
                         // image.
@@ -955,7 +955,7 @@ namespace Dorrero.InsightII.DatalogControl.GenericLogViewerControl
                 // Scaling goes through float, so a scaled value keeps only float precision even
                 // though the list holds doubles.
                 if (fltScalingFactor != null && !isTimestampField)
-                    fltValue = (float)((double)fltValue * fltScalingFactor);
+                    fltValue = (float)(fltValue * fltScalingFactor);
 
                 lstSeriesData.Add(fltValue);
             }

@@ -55,15 +55,15 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
 
         private List<DateTime> GetDateTimes(List<byte[]> Ticks)
         {
-            var varDateties = new List<DateTime>(Ticks.Count);
+            var dateTimes = new List<DateTime>(Ticks.Count);
 
             foreach (byte[] bytes in Ticks)
             {
                 // The tick count comes from the first 4 bytes of each entry.
-                varDateties.Add(CalculateTicks(CustomBitConverter.ToUInt32(bytes, 0)));
+                dateTimes.Add(CalculateTicks(CustomBitConverter.ToUInt32(bytes, 0)));
             }
 
-            return varDateties;
+            return dateTimes;
         }
 
         private List<string> GetString(List<byte[]> bytes)
@@ -73,8 +73,7 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
             foreach (byte[] bytearray in bytes)
             {
                 // ASCII decoding turns bytes above 127 into '?'.
-                string _byte = System.Text.Encoding.ASCII.GetString(bytearray);
-                str.Add(_byte);
+                str.Add(System.Text.Encoding.ASCII.GetString(bytearray));
             }
 
             return str;
@@ -88,8 +87,7 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
             {
                 // Only the first byte of each index entry is kept, so index IDs range 0 to 255 and
                 // are matched against IndexReference.ID on that basis.
-                ushort _byte = bytearray[0];
-                ushorts.Add(_byte);
+                ushorts.Add(bytearray[0]);
             }
 
             return ushorts;
@@ -107,16 +105,16 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
         private System.Windows.Forms.PrintPreviewDialog _printPreviewDialog = new System.Windows.Forms.PrintPreviewDialog();
         IFieldDataProvider _fieldDataProvider;
 
-        UInt16 _intModuleID;
+        UInt16 _moduleID;
 
         #region Construction
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SettingsLogViewerControl"/> class.
         /// </summary>
-        /// <param name="SettingDataLoggerBaseModel">The Parameter Change Datalogger Model</param>
-        public SettingsLogViewerControl(SettingsDataLoggerBaseModel SettingDataLoggerBaseModel)
-            : base(SettingDataLoggerBaseModel)
+        /// <param name="settingsDataLoggerBaseModel">The Parameter Change Datalogger Model</param>
+        public SettingsLogViewerControl(SettingsDataLoggerBaseModel settingsDataLoggerBaseModel)
+            : base(settingsDataLoggerBaseModel)
         {
             InitializeComponent();
             ApplyColorScheme();
@@ -126,19 +124,19 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
             _printDocument.DefaultPageSettings.Landscape = true;
             _printDocument.PrintPage += PrintDocument_PrintPage;
 
-            _datalogViewerModel = SettingDataLoggerBaseModel;
+            _datalogViewerModel = settingsDataLoggerBaseModel;
             _SettingDataTable = new DataTable();
             
             // The order of the columns added here sets the order of the grid columns once the
             // table is bound.
-            var _DatacolElements = new DataColumn(TIME_COL_NAME, typeof(DateTime));
-            _SettingDataTable.Columns.Add(_DatacolElements);
-            _DatacolElements = new DataColumn(PARAMETER_COL_NAME, typeof(string));
-            _SettingDataTable.Columns.Add(_DatacolElements);
-            _DatacolElements = new DataColumn(OLD_VALUE_COL_NAME, typeof(string));
-            _SettingDataTable.Columns.Add(_DatacolElements);
-            _DatacolElements = new DataColumn(NEW_VALUE_COL_NAME, typeof(string));
-            _SettingDataTable.Columns.Add(_DatacolElements);
+            var column = new DataColumn(TIME_COL_NAME, typeof(DateTime));
+            _SettingDataTable.Columns.Add(column);
+            column = new DataColumn(PARAMETER_COL_NAME, typeof(string));
+            _SettingDataTable.Columns.Add(column);
+            column = new DataColumn(OLD_VALUE_COL_NAME, typeof(string));
+            _SettingDataTable.Columns.Add(column);
+            column = new DataColumn(NEW_VALUE_COL_NAME, typeof(string));
+            _SettingDataTable.Columns.Add(column);
         }
 
         /// <summary>
@@ -195,7 +193,7 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
             try
             {
                 _fieldDataProvider = _datalogViewerModel.FieldDataProvider;
-                _intModuleID = _datalogViewerModel.DataLogEntry.ModuleID;
+                _moduleID = _datalogViewerModel.DataLogEntry.ModuleID;
               
                  ConstructLog();
                  // Columns only exist after ConstructLog binds the table, so Fill is applied here.
@@ -259,14 +257,14 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
         {
             try
             {
-                List<byte[]> lstTick = _fieldDataProvider.GetFieldData(_intModuleID, TICK_TIME_FIELDID);
+                List<byte[]> lstTick = _fieldDataProvider.GetFieldData(_moduleID, TICK_TIME_FIELDID);
 
                 // The index list is reduced to ushorts, while the tick, before and after lists
                 // stay as raw bytes. Their positions must still line up.
-                List<ushort> lstIndexIDs = GetUshort(_fieldDataProvider.GetFieldData(_intModuleID, INDEXID_FIELDID));
+                List<ushort> lstIndexIDs = GetUshort(_fieldDataProvider.GetFieldData(_moduleID, INDEXID_FIELDID));
                 
-                List<byte[]> lstOldValue = _fieldDataProvider.GetFieldData(_intModuleID, OLD_VALUE_FIELDID);
-                List<byte[]> lstNewValue = _fieldDataProvider.GetFieldData(_intModuleID, NEW_VALUE_FIELDID);
+                List<byte[]> lstOldValue = _fieldDataProvider.GetFieldData(_moduleID, OLD_VALUE_FIELDID);
+                List<byte[]> lstNewValue = _fieldDataProvider.GetFieldData(_moduleID, NEW_VALUE_FIELDID);
 
                 String strOldValue = String.Empty;
                 String strNewValue = String.Empty;
@@ -438,16 +436,16 @@ namespace Dorrero.InsightII.DatalogControl.SettingsLogViewerControl
             // shrunk to keep the control's aspect ratio. For example, a 792x391 bitmap on 1000x700
             // bounds gives 0.792 and about 0.559, so the height becomes about 0.559 * 700 / 0.792
             // = 493 and the width stays 1000.
-            double height = (double)bitmap.Width / (double)bounds.Width;
-            double width = (double)bitmap.Height / (double)bounds.Height;
+            double xScale = (double)bitmap.Width / bounds.Width;
+            double yScale = (double)bitmap.Height / bounds.Height;
 
-            if (height < width)
+            if (xScale < yScale)
             {
-                newBounds.Width = (int)((height * newBounds.Width) / width);
+                newBounds.Width = (int)((xScale * newBounds.Width) / yScale);
             }
             else
             {
-                newBounds.Height = (int)((width * newBounds.Height) / height);
+                newBounds.Height = (int)((yScale * newBounds.Height) / xScale);
             }
 
 

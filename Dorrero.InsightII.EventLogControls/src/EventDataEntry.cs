@@ -312,9 +312,9 @@ namespace Dorrero.InsightII.EventLogControls
         /// </summary>
         /// <param name="fieldID">Field-id to be checked.</param>
         /// <param name="prevDataEntry">Reference to the previous event-data entry for comparison.</param>
-        /// <param name="_eventLogModel">Reference to the EventLogModel of the associated Datalogger.</param>
+        /// <param name="eventLogModel">Reference to the EventLogModel of the associated Datalogger.</param>
         /// <returns>Returns list of bits that have changed for the given field-id.</returns>
-        public List<Int32> GetChangedStateBits(UInt16 fieldID, EventDataEntry prevDataEntry, EventDataLoggerBaseModel _eventLogModel)
+        public List<Int32> GetChangedStateBits(UInt16 fieldID, EventDataEntry prevDataEntry, EventDataLoggerBaseModel eventLogModel)
         {
             List<Int32> bits = new List<Int32>();
             // Comparing the raw 64-bit values first skips the bit walk when nothing changed.
@@ -326,7 +326,7 @@ namespace Dorrero.InsightII.EventLogControls
                 for (Int32 bit = 0; bit < currArray.Length && bit < prevArray.Length; bit++)
                 {
                     if (currArray[bit] != prevArray[bit] && 
-                        _eventLogModel.DefinedDigitalEvents.Any(de => de.FieldID == fieldID && de.BitPosition == bit))
+                        eventLogModel.DefinedDigitalEvents.Any(de => de.FieldID == fieldID && de.BitPosition == bit))
                         {
                             bits.Add(bit);
                         }

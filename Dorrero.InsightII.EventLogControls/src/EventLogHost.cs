@@ -29,7 +29,7 @@ namespace Dorrero.InsightII.EventLogControls
         private List<IEventLogView> _listEventLogViews = new List<IEventLogView>();
         private int _validTickCounter;
         private bool isValidTimeStamp = true;
-        private Bitmap _tempBitMap;
+        private Bitmap _screenCapture;
         private ListView _listViewControl;
         private TimeLineView _timeLineViewControl;
         private TraceView _traceViewControl;
@@ -306,7 +306,7 @@ namespace Dorrero.InsightII.EventLogControls
         private void PrintToGraphics(Graphics graphics, Rectangle bounds)
         {
             Rectangle scaledRect = new Rectangle(0, 0, this.Width, this.Height);
-            graphics.DrawImage(_tempBitMap, scaledRect);
+            graphics.DrawImage(_screenCapture, scaledRect);
         }
 
         /// <summary>
@@ -317,11 +317,11 @@ namespace Dorrero.InsightII.EventLogControls
         {
             // A new capture is made on each print. The previous one is released only by the
             // preview close handler.
-            _tempBitMap = new Bitmap(ctrl.Width, ctrl.Height);
-            using (Graphics zGfx = Graphics.FromImage(_tempBitMap))
+            _screenCapture = new Bitmap(ctrl.Width, ctrl.Height);
+            using (Graphics screenGraphics = Graphics.FromImage(_screenCapture))
             {
                 System.Drawing.Point point = ctrl.PointToScreen(System.Drawing.Point.Empty);
-                zGfx.CopyFromScreen(point.X, point.Y, 0, 0, new Size(ctrl.Width, ctrl.Height));
+                screenGraphics.CopyFromScreen(point.X, point.Y, 0, 0, new Size(ctrl.Width, ctrl.Height));
             }
         }
 
@@ -351,33 +351,33 @@ namespace Dorrero.InsightII.EventLogControls
 
                 // Field 2 supplies the 4-byte tick used for ordering and time conversion. Field 7
                 // below is passed on as the per-record event data.
-                var listEventData = _fieldDataProvider.GetFieldData(
+                var listTickData = _fieldDataProvider.GetFieldData(
                                                             _eventLogModel.DataLogEntry.ModuleID,
-                                                            (ushort)2);
+                                                            2);
 
                 ////NOTE: The timestamp field would be a DWORD and is always saved in the LogFile
                 ////      as a Byte[4] array.
-                var listEventTimestamp = _fieldDataProvider.GetFieldData(
+                var listEventData = _fieldDataProvider.GetFieldData(
                                                             _eventLogModel.DataLogEntry.ModuleID,
-                                                            (ushort)7);
+                                                            7);
                 // This is the raw record count minus one, taken before any out-of-order records
                 // are dropped. It is not the number of kept entries.
-                this._maxZeroBasedOffset = listEventData.Count - 1;
+                this._maxZeroBasedOffset = listTickData.Count - 1;
 
                 //Populate Digital Field values
-                var fieldIDEventDataMap = CreateFieldIdEventDataMap(listEventTimestamp);
+                var fieldIDEventDataMap = CreateFieldIdEventDataMap(listEventData);
                 // The analog lists are checked against the length of the field 7 list. A count
                 // mismatch throws instead of indexing past the end later.
-                var listAnalogData = GetListAnalogData(listEventTimestamp.Count);
+                var listAnalogData = GetListAnalogData(listEventData.Count);
                 //// Scan the Event Data
                 UInt32 prevUniqueTimeStamp = 0;
                 isValidTimeStamp = true;
                 // Reading element 0 requires at least one record. With an empty log this throws,
                 // and ConstructView reports that as a failed view creation.
-                _firstProcessedTimeStamp = GetTimeStamp(CustomBitConverter.ToUInt32(listEventData[0], 0));
-                for (int tickIndex = 0; tickIndex < listEventData.Count; tickIndex++)
+                _firstProcessedTimeStamp = GetTimeStamp(CustomBitConverter.ToUInt32(listTickData[0], 0));
+                for (int tickIndex = 0; tickIndex < listTickData.Count; tickIndex++)
                 {
-                    UInt32 currentTimeStamp = CustomBitConverter.ToUInt32(listEventData[tickIndex], 0);
+                    UInt32 currentTimeStamp = CustomBitConverter.ToUInt32(listTickData[tickIndex], 0);
 
                     // A record whose tick is lower than the last kept one is skipped completely.
                     // It adds no event entry and no list rows, and it does not advance
@@ -386,7 +386,7 @@ namespace Dorrero.InsightII.EventLogControls
                     {
                         // This must run before _validTickCounter is incremented, because the entry
                         // takes its zero-based index from the counter.
-                        var eventEntry = CreateEventDataEntry(listEventTimestamp, fieldIDEventDataMap, listAnalogData, tickIndex, currentTimeStamp);
+                        var eventEntry = CreateEventDataEntry(listEventData, fieldIDEventDataMap, listAnalogData, tickIndex, currentTimeStamp);
                         //fills FieldID_BitsToShow_Map
                         Dictionary<ushort, List<int>> fieldID_BitsToShow_Map = new Dictionary<ushort, List<int>>();
 
@@ -556,9 +556,9 @@ namespace Dorrero.InsightII.EventLogControls
                 }
             }
             // A digital field with ID 7 takes precedence over the reference list.
-            if (!fieldIDEventDataMap.ContainsKey((ushort)7))
+            if (!fieldIDEventDataMap.ContainsKey(7))
             {
-                fieldIDEventDataMap.Add((ushort)7, listEventData);
+                fieldIDEventDataMap.Add(7, listEventData);
             }
             return fieldIDEventDataMap;
         }
@@ -591,8 +591,8 @@ namespace Dorrero.InsightII.EventLogControls
                 {
                     // Indexing field 7 directly depends on CreateFieldIdEventDataMap having always
                     // added that key.
-                    if (fieldID_BitsToShow_Map[(ushort)7].Contains(incorrectTimeStampBitIndex)
-                        && eventEntry.GetBitValue((ushort)7, incorrectTimeStampBitIndex) == true)
+                    if (fieldID_BitsToShow_Map[7].Contains(incorrectTimeStampBitIndex)
+                        && eventEntry.GetBitValue(7, incorrectTimeStampBitIndex) == true)
                     {
                         validTimeStamp = false;
                     }
@@ -763,7 +763,7 @@ namespace Dorrero.InsightII.EventLogControls
                         outputValue = (int)CustomBitConverter.ToInt16(nextItem, 0);
                         break;
                     case ByteArrayLengthIndicator.Integer:
-                        outputValue = (int)CustomBitConverter.ToInt32(nextItem, 0);
+                        outputValue = CustomBitConverter.ToInt32(nextItem, 0);
                         break;
                 }
                 outputValueList.Add(outputValue);
@@ -891,8 +891,8 @@ namespace Dorrero.InsightII.EventLogControls
         private void PrintPreviewDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Release the used memory
-            if (_tempBitMap != null)
-                _tempBitMap.Dispose();
+            if (_screenCapture != null)
+                _screenCapture.Dispose();
         }
 
         #endregion Print Method
@@ -1022,7 +1022,7 @@ namespace Dorrero.InsightII.EventLogControls
                                                                         digitalEvent.BitPosition);
             lock (_syncRoot)
             {
-                var prevUniqueEventDataEntry = EventDataEntry.Empty;
+                var foundEntry = EventDataEntry.Empty;
                 var searchindex = lastSearchIndex == -1 ? CurrentZeroBasedIndex : lastSearchIndex;
                 if (isSearchForNextEntry)
                 {
@@ -1040,7 +1040,7 @@ namespace Dorrero.InsightII.EventLogControls
                                 continue;
                             }
                             //// Found it !!
-                            prevUniqueEventDataEntry = nextEventEntry;
+                            foundEntry = nextEventEntry;
                             break;
                         }
 
@@ -1048,7 +1048,7 @@ namespace Dorrero.InsightII.EventLogControls
                                                 .Contains(digitalEvent.BitPosition))
                         {
                             // Found it !!
-                            prevUniqueEventDataEntry = nextEventEntry;
+                            foundEntry = nextEventEntry;
                             break;
                         }
                     }
@@ -1077,10 +1077,10 @@ namespace Dorrero.InsightII.EventLogControls
                             }
                             if (found)
                             {
-                                prevUniqueEventDataEntry = nextEventEntry;
+                                foundEntry = nextEventEntry;
                                 continue;
                             }
-                            if (prevUniqueEventDataEntry != EventDataEntry.Empty)
+                            if (foundEntry != EventDataEntry.Empty)
                             {
                                 break;
                             }
@@ -1091,14 +1091,14 @@ namespace Dorrero.InsightII.EventLogControls
                                                 .Contains(digitalEvent.BitPosition))
                         {
                             // Found it !!
-                            prevUniqueEventDataEntry = nextEventEntry;
+                            foundEntry = nextEventEntry;
                             break;
                         }
                     }
                 }
 
                 // Found it !!
-                return prevUniqueEventDataEntry;
+                return foundEntry;
             }
         }
 

@@ -46,11 +46,11 @@ namespace Dorrero.InsightII.EventLogControls {
             
             // Snapshot of the controller's defined events at construction. It backs both the
             // header filter list and the find dialog.
-            List<DigitalEvent> mItems = new List<DigitalEvent>();
+            List<DigitalEvent> definedEvents = new List<DigitalEvent>();
             foreach (var digitalEvent in _controller.DefinedDigitalEvents) {
-                mItems.Add(digitalEvent);
+                definedEvents.Add(digitalEvent);
             }
-            _allAvailableFilterItems = mItems.ToArray();
+            _allAvailableFilterItems = definedEvents.ToArray();
 
             DataGridViewCellStyle style = new DataGridViewCellStyle();
             style.BackColor = Color.FromArgb(193, 216, 247);

@@ -222,12 +222,12 @@ namespace Dorrero.InsightII.EventLogControls
                             childBaseRow = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
                             childBaseRow.Properties.Caption = eventReference.DisplayHeaderName;
 
-                            DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit rc = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
+                            DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit checkEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
                             // The tag carries the reference ID the row was built for.
-                            rc.Tag = eventReference.ReferenceID;
-                            childBaseRow.Properties.RowEdit = rc;
-                            rc.LookAndFeel.UseDefaultLookAndFeel = false;
-                            rc.ReadOnly = true;
+                            checkEdit.Tag = eventReference.ReferenceID;
+                            childBaseRow.Properties.RowEdit = checkEdit;
+                            checkEdit.LookAndFeel.UseDefaultLookAndFeel = false;
+                            checkEdit.ReadOnly = true;
 
                             break;
 
@@ -235,11 +235,11 @@ namespace Dorrero.InsightII.EventLogControls
                             childBaseRow = new DevExpress.XtraVerticalGrid.Rows.EditorRow();
                             childBaseRow.Properties.Caption = eventReference.DisplayHeaderName;
 
-                            DevExpress.XtraEditors.Repository.RepositoryItemTextEdit ri = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
-                            ri.Tag = eventReference.ReferenceID;
-                            childBaseRow.Properties.RowEdit = ri;
-                            ri.LookAndFeel.UseDefaultLookAndFeel = false;
-                            ri.ReadOnly = true;
+                            DevExpress.XtraEditors.Repository.RepositoryItemTextEdit textEdit = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
+                            textEdit.Tag = eventReference.ReferenceID;
+                            childBaseRow.Properties.RowEdit = textEdit;
+                            textEdit.LookAndFeel.UseDefaultLookAndFeel = false;
+                            textEdit.ReadOnly = true;
 
                             break;
                     }

@@ -128,7 +128,7 @@ namespace Dorrero.InsightII.EventLogControls
         /// Slider value. It means entries on each side in points mode and is the input to the
         /// time-window formula in time mode. It starts at 2 to match the slider.
         /// </summary>
-        private int OFFSET_AROUND_MID = 2;
+        private int _offsetAroundMid = 2;
 
         /// <summary>
         /// Initializes static members of the <see cref="TraceView"/> class.
@@ -184,7 +184,7 @@ namespace Dorrero.InsightII.EventLogControls
             this._firstTimeStamp = firstTimeStamp;
 
             _controller = controller;
-            int hashCode = 0;
+            int columnWidth = 0;
 
             chkListAnalogTraces.Columns[0].Width = -1;// adjust in initilaization of analog events.
             cloneChkListAnalogTraces.Columns[0].Width = -1;
@@ -215,11 +215,11 @@ namespace Dorrero.InsightII.EventLogControls
             // This needs at least one analog event.
             this.chkListAnalogTraces.Items[0].Checked = true;
 
-            hashCode = this.chkListAnalogTraces.Columns[0].Width * 2;
-            this.chkListAnalogTraces.Columns[0].Width = hashCode;
+            columnWidth = this.chkListAnalogTraces.Columns[0].Width * 2;
+            this.chkListAnalogTraces.Columns[0].Width = columnWidth;
 
-            hashCode = this.cloneChkListAnalogTraces.Columns[0].Width * 2;
-            this.cloneChkListAnalogTraces.Columns[0].Width = hashCode;
+            columnWidth = this.cloneChkListAnalogTraces.Columns[0].Width * 2;
+            this.cloneChkListAnalogTraces.Columns[0].Width = columnWidth;
         }
 
         private void SetDigitalTraces()
@@ -392,7 +392,7 @@ namespace Dorrero.InsightII.EventLogControls
             List<SeriesIndexWrapper> plotCollection = new List<SeriesIndexWrapper>();
             List<double> axisMinimums = new List<double>();
             List<double> axisMaximums = new List<double>();
-            List<Series> defaulTseriesCollection = new List<Series>();
+            List<Series> defaultSeriesCollection = new List<Series>();
             List<List<double>> snapshots = new List<List<double>>();
 
             foreach (var item in _analogPlots)
@@ -407,38 +407,38 @@ namespace Dorrero.InsightII.EventLogControls
                 // channels, so the channels share one scale.
                 axisMinimums.Add((double)_controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].RangeMinValue);
                 axisMaximums.Add((double)_controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].RangeMaxValue);
-                defaulTseriesCollection.Add(_analogDataSeriesMap[entry.SeriesIndex]);
+                defaultSeriesCollection.Add(_analogDataSeriesMap[entry.SeriesIndex]);
 
                 // Load series with corresponding analog field data
                 snapshots.Add(_mapEventSnapShotAnalogFieldValueCollection[entry.SeriesIndex]);
 
                 ChartType definedChartType = _controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].Chart.Type;
-                for (int i = defaulTseriesCollection.Count() - 1; i < defaulTseriesCollection.Count(); i++)
+                for (int i = defaultSeriesCollection.Count() - 1; i < defaultSeriesCollection.Count(); i++)
                 {
                     if (definedChartType == ChartType.Line)
                     {
-                        defaulTseriesCollection[i].ChartType = SeriesChartType.Line;
+                        defaultSeriesCollection[i].ChartType = SeriesChartType.Line;
                         LineChart lineChart = (LineChart)_controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].Chart;
-                        defaulTseriesCollection[i].MarkerSize = lineChart.MarkerSize;
-                        defaulTseriesCollection[i].MarkerStyle = GetMarkerStyle(lineChart.MarkerStyle);
-                        defaulTseriesCollection[i].BorderWidth = lineChart.LineWidth;
+                        defaultSeriesCollection[i].MarkerSize = lineChart.MarkerSize;
+                        defaultSeriesCollection[i].MarkerStyle = GetMarkerStyle(lineChart.MarkerStyle);
+                        defaultSeriesCollection[i].BorderWidth = lineChart.LineWidth;
                     }
                     else if (definedChartType == ChartType.Point)
                     {
-                        defaulTseriesCollection[i].ChartType = SeriesChartType.Point;
+                        defaultSeriesCollection[i].ChartType = SeriesChartType.Point;
                         PointChart pointChart = (PointChart)_controller.GetEventLogConstants().AnalogEventDefinitionMap[entry.SeriesIndex].Chart;
-                        defaulTseriesCollection[i].MarkerSize = pointChart.MarkerSize;
-                        defaulTseriesCollection[i].MarkerStyle = GetMarkerStyle(pointChart.MarkerStyle);
+                        defaultSeriesCollection[i].MarkerSize = pointChart.MarkerSize;
+                        defaultSeriesCollection[i].MarkerStyle = GetMarkerStyle(pointChart.MarkerStyle);
                     }
                 }
             }
 
             // Add series to the charting area
-            for (int i = 0; i < defaulTseriesCollection.Count(); i++)
+            for (int i = 0; i < defaultSeriesCollection.Count(); i++)
             {
-                // snapshots[i] belongs to defaulTseriesCollection[i] because both lists are filled
+                // snapshots[i] belongs to defaultSeriesCollection[i] because both lists are filled
                 // in the same loop.
-                this.ProcessAnalogDataSeries(defaulTseriesCollection[i], snapshots[i]);
+                this.ProcessAnalogDataSeries(defaultSeriesCollection[i], snapshots[i]);
             }
 
             // fix the Y axis scales
@@ -848,7 +848,7 @@ namespace Dorrero.InsightII.EventLogControls
         {
             // The slider value drives both modes: entries per side in points mode, and the input
             // to the time-window formula in time mode.
-            OFFSET_AROUND_MID = ztrackZoom.Value;
+            _offsetAroundMid = ztrackZoom.Value;
             this.UpdateView(true);
         }
 
@@ -928,24 +928,24 @@ namespace Dorrero.InsightII.EventLogControls
                 int zeroBasedEndIndex = 0;
 
                 label3.Text = "Points around mid";
-                DisplayValueLabel.Text = this.OFFSET_AROUND_MID.ToString();
-                // Takes up to OFFSET_AROUND_MID entries on each side, clipped to
+                DisplayValueLabel.Text = this._offsetAroundMid.ToString();
+                // Takes up to _offsetAroundMid entries on each side, clipped to
                 // 0..MaxZeroBasedIndex. With offset 2 and 50 as the last index: index 10 gives
                 // 8..12, index 0 gives 0..2, index 1 gives 0..3, and index 50 gives 48..50.
                 if (_controller.CurrentZeroBasedIndex == 0)
                 {
                     zeroBasedStartIndex = 0;
-                    zeroBasedEndIndex = Math.Min(this.OFFSET_AROUND_MID, _controller.MaxZeroBasedIndex);
+                    zeroBasedEndIndex = Math.Min(this._offsetAroundMid, _controller.MaxZeroBasedIndex);
                 }
                 else if (_controller.CurrentZeroBasedIndex == _controller.MaxZeroBasedIndex)
                 {
                     zeroBasedEndIndex = _controller.MaxZeroBasedIndex;
-                    zeroBasedStartIndex = zeroBasedEndIndex - (Math.Min(this.OFFSET_AROUND_MID, _controller.MaxZeroBasedIndex));
+                    zeroBasedStartIndex = zeroBasedEndIndex - (Math.Min(this._offsetAroundMid, _controller.MaxZeroBasedIndex));
                 }
                 else
                 {
-                    zeroBasedStartIndex = _controller.CurrentZeroBasedIndex - (Math.Min(this.OFFSET_AROUND_MID, _controller.CurrentZeroBasedIndex));
-                    zeroBasedEndIndex = _controller.CurrentZeroBasedIndex + (Math.Min(this.OFFSET_AROUND_MID, Math.Abs(_controller.MaxZeroBasedIndex - _controller.CurrentZeroBasedIndex)));
+                    zeroBasedStartIndex = _controller.CurrentZeroBasedIndex - (Math.Min(this._offsetAroundMid, _controller.CurrentZeroBasedIndex));
+                    zeroBasedEndIndex = _controller.CurrentZeroBasedIndex + (Math.Min(this._offsetAroundMid, Math.Abs(_controller.MaxZeroBasedIndex - _controller.CurrentZeroBasedIndex)));
                 }
 
                 for (int index = zeroBasedStartIndex; index <= zeroBasedEndIndex; index++)
@@ -1034,7 +1034,7 @@ namespace Dorrero.InsightII.EventLogControls
         private double GetTimeAroundMidSeconds()
         {
             // more than initial requirement of 65000 values. having 25 hours = 1 day as maximum.
-            Double seconds = (Math.Round(Math.Exp(0.147679403364543 * OFFSET_AROUND_MID), 1, MidpointRounding.AwayFromZero));
+            Double seconds = (Math.Round(Math.Exp(0.147679403364543 * _offsetAroundMid), 1, MidpointRounding.AwayFromZero));
             // Slider value v gives e^(0.1477·v) seconds, rounded to one decimal. For example, v =
             // 1 gives 1.2 s, 33 about 130.8 s, 56 about 3905 s, 78 about 100600 s, and the maximum
             // of 100 about 2.59 million s.
@@ -1048,15 +1048,15 @@ namespace Dorrero.InsightII.EventLogControls
             // Each band shows the value in one unit with two significant figures.
             // GetDisplayTimeAroundMidSec must use the same bands and rounding so the window
             // matches this label.
-            if (this.OFFSET_AROUND_MID < 33)
+            if (this._offsetAroundMid < 33)
             {
                 this.DisplayValueLabel.Text = this.RoundToSignificantFigures(seconds, 2).ToString() + " Seconds";
             }
-            else if (this.OFFSET_AROUND_MID < 56)
+            else if (this._offsetAroundMid < 56)
             {
                 this.DisplayValueLabel.Text = this.RoundToSignificantFigures(Math.Round(seconds / 60, 1, MidpointRounding.ToEven), 2).ToString() + " Minutes";
             }
-            else if (this.OFFSET_AROUND_MID < 78)
+            else if (this._offsetAroundMid < 78)
             {
                 this.DisplayValueLabel.Text = this.RoundToSignificantFigures(Math.Round(seconds / 3600, 1, MidpointRounding.ToEven), 2).ToString() + " Hours";
             }
@@ -1075,15 +1075,15 @@ namespace Dorrero.InsightII.EventLogControls
         {
             Double seconds = this.GetTimeAroundMidSeconds();
 
-            if (this.OFFSET_AROUND_MID < 33)
+            if (this._offsetAroundMid < 33)
             {
                 return this.RoundToSignificantFigures(seconds, 2);
             }
-            else if (this.OFFSET_AROUND_MID < 56)
+            else if (this._offsetAroundMid < 56)
             {
                 return this.RoundToSignificantFigures(Math.Round(seconds / 60, 1, MidpointRounding.ToEven), 2) * 60;
             }
-            else if (this.OFFSET_AROUND_MID < 78)
+            else if (this._offsetAroundMid < 78)
             {
                 return this.RoundToSignificantFigures(Math.Round(seconds / 3600, 1, MidpointRounding.ToEven), 2) * 3600;
             }
@@ -1116,21 +1116,21 @@ namespace Dorrero.InsightII.EventLogControls
             if (!this._controller.IsPointsAroundMid && resetTraceViewTracker)
             {
                 //Entered into time around mid.
-                this.OFFSET_AROUND_MID = 1;
+                this._offsetAroundMid = 1;
                 this.ztrackZoom.Value = 1;
             }
-            else if (this._controller.IsPointsAroundMid && this.OFFSET_AROUND_MID == 1)
+            else if (this._controller.IsPointsAroundMid && this._offsetAroundMid == 1)
             {
                 // Current offset of time around mid (scroll bar value)  is set to 1 by Time around mid 
                 // sets it as 2 in Points around Mid
-                this.OFFSET_AROUND_MID = 2;
+                this._offsetAroundMid = 2;
                 this.ztrackZoom.Value = 2;
             }
-            else if (!this._controller.IsPointsAroundMid && this.ztrackZoom.Value == 1 && this.OFFSET_AROUND_MID == 2)
+            else if (!this._controller.IsPointsAroundMid && this.ztrackZoom.Value == 1 && this._offsetAroundMid == 2)
             {
-                // Previously Points Around Mid was at (Value = 1, OFFSET_AROUND_MID = 2)
+                // Previously Points Around Mid was at (Value = 1, _offsetAroundMid = 2)
                 // Entered into time around mid. Replicating the view history
-                this.OFFSET_AROUND_MID = 2;
+                this._offsetAroundMid = 2;
                 this.ztrackZoom.Value = 2;
             }
 
@@ -1167,11 +1167,11 @@ namespace Dorrero.InsightII.EventLogControls
             // created.
             this.cloneChkListAnalogTraces.Items.Clear();
 
-            var clists = this.chkListAnalogTraces.CheckedItems;
+            var checkedItems = this.chkListAnalogTraces.CheckedItems;
 
             cloneChkListAnalogTraces.SmallImageList = analogImageList;
 
-            foreach (var item in clists)
+            foreach (var item in checkedItems)
             {
                 string name = (item as ListViewItem).Text;
                 int index = (item as ListViewItem).Index;
@@ -1191,7 +1191,7 @@ namespace Dorrero.InsightII.EventLogControls
         {
             if (e.RowIndex >= 0 && e.ColumnIndex == 1) // == 1 is to avoid the if condition executing when datasource was bind in initilaizeComponent.
             {
-                string tmp = (sender as DataGridView).Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                string selectedTraceName = (sender as DataGridView).Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
 
                 // for the time being:ignoire -finding the right time to execute:when datasource added and value already set..there is no check to avoid considering these case.
                 if (_digitalDataSeriesMap.Count > 0 && _digitalLowerLevelSeriesMap.Count > 0)
@@ -1200,7 +1200,7 @@ namespace Dorrero.InsightII.EventLogControls
                     {
                         // A trace may appear in only one row; another row holding the same name
                         // rejects the choice.
-                        if (string.Compare(plotEntry.Value.DisplayName, tmp) == 0 && plotEntry.Key != e.RowIndex)
+                        if (string.Compare(plotEntry.Value.DisplayName, selectedTraceName) == 0 && plotEntry.Key != e.RowIndex)
                         {
                             // The rejected name is replaced by the row's current trace. The
                             // CellValueChanged this raises finds that name on the same row, so it
@@ -1210,9 +1210,9 @@ namespace Dorrero.InsightII.EventLogControls
                             return;
                         }
                     }
-                    (sender as DataGridView).Rows[e.RowIndex].Cells[e.ColumnIndex].ToolTipText = tmp;
-                    _digitalPlots[e.RowIndex] = _availableDigitalTraces[tmp];
-                    this.UpdateDigitalTracePoints(e.RowIndex, tmp);
+                    (sender as DataGridView).Rows[e.RowIndex].Cells[e.ColumnIndex].ToolTipText = selectedTraceName;
+                    _digitalPlots[e.RowIndex] = _availableDigitalTraces[selectedTraceName];
+                    this.UpdateDigitalTracePoints(e.RowIndex, selectedTraceName);
                 }
             }
         }

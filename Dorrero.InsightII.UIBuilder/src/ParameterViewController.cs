@@ -189,18 +189,18 @@ namespace Dorrero.InsightII.UIBuilder
 
                 // Now confirm the corresponding configuration view exists in the configuration model
                 ConfigurationNode configNode = null;
-                ConfigurationLevel1Node tsmConfigNode = configModel.GetUIModel().GetConfigurationNode();
+                ConfigurationLevel1Node level1Node = configModel.GetUIModel().GetConfigurationNode();
                 // Only Level_1 assigns ID. For the other levels, and for any unlisted level, ID
                 // stays null and configNode stays null if no node matches.
                 switch (nodeLevel)
                 {
                     case NodeLevel.Level_1:
-                        configNode = tsmConfigNode.ConfigNode;
-                        ID = tsmConfigNode.ConfigNodeID;
+                        configNode = level1Node.ConfigNode;
+                        ID = level1Node.ConfigNodeID;
                         break;
                     case NodeLevel.Level_2:
                         // Till L2 we have nothing other than a List<>
-                        foreach (ConfigurationLevel2Node config2Node in tsmConfigNode.ConfigLevel2NodeCollection)
+                        foreach (ConfigurationLevel2Node config2Node in level1Node.ConfigLevel2NodeCollection)
                         {
                             if (config2Node.ConfigNodeID == configNodeID)
                             {
@@ -213,7 +213,7 @@ namespace Dorrero.InsightII.UIBuilder
                         break;
                     case NodeLevel.Level_3:
                         // Till L3 we have nothing other than a List<>
-                        foreach (ConfigurationLevel2Node config2Node in tsmConfigNode.ConfigLevel2NodeCollection)
+                        foreach (ConfigurationLevel2Node config2Node in level1Node.ConfigLevel2NodeCollection)
                         {
                             foreach (ConfigurationLevel3Node config3Node in config2Node.ConfigLevel3NodeCollection)
                             {
@@ -230,7 +230,7 @@ namespace Dorrero.InsightII.UIBuilder
                         break;
                     case NodeLevel.Level_4:
                         // Till L4 we have nothing other than a List<>
-                        foreach (ConfigurationLevel2Node config2Node in tsmConfigNode.ConfigLevel2NodeCollection)
+                        foreach (ConfigurationLevel2Node config2Node in level1Node.ConfigLevel2NodeCollection)
                         {
                             foreach (ConfigurationLevel3Node config3Node in config2Node.ConfigLevel3NodeCollection)
                             {
@@ -274,7 +274,7 @@ namespace Dorrero.InsightII.UIBuilder
 
                 // The three hash codes are combined with XOR, so the result is a hash and not a
                 // unique key. Two different node triples can give the same Identifier.
-                this.Identifier = tsmConfigNode.ConfigNodeID.GetHashCode() ^ nodeLevel.GetHashCode() ^ configNodeID.GetHashCode();
+                this.Identifier = level1Node.ConfigNodeID.GetHashCode() ^ nodeLevel.GetHashCode() ^ configNodeID.GetHashCode();
 
                 // Now check if at least the ExtraDisplay is present... We do not mandate to have parameters.
                 if (null != _configurationNode && _configurationNode.IsExtraDisplayPresent)
@@ -380,7 +380,6 @@ namespace Dorrero.InsightII.UIBuilder
                     foreach (Parameter p in pg)
                     {
                         // Guard - check if index corresponding to index-ID is still valid.
-                        // Note: Bug Fix - 19/01/2011 - PresimulationSwitches Category, not visible to Operator or Engineer.
                         if ((null == p.IndexReference.Value) && (!p.IndexReference.IsDynamic))
                         {
                             // A parameter with no index value is skipped unless its index is
@@ -566,8 +565,6 @@ namespace Dorrero.InsightII.UIBuilder
         {
             LogWriter.Write(LogWriter.Level.Verbose, "Enter : ParameterViewController -> ProcessEditorRelation");
 
-            // Bug Fix : 14/10/2015 - Wrong calc in XOR.
-            // Pg. 55 - A TH configuration causes LTL to behave like being in LH! in the case of checkbox.
             bool doInvert = (isEditorChecked == editorRelation.PrimaryParameterValue);
             // doInvert is true when the checkbox state equals the relation's
             // PrimaryParameterValue. For example, with PrimaryParameterValue true: checked gives
@@ -611,7 +608,6 @@ namespace Dorrero.InsightII.UIBuilder
                                 {
                                     foreach (BaseEditRowWrapper editRow in listBaseRows)
                                     {
-                                        // Bug Fix : 15/09/2011 - NOT needed as this IS the value of the checkbox.
                                         editRow.IsReadOnly = doInvert;
                                     }
                                     break;
@@ -875,7 +871,7 @@ namespace Dorrero.InsightII.UIBuilder
                     return;
                 }
 
-                // Bug Fix : 03/11/2008 - Extra display only when view is visible.
+                // Extra display only when the view is visible.
                 if (_isViewVisible)
                 {
                     // If disposed then create an instance.
@@ -1010,10 +1006,10 @@ namespace Dorrero.InsightII.UIBuilder
 
                     #region Restore Appearance Settings
 
-                    // Bug Fix : 05/10/2011 - Step #1: Clear dirty list.
+                    // Clear the dirty list.
                     _listDirtyRows.Clear();
 
-                    // Bug Fix : 05/10/2011 - Step #2: Reset the focused row.
+                    // Reset the focused row.
                     if (null != _parameterView)
                     {
                         // Moves focus off the last edited row, whose open editor carried the
@@ -1086,10 +1082,10 @@ namespace Dorrero.InsightII.UIBuilder
 
                     #region Restore Appearance Settings
 
-                    // Bug Fix : 05/10/2011 - Step #1: Clear dirty list.
+                    // Clear the dirty list.
                     _listDirtyRows.Clear();
 
-                    // Bug Fix : 05/10/2011 - Step #2: Reset the focused row.
+                    // Reset the focused row.
                     if (null != _parameterView)
                     {
                         _parameterView.vGridParameterView.FocusedRow = null;
@@ -1432,7 +1428,7 @@ namespace Dorrero.InsightII.UIBuilder
                             item.Value.OnExtraDisplayShowNotification -= new EventHandler(BaseEditorRowWrapper_OnExtraDisplayShowNotification);
                         }
 
-                        // Bug Fix : 18/09/2018 - Memory leak due to event subscription.
+                        // Unsubscribe, so the editor does not keep this view alive.
                         item.Value.OnEditorValueDirty -= new EventHandler(BaseEditorRowWrapper_OnEditorValueDirty);
 
                         if (item.Value.IsMappedWithEditorRelation)

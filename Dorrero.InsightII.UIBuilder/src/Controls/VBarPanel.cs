@@ -150,8 +150,8 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 				{
 					// Same share calculation as the closing bar, applied to the opening range. For
 					// example, a range of 10 to 30 with a value of 15 gives (15 - 10) / 20 = 25 %.
-					float fOpeningInPercent1 = (Single)Math.Abs(_interrupterObject.OpeningValue - _interrupterObject.OpeningRangeMin) / (Single)Math.Abs(_interrupterObject.OpeningRangeMax - _interrupterObject.OpeningRangeMin) * 100.0F;
-					float fvBarOpeningHeight1 = Height * fOpeningInPercent1 / 100;
+					float fOpeningInPercent = (Single)Math.Abs(_interrupterObject.OpeningValue - _interrupterObject.OpeningRangeMin) / (Single)Math.Abs(_interrupterObject.OpeningRangeMax - _interrupterObject.OpeningRangeMin) * 100.0F;
+					float fvBarOpeningHeight = Height * fOpeningInPercent / 100;
 					Brush firstBrushOpening = null, secondBrushOpening = null;
 					if (!_interrupterObject.IsStartOpen)
 					{
@@ -164,7 +164,7 @@ namespace Dorrero.InsightII.UIBuilder.Controls
 						secondBrushOpening = new HatchBrush(HatchStyle.DarkDownwardDiagonal, Color.Red);
 					}
 					g.FillRectangle(firstBrushOpening, rfvBarOpening);
-					RectangleF rfSegmentOpening = new RectangleF(Size.Width * 0.5F, Size.Height - fvBarOpeningHeight1, Size.Width * 0.5F, fvBarOpeningHeight1);
+					RectangleF rfSegmentOpening = new RectangleF(Size.Width * 0.5F, Size.Height - fvBarOpeningHeight, Size.Width * 0.5F, fvBarOpeningHeight);
 					g.FillRectangle(secondBrushOpening, rfSegmentOpening);
 					secondBrushOpening.Dispose();
 					firstBrushOpening.Dispose();

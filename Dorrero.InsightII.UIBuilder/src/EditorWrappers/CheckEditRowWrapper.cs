@@ -105,7 +105,7 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             // Unsubscribing around the write stops the device echo of this value from re-entering
             // this handler.
             UnSubscribeIndex();
-            var newVal = Convert.ToBoolean(((CheckEdit)(sender)).Checked);
+            var newVal = ((CheckEdit)(sender)).Checked;
             //Code to prevent an endless loop where this event triggers the parameter 
             //to trigger the datapipe to the protocol handler to notify of new value whici generates 
             // a datapipe event(from the same property) which in

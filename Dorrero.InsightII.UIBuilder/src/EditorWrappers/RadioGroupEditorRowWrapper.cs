@@ -41,7 +41,7 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
                 // Item values are normalized to Int64 so that Contains matches a parameter value
                 // of any integer type. Boxed equality fails across types, for example Int32 1
                 // against Int64 1.
-                _listRadioGroupIntegerItems.Add((Object)Convert.ToInt64(item.Value)); 
+                _listRadioGroupIntegerItems.Add(Convert.ToInt64(item.Value)); 
             }
 
             if (parameter.Value != null)

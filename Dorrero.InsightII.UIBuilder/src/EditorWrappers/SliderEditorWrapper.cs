@@ -29,10 +29,10 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
         private int _sliderMin, _sliderMax;
         private float? _additionalScalingFactor;
         /// <summary>
-        /// The scaling factor, use when the number of decimal places is not 0, default is 0
+        /// The number of decimal places, which scales the slider when not 0; default is 0
         /// Not using GlobalSettings.SCALE to prevent global effect
         /// </summary>
-        private int _offsetManipulateScale = 0;
+        private int _decimalPlaces = 0;
         private EventHandler _rowEdit_ValueChanged;
         #endregion
 
@@ -50,10 +50,10 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             _sliderMin = Convert.ToInt32(tmpMin);
             _sliderMax = Convert.ToInt32(tmpMax);
 
-            //Although _offsetManipulateScale has no effect to Dorrero products so far, following this trend
+            //Although _decimalPlaces has no effect to Dorrero products so far, following this trend
             if (_parameter.NumberOfDecimalPlaces != null)
             {
-                _offsetManipulateScale = (int)_parameter.NumberOfDecimalPlaces;
+                _decimalPlaces = (int)_parameter.NumberOfDecimalPlaces;
                 // Decimal places widen the integer range. For example, 0..5 at two decimals
                 // becomes 0..500.
                 _sliderMin = Convert.ToInt32(tmpMin * Math.Pow(10, (int)_parameter.NumberOfDecimalPlaces));
@@ -64,10 +64,10 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             {   //Additional scaling factor exists so must divide by the factor first.
                 // When a scaling factor exists, the decimal-scaled limits are divided by the factor,
                 // matching how the value is converted.
-                float _sliderMin_ = (float)(tmpMin * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
-                float _sliderMax_ = (float)(tmpMax * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);
-                _sliderMin = Convert.ToInt32(_sliderMin_);
-                _sliderMax = Convert.ToInt32(_sliderMax_);
+                float scaledMin = (float)(tmpMin * Math.Pow(10, _decimalPlaces)) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
+                float scaledMax = (float)(tmpMax * Math.Pow(10, _decimalPlaces)) / ((float)_additionalScalingFactor);
+                _sliderMin = Convert.ToInt32(scaledMin);
+                _sliderMax = Convert.ToInt32(scaledMax);
             }
             // Minimum is first reset to 0 so the new maximum is not rejected against a stale
             // minimum before the real minimum is set.
@@ -79,11 +79,11 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             if (_parameter.Value != null)
             {
                 float tmpValue = Convert.ToSingle(_parameter.Value);
-                if (_offsetManipulateScale != 0)
+                if (_decimalPlaces != 0)
                 {
                     // The value is converted the same way as the limits. 1.25 at two decimals
                     // becomes position 125, and it is then divided by any factor.
-                    tmpValue = (float)(tmpValue * (Math.Pow(10, (int)_offsetManipulateScale)));
+                    tmpValue = (float)(tmpValue * (Math.Pow(10, _decimalPlaces)));
                 }
                 if (sliderWithAdditionalScalingFactor == true)
                 {
@@ -133,9 +133,9 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             if (_parameter.Value != null)
             {
                 float tmpValue = Convert.ToSingle(_parameter.Value);
-                if (_offsetManipulateScale != 0)
+                if (_decimalPlaces != 0)
                 {
-                    tmpValue = (float)(tmpValue * (Math.Pow(10, (int)_offsetManipulateScale)));
+                    tmpValue = (float)(tmpValue * (Math.Pow(10, _decimalPlaces)));
                 }
                 if (_additionalScalingFactor != null)
                 {
@@ -176,17 +176,17 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
 
             if (_parameter.NumberOfDecimalPlaces != null)
             {
-                _offsetManipulateScale = (int)_parameter.NumberOfDecimalPlaces;
+                _decimalPlaces = (int)_parameter.NumberOfDecimalPlaces;
                 _sliderMin = Convert.ToInt32(tmpMin * Math.Pow(10, (int)_parameter.NumberOfDecimalPlaces));
                 _sliderMax = Convert.ToInt32(tmpMax * Math.Pow(10, (int)_parameter.NumberOfDecimalPlaces));
             }
 
             if (sliderWithAdditionalScalingFactor == true)
             {   //Additional scaling factor exists so must divide by the factor first.
-                float _sliderMin_ = (float)(tmpMin * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
-                float _sliderMax_ = (float)(tmpMax * Math.Pow(10, _offsetManipulateScale)) / ((float)_additionalScalingFactor);
-                _sliderMin = Convert.ToInt32(_sliderMin_);
-                _sliderMax = Convert.ToInt32(_sliderMax_);
+                float scaledMin = (float)(tmpMin * Math.Pow(10, _decimalPlaces)) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
+                float scaledMax = (float)(tmpMax * Math.Pow(10, _decimalPlaces)) / ((float)_additionalScalingFactor);
+                _sliderMin = Convert.ToInt32(scaledMin);
+                _sliderMax = Convert.ToInt32(scaledMax);
             }
             _repItemZoomTrackBar.Minimum = 0;
             _repItemZoomTrackBar.Maximum = _sliderMax;
@@ -196,9 +196,9 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             if (_parameter.Value != null)
             {
                 float tmpValue = Convert.ToSingle(_parameter.Value);
-                if (_offsetManipulateScale != 0)
+                if (_decimalPlaces != 0)
                 {
-                    tmpValue = (float)(tmpValue * (Math.Pow(10, (int)_offsetManipulateScale)));
+                    tmpValue = (float)(tmpValue * (Math.Pow(10, _decimalPlaces)));
                 }
                 if (sliderWithAdditionalScalingFactor == true)
                 {
@@ -228,11 +228,11 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             UnSubscribeIndex();
 
             Object tmp = this._baseRow.Properties.Value;
-            if (_offsetManipulateScale != 0)
+            if (_decimalPlaces != 0)
             {
                 // This reverses the decimal scaling first and then reapplies the factor, undoing
                 // the load steps in reverse order. Position 125 at two decimals stores 1.25.
-                tmp = (Convert.ToSingle(tmp) * Math.Pow(10, (-1) * _offsetManipulateScale));
+                tmp = (Convert.ToSingle(tmp) * Math.Pow(10, (-1) * _decimalPlaces));
             }
             if (_additionalScalingFactor != null)
             {

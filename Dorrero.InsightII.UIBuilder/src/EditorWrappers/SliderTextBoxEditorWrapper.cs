@@ -36,7 +36,7 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
         /// <summary>
         /// Number of decimal places the slider value is shifted by. Zero means no shift.
         /// </summary>
-        int _offsetManipulateScale;
+        int _decimalPlaces;
         float? _additionalScalingFactor;
         bool _isTextBoxReadOnly;
         private EventHandler _rowEdit_ValueChanged;
@@ -52,19 +52,19 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
 
             // SetWidth and SetCellWidth are non-public DevExpress members reached by reflection.
             // GetMethod returns null if they are absent, and the Invoke calls then throw.
-            MethodInfo ls = typeof(MultiEditorRowProperties).GetMethod("SetWidth", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo setWidthMethod = typeof(MultiEditorRowProperties).GetMethod("SetWidth", BindingFlags.NonPublic | BindingFlags.Instance);
 
             // if the caption is empty, set width to zero and edit row (the text box) will take whole available cell space. (for show positions it needs to look like this...)
             if (string.IsNullOrEmpty(_multiEditorPropText.Caption))
             {
-                ls.Invoke(_multiEditorPropText, new object[] { 0 });
+                setWidthMethod.Invoke(_multiEditorPropText, new object[] { 0 });
             }
 
             // the text box gets an eighth of the combined cell width
             int width = (_multiEditorPropTrackBar.CellWidth + _multiEditorPropText.CellWidth) / 8; 
             // Example: cell widths 240 and 80 give (240 + 80) / 8 = 40 for the text box.
-            MethodInfo methodInfo = typeof(MultiEditorRowProperties).GetMethod("SetCellWidth", BindingFlags.NonPublic | BindingFlags.Instance);
-            methodInfo.Invoke(_multiEditorPropText, new object[] { width });
+            MethodInfo setCellWidthMethod = typeof(MultiEditorRowProperties).GetMethod("SetCellWidth", BindingFlags.NonPublic | BindingFlags.Instance);
+            setCellWidthMethod.Invoke(_multiEditorPropText, new object[] { width });
 
             // Captured before SetErrorAppearance runs, so it holds the normal colour rather than
             // the error colour.
@@ -112,9 +112,9 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
         {
             this._repItemZoomTrackBarEdit.EditValueChanged -= _rowEdit_ValueChanged;
             object value = _parameter.Value;
-            if (_offsetManipulateScale != 0)
+            if (_decimalPlaces != 0)
             {
-                value = Convert.ToSingle(_parameter.Value) * Math.Pow(10, _offsetManipulateScale);
+                value = Convert.ToSingle(_parameter.Value) * Math.Pow(10, _decimalPlaces);
             }
             if (_additionalScalingFactor.HasValue)
             {
@@ -147,18 +147,18 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
 
             // remove the event handler to add back after panel redraws itself.
             this._repItemZoomTrackBarEdit.EditValueChanged -= _rowEdit_ValueChanged;
-            bool isIntParameter = IntegerParameterUtility.GetFloatRange(_parameter, out _intParameterMinForText, out _intParameterMaxForText, out _additionalScalingFactor);
+            bool hasAdditionalScalingFactor = IntegerParameterUtility.GetFloatRange(_parameter, out _intParameterMinForText, out _intParameterMaxForText, out _additionalScalingFactor);
             _sliderMin = Convert.ToInt32(_intParameterMinForText);
             _sliderMax = Convert.ToInt32(_intParameterMaxForText);
 
             if (_parameter.NumberOfDecimalPlaces.HasValue)
             {
-                _offsetManipulateScale = _parameter.NumberOfDecimalPlaces.Value;
+                _decimalPlaces = _parameter.NumberOfDecimalPlaces.Value;
                 _sliderMin = Convert.ToInt32(_intParameterMinForText * Math.Pow(10, _parameter.NumberOfDecimalPlaces.Value));
                 _sliderMax = Convert.ToInt32(_intParameterMaxForText * Math.Pow(10, _parameter.NumberOfDecimalPlaces.Value));
             }
 
-            if (isIntParameter)
+            if (hasAdditionalScalingFactor)
             {
                 // GetFloatRange returning true is taken to mean _additionalScalingFactor has a
                 // value. A null factor here throws on .Value.
@@ -181,11 +181,11 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
                 // from a truncated value.
                 float sValue = Convert.ToSingle(_parameter.Value);
                 //floats refuse to go into track bar with decimal places.
-                if (_offsetManipulateScale != 0)
+                if (_decimalPlaces != 0)
                 {
-                    sValue = (float)(sValue * Math.Pow(10, _offsetManipulateScale));
+                    sValue = (float)(sValue * Math.Pow(10, _decimalPlaces));
                 }
-                if (isIntParameter)
+                if (hasAdditionalScalingFactor)
                 {
                     sValue = Convert.ToInt32(sValue) / _additionalScalingFactor.Value;
                 }
@@ -208,19 +208,19 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             _repItemZoomTrackBarEdit.ShowValueToolTip = true;
             _repItemZoomTrackBarEdit.BeforeShowValueToolTip += RepItemZoomTrackBarEdit_BeforeShowValueToolTip;
             _repItemTextEdit = new RepositoryItemTextEdit();
-            bool isIntParameter = IntegerParameterUtility.GetFloatRange(_parameter, out _intParameterMinForText, out _intParameterMaxForText, out _additionalScalingFactor);
+            bool hasAdditionalScalingFactor = IntegerParameterUtility.GetFloatRange(_parameter, out _intParameterMinForText, out _intParameterMaxForText, out _additionalScalingFactor);
 
             _sliderMin = Convert.ToInt32(_intParameterMinForText);
             _sliderMax = Convert.ToInt32(_intParameterMaxForText);
 
             if (_parameter.NumberOfDecimalPlaces.HasValue)
             {
-                _offsetManipulateScale = _parameter.NumberOfDecimalPlaces.Value;
+                _decimalPlaces = _parameter.NumberOfDecimalPlaces.Value;
                 _sliderMin = Convert.ToInt32(_intParameterMinForText * Math.Pow(10, _parameter.NumberOfDecimalPlaces.Value));
                 _sliderMax = Convert.ToInt32(_intParameterMaxForText * Math.Pow(10, _parameter.NumberOfDecimalPlaces.Value));
             }
 
-            if (isIntParameter)
+            if (hasAdditionalScalingFactor)
             {
                 float virtualMinValue = _sliderMin / _additionalScalingFactor.Value;
                 float virtualMaxValue = _sliderMax / _additionalScalingFactor.Value;
@@ -252,12 +252,12 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             if (_parameter.Value != null)
             {
                 float sValue = Convert.ToSingle(_parameter.Value);
-                if (_offsetManipulateScale != 0)
+                if (_decimalPlaces != 0)
                 {
-                    sValue = (float)(sValue * Math.Pow(10, _offsetManipulateScale));
+                    sValue = (float)(sValue * Math.Pow(10, _decimalPlaces));
                 }
                 //floats refuse to go into track bar with decimal places.
-                if (isIntParameter)
+                if (hasAdditionalScalingFactor)
                 {
                     sValue = Convert.ToInt32(sValue) / _additionalScalingFactor.Value;
                 }
@@ -292,9 +292,9 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
         /// </summary>
         void TextEditRepItem_Validating(object sender, CancelEventArgs e)
         {
-            TextEdit desiredState = sender as TextEdit;
+            TextEdit textEdit = sender as TextEdit;
 
-            string val = desiredState.Text;
+            string val = textEdit.Text;
 
             if (!string.IsNullOrEmpty(val))
             {
@@ -314,11 +314,11 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
                         // This part keeps the track bar in sync with a manually typed value
                         this._repItemZoomTrackBarEdit.EditValueChanged -= _rowEdit_ValueChanged;
                         float sValue = Convert.ToSingle(_parameter.Value);
-                        if (_offsetManipulateScale != 0)
+                        if (_decimalPlaces != 0)
                         {
-                            sValue = (float)(sValue * Math.Pow(10, _offsetManipulateScale));
+                            sValue = (float)(sValue * Math.Pow(10, _decimalPlaces));
                         }
-                        // Uses HasValue rather than isIntParameter, so a factor is applied
+                        // Uses HasValue rather than hasAdditionalScalingFactor, so a factor is applied
                         // whenever one exists.
                         if (_additionalScalingFactor.HasValue)
                         {
@@ -366,9 +366,9 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             this.UnSubscribeIndex();
             object value = _multiEditorPropTrackBar.Value;
 
-            if (_offsetManipulateScale != 0)
+            if (_decimalPlaces != 0)
             {
-                value = Convert.ToSingle(value) * Math.Pow(10, -1 * _offsetManipulateScale);
+                value = Convert.ToSingle(value) * Math.Pow(10, -1 * _decimalPlaces);
             }
             if (_additionalScalingFactor.HasValue)
             {

@@ -36,11 +36,11 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             {   //Additional scaling factor exists so divide by the factor first.
                 // Raw limits are divided by the factor so the spinner works in display units. For
                 // example, 0..1000 with a factor of 10 gives 0..100.
-                float _spinMin = ((float)spinMin) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
-                float _spinMax = ((float)spinMax) / ((float)_additionalScalingFactor);
+                float scaledMin = ((float)spinMin) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
+                float scaledMax = ((float)spinMax) / ((float)_additionalScalingFactor);
                 // Convert.ToInt32 rounds half to even, so a limit of 12.5 becomes 12.
-                _spinEditMin = Convert.ToInt32(_spinMin);
-                _spinEditMax = Convert.ToInt32(_spinMax);
+                _spinEditMin = Convert.ToInt32(scaledMin);
+                _spinEditMax = Convert.ToInt32(scaledMax);
             }
             else
             {
@@ -133,10 +133,10 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             long spinMin = 0, spinMax = 0;
             if(IntegerParameterUtility.GetIntegerRangeForSlider(_parameter, out spinMin, out spinMax, out this._additionalScalingFactor) == true)
             {   //Additional scaling factor exists so divide by the factor first.
-                 float _spinMin = ((float)spinMin) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
-                float _spinMax = ((float)spinMax) / ((float)_additionalScalingFactor);
-                _spinEditMin = Convert.ToInt32(_spinMin);
-                _spinEditMax = Convert.ToInt32(_spinMax);                
+                 float scaledMin = ((float)spinMin) / ((float)_additionalScalingFactor);  //this will be converted to unit system value
+                float scaledMax = ((float)spinMax) / ((float)_additionalScalingFactor);
+                _spinEditMin = Convert.ToInt32(scaledMin);
+                _spinEditMax = Convert.ToInt32(scaledMax);                
             }
             else
             {

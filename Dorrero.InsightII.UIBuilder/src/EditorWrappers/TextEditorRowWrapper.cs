@@ -68,12 +68,12 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             //If the param's constraint is enum, need to replace the displayed value with the string defined in enum definition
             if (parameter.Constraint is DataClient.ParamDefinition.EnumParamConstraint)
             {
-                foreach (DataClient.ParamDefinition.EnumLiteral i in ((DataClient.ParamDefinition.EnumParamConstraint)parameter.Constraint).EnumCollection)
+                foreach (DataClient.ParamDefinition.EnumLiteral enumLiteral in ((DataClient.ParamDefinition.EnumParamConstraint)parameter.Constraint).EnumCollection)
                 {
                     // Both maps are built by indexer, so a repeated literal value or display
                     // string keeps the last entry instead of throwing.
-                    _mapBaseIndexValueToStringValue[i.LiteralValue] = i.DisplayString;
-                    _mapStringValToBaseIndexValue[i.DisplayString] = i.LiteralValue;
+                    _mapBaseIndexValueToStringValue[enumLiteral.LiteralValue] = enumLiteral.DisplayString;
+                    _mapStringValToBaseIndexValue[enumLiteral.DisplayString] = enumLiteral.LiteralValue;
                 }
             }
 

@@ -17,17 +17,17 @@ namespace Dorrero.InsightII.UIBuilder.RepositoryItems
         {
         }
         static CustomRadioGroup() { CustomRepositoryItemRadioGroup.Register(); }
-        public override string EditorTypeName { get { return "CustomRadioGroup"; } }
+        public override string EditorTypeName { get { return CustomRepositoryItemRadioGroup.EditorName; } }
         [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
         public new CustomRepositoryItemRadioGroup Properties { get { return base.Properties as CustomRepositoryItemRadioGroup; } }
 
         protected virtual void ShowPopupForm()
         {
-            using (Form Form = new Form())
+            using (Form controlForm = new Form())
             {
-                Form.StartPosition = FormStartPosition.Manual;
-                Form.Location = PointToScreen(new Point(0, Height));
-                Form.ShowDialog();
+                controlForm.StartPosition = FormStartPosition.Manual;
+                controlForm.Location = PointToScreen(new Point(0, Height));
+                controlForm.ShowDialog();
             }
         }
     }
@@ -119,16 +119,16 @@ namespace Dorrero.InsightII.UIBuilder.RepositoryItems
         {
         }
         static CustomZoomTrackBarControl() { CustomRepositoryItemZoomTrackBar.Register(); }
-        public override string EditorTypeName { get { return "CustomZoomTrackBar"; } }
+        public override string EditorTypeName { get { return CustomRepositoryItemZoomTrackBar.EditorName; } }
         [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
         public new CustomRepositoryItemZoomTrackBar Properties { get { return base.Properties as CustomRepositoryItemZoomTrackBar; } }
         protected virtual void ShowPopupForm()
         {
-            using (Form Form = new Form())
+            using (Form controlForm = new Form())
             {
-                Form.StartPosition = FormStartPosition.Manual;
-                Form.Location = PointToScreen(new Point(0, Height));
-                Form.ShowDialog();
+                controlForm.StartPosition = FormStartPosition.Manual;
+                controlForm.Location = PointToScreen(new Point(0, Height));
+                controlForm.ShowDialog();
             }
         }
     }

@@ -320,11 +320,11 @@ namespace Dorrero.InsightII.UIBuilder.Utilities
          LogWriter.Write(LogWriter.Level.Diagnostic,
             "Entering function VGridUtility=>CreateZoomTrackBarEdit(..).");
 
-         CustomRepositoryItemZoomTrackBar repWarningPeriodEdit = new CustomRepositoryItemZoomTrackBar();
+         CustomRepositoryItemZoomTrackBar zoomTrackBar = new CustomRepositoryItemZoomTrackBar();
          LogWriter.Write(LogWriter.Level.Diagnostic,
             "Exit function VGridUtility=>CreateZoomTrackBarEdit(..).");
 
-         return repWarningPeriodEdit;
+         return zoomTrackBar;
       }
 
       /// <summary>

@@ -29,7 +29,7 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
         /// <summary>
         /// The Module ID.
         /// </summary>
-        private ushort _intModuleID;
+        private ushort _moduleID;
 
         /// <summary>
         /// Constructor
@@ -110,7 +110,7 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                 this._fieldDataProvider = _datalogViewerModel.FieldDataProvider;
                 // Convert.ToUInt16 throws for a module ID outside 0 to 65535; the catch below
                 // turns that into DataLogPlotNotPossibleException.
-                this._intModuleID = Convert.ToUInt16(_datalogViewerModel.DataLogEntry.ModuleID);
+                this._moduleID = _datalogViewerModel.DataLogEntry.ModuleID;
 
                 ConstructLog();
                 foreach (DataGridViewColumn column in _bluetoothLogControl.Columns)
@@ -146,7 +146,7 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                 // The dictionary indexer throws KeyNotFoundException for an absent field. The
                 // catches below do not handle it, so it reaches ConstructView and is wrapped
                 // there.
-                Dictionary<UInt16, List<byte[]>> BTFieldList = _fieldDataProvider.GetFieldDataDictionary((ushort)_intModuleID);
+                Dictionary<UInt16, List<byte[]>> BTFieldList = _fieldDataProvider.GetFieldDataDictionary(_moduleID);
 
                 List<byte[]> NumberOfConnections = BTFieldList[NO_OF_BT_CONNECTIONS];
 
@@ -164,49 +164,49 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                 List<string> sFriendlyNames = new List<string>();
                 List<string> sMACAddr = new List<string>();
                 List<byte[]> connectionMode = new List<byte[]>();
-                List<byte[]> iTicks;
+                List<byte[]> connectionLogField;
 
                 for (UInt32 i = 0; i < uintNumberOfConnSaved; i++)
                 {
-                    iTicks = null;
+                    connectionLogField = null;
 
                     // Only ten log slots exist (field IDs 35 to 44). For i of 10 or more no case
-                    // matches, iTicks stays null, and the check below ends the loop.
+                    // matches, connectionLogField stays null, and the check below ends the loop.
                     switch (i)
                     {
                         case 0:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_0];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_0];
                             break;
                         case 1:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_1];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_1];
                             break;
                         case 2:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_2];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_2];
                             break;
                         case 3:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_3];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_3];
                             break;
                         case 4:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_4];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_4];
                             break;
                         case 5:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_5];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_5];
                             break;
                         case 6:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_6];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_6];
                             break;
                         case 7:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_7];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_7];
                             break;
                         case 8:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_8];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_8];
                             break;
                         case 9:
-                            iTicks = BTFieldList[BT_CONNECTION_LOG_9];
+                            connectionLogField = BTFieldList[BT_CONNECTION_LOG_9];
                             break;
                     }
 
-                    if (iTicks == null || iTicks.Count != 1)
+                    if (connectionLogField == null || connectionLogField.Count != 1)
                     {
                         // Shrinking the count to the number of slots actually read keeps the
                         // second loop within the lists filled here. Without it, Times[i] would go
@@ -215,8 +215,7 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                         break;
                     }
                    
-                    byte[] b = iTicks[0];
-                    Times.Add(CalculateTicks(CustomBitConverter.ToUInt32(b, 0)));
+                    Times.Add(CalculateTicks(CustomBitConverter.ToUInt32(connectionLogField[0], 0)));
                     sFriendlyNames.Add(string.Empty);
                     sMACAddr.Add(string.Empty);
                     connectionMode.Add(new byte[0]);                             
@@ -381,9 +380,9 @@ namespace Dorrero.InsightII.DatalogControl.BlueToothLogViewerControl
                 // One device tick is 250 ms. Example: a device tick of 1000 and a record tick of
                 // 600 give 400 * 250 = 100000 ms, so the record is dated 100 seconds before
                 // MachineTime.
-                double iMilliseconds = (_fieldDataProvider.DeviceTickTime - iTickTime) * 250;
+                double milliseconds = (_fieldDataProvider.DeviceTickTime - iTickTime) * 250;
 
-                DateTime TimeOfThisRecord = _fieldDataProvider.MachineTime.Subtract(TimeSpan.FromMilliseconds(iMilliseconds));
+                DateTime TimeOfThisRecord = _fieldDataProvider.MachineTime.Subtract(TimeSpan.FromMilliseconds(milliseconds));
                 return TimeOfThisRecord;
             }
 
