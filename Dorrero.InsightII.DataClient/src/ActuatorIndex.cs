@@ -32,7 +32,7 @@ namespace  Dorrero.InsightII.DataClient
         /// Variable to hold the old value of the object value.
         /// </summary>
         [NonSerialized]
-        private Object _tempObjectValue;
+        private Object _baselineObjectValue;
 
         /// <summary>
         /// Variable to hold the raw byte array read from the device.
@@ -92,7 +92,7 @@ namespace  Dorrero.InsightII.DataClient
 
             // This must come after IndexDataType is set, because the conversion switches on it.
             // For BOOLEAN it also reads BaseDataTypeConstraint, which this constructor never sets.
-            // _tempObjectValue is not set here, so it stays null until SetInternalValue or
+            // _baselineObjectValue is not set here, so it stays null until SetInternalValue or
             // Synchronize runs.
             UpdateObjectRepresentation();
         }
@@ -227,12 +227,12 @@ namespace  Dorrero.InsightII.DataClient
         {
             lock(_syncRoot)
             {
-                // _tempObjectValue is only filled by SetInternalValue or Synchronize. Until one of
+                // _baselineObjectValue is only filled by SetInternalValue or Synchronize. Until one of
                 // them runs, it is null and this call throws. When the values are equal, nothing
                 // is written and no observer is notified.
-                if (!_tempObjectValue.Equals(_objectValue))
+                if (!_baselineObjectValue.Equals(_objectValue))
                 {
-                    SetValue(_tempObjectValue);
+                    SetValue(_baselineObjectValue);
                 }
             }
         }
@@ -344,7 +344,7 @@ namespace  Dorrero.InsightII.DataClient
                 throw new ArgumentNullException("rawData", "Index data cannot be null.");
 
             // Unlike SetValue, this path takes no lock. It also copies the new value into
-            // _tempObjectValue, so a device read becomes the baseline that Reset returns to.
+            // _baselineObjectValue, so a device read becomes the baseline that Reset returns to.
             if (Length != rawData.Length)
                 throw new InvalidOperationException("The data length is not equal to the length of the index as defined in the ADF file.");
 
@@ -355,7 +355,7 @@ namespace  Dorrero.InsightII.DataClient
             UpdateObjectRepresentation();
 
             //Update the temporary storage.
-            _tempObjectValue = _objectValue;
+            _baselineObjectValue = _objectValue;
 
             //Notify observers about the value change in the device.
             NotifyObservers();
@@ -374,7 +374,7 @@ namespace  Dorrero.InsightII.DataClient
             _objectValue = data;
 
             //Update the temporary storage.
-            _tempObjectValue = _objectValue;
+            _baselineObjectValue = _objectValue;
 
             //Update the data to device representation.
             UpdateByteArrayRepresentation();
@@ -390,7 +390,7 @@ namespace  Dorrero.InsightII.DataClient
         {
             lock(_syncRoot)
             {
-                _tempObjectValue = _objectValue;
+                _baselineObjectValue = _objectValue;
             }
         }
         #endregion

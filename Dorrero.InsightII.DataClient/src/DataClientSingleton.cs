@@ -131,7 +131,7 @@ namespace Dorrero.InsightII.DataClient
                     // returning the cached lists.
                     if (_adfMetaDataList == null)
                     {
-                        List<ADFMetaData> tempDataModelList = new List<ADFMetaData>();
+                        List<ADFMetaData> adfMetaDataItems = new List<ADFMetaData>();
                         // Also fills _invalidADFsIfExisting. A failing ADF load or a malformed
                         // file aborts the build, and the next call retries because
                         // _adfMetaDataList is assigned only after every file has been parsed.
@@ -141,10 +141,10 @@ namespace Dorrero.InsightII.DataClient
                         {
                             // A file with missing required nodes or non-numeric codes throws here,
                             // which is wrapped below as DC_ERR_GET_ADF_LIST.
-                            tempDataModelList.Add(GetADFMetaData(strADFFilesPath));
+                            adfMetaDataItems.Add(GetADFMetaData(strADFFilesPath));
                         }
 
-                        _adfMetaDataList = new ReadOnlyCollection<ADFMetaData>(tempDataModelList);
+                        _adfMetaDataList = new ReadOnlyCollection<ADFMetaData>(adfMetaDataItems);
 
                         foreach (ADFMetaData data in _adfMetaDataList)
                         {
@@ -206,7 +206,7 @@ namespace Dorrero.InsightII.DataClient
                             #endregion
                         }
 
-                        _adfMetaDataList = new ReadOnlyCollection<ADFMetaData>(tempDataModelList);
+                        _adfMetaDataList = new ReadOnlyCollection<ADFMetaData>(adfMetaDataItems);
                         // sorting list to get the sorted versions of current ADFMetaData accessible
                         foreach (KeyValuePair<string, List<int>> sortedList in _mapDeviceTypeToSortedVersionList)
                         {
@@ -265,9 +265,7 @@ namespace Dorrero.InsightII.DataClient
                     List<BSTConfigMetaData> bstConfigMetaDataCollection = new List<BSTConfigMetaData>();
                     // Reads the lookup maps filled by GetADFList. Before that call they are empty,
                     // so every set is filtered out and an empty list comes back.
-                    IList<BSTConfigMetaData> tempList = ConfigurationManagerSingleton.Instance.GetBSTConfigurationList();
-
-                    foreach (BSTConfigMetaData bstFileConfigData in tempList)
+                    foreach (BSTConfigMetaData bstFileConfigData in ConfigurationManagerSingleton.Instance.GetBSTConfigurationList())
                     {
                         // Sets whose device code matches no indexed ADF are dropped from the
                         // result without error.
@@ -737,7 +735,7 @@ namespace Dorrero.InsightII.DataClient
         /// </summary>
         /// <param name="bstFileInfo">Object containing the selected BST configuration file's details.</param>
         /// <returns>Raw IQ2 byte array.</returns>
-        public byte[] GetBSTRawConfiguration(BSTFileInfo bstFileInfo, String _uniqueIQ2FileId)
+        public byte[] GetBSTRawConfiguration(BSTFileInfo bstFileInfo, String uniqueIQ2FileId)
         {
             lock (_syncRoot)
             {
@@ -752,7 +750,7 @@ namespace Dorrero.InsightII.DataClient
 
                     // Each call creates a new BST client and returns the raw bytes for the given
                     // IQ2 file id.
-                    return ConfigurationManagerSingleton.Instance.GetBSTFileConfigClient(bstFileInfo).GetRawIQ2Configurations(_uniqueIQ2FileId);
+                    return ConfigurationManagerSingleton.Instance.GetBSTFileConfigClient(bstFileInfo).GetRawIQ2Configurations(uniqueIQ2FileId);
                 }
                 catch (Exception e)
                 {
@@ -856,18 +854,14 @@ namespace Dorrero.InsightII.DataClient
                     // referenced by several dirty parameters is sent only once.
                     Dictionary<ushort, List<byte>> dictComputedIndices = new Dictionary<ushort, List<byte>>();
                     List<IndexMetaData> indexMetadataCollection = new List<IndexMetaData>();
-                    ConfigurationBlocks.ParameterGroup paramGroup;
-                    ParamDefinition.Parameter parameter;
-                    ushort tempCalibrationFileID;
+                    ushort calibrationFileID;
                     List<ParamDefinition.Parameter> dirtyParameters = new List<ParamDefinition.Parameter>();
 
-                    foreach (ConfigurationBlocks.ParameterGroup paramGroup1 in configNode.ParameterGroupsView)
+                    foreach (ConfigurationBlocks.ParameterGroup paramGroup in configNode.ParameterGroupsView)
                     {
-                        paramGroup = paramGroup1 as ConfigurationBlocks.ParameterGroup;
                        
-                            foreach (ParamDefinition.Parameter param in paramGroup)
+                            foreach (ParamDefinition.Parameter parameter in paramGroup)
                             {
-                                parameter = param as ParamDefinition.Parameter;
                                 if (parameter.IsDirty)
                                 {
                                     #region Retrieve CalibrationFileID
@@ -875,7 +869,7 @@ namespace Dorrero.InsightII.DataClient
                                     ActuatorIndex actIndex = parameter.IndexReference;
                                     // Returns 0 when the asset or file is not found in the data
                                     // model.
-                                    tempCalibrationFileID = GetCalibrationFileID(configModel.GetDataModel(), actIndex.AssetID, actIndex.FileID);
+                                    calibrationFileID = GetCalibrationFileID(configModel.GetDataModel(), actIndex.AssetID, actIndex.FileID);
 
                                     #endregion
 
@@ -892,7 +886,7 @@ namespace Dorrero.InsightII.DataClient
                                     {
                                         IndexMetaData indexMetaData = new IndexMetaData(
                                                 CustomBitConverter.GetBytes(actIndex.FileID),
-                                                CustomBitConverter.GetBytes(tempCalibrationFileID),
+                                                CustomBitConverter.GetBytes(calibrationFileID),
                                                 CustomBitConverter.GetBytes(actIndex.ObjectID),
                                                 actIndex.ID, actIndex.GetByteArray());
 

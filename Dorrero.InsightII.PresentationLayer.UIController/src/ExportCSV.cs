@@ -598,7 +598,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                 CultureNeutralString grpDisplayName = new CultureNeutralString() { Key = NodeID, Value = paramGroup.DisplayName };
 
                 configDataToExport.Add(CreateConfigExportData(string.Empty, string.Empty, string.Empty));
-                configDataToExport.Add(CreateConfigExportData(grpDisplayName.GetCultureSpecificInfo1(Thread.CurrentThread.CurrentUICulture), paramGroup.DisplayName, string.Empty));
+                configDataToExport.Add(CreateConfigExportData(grpDisplayName.GetLocalizedString(Thread.CurrentThread.CurrentUICulture), paramGroup.DisplayName, string.Empty));
 
                 if (paramGroup.ParameterCollection != null)
                 {
@@ -633,7 +633,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                         // GetSuffix ignores the localised name passed in whenever the parameter
                         // has a prefix string. In that case both columns get the plain DisplayName
                         // followed by the prefix in brackets.
-                        configDataToExport.Add(CreateConfigExportData(GetSuffix(param, grpDisplayName.GetCultureSpecificInfo1(Thread.CurrentThread.CurrentUICulture)), GetSuffix(param, param.DisplayName), grpDisplayName.Value));
+                        configDataToExport.Add(CreateConfigExportData(GetSuffix(param, grpDisplayName.GetLocalizedString(Thread.CurrentThread.CurrentUICulture)), GetSuffix(param, param.DisplayName), grpDisplayName.Value));
                     }
                 }
             }

@@ -269,7 +269,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
             }
         }
 
-        public byte[] GetBSTRawConfigurations(BSTFileInfo bstFileInfo, string _uniqueIQ2FileId, string rootNodeName)
+        public byte[] GetBSTRawConfigurations(BSTFileInfo bstFileInfo, string uniqueIQ2FileId, string rootNodeName)
         {
             lock (_syncRoot)
             {
@@ -279,7 +279,7 @@ namespace Dorrero.InsightII.PresentationLayer.UIController
                 try
                 {
                     LogWriter.Write(LogWriter.Level.DEBUG, "IN: UIController -> GetBSTRawConfigurations(...)");
-                    return DataClientSingleton.Instance.GetBSTRawConfiguration(bstFileInfo, _uniqueIQ2FileId);
+                    return DataClientSingleton.Instance.GetBSTRawConfiguration(bstFileInfo, uniqueIQ2FileId);
                 }
                 catch (Exception ex)
                 {

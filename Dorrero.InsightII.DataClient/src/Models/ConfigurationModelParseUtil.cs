@@ -39,7 +39,7 @@ namespace Dorrero.InsightII.DataClient.Models
         /// <summary>
         /// Stores the mapping between device name and its assosciated meta data
         /// </summary>
-        private static Dictionary<byte,Dictionary<int,ADFMetaData>> _mapDeviceNameToDeviceVersionMetaData = null;
+        private static Dictionary<byte,Dictionary<int,ADFMetaData>> _mapDeviceCodeToDeviceVersionMetaData = null;
 
         /// <summary>
         /// The actuator type for which the configuration model is initialized.
@@ -62,11 +62,11 @@ namespace Dorrero.InsightII.DataClient.Models
         /// <summary>
         /// Initializes the parser utility.
         /// </summary>
-        public static void Init(Dictionary<byte, Dictionary<int, ADFMetaData>> mapDeviceNameToDeviceVersionMetaData)
+        public static void Init(Dictionary<byte, Dictionary<int, ADFMetaData>> mapDeviceCodeToDeviceVersionMetaData)
         {
              // The map is stored by reference, and a later call to Init replaces it. Models
              // already in the cache are not cleared.
-             _mapDeviceNameToDeviceVersionMetaData = mapDeviceNameToDeviceVersionMetaData;
+             _mapDeviceCodeToDeviceVersionMetaData = mapDeviceCodeToDeviceVersionMetaData;
             _isInitialized = true;
         }
 
@@ -115,7 +115,7 @@ namespace Dorrero.InsightII.DataClient.Models
             DataModel dataModel = null;
             // Unlike GetConfigurationModel, this neither checks that Init has run nor uses the
             // cache. It parses the description file again on every call.
-            Actuator actuator = ADFDataProvider.GetADFData(_mapDeviceNameToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion].ADFFileName);
+            Actuator actuator = ADFDataProvider.GetADFData(_mapDeviceCodeToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion].ADFFileName);
             ExtractDataModel(actuator, out dataModel);
             LogWriter.Write(LogWriter.Level.Low, "Leaving function 'CreateDataModel'.");
             return dataModel;
@@ -144,14 +144,14 @@ namespace Dorrero.InsightII.DataClient.Models
                 DataModel dataModel = null;
                 // Both indexers throw KeyNotFoundException when the type code or version is not in
                 // the metadata map passed to Init. No fallback to another version is made.
-                Actuator actuator = ADFDataProvider.GetADFData(_mapDeviceNameToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion].ADFFileName);
+                Actuator actuator = ADFDataProvider.GetADFData(_mapDeviceCodeToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion].ADFFileName);
                 ExtractDataModel(actuator, out dataModel);
 
                 //Create the device info.
                 DeviceInfo deviceInfo = null;
                 // The device info must be built after the data model, because it resolves the
                 // serial-number and valve-tag index references against that model.
-                GetDeviceInfo(_mapDeviceNameToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion], actuator, dataModel, out deviceInfo);
+                GetDeviceInfo(_mapDeviceCodeToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion], actuator, dataModel, out deviceInfo);
 
                 #region Create the data logger entries.
                 ICollection<DataLoggerSection> dataLoggerSections = null;
@@ -177,7 +177,7 @@ namespace Dorrero.InsightII.DataClient.Models
                 #endregion
 
                 #region Create configuration model.
-                configurationModel = new ConfigurationModel(deviceInfo, dataModel, uiModel, _mapDeviceNameToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion]);
+                configurationModel = new ConfigurationModel(deviceInfo, dataModel, uiModel, _mapDeviceCodeToDeviceVersionMetaData[actuatorTypeCode][actuatorVersion]);
 
                 //Add to the collection
                 if (!_actuatorTypeToVersionModelCache.ContainsKey(actuatorTypeCode))
@@ -262,12 +262,12 @@ namespace Dorrero.InsightII.DataClient.Models
             foreach (ActuatorDataDefinitionAsset assetNode in
                 actuatorData.DataDefinition.AssetCollection)
             {
-                Asset tempAsset = null;
+                Asset asset = null;
                 // A failure in one asset is logged and that asset is dropped, so the data model
                 // holds only the assets that parsed. One bad asset does not abort the whole build.
                 try
                 {
-                    CreateAsset(assetNode, dataModel, out tempAsset);
+                    CreateAsset(assetNode, dataModel, out asset);
                 }
                 catch (InvalidIndexLengthException invalidIndLenExcep)
                 {
@@ -282,11 +282,11 @@ namespace Dorrero.InsightII.DataClient.Models
                     LogWriter.Write(exe);
                 }
 
-                // tempAsset stays null when CreateAsset threw, which is what keeps a failed asset
+                // asset stays null when CreateAsset threw, which is what keeps a failed asset
                 // out of the model.
-                if (tempAsset != null)
+                if (asset != null)
                 {
-                    dataModel.AddAsset(tempAsset);
+                    dataModel.AddAsset(asset);
                 }
             }
             #endregion
@@ -694,7 +694,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                 };
 
                             break;
-                        case 2:
+                        case DataClientConstants.SHORT_BYTES_LENGTH:
                             scalarType = DataTypeDefinition.Short;
                             Int16 minValue_Int16 = Int16.Parse(minValue);
                             Int16 maxValue_Int16 = Int16.Parse(maxValue);
@@ -707,7 +707,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                 };
 
                             break;
-                        case 4:
+                        case DataClientConstants.INTEGER_BYTES_LENGTH:
                             scalarType = DataTypeDefinition.Integer;
                             Int32 minValue_Int32 = Int32.Parse(minValue);
                             Int32 maxValue_Int32 = Int32.Parse(maxValue);
@@ -779,7 +779,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                 };
 
                             break;
-                        case 2:
+                        case DataClientConstants.SHORT_BYTES_LENGTH:
                             scalarType = DataTypeDefinition.UnSignedShort;
                             UInt16 minValue_UInt16 = UInt16.Parse(minValue);
                             UInt16 maxValue_UInt16 = UInt16.Parse(maxValue);
@@ -792,7 +792,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                 };
 
                             break;
-                        case 4:
+                        case DataClientConstants.INTEGER_BYTES_LENGTH:
                             scalarType = DataTypeDefinition.UnSignedInteger;
                             UInt32 minValue_UInt32 = UInt32.Parse(minValue);
                             UInt32 maxValue_UInt32 = UInt32.Parse(maxValue);
@@ -882,8 +882,6 @@ namespace Dorrero.InsightII.DataClient.Models
             string sectionDisplayID=string.Empty, secDisplayName=string.Empty;
             foreach (ActuatorUIDefinitionConfigNodeLevel1DataLoggerSectionCollectionDataLoggerSection logSecNode in loggerSecConNode.DataLoggerSection)
             {
-                // The asset reference is parsed twice; the section constructor below takes its own
-                // parse of it.
                 UInt16 assetId = CustomBitConverter.ToUInt16(logSecNode.AssetReference, 0);
                 GetCultureSpecificInfo(logSecNode.CS_DATA_LOGGER_SECTION_HEADER, out sectionDisplayID, out secDisplayName);
 
@@ -927,7 +925,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     {
                         GetCultureSpecificInfo(genericViewer.DataLoggerDetails.CS_DISPLAY_ID, out key, out displayName);
 
-                        DataLoggerEntry kwhLogEntry = new DataLoggerEntry()
+                        DataLoggerEntry genericLogEntry = new DataLoggerEntry()
                         {
                             DataLoggerDisplayName = displayName,
                             DataLoggerID = key,
@@ -935,9 +933,9 @@ namespace Dorrero.InsightII.DataClient.Models
                             LogType = DataLoggerType.Generic
                         };
 
-                        DataLoggerBaseModel kwhModel = null;
-                        CreateGenericDataLogViewModel(kwhLogEntry, genericViewer, out kwhModel);
-                        dataLoggerModels.Add(kwhModel);
+                        DataLoggerBaseModel genericModel = null;
+                        CreateGenericDataLogViewModel(genericLogEntry, genericViewer, out genericModel);
+                        dataLoggerModels.Add(genericModel);
                     }
                 }
               #endregion
@@ -1036,7 +1034,7 @@ namespace Dorrero.InsightII.DataClient.Models
                 #endregion
 
                 #region STEP 2.B : Create DataLoggerSection and add to the collection.
-                DataLoggerSection section = new DataLoggerSection(sectionDisplayID, CustomBitConverter.ToUInt16(logSecNode.AssetReference, 0), secDisplayName, dataLoggerModels);
+                DataLoggerSection section = new DataLoggerSection(sectionDisplayID, assetId, secDisplayName, dataLoggerModels);
                 dataLoggerSections.Add(section);
                 #endregion
             }
@@ -1114,7 +1112,7 @@ namespace Dorrero.InsightII.DataClient.Models
 
             // This flag is true for the boolean, string and hex-string types. Those are the types
             // that reject a scaling factor or a decimal-place count below.
-            bool isNumericType = logViewReference.FieldDataType == Dorrero.InsightII.Interfaces.DataTypeDefinition.Boolean ||
+            bool isNonNumericType = logViewReference.FieldDataType == Dorrero.InsightII.Interfaces.DataTypeDefinition.Boolean ||
                 logViewReference.FieldDataType == Dorrero.InsightII.Interfaces.DataTypeDefinition.String ||
                 logViewReference.FieldDataType == Dorrero.InsightII.Interfaces.DataTypeDefinition.HexString;
 
@@ -1124,7 +1122,7 @@ namespace Dorrero.InsightII.DataClient.Models
             #region STEP 3 : Check for scaling factor.
             if (parameterEntry.ScalingFactorSpecified)
             {
-                if (isNumericType)
+                if (isNonNumericType)
                 {
                     // If scaling or no of decimal places has been specified for a string parameter
                     // throw exception and handle approproately.
@@ -1134,20 +1132,20 @@ namespace Dorrero.InsightII.DataClient.Models
                 }
                 // A zero scaling factor is treated as absent and logged, rather than collapsing
                 // every value to zero.
-                if ((float)parameterEntry.ScalingFactor == 0.0f)
+                if (parameterEntry.ScalingFactor == 0.0f)
                 {
                     scalingFactor = null;
                     LogWriter.Write(LogWriter.Level.High, "Scaling factor entry of '0' value found. The same has been skipped.");
                 }
                 else
                 {
-                    scalingFactor = (float)parameterEntry.ScalingFactor;
+                    scalingFactor = parameterEntry.ScalingFactor;
                 }
 
             }
             if (parameterEntry.NumberOfDecimalPlacesSpecified)
             {
-                if (isNumericType)
+                if (isNonNumericType)
                 {
                     // If scaling or no of decimal places has been specified for a string parameter
                     // throw exception and handle approproately.
@@ -1155,7 +1153,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     throw new InvalidParameterDefinitionException(
                         string.Format("Parameter ID : {0}. Cannot assign No of places factor to non-integer type parameters", displayNameKey));
                 }
-                noOfDecimalPlaces = (int)parameterEntry.NumberOfDecimalPlaces;
+                noOfDecimalPlaces = parameterEntry.NumberOfDecimalPlaces;
             }
             #endregion
 
@@ -1333,7 +1331,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                         };
 
                                     break;
-                                case 2:
+                                case DataClientConstants.SHORT_BYTES_LENGTH:
                                     scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.Short;
                                     Int16 minValue_Int16 = Int16.Parse(minValue);
                                     Int16 maxValue_Int16 = Int16.Parse(maxValue);
@@ -1346,7 +1344,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                         };
 
                                     break;
-                                case 4:
+                                case DataClientConstants.INTEGER_BYTES_LENGTH:
                                     scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.Integer;
                                     Int32 minValue_Int32 = Int32.Parse(minValue);
                                     Int32 maxValue_Int32 = Int32.Parse(maxValue);
@@ -1415,7 +1413,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                         };
 
                                     break;
-                                case 2:
+                                case DataClientConstants.SHORT_BYTES_LENGTH:
                                     scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.UnSignedShort;
                                     UInt16 minValue_UInt16 = UInt16.Parse(minValue);
                                     UInt16 maxValue_UInt16 = UInt16.Parse(maxValue);
@@ -1428,7 +1426,7 @@ namespace Dorrero.InsightII.DataClient.Models
                                         };
 
                                     break;
-                                case 4:
+                                case DataClientConstants.INTEGER_BYTES_LENGTH:
                                     scalarType = Dorrero.InsightII.Interfaces.DataTypeDefinition.UnSignedInteger;
                                     UInt32 minValue_UInt32 = UInt32.Parse(minValue);
                                     UInt32 maxValue_UInt32 = UInt32.Parse(maxValue);
@@ -1602,7 +1600,7 @@ namespace Dorrero.InsightII.DataClient.Models
              = analogEventEntry.ScalingInformation;
             IChart chart = null;
 
-            #region STEP 8.2.1.1 : Instantiate chart.
+            #region Instantiate chart.
             // A plot type other than point or line leaves the chart null.
             if (analogEventEntry.PlotType.Item is PointChartPlot)
             {
@@ -1619,7 +1617,7 @@ namespace Dorrero.InsightII.DataClient.Models
                 {
                     LineWidth = lineChart.LineWidth,
                     MarkerSize = lineChart.MarkerSize,
-                    MarkerStyle = GetEnum<MarkerStyle>((analogEventEntry.PlotType.Item as LineChartPlot).MarkerStyle.ToString())
+                    MarkerStyle = GetEnum<MarkerStyle>(lineChart.MarkerStyle.ToString())
                 };
             }
             #endregion
@@ -1769,8 +1767,6 @@ namespace Dorrero.InsightII.DataClient.Models
                 Definition = axisDefObject,
                 MaxFieldsOnAxis = maxFields
             };
-
-            List<PlotField> pFieldCollection = new List<PlotField>();
 
             foreach (GenericGraphYAxisPlotField plotField in genericGraphYAxis.PlotFieldCollection)
             {
@@ -2236,7 +2232,7 @@ namespace Dorrero.InsightII.DataClient.Models
             #endregion
 
             #region STEP 1 : Get help ID.
-            string helpIDEnum = configNodeContents.HelpID;
+            string helpID = configNodeContents.HelpID;
             #endregion
 
             #region STEP 2 : Create Parameter Group object.
@@ -2254,7 +2250,7 @@ namespace Dorrero.InsightII.DataClient.Models
             if (extraDisplayConfigNodeEntry != null)
             {
                 DisplayStyle displayStyle = GetEnum<DisplayStyle>(extraDisplayConfigNodeEntry.DisplayStyle.ToString());
-                DisplayUIType DisplayUIType = GetEnum<DisplayUIType>(extraDisplayConfigNodeEntry.DisplayUIType.ToString());
+                DisplayUIType displayUIType = GetEnum<DisplayUIType>(extraDisplayConfigNodeEntry.DisplayUIType.ToString());
                 List<Parameter> extraDisplayParameters = new List<Parameter>();
                 foreach (ConfigNodeContentsExtraDisplayConfigNodeParameter param in extraDisplayConfigNodeEntry.ExtraDisplayParameterInfo)
                 {
@@ -2307,7 +2303,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     }
                 }
 
-                extraDisplayObj = new ExtraDisplayConfigNode(extraDisplayParameters, displayStyle, DisplayUIType);
+                extraDisplayObj = new ExtraDisplayConfigNode(extraDisplayParameters, displayStyle, displayUIType);
             }
 
             #endregion
@@ -2324,7 +2320,7 @@ namespace Dorrero.InsightII.DataClient.Models
             configNodeObject = new ConfigurationNode()
             {
                 ExtraDisplay = extraDisplayObj,
-                HelpID = helpIDEnum,
+                HelpID = helpID,
                 ParameterGroupsView = paramGrpObj,
                 Permission = loginLevel,
                 AssetReference = assetId
@@ -2560,14 +2556,11 @@ namespace Dorrero.InsightII.DataClient.Models
                 return;
             }
 
-            // Despite its name, this flag is true for the boolean, string and hex-string types.
-            // Those types cannot take scaling.
-            bool isOfIntegerType =
+            // True for the boolean, string and hex-string types, which cannot take scaling.
+            bool isNonNumericType =
                 indexReference.IndexDataType == DataTypeDefinition.Boolean ||
                 indexReference.IndexDataType == DataTypeDefinition.String ||
                 indexReference.IndexDataType == DataTypeDefinition.HexString;
-
-            int noOfBytes = indexReference.Length;
 
             LoginLevel viewLoginLevel;
             if (parameterEntry.ViewLoginLevel == UserLoginLevel.Read)
@@ -2596,12 +2589,11 @@ namespace Dorrero.InsightII.DataClient.Models
             NeutralUnit neutralUnitEnum = NeutralUnit.None; 
 
             Nullable<bool> isMappedToMetricUnit=null;
-            string unitsOfMeasure = string.Empty;
 
 
             if (parameterEntry.ScalingFactorSpecified)
             {
-                if (isOfIntegerType)
+                if (isNonNumericType)
                 {
                     // If scaling or no of decimal places has been specified for a string parameter
                     // throw exception and handle approproately.
@@ -2610,20 +2602,20 @@ namespace Dorrero.InsightII.DataClient.Models
                         string.Format("Parameter ID : {0}. Cannot assign scaling factor to non-integer type parameters", symbolicDisplayName));
                 }
                 // Zero scaling is ignored, as in the misc-log parser.
-                if ((float)parameterEntry.ScalingFactor == 0.0f)
+                if (parameterEntry.ScalingFactor == 0.0f)
                 {
                     scalingFactor = null;
                     LogWriter.Write(LogWriter.Level.High, "Scaling factor entry of '0' value found. The same has been skipped.");
                 }
                 else
                 {
-                    scalingFactor = (float)parameterEntry.ScalingFactor;
+                    scalingFactor = parameterEntry.ScalingFactor;
                 }
 
             }
             if (parameterEntry.NumberOfDecimalPlacesSpecified)
             {
-                if (isOfIntegerType)
+                if (isNonNumericType)
                 {
                     // If scaling or no of decimal places has been specified for a string parameter
                     // throw exception and handle approproately.
@@ -2631,7 +2623,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     throw new InvalidParameterDefinitionException(
                         string.Format("Parameter ID : {0}. Cannot assign No of places factor to non-integer type parameters",symbolicDisplayName));
                 }
-                noOfDecimalPlaces = (int)parameterEntry.NumberOfDecimalPlaces;
+                noOfDecimalPlaces = parameterEntry.NumberOfDecimalPlaces;
             }
 
             if(parameterEntry.ParameterSuffixString != null)
@@ -2783,17 +2775,17 @@ namespace Dorrero.InsightII.DataClient.Models
                 {
                     ParameterGroupCollectionParameterGroupParameterAdditionalConstraintsRange range = additionalConstraintsNode.Item as ParameterGroupCollectionParameterGroupParameterAdditionalConstraintsRange;
 
-                    long tempMin = 0;
-                    long tempMax = 0;
-                    GetIndexConstraintMinMaxValues(indexReference, out tempMin, out tempMax);
+                    long indexMin = 0;
+                    long indexMax = 0;
+                    GetIndexConstraintMinMaxValues(indexReference, out indexMin, out indexMax);
                     if (scalingFactor.HasValue)
                     {
 
                         // With scaling, the extra range must fall inside the scaled index range.
                         // For example, an index range of 0..1000 with factor 0.1 allows an extra
                         // range of at most 0..100.
-                        float tmpMinValue = tempMin * scalingFactor.Value;
-                        float tmpMaxValue = tempMax * scalingFactor.Value;
+                        float tmpMinValue = indexMin * scalingFactor.Value;
+                        float tmpMaxValue = indexMax * scalingFactor.Value;
                         if (range.Min < tmpMinValue || range.Max > tmpMaxValue)
                         {
                             throw new InvalidParameterDefinitionException(string.Format("Additional Range in not subset of index range, Ignoring {0} paramter from UI", symbolicDisplayName));
@@ -2801,7 +2793,7 @@ namespace Dorrero.InsightII.DataClient.Models
                     }
                     else
                     {
-                        if (range.Min < tempMin || range.Max > tempMax)
+                        if (range.Min < indexMin || range.Max > indexMax)
                         {
                             throw new InvalidParameterDefinitionException(string.Format("Additional Range in not subset of index range, Ignoring {0} paramter from UI", symbolicDisplayName));
                         }
@@ -2885,22 +2877,22 @@ namespace Dorrero.InsightII.DataClient.Models
                     #endregion
                 }
             }
-            else if(!isOfIntegerType)
+            else if(!isNonNumericType)
             {
-                long tempMin = 0;
-                long tempMax = 0;
-                GetIndexConstraintMinMaxValues(indexReference, out tempMin, out tempMax);
+                long indexMin = 0;
+                long indexMax = 0;
+                GetIndexConstraintMinMaxValues(indexReference, out indexMin, out indexMax);
                 if (scalingFactor.HasValue)
                 {
-                    float tempSclngFactor = (float)scalingFactor.Value;
+                    float tempSclngFactor = scalingFactor.Value;
                     // With no extra constraint, a numeric parameter's limits come from the index
                     // range, multiplied by the scaling factor if there is one. For example, 0..255
                     // with factor 0.5 gives 0..127.5.
-                    constraint = new ParameterNumericRangeConstraint(tempMin * tempSclngFactor, tempMax * tempSclngFactor);
+                    constraint = new ParameterNumericRangeConstraint(indexMin * tempSclngFactor, indexMax * tempSclngFactor);
                 }
                 else
                 {
-                    constraint = new ParameterNumericRangeConstraint(tempMin, tempMax);
+                    constraint = new ParameterNumericRangeConstraint(indexMin, indexMax);
                 }
             }
             else if (indexReference.IndexDataType == DataTypeDefinition.String)
@@ -2909,7 +2901,7 @@ namespace Dorrero.InsightII.DataClient.Models
             }
                     
 
-            if (!isEnumDataTypeConstrained && isBooleanEditor && !isOfIntegerType && !indexReference.IsDynamic)
+            if (!isEnumDataTypeConstrained && isBooleanEditor && !isNonNumericType && !indexReference.IsDynamic)
             {
                 throw new InvalidParameterDefinitionException(
                     "Cannot associate a group type editor with an integer data type until and unless enum constraint is defined along with the parameter.");
@@ -3044,7 +3036,7 @@ namespace Dorrero.InsightII.DataClient.Models
         }
 
 
-        public static string GetCultureSpecificInfo1(this CultureNeutralString cultNeutralStringEntry, System.Globalization.CultureInfo cultureInfo)
+        public static string GetLocalizedString(this CultureNeutralString cultNeutralStringEntry, System.Globalization.CultureInfo cultureInfo)
         {
             return Dorrero.InsightII.ActuatorResources.CulturSpecificUtility.GetResource(cultNeutralStringEntry.Key, cultureInfo);
         }
@@ -3071,13 +3063,12 @@ namespace Dorrero.InsightII.DataClient.Models
 	        ADFMetaData meta = DataClientSingleton.Instance.GetADFMetaData(configHeader);
             // This indexes the metadata map directly, so Init must have run and the header's type
             // and version must be in it.
-            Actuator actuator = ADFDataProvider.GetADFData((_mapDeviceNameToDeviceVersionMetaData[meta.ActuatorTypeCode][meta.SoftwareVersion]).ADFFileName);
+            Actuator actuator = ADFDataProvider.GetADFData((_mapDeviceCodeToDeviceVersionMetaData[meta.ActuatorTypeCode][meta.SoftwareVersion]).ADFFileName);
 
-	        string key, deviceTypeStr= string.Empty;
+	        string key;
             GetCultureSpecificInfo(actuator.DeviceInfo.SerialNo.CS_DISPLAY_ID, out key, out serialNumberTitle);
             GetCultureSpecificInfo(actuator.DeviceInfo.ValveTag.CS_DISPLAY_ID, out key, out valvetagTitle);
-            GetCultureSpecificInfo(actuator.DeviceInfo.DeviceTypeDesc.CS_DEVICE_TYPE_HEADER_NAME, out key, out deviceTypeStr);
-            typeTitle = deviceTypeStr;
+            GetCultureSpecificInfo(actuator.DeviceInfo.DeviceTypeDesc.CS_DEVICE_TYPE_HEADER_NAME, out key, out typeTitle);
         }
 
         #endregion

@@ -126,13 +126,13 @@ namespace Dorrero.InsightII.DataClient.Models
                                     {
                                         // A single copy of the device bytes is shared by every
                                         // ActuatorIndex matching this index ID.
-                                        byte[] origival = new byte[index.Value.Length];
-                                        Array.Copy(index.Value, origival, origival.Length);
+                                        byte[] rawValueCopy = new byte[index.Value.Length];
+                                        Array.Copy(index.Value, rawValueCopy, rawValueCopy.Length);
                                         foreach (ActuatorIndex actIndex in indexList)
                                         {
                                             try
                                             {
-                                                actIndex.SetInternalValue(origival);
+                                                actIndex.SetInternalValue(rawValueCopy);
                                                 // The test uses actIndex.ID but the list stores
                                                 // index.ID.
                                                 if (!fileObjectindexMap[metaDataItem.ID].Contains(actIndex.ID))

@@ -19,7 +19,7 @@ namespace Dorrero.InsightII.DataClient.Models
         ActuatorIndex _serialNoIndex;
         ActuatorIndex _valveTagIndex;
 
-        SerialNumberIndexObserver _serialNumverObserver = null;
+        SerialNumberIndexObserver _serialNumberObserver = null;
         ValveTagIndexObserver _valveTagObserver = null;
 
         /// <summary>
@@ -173,8 +173,8 @@ namespace Dorrero.InsightII.DataClient.Models
         {
             if (_serialNoIndex != null)
             {
-                _serialNumverObserver = new SerialNumberIndexObserver(_serialNoIndex);
-                _serialNumverObserver.OnSerialNumberRefreshed += new EventHandler(SerialNumverObserver_OnSerialNumberRefreshed);
+                _serialNumberObserver = new SerialNumberIndexObserver(_serialNoIndex);
+                _serialNumberObserver.OnSerialNumberRefreshed += new EventHandler(SerialNumberObserver_OnSerialNumberRefreshed);
             }
 
             if (_valveTagIndex != null)
@@ -227,7 +227,7 @@ namespace Dorrero.InsightII.DataClient.Models
             }
         }
 
-        private void SerialNumverObserver_OnSerialNumberRefreshed(object sender, EventArgs e)
+        private void SerialNumberObserver_OnSerialNumberRefreshed(object sender, EventArgs e)
         {
             if (OnDeviceInfoRefreshed != null)
             {

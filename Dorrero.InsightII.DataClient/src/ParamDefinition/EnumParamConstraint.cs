@@ -13,7 +13,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
     public sealed class EnumParamConstraint:ParamConstraint
     {
         #region Private variable
-        private Dictionary<int, EnumLiteral> _enumMap1 = new Dictionary<int, EnumLiteral>();
+        private Dictionary<int, EnumLiteral> _literalsByValue = new Dictionary<int, EnumLiteral>();
         #endregion
 
         #region Internal constructor
@@ -23,7 +23,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
 
             foreach (EnumLiteral enumParam in enumLiterals)
             {
-                _enumMap1[enumParam.LiteralValue] = enumParam;
+                _literalsByValue[enumParam.LiteralValue] = enumParam;
             }
         }
         #endregion
@@ -41,8 +41,6 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
 
         public override object Validate(object valueToValidate)
         {
-            Object tempvalue = valueToValidate;
-
             if (valueToValidate == null)
             {
                 throw new ArgumentNullException("valueToValidate", "Value cannot be null for a parameter.");
@@ -61,13 +59,13 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
             // Convert.ToInt32 rounds halves to even, so 2.5 checks literal 2 and 3.5 checks
             // literal 4. Values beyond the int range throw OverflowException.
             int intEnumValue = Convert.ToInt32(paramValue);
-            if (!_enumMap1.ContainsKey(intEnumValue))
+            if (!_literalsByValue.ContainsKey(intEnumValue))
             {
                 throw new ConstraintFailedException(ConstraintName, string.Format(CommonAppResources.REC_VALUE_NOT_IN_ENUM_RANGE, intEnumValue), null);
             }
 
             // The caller gets back the original object, not the rounded integer.
-            return tempvalue;
+            return valueToValidate;
         }
     }
 }

@@ -643,31 +643,31 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
 
             //This needs to be done because we may also need to convert the values that are received from the index into the
             //corresponding Unit system form.
-            float tempSIValue = Convert.ToSingle(currentParameterValue);
+            float convertedValue = Convert.ToSingle(currentParameterValue);
 
             //Distinguish between convert and reverse operations.
             if (isValueCreatedInSI)
             {
                 //Take the value in SI and bring it to the corresponding Unit System format and then return that
                 //value for further assignment
-                tempSIValue = converter.Convert(tempSIValue);
+                convertedValue = converter.Convert(convertedValue);
             }
             else
             {
                 // Reverse takes a display-system value back to SI. The setter relies on this
                 // before writing to the index.
-                tempSIValue = converter.Reverse(tempSIValue);
+                convertedValue = converter.Reverse(convertedValue);
             }
 
 
             //Round to the prescribed no. of decimal places(if existing)
             if (parameter.NumberOfDecimalPlaces.HasValue)
-                tempSIValue = (float)Decimal.Round((decimal)tempSIValue, parameter.NumberOfDecimalPlaces.Value);
+                convertedValue = (float)Decimal.Round((decimal)convertedValue, parameter.NumberOfDecimalPlaces.Value);
 
             //The result was requested
             isToggleRequired = true;
 
-            return tempSIValue;
+            return convertedValue;
         }
 
         #endregion

@@ -14,8 +14,8 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
     public class ParameterNumericRangeConstraint : ParamConstraint
     {
         #region Private variables
-        private float _tempSIValueMinimum;
-        private float _tempSIValueMaximum;
+        private float _metricMinValue;
+        private float _metricMaxValue;
         #endregion private variables
 
         #region Internal constructor
@@ -37,8 +37,8 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
 
             // The metric bounds are kept here so toggling back restores them exactly instead of
             // converting again and adding rounding drift.
-            _tempSIValueMinimum = MinValue;
-            _tempSIValueMaximum = MaxValue;
+            _metricMinValue = MinValue;
+            _metricMaxValue = MaxValue;
         }
         #endregion
 
@@ -75,8 +75,7 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
 
             if (paramValue < MinValue || paramValue > MaxValue)
             {
-                string ERROR_MESSAGE = string.Format(CommonAppResources.REC_VALUE_NOT_IN_RANGE, valueToValidate, MinValue, MaxValue);
-                throw new ConstraintFailedException(ConstraintName, ERROR_MESSAGE);
+                throw new ConstraintFailedException(ConstraintName, string.Format(CommonAppResources.REC_VALUE_NOT_IN_RANGE, valueToValidate, MinValue, MaxValue));
             }
             // A value equal to a bound is returned as the parsed float, not as the original
             // object, so the caller may get a different type at the limits.
@@ -105,8 +104,8 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
             }
             else
             {
-                MinValue = _tempSIValueMinimum;
-                MaxValue = _tempSIValueMaximum;
+                MinValue = _metricMinValue;
+                MaxValue = _metricMaxValue;
             }
         }
         #endregion

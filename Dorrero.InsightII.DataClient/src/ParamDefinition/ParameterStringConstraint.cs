@@ -54,28 +54,28 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
                 throw new DataTypeMismatchException(string.Format("Received value data type : {0} is invalid. Expected data type is 'String'", valueToValidate.GetType().Name));
             }
 
-            string ERROR_MESSAGE = string.Empty;
+            string errorMessage = string.Empty;
             bool validationFailed = false;
 
             if ((_stringConstraint.IsNullAllowed == false) && (valueToValidate == null))
             {
-                ERROR_MESSAGE = CommonAppResources.REC_STR_VALUE_NULL;
+                errorMessage = CommonAppResources.REC_STR_VALUE_NULL;
                 validationFailed = true;
             }
             else if(Encoding.ASCII.GetBytes((string)valueToValidate).Length > _stringConstraint.MaxLength)
             {
-                ERROR_MESSAGE = string.Format(CommonAppResources.REC_STR_VALUE_LENGTH_EXCEED, valueToValidate, _stringConstraint.MaxLength);
+                errorMessage = string.Format(CommonAppResources.REC_STR_VALUE_LENGTH_EXCEED, valueToValidate, _stringConstraint.MaxLength);
                 validationFailed = true;
             }
             else if (!string.IsNullOrEmpty(_stringConstraint.InvalidCharacters) && Regex.IsMatch((string)valueToValidate, _stringConstraint.InvalidCharacters))
             {
-                ERROR_MESSAGE = string.Format(CommonAppResources.REC_STR_VALUE_INV_CHARCTERS, valueToValidate, _stringConstraint.InvalidCharacters);
+                errorMessage = string.Format(CommonAppResources.REC_STR_VALUE_INV_CHARCTERS, valueToValidate, _stringConstraint.InvalidCharacters);
                 validationFailed = true;
             }
 
             if (validationFailed)
             {
-                throw new ConstraintFailedException(ConstraintName, ERROR_MESSAGE);
+                throw new ConstraintFailedException(ConstraintName, errorMessage);
             }
 
             // When nulls are allowed, an empty value that passes is returned as an empty string.

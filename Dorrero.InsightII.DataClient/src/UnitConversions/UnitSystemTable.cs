@@ -16,7 +16,7 @@ namespace Dorrero.InsightII.DataClient.UnitConversions
         private static Dictionary<NeutralUnit, string> _neutralUnitStringSuffixMap;
         private static Dictionary<MetricUnit, ImperialUnit> _metricUnitToImperialUnitMap;
         private static Dictionary<ImperialUnit, MetricUnit> _imperialUnitToMetricUnitMap;
-        private static Dictionary<MetricUnit, IUnitConverter> _metricMultFactors;
+        private static Dictionary<MetricUnit, IUnitConverter> _metricToImperialConverters;
         #endregion
 
         #region Static constructor
@@ -27,7 +27,7 @@ namespace Dorrero.InsightII.DataClient.UnitConversions
             _neutralUnitStringSuffixMap = new Dictionary<NeutralUnit, string>();
             _metricUnitToImperialUnitMap = new Dictionary<MetricUnit, ImperialUnit>();
             _imperialUnitToMetricUnitMap = new Dictionary<ImperialUnit, MetricUnit>();
-            _metricMultFactors = new Dictionary<MetricUnit, IUnitConverter>();
+            _metricToImperialConverters = new Dictionary<MetricUnit, IUnitConverter>();
 
             #region Load metric unit strings
             _metricUnitStringMap[MetricUnit.Bar] = "Bar";
@@ -112,21 +112,21 @@ namespace Dorrero.InsightII.DataClient.UnitConversions
             // Each factor multiplies a metric value to give the imperial one, for example 2 bar *
             // 14.503774 = 29.0075 PSI. Factors are stored as float, so results carry
             // single-precision rounding.
-            _metricMultFactors[MetricUnit.Bar] = new MultFactorConverter() { ConversionFactor = 14.503774f };//14.503773773
-            _metricMultFactors[MetricUnit.Centimetre] = new MultFactorConverter() { ConversionFactor = 0.39370078f };
+            _metricToImperialConverters[MetricUnit.Bar] = new MultFactorConverter() { ConversionFactor = 14.503774f };//14.503773773
+            _metricToImperialConverters[MetricUnit.Centimetre] = new MultFactorConverter() { ConversionFactor = 0.39370078f };
             // Celsius to Fahrenheit needs an offset as well as a factor, so it uses its own
             // converter instead of a plain multiplication factor.
-            _metricMultFactors[MetricUnit.DegreeCelsius] = new FahrenheitConverter();
-            _metricMultFactors[MetricUnit.Kilogram] = new MultFactorConverter() { ConversionFactor = 2.2046225f };
-            _metricMultFactors[MetricUnit.LitrePerHour] = new MultFactorConverter() { ConversionFactor = 0.26417205f };
-            _metricMultFactors[MetricUnit.LitrePerMinute] = new MultFactorConverter() { ConversionFactor = 0.26417205f };
-            _metricMultFactors[MetricUnit.Meter] = new MultFactorConverter() { ConversionFactor = 3.28084f };
+            _metricToImperialConverters[MetricUnit.DegreeCelsius] = new FahrenheitConverter();
+            _metricToImperialConverters[MetricUnit.Kilogram] = new MultFactorConverter() { ConversionFactor = 2.2046225f };
+            _metricToImperialConverters[MetricUnit.LitrePerHour] = new MultFactorConverter() { ConversionFactor = 0.26417205f };
+            _metricToImperialConverters[MetricUnit.LitrePerMinute] = new MultFactorConverter() { ConversionFactor = 0.26417205f };
+            _metricToImperialConverters[MetricUnit.Meter] = new MultFactorConverter() { ConversionFactor = 3.28084f };
             // This factor turns m/s into In/s, so 0.5 m/s gives 19.685 In/s.
-            _metricMultFactors[MetricUnit.MeterPerSecond] = new MultFactorConverter() { ConversionFactor = 39.37008f };
-            _metricMultFactors[MetricUnit.Millimetre] = new MultFactorConverter() { ConversionFactor = 0.03937008f };
-            _metricMultFactors[MetricUnit.MillimetrePerSecond] = new MultFactorConverter() { ConversionFactor = 0.03937008f };
-            _metricMultFactors[MetricUnit.Newton] = new MultFactorConverter() { ConversionFactor = 0.22480895f };
-            _metricMultFactors[MetricUnit.NewtonMeter] = new MultFactorConverter() { ConversionFactor = 8.850746f };
+            _metricToImperialConverters[MetricUnit.MeterPerSecond] = new MultFactorConverter() { ConversionFactor = 39.37008f };
+            _metricToImperialConverters[MetricUnit.Millimetre] = new MultFactorConverter() { ConversionFactor = 0.03937008f };
+            _metricToImperialConverters[MetricUnit.MillimetrePerSecond] = new MultFactorConverter() { ConversionFactor = 0.03937008f };
+            _metricToImperialConverters[MetricUnit.Newton] = new MultFactorConverter() { ConversionFactor = 0.22480895f };
+            _metricToImperialConverters[MetricUnit.NewtonMeter] = new MultFactorConverter() { ConversionFactor = 8.850746f };
             #endregion
         }
         #endregion
@@ -163,7 +163,7 @@ namespace Dorrero.InsightII.DataClient.UnitConversions
 
         public static IUnitConverter GetMetricConverter(MetricUnit metricUnit)
         {
-            return _metricMultFactors[metricUnit];
+            return _metricToImperialConverters[metricUnit];
         }
 
         /// <summary>

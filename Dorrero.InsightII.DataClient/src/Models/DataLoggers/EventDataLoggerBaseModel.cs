@@ -155,8 +155,8 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
             // The lock covers only creating the enumerator; the iteration itself runs outside it.
             lock (_syncRoot)
             {
-                // The List enumerator is a struct, so this cast boxes it into the interface type.
-                return (IEnumerator<EventParameterGroup>) _eventParameterGroups.GetEnumerator();
+                // The List enumerator is a struct; returning it boxes it into the interface type.
+                return _eventParameterGroups.GetEnumerator();
             }
         }
         #endregion

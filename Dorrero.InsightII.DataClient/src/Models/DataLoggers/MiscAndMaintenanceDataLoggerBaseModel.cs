@@ -18,7 +18,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
         /// <summary>
         /// holds the mapped dataLogField collection for faster retrieval
         /// </summary>
-        private Dictionary<string, DataLogField> _mapdataLogFiledCollection;
+        private Dictionary<string, DataLogField> _dataLogFieldsByName;
         /// <summary>
         /// holds the misc and maintenance parameter groups
         /// </summary>
@@ -45,11 +45,11 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
             // The map is keyed by field Name. Dictionary.Add throws ArgumentException on a
             // duplicate name, so every field name must be unique. A null collection throws when it
             // is enumerated.
-            _mapdataLogFiledCollection = new Dictionary<string, DataLogField>();
+            _dataLogFieldsByName = new Dictionary<string, DataLogField>();
             _dataLogFieldCollection = dataLogFieldCollection;
-            foreach (DataLogField iterdataLogField in _dataLogFieldCollection)
+            foreach (DataLogField dataLogField in _dataLogFieldCollection)
             {
-                _mapdataLogFiledCollection.Add(iterdataLogField.Name, iterdataLogField);
+                _dataLogFieldsByName.Add(dataLogField.Name, dataLogField);
             }
         } 
 
@@ -62,7 +62,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers
         {
             // Throws KeyNotFoundException when no field has this name. The key is the field Name,
             // not its ID.
-            return _mapdataLogFiledCollection[refID];
+            return _dataLogFieldsByName[refID];
         }
        
         /// <summary>

@@ -21,7 +21,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
         [NonSerialized]
         private object _objectValue;
         [NonSerialized]
-        private object _tempObjectValue;
+        private object _baselineObjectValue;
         [NonSerialized]
         private byte[] _rawDataValue;
         /// <summary>
@@ -159,7 +159,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
 
             // Records the value last written internally; Synchronize copies Value into this slot
             // again.
-            _tempObjectValue = _objectValue;
+            _baselineObjectValue = _objectValue;
 
         }
 
@@ -175,7 +175,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
 
             _objectValue = data;
 
-            _tempObjectValue = _objectValue;
+            _baselineObjectValue = _objectValue;
 
             UpdateByteArrayRepresentation();
         }
@@ -188,7 +188,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
         {
             lock (_syncRoot)
             {
-                _tempObjectValue = _objectValue;
+                _baselineObjectValue = _objectValue;
             }
         }
 
@@ -203,7 +203,7 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                 case DataTypeDefinition.Boolean:
                     {
                         IndexBooleanConstraint constraint = BaseDataTypeConstraint as IndexBooleanConstraint;
-                        byte[] temp = new byte[1];
+                        byte[] bitByte = new byte[1];
                         if (_rawDataValue == null) _rawDataValue = new byte[Length];
                         // Byte indices count from the end of the field. With Length 4 and
                         // ByteIndex 0, array index 3 is edited.
@@ -212,11 +212,11 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         // BitArray bit 0 is the least significant bit of the byte, so BitIndex 0
                         // maps to mask 0x01.
                         bitVector[constraint.BitIndex] = Convert.ToBoolean(_objectValue);
-                        bitVector.CopyTo(temp, 0);
+                        bitVector.CopyTo(bitByte, 0);
                         // Only one bit is rewritten in place, so the other bits and bytes are
                         // kept. A missing raw array starts as Length zero bytes.
-                        _rawDataValue[byteIndex] = temp[0];
-                        Array.Clear(temp, 0, 1);
+                        _rawDataValue[byteIndex] = bitByte[0];
+                        Array.Clear(bitByte, 0, 1);
                     }
                     break;
                 case DataTypeDefinition.String:
@@ -251,14 +251,12 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
                         // Convert.ToSByte throws OverflowException outside -128..127. On a
                         // little-endian machine the low byte of the short is the two's-complement
                         // byte, so -1 becomes 0xFF.
-                        List<byte> bs = new List<byte> { BitConverter.GetBytes((short)Convert.ToSByte(_objectValue))[0] };
-                        _rawDataValue = bs.ToArray();
+                        _rawDataValue = new byte[] { BitConverter.GetBytes((short)Convert.ToSByte(_objectValue))[0] };
                     }
                     break;
                 case DataTypeDefinition.UnSignedByte:
                     {
-                        List<byte> bs = new List<byte> { Convert.ToByte(_objectValue) };
-                        _rawDataValue = bs.ToArray();
+                        _rawDataValue = new byte[] { Convert.ToByte(_objectValue) };
                     }
                     break;
                 case DataTypeDefinition.Short:
