@@ -344,8 +344,7 @@ namespace Dorrero.InsightII.CommunicationManager
                             if (!(LastState == CmdStates.Acknowledge))
                             {
                                 //if it is query, then send back error to interprete status
-                                string strNoDataReceived = CommonAppResources.NO_DATA_RECEIVED;
-                                LogWriter.Write(LogWriter.Level.Verbose, strNoDataReceived);
+                                LogWriter.Write(LogWriter.Level.Verbose, CommonAppResources.NO_DATA_RECEIVED);
                                 InterpretMsgStatus(MsgStatus.NAK_NOCONNECTION, command);
                             }
                         }

@@ -72,7 +72,7 @@ namespace Dorrero.InsightII.CommunicationManager
                 LogWriter.Write(LogWriter.Level.Verbose, "IN: CommunicationManager - GetCommunicationClient");
 
                 // Null is returned for any medium other than Bluetooth and IrDA.
-                CommunicationClient _commClient = null;
+                CommunicationClient commClient = null;
 
                 switch (_currentCommMedium)
                 {
@@ -93,7 +93,7 @@ namespace Dorrero.InsightII.CommunicationManager
                                 _blueToothCommClient.CommunicationMode = CommunicationMode.SOCKET;
                             }
                         }
-                        _commClient = _blueToothCommClient;
+                        commClient = _blueToothCommClient;
                         break;
 
                     case CommunicationType.IrDA:
@@ -109,11 +109,11 @@ namespace Dorrero.InsightII.CommunicationManager
                                 _irDACommunicationClient.CommunicationMode = CommunicationMode.SOCKET;
                             }
                         }
-                        _commClient = _irDACommunicationClient;
+                        commClient = _irDACommunicationClient;
                         break;
                 }
                 LogWriter.Write(LogWriter.Level.Verbose, "OUT: CommunicationManager - GetCommunicationClient");
-                return _commClient;
+                return commClient;
             }
         }
 
@@ -127,8 +127,7 @@ namespace Dorrero.InsightII.CommunicationManager
             //end user password
             CommunicationClient commClient = Instance.CommunicationClient;
 
-            byte[] byteValueIndex ={0x07, 0xA4};
-            WriteIndex cmdLogin = new WriteIndex(byteValueIndex
+            WriteIndex cmdLogin = new WriteIndex(GlobalConstants.BT_CONNECTION_OBJECT_ID
                                              , byteLevelLoginIndex
                                              , 0x04
                                              , passValue);

@@ -69,7 +69,7 @@ namespace Dorrero.InsightII.CommunicationManager
             {
                 // Raising the threshold back to the buffer size stops further events until
                 // GetResponse lowers it for the next read.
-                port.ReceivedBytesThreshold = 4096;
+                port.ReceivedBytesThreshold = _readBufferSize;
                 // Wakes the thread blocked in GetResponse.
                 _eventRead.Set();
             }
@@ -234,10 +234,10 @@ namespace Dorrero.InsightII.CommunicationManager
         /// type like index which has the size of the packet
         /// embedded in the packet itself.
         /// </summary>
-        /// <param name="bytesTransHeader"></param>
+        /// <param name="buffer"></param>
         /// <param name="iSizeToRead"></param>
         /// <returns>true if the data was read before the timeout</returns> 
-        private bool GetResponse(ref byte[] bytesTransHeader, int iSizeToRead)
+        private bool GetResponse(ref byte[] buffer, int iSizeToRead)
         {
             // Clears any signal left from an earlier read so the wait below only counts new data.
             _eventRead.Reset();
@@ -255,14 +255,13 @@ namespace Dorrero.InsightII.CommunicationManager
                 // false is returned.
                 if (!_eventRead.WaitOne(_serialPort.ReadTimeout))
                 {
-                    string strTimeout = CommonAppResources.TIMEOUT;
-                    LogWriter.Write(LogWriter.Level.Verbose, strTimeout);
-                    bytesTransHeader = null;
+                    LogWriter.Write(LogWriter.Level.Verbose, CommonAppResources.TIMEOUT);
+                    buffer = null;
                     return false;
                 }
             }
             // Reads the whole length of the supplied buffer.
-            _serialPort.Read(bytesTransHeader, 0, bytesTransHeader.Length);
+            _serialPort.Read(buffer, 0, buffer.Length);
             return true;
         }
 

@@ -176,9 +176,9 @@ namespace Dorrero.InsightII.CommunicationManager
             LogWriter.Write(LogWriter.Level.Verbose, "In: SocketComm: FetchCPPacket");
 
             // read back the TP header
-            byte[] bytelRecdHeader = new byte[3];
+            byte[] bytesRecdHeader = new byte[3];
             // On failure, a 3-byte array and the failing result are returned; nothing is thrown.
-            CmdResult iFailureStatus = GetResponse(ref bytelRecdHeader, 3);
+            CmdResult iFailureStatus = GetResponse(ref bytesRecdHeader, 3);
             if (iFailureStatus != CmdResult.Success)
             {
                 bytesCPMessage = new byte[3];
@@ -187,7 +187,7 @@ namespace Dorrero.InsightII.CommunicationManager
 
             // work out how much data is coming from the device - based on receive data size
             byte[] byteRecvSize = new byte[2];
-            Array.Copy(bytelRecdHeader, 1, byteRecvSize, 0, 2);
+            Array.Copy(bytesRecdHeader, 1, byteRecvSize, 0, 2);
             // The length is sent most significant byte first; bytes 00 10 decode as 16.
             Array.Reverse(byteRecvSize);
 
@@ -204,7 +204,7 @@ namespace Dorrero.InsightII.CommunicationManager
             // The message is rebuilt as the header followed by the payload, iRecvSize + 3 bytes
             // long.
             bytesCPMessage = new byte[iRecvSize + 3];
-            Array.Copy(bytelRecdHeader, 0, bytesCPMessage, 0, 3);
+            Array.Copy(bytesRecdHeader, 0, bytesCPMessage, 0, 3);
             Array.Copy(bytesRecdData, 0, bytesCPMessage, 3, iRecvSize);
 
             LogWriter.Write(LogWriter.Level.Verbose, "Out: SocketComm: FetchCPPacket");
@@ -216,7 +216,7 @@ namespace Dorrero.InsightII.CommunicationManager
         /// <summary>
         /// Read data from the Bluetooth socket
         /// </summary>
-        private CmdResult GetResponse(ref byte[] bytesTransHeader, int iSizeToRead)
+        private CmdResult GetResponse(ref byte[] buffer, int iSizeToRead)
         {
             NetworkStream networkStream = _bluetoothClient.GetStream();
             CmdResult response = CmdResult.Error;
@@ -250,7 +250,7 @@ namespace Dorrero.InsightII.CommunicationManager
                     {
                         // Reads at most the bytes still missing, into the part of the buffer not
                         // yet filled.
-                        read = networkStream.Read(bytesTransHeader, index, iSizeToRead);
+                        read = networkStream.Read(buffer, index, iSizeToRead);
                         index += read;
                     }
 

@@ -80,7 +80,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 // refer to. Reordering these three commands would read a different
                                 // set.
                                 byte[] data = CustomBitConverter.GetBytes(bstFile._uniqueFileID);
-                                WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, 4, 2, data);
+                                WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_SPECIFIC_FILE, 2, data);
                                 writeIndex.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                                 btClient.ExecuteCommand(writeIndex);
 
@@ -179,7 +179,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                             BluetoothCommunicationClient btClient = CommunicationManagerSingleton.Instance.CommunicationClient as BluetoothCommunicationClient;
 
                             byte[] data = CustomBitConverter.GetBytes(bstFile._uniqueFileID);
-                            WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, 4, 2, data);
+                            WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_SPECIFIC_FILE, 2, data);
                             writeIndex.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                             btClient.ExecuteCommand(writeIndex);
 
@@ -301,8 +301,8 @@ namespace Dorrero.InsightII.ConfigurationManager
             // If its flag was zero, the count stays at its default and the array gets that length.
             if (receivedReader.ReadByte() > 0)
             {
-                bstFileHeaderData.arrDeviceTypes = new byte[(int)bstFileHeaderData.byteNumActuatorTypes];
-                Array.Copy(receivedReader.ReadBytes((int)bstFileHeaderData.byteNumActuatorTypes), bstFileHeaderData.arrDeviceTypes, (int)bstFileHeaderData.byteNumActuatorTypes);
+                bstFileHeaderData.arrDeviceTypes = new byte[bstFileHeaderData.byteNumActuatorTypes];
+                Array.Copy(receivedReader.ReadBytes(bstFileHeaderData.byteNumActuatorTypes), bstFileHeaderData.arrDeviceTypes, bstFileHeaderData.byteNumActuatorTypes);
             }
 
             if (receivedReader.ReadByte() > 0)
@@ -447,9 +447,9 @@ namespace Dorrero.InsightII.ConfigurationManager
                     var fileID = keyValue.Key;
                     if (availableFileIDs.Contains(fileID))
                     {
-                        var rawConfiguraiton = rawConfigs[fileID];
+                        var rawConfiguration = rawConfigs[fileID];
 
-                        var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(fileID), requesterID, rawConfiguraiton.Length, rawConfiguraiton);
+                        var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(fileID), requesterID, rawConfiguration.Length, rawConfiguration);
                         writeFileCmd.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                         commManager.CommunicationClient.ExecuteCommand(writeFileCmd);
                      }
@@ -498,9 +498,9 @@ namespace Dorrero.InsightII.ConfigurationManager
                 foreach (var keyValue in rawConfigs)
                 {
                     var fileID = keyValue.Key;
-                    var rawConfiguraiton = rawConfigs[fileID];
+                    var rawConfiguration = rawConfigs[fileID];
 
-                    var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(fileID), requesterID, rawConfiguraiton.Length, rawConfiguraiton);
+                    var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(fileID), requesterID, rawConfiguration.Length, rawConfiguration);
                     writeFileCmd.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                     commManager.CommunicationClient.ExecuteCommand(writeFileCmd);
                 }
@@ -548,10 +548,10 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                 foreach (var keyValue in rawConfigs)
                 {
-                    var CalID = configDataProvider[(ushort)keyValue.Key].CalID;
-                    var rawConfiguraiton = rawConfigs[(ushort)keyValue.Key];
+                    var CalID = configDataProvider[keyValue.Key].CalID;
+                    var rawConfiguration = rawConfigs[keyValue.Key];
 
-                    var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(CalID), requesterID, rawConfiguraiton.Length, rawConfiguraiton);
+                    var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(CalID), requesterID, rawConfiguration.Length, rawConfiguration);
                     writeFileCmd.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                     commManager.CommunicationClient.ExecuteCommand(writeFileCmd);
                 }
@@ -603,10 +603,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                     var fileID = keyValue.Key;
                     if (availableFileIDs.Contains(fileID))
                     {
-                        var CalID = configDataProvider[(ushort)keyValue.Key].CalID;
-                        var rawConfiguraiton = rawConfigs[(ushort)keyValue.Key];
+                        var CalID = configDataProvider[keyValue.Key].CalID;
+                        var rawConfiguration = rawConfigs[keyValue.Key];
 
-                        var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(CalID), requesterID, rawConfiguraiton.Length, rawConfiguraiton);
+                        var writeFileCmd = new WriteFile(CustomBitConverter.GetBytes(CalID), requesterID, rawConfiguration.Length, rawConfiguration);
                         writeFileCmd.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                         commManager.CommunicationClient.ExecuteCommand(writeFileCmd);
                     }
@@ -702,16 +702,16 @@ namespace Dorrero.InsightII.ConfigurationManager
                 BluetoothCommunicationClient btClient = CommunicationManagerSingleton.Instance.CommunicationClient as BluetoothCommunicationClient;
 
                 // loop through each file in the BST & delete the respective file
-                foreach (var _bstFilePart in BSTFileInfo.BSTFiles)
+                foreach (var bstFile in BSTFileInfo.BSTFiles)
                 {
-                    byte[] data = CustomBitConverter.GetBytes(_bstFilePart._uniqueFileID);
-                    WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, 4, 2, data);
+                    byte[] data = CustomBitConverter.GetBytes(bstFile._uniqueFileID);
+                    WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_SPECIFIC_FILE, 2, data);
                     writeIndex.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                     btClient.ExecuteCommand(writeIndex);
 
                     // The same ID bytes are reused for the second write, so both writes target the
                     // set that was just selected.
-                    writeIndex = new WriteIndex(BSTConstants.BST_ID, 6, 2, data);
+                    writeIndex = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_ERASE_SPECIFIC_FILE, 2, data);
                     writeIndex.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                     btClient.ExecuteCommand(writeIndex);
                 }

@@ -85,31 +85,31 @@ namespace Dorrero.InsightII.ConfigurationManager
             _bstMetaDataConfigList.Clear();
 
             //Getting device tick count
-            double AtuationTimeinSec;
+            double deviceStartTimeInSec;
             BluetoothCommunicationClient client = CommunicationManagerSingleton.Instance.CommunicationClient as BluetoothCommunicationClient;
-            ReadIndex readDeviceTickCommand = new ReadIndex(BSTConstants.DEVICETICK_OBJECTID, 5, 0);
-            readDeviceTickCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-            client.ExecuteCommand(readDeviceTickCommand);
+            ReadIndex readIndexCommand = new ReadIndex(BSTConstants.DEVICETICK_OBJECTID, 5, 0);
+            readIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+            client.ExecuteCommand(readIndexCommand);
 
-            UInt32 tickCount = CustomBitConverter.ToUInt32(readDeviceTickCommand.IndexData, 0);
+            UInt32 tickCount = CustomBitConverter.ToUInt32(readIndexCommand.IndexData, 0);
 
             //This is very possibly transforming device tick count to seconds count for setting proper time to Datalogs.
-            AtuationTimeinSec = TimeSpan.FromTicks(DateTime.Now.Ticks).TotalSeconds - tickCount / 4;
+            deviceStartTimeInSec = TimeSpan.FromTicks(DateTime.Now.Ticks).TotalSeconds - tickCount / 4;
 
             // Find file count
-            readDeviceTickCommand = new ReadIndex(BSTConstants.BST_ID, 1, 2);
-            readDeviceTickCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-            client.ExecuteCommand(readDeviceTickCommand);
+            readIndexCommand = new ReadIndex(BSTConstants.BST_ID, BSTConstants.INDEX_NUMBER_OF_FILES, 2);
+            readIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+            client.ExecuteCommand(readIndexCommand);
 
-            Int16 filesCount = CustomBitConverter.ToInt16(readDeviceTickCommand.IndexData, 0);
+            Int16 filesCount = CustomBitConverter.ToInt16(readIndexCommand.IndexData, 0);
             if (filesCount == 0)
             {
                 return;
             }
 
-            readDeviceTickCommand = new ReadIndex(BSTConstants.BST_ID, 2, 2);
-            readDeviceTickCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-            client.ExecuteCommand(readDeviceTickCommand);
+            readIndexCommand = new ReadIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_FIRST_FILE, 2);
+            readIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+            client.ExecuteCommand(readIndexCommand);
 
             for (int i = 0; i < filesCount; i++)
             {
@@ -128,38 +128,38 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                     if (headerInfo.usIdentifier > 100 && headerInfo.usIdentifier != 65534)
                     {
-                        byte deviceTypeMV = 0;
+                        byte deviceType = 0;
 
                         if (headerInfo.arrDeviceTypes != null)
                         {
-                            deviceTypeMV = headerInfo.arrDeviceTypes[0];
+                            deviceType = headerInfo.arrDeviceTypes[0];
                         }
 
-                        ConfigurationHeader file = new ConfigurationHeader();
-                        file.DeviceType = deviceTypeMV;
-                        file.SwVersion = headerInfo.byteSoftwareVersion;
+                        ConfigurationHeader configHeader = new ConfigurationHeader();
+                        configHeader.DeviceType = deviceType;
+                        configHeader.SwVersion = headerInfo.byteSoftwareVersion;
 
-                        if (!_bstMetaDataMap.ContainsKey(deviceTypeMV))
+                        if (!_bstMetaDataMap.ContainsKey(deviceType))
                         {
-                            BSTConfigMetaData bstConfigMetaData = new BSTConfigMetaData(deviceTypeMV);
+                            BSTConfigMetaData bstConfigMetaData = new BSTConfigMetaData(deviceType);
                             AddBSTConfigMetaData(bstConfigMetaData);
                         }
 
                             if (headerInfo.bytePacketType == (byte)BSTPacketType.CONFIG)
                             {
-                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.CONFIG, headerInfo.usActuatorFileID, file);
+                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.CONFIG, headerInfo.usActuatorFileID, configHeader);
                             }
                             else if (headerInfo.bytePacketType == (byte)BSTPacketType.DATALOG)
                             {
-                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.DATALOG, headerInfo.usActuatorFileID, file);
+                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.DATALOG, headerInfo.usActuatorFileID, configHeader);
                             }
                             else if (headerInfo.bytePacketType == (byte)BSTPacketType.IQ2_CONFIG)
                             {
-                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.IQ2_CONFIG, headerInfo.usActuatorFileID, file, headerInfo.swVersion);
+                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.IQ2_CONFIG, headerInfo.usActuatorFileID, configHeader, headerInfo.swVersion);
                             }
                             else if (headerInfo.bytePacketType == (byte)BSTPacketType.IQ2_DATALOG)
                             {
-                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.IQ2_DATALOG, headerInfo.usActuatorFileID, file, headerInfo.swVersion, headerInfo.uiBTSTFileWriteTimestamp, headerInfo.uiMainBoardConnectionTimestamp);
+                                bstFile = new BSTFile(headerInfo.ActuatorSerialNum, headerInfo.usIdentifier, BSTFileType.IQ2_DATALOG, headerInfo.usActuatorFileID, configHeader, headerInfo.swVersion, headerInfo.uiBTSTFileWriteTimestamp, headerInfo.uiMainBoardConnectionTimestamp);
                             }
                         
                         if ( headerInfo.bytePacketType == (byte)BSTPacketType.CONFIG
@@ -169,11 +169,11 @@ namespace Dorrero.InsightII.ConfigurationManager
                         {
                             if (!_dictFilesAtOneMissionTime.ContainsKey(headerInfo.uiBTSTMissionStartTimestamp))
                             {
-                                double fractionsOfSec = AtuationTimeinSec + headerInfo.uiBTSTMissionStartTimestamp / 4;
+                                double fractionsOfSec = deviceStartTimeInSec + headerInfo.uiBTSTMissionStartTimestamp / 4;
                                 DateTime dataLogDateTime = new DateTime((long)(fractionsOfSec * TimeSpan.TicksPerSecond));
-                                BSTFileInfo bstFileInfo = new BSTFileInfo(headerInfo.ActuatorSerialNum, (BSTPacketType)headerInfo.bytePacketType, dataLogDateTime.Ticks, file, this[deviceTypeMV]);
+                                BSTFileInfo bstFileInfo = new BSTFileInfo(headerInfo.ActuatorSerialNum, (BSTPacketType)headerInfo.bytePacketType, dataLogDateTime.Ticks, configHeader, this[deviceType]);
                                 _dictFilesAtOneMissionTime.Add(headerInfo.uiBTSTMissionStartTimestamp, bstFileInfo);
-                                this[deviceTypeMV].AddBSTFileInfo(bstFileInfo);
+                                this[deviceType].AddBSTFileInfo(bstFileInfo);
                             }
 
                             _dictFilesAtOneMissionTime[headerInfo.uiBTSTMissionStartTimestamp].AddBSTFile(bstFile);
@@ -183,9 +183,9 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                 if (i < filesCount - 1)
                 {
-                    readDeviceTickCommand = new ReadIndex(BSTConstants.BST_ID, 3, 2);
-                    readDeviceTickCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-                    client.ExecuteCommand(readDeviceTickCommand);
+                    readIndexCommand = new ReadIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_NEXT_FILE, 2);
+                    readIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+                    client.ExecuteCommand(readIndexCommand);
                 }
             }
 
@@ -536,26 +536,26 @@ namespace Dorrero.InsightII.ConfigurationManager
                         UInt16 fileID = CustomBitConverter.ToUInt16(commandData, offset);
                         offset += 2;
                         lstUsedFileIDsInBST.Add(fileID);
-                        UInt16 firmwareValue1 = CustomBitConverter.ToUInt16(commandData, offset);
+                        UInt16 assetID = CustomBitConverter.ToUInt16(commandData, offset);
                         offset += 2;
-                        UInt16 firmwareValue2 = CustomBitConverter.ToUInt16(commandData, offset);
+                        UInt16 firmwareAssetID = CustomBitConverter.ToUInt16(commandData, offset);
                         offset += 2;
-                        UInt16 firmwareValue3 = CustomBitConverter.ToUInt16(commandData, offset);
+                        UInt16 fileCRC = CustomBitConverter.ToUInt16(commandData, offset);
                         offset += 2;
 
-                        byte firmwareTextLength = commandData[offset];
+                        byte swVersionLength = commandData[offset];
                         offset++;
-                        CheckMissionDataLength(commandData, offset, firmwareTextLength + 1);
-                        string firmwareText = string.Empty;
-                        if (firmwareTextLength > 0)
+                        CheckMissionDataLength(commandData, offset, swVersionLength + 1);
+                        string swVersion = string.Empty;
+                        if (swVersionLength > 0)
                         {
-                            firmwareText = Encoding.ASCII.GetString(commandData, offset, firmwareTextLength);
-                            offset += firmwareTextLength;
+                            swVersion = Encoding.ASCII.GetString(commandData, offset, swVersionLength);
+                            offset += swVersionLength;
                         }
 
-                        byte firmwareFlag = commandData[offset];
+                        byte forceReconnect = commandData[offset];
 
-                        UpdateFirmware updateFirmwareCommand = new UpdateFirmware(fatality, fileID, firmwareValue1, firmwareValue2, firmwareValue3, firmwareText, firmwareFlag);
+                        UpdateFirmware updateFirmwareCommand = new UpdateFirmware(fatality, fileID, assetID, firmwareAssetID, fileCRC, swVersion, forceReconnect);
                         _lstDefinedMissionOperations[_lstDefinedMissionOperations.Count - 1].AddCommand(updateFirmwareCommand);
                         break;
                     }
@@ -679,27 +679,27 @@ namespace Dorrero.InsightII.ConfigurationManager
 
         private void ReadBTSTDetails()
         {
-            String  tagName = String.Empty;
-            Int32   deviceTickValue = -1,
-                    totalFilesValue = -1,
-                    currentMissionStartTimeValue = -1,
-                    baseTimeValue = -1;
+            String  firmwareVersion = String.Empty;
+            Int32   batteryStatus = -1,
+                    noOfFiles = -1,
+                    freeSpace = -1,
+                    flashMemorySize = -1;
 
             BluetoothCommunicationClient client = CommunicationManagerSingleton.Instance.CommunicationClient as BluetoothCommunicationClient;
 
-            ReadIndex readBstTagCommand = new ReadIndex(BSTConstants.DEVICETICK_OBJECTID, 2, 12);
-            readBstTagCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-            client.ExecuteCommand(readBstTagCommand);
+            ReadIndex readBstIndexCommand = new ReadIndex(BSTConstants.DEVICETICK_OBJECTID, BSTConstants.BTST_FIRMWARE_VERSION_INDEX_ID, 12);
+            readBstIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+            client.ExecuteCommand(readBstIndexCommand);
 
-            tagName = Encoding.ASCII.GetString(readBstTagCommand.IndexData, 0, 12);
+            firmwareVersion = Encoding.ASCII.GetString(readBstIndexCommand.IndexData, 0, 12);
 
             try
             {
-                readBstTagCommand = new ReadIndex(BSTConstants.DEVICETICK_OBJECTID, 30, 2);
-                readBstTagCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-                client.ExecuteCommand(readBstTagCommand);
+                readBstIndexCommand = new ReadIndex(BSTConstants.DEVICETICK_OBJECTID, BSTConstants.BTST_BATTERY_STATUS_INDEX_ID, 2);
+                readBstIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+                client.ExecuteCommand(readBstIndexCommand);
 
-                deviceTickValue = CustomBitConverter.ToInt16(readBstTagCommand.IndexData, 0);
+                batteryStatus = CustomBitConverter.ToInt16(readBstIndexCommand.IndexData, 0);
             }
             catch (CommandFailedException e)
             {
@@ -712,11 +712,11 @@ namespace Dorrero.InsightII.ConfigurationManager
 
             try
             {
-                readBstTagCommand = new ReadIndex(BSTConstants.BST_ID, 1, 2);
-                readBstTagCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-                client.ExecuteCommand(readBstTagCommand);
+                readBstIndexCommand = new ReadIndex(BSTConstants.BST_ID, BSTConstants.INDEX_NUMBER_OF_FILES, 2);
+                readBstIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+                client.ExecuteCommand(readBstIndexCommand);
 
-                totalFilesValue = CustomBitConverter.ToInt16(readBstTagCommand.IndexData, 0);
+                noOfFiles = CustomBitConverter.ToInt16(readBstIndexCommand.IndexData, 0);
             }
             catch (CommandFailedException e)
             {
@@ -729,11 +729,11 @@ namespace Dorrero.InsightII.ConfigurationManager
 
             try
             {
-                readBstTagCommand = new ReadIndex(BSTConstants.BST_ID, 5, 4);
-                readBstTagCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-                client.ExecuteCommand(readBstTagCommand);
+                readBstIndexCommand = new ReadIndex(BSTConstants.BST_ID, BSTConstants.BTST_FREE_MEMORY_SPACE_INDEX_ID, 4);
+                readBstIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+                client.ExecuteCommand(readBstIndexCommand);
 
-                currentMissionStartTimeValue = CustomBitConverter.ToInt32(readBstTagCommand.IndexData, 0);
+                freeSpace = CustomBitConverter.ToInt32(readBstIndexCommand.IndexData, 0);
 
             }
             catch (CommandFailedException e)
@@ -747,11 +747,11 @@ namespace Dorrero.InsightII.ConfigurationManager
 
             try
             {
-                readBstTagCommand = new ReadIndex(BSTConstants.BST_ID, 0, 4);
-                readBstTagCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
-                client.ExecuteCommand(readBstTagCommand);
+                readBstIndexCommand = new ReadIndex(BSTConstants.BST_ID, BSTConstants.BTST_FLASH_MEMORY_SIZE_INDEX_ID, 4);
+                readBstIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
+                client.ExecuteCommand(readBstIndexCommand);
 
-                baseTimeValue = CustomBitConverter.ToInt32(readBstTagCommand.IndexData, 0);
+                flashMemorySize = CustomBitConverter.ToInt32(readBstIndexCommand.IndexData, 0);
             }
             catch (CommandFailedException e)
             {
@@ -762,7 +762,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 LogWriter.Write(LogWriter.Level.Warning, e.Message);
             }
 
-            _onlineBSTDetails = new OnlineBSTDetails(tagName, deviceTickValue, totalFilesValue, currentMissionStartTimeValue, baseTimeValue);
+            _onlineBSTDetails = new OnlineBSTDetails(firmwareVersion, batteryStatus, noOfFiles, freeSpace, flashMemorySize);
         }
 
         public void AddOperation(UInt16 usOperationID, Byte[] arrActuatorTypes, Dictionary<ushort, Dictionary<ushort,List<ushort>>> readOnly_Dynamic_File_Object_Index, string strFilePath, string serialNumber, string strPassword, bool isRemoved)
@@ -802,14 +802,12 @@ namespace Dorrero.InsightII.ConfigurationManager
                     {
                         if(definedMissionOperaton.FileType == BSTFileType.CONFIG)
                         {
-                            BSTPacketType packetType = BSTPacketType.CONFIG;
-                            ((WriteFileToObjectID)command).FileID = UploadMissionRelatedConfigFileToBST(strFilePath, arrActuatorTypes,readOnly_Dynamic_File_Object_Index, packetType);
+                            ((WriteFileToObjectID)command).FileID = UploadMissionRelatedConfigFileToBST(strFilePath, arrActuatorTypes,readOnly_Dynamic_File_Object_Index, BSTPacketType.CONFIG);
                             ((WriteFileToObjectID)command).FileCRC = CalculateConfigFileCRC(strFilePath);
                         }
                         else if(definedMissionOperaton.FileType == BSTFileType.LANGUAGE)
                         {
-                            BSTPacketType packetType = BSTPacketType.FIRMWARE_LANGUAGE;
-                            ((WriteFileToObjectID)command).FileID = UploadMissionRelatedLanguageFileToBST(strFilePath, arrActuatorTypes, packetType);
+                            ((WriteFileToObjectID)command).FileID = UploadMissionRelatedLanguageFileToBST(strFilePath, arrActuatorTypes, BSTPacketType.FIRMWARE_LANGUAGE);
                             ((WriteFileToObjectID)command).FileCRC = CalculateFileCRC(strFilePath);
                         }
                     }
@@ -869,7 +867,7 @@ namespace Dorrero.InsightII.ConfigurationManager
         {
             LogWriter.Write(LogWriter.Level.Information, "IN: BSTConfiguraionHandler - UploadMissionRelatedConfigFileToBST (...)");
 
-            Dictionary<UInt16, byte[]> dictRawConfigData = ((IConfigurationClient)new OffineConfigurationClient(strFilePath)).Configurations.GetRawConfigurations(readOnly_Dynamic_File_Object_Index);
+            Dictionary<UInt16, byte[]> dictRawConfigData = new OffineConfigurationClient(strFilePath).Configurations.GetRawConfigurations(readOnly_Dynamic_File_Object_Index);
 
             MemoryStream packetsStream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(packetsStream);
@@ -1000,7 +998,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             }
             else
             {
-                WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, 6, 2, new Byte[2] { 0xFF, 0xFE });
+                WriteIndex writeIndex = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_ERASE_SPECIFIC_FILE, 2, new Byte[2] { 0xFF, 0xFE });
                 writeIndex.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
                 client.ExecuteCommand(writeIndex);
             }
@@ -1131,13 +1129,13 @@ namespace Dorrero.InsightII.ConfigurationManager
 
             if (missionOperation.ActuatorTypes != null)
             {
-                String theDevice = string.Format(missionOperation.OperationID.ToString() + ((missionOperation.Commands[0] as StartOperation)).SerialNumber + CustomBitConverter.ToString(missionOperation.ActuatorTypes));
-                _definedMissionIDSerialNumberCombinations.Remove(theDevice);
+                String missionKey = string.Format(missionOperation.OperationID.ToString() + ((missionOperation.Commands[0] as StartOperation)).SerialNumber + CustomBitConverter.ToString(missionOperation.ActuatorTypes));
+                _definedMissionIDSerialNumberCombinations.Remove(missionKey);
             }
             else
             {
-                String theDevice = string.Format(missionOperation.OperationID.ToString() + ((missionOperation.Commands[0] as StartOperation)).SerialNumber);
-                _definedMissionIDSerialNumberCombinations.Remove(theDevice);
+                String missionKey = string.Format(missionOperation.OperationID.ToString() + ((missionOperation.Commands[0] as StartOperation)).SerialNumber);
+                _definedMissionIDSerialNumberCombinations.Remove(missionKey);
             }
 
   
@@ -1270,7 +1268,7 @@ namespace Dorrero.InsightII.ConfigurationManager
         private void DeleteMissionRelatedFileFromBST(UInt16 fileID)
         {
             BluetoothCommunicationClient client = CommunicationManagerSingleton.Instance.CommunicationClient as BluetoothCommunicationClient;
-            WriteIndex writeIndexCommand = new WriteIndex(BSTConstants.BST_ID, 6, 2, CustomBitConverter.GetBytes(fileID));
+            WriteIndex writeIndexCommand = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_ERASE_SPECIFIC_FILE, 2, CustomBitConverter.GetBytes(fileID));
             writeIndexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(command_OnCmdCompleteEventHandler);
             client.ExecuteCommand(writeIndexCommand);
         }
@@ -1292,9 +1290,9 @@ namespace Dorrero.InsightII.ConfigurationManager
         /// <returns></returns>
         private byte[] GetChecksumBytes(byte[] writeDataArray)
         {
-            UInt16 tmpVal = (UInt16)new Dorrero.InsightII.CommunicationManager.Commands.CRC_Modbus().CRC16(writeDataArray, writeDataArray.Length);
+            UInt16 crc = (UInt16)new Dorrero.InsightII.CommunicationManager.Commands.CRC_Modbus().CRC16(writeDataArray, writeDataArray.Length);
 
-            return BitConverter.GetBytes(tmpVal);
+            return BitConverter.GetBytes(crc);
         }
         #region Internal Functions
 

@@ -77,9 +77,9 @@ namespace Dorrero.InsightII.ConfigurationManager
         /// </summary>
         ///  Index hex value of 
         /// <see cref="System.Byte"/>[2] + <see cref="System.Byte"/> + <see cref="System.Byte"/> + Data[]
-        protected void CreateConfigDataProvider(ref ConfigDataProvider _configDataProvider,byte[] _actuatorFileID, byte[] rawData)
+        protected void CreateConfigDataProvider(ref ConfigDataProvider configDataProvider,byte[] actuatorFileID, byte[] rawData)
         {
-            ConfigFileMetaData configFile = new ConfigFileMetaData(_actuatorFileID);
+            ConfigFileMetaData configFile = new ConfigFileMetaData(actuatorFileID);
             int index = DATA_LENGTH_BYTES;
             Dictionary<byte[], Dictionary<byte, IndexMetaData>> objectCollection = new Dictionary<byte[], Dictionary<byte, IndexMetaData>>(new ByteArrayComparer());
             while(index < rawData.Length)
@@ -89,14 +89,14 @@ namespace Dorrero.InsightII.ConfigurationManager
                 byte length;
                 byte[] value = null;
                 Array.Copy(rawData, index, objectId, 0, SHORT_LENGTH);
-                index += 2;
+                index += SHORT_LENGTH;
 
                 indexId = rawData[index++];
                 length = rawData[index++];
                 value = new byte[length];
                 Array.Copy(rawData, index, value, 0, length);
                 index += length;
-                IndexMetaData indexMetaData = new IndexMetaData(_actuatorFileID, objectId, indexId, value);
+                IndexMetaData indexMetaData = new IndexMetaData(actuatorFileID, objectId, indexId, value);
                 if (objectCollection.ContainsKey(objectId))
                 {
                     if (objectCollection[objectId].ContainsKey(indexId))
@@ -119,13 +119,13 @@ namespace Dorrero.InsightII.ConfigurationManager
 
             foreach(KeyValuePair<byte[],Dictionary<byte,IndexMetaData>> objpair in objectCollection)
             {
-                ObjectMetaData metapair = new ObjectMetaData(objpair.Key);
-                metapair.AddIndexMetaDataRange(objpair.Value.Values);
+                ObjectMetaData objectMetaData = new ObjectMetaData(objpair.Key);
+                objectMetaData.AddIndexMetaDataRange(objpair.Value.Values);
 
-                configFile.AddObjectMetaData(metapair);
+                configFile.AddObjectMetaData(objectMetaData);
             }
 
-            _configDataProvider.AddFileMetaData(configFile);
+            configDataProvider.AddFileMetaData(configFile);
         }
 
         protected DataLoggerDataProvider CreateDataLoggerDataProvider( byte[] dataLoggerFileID,byte[] assetID, uint deviceTickTime, DateTime machineTime, byte[] datalogData)
@@ -364,28 +364,28 @@ namespace Dorrero.InsightII.ConfigurationManager
                 Array.Copy(rawDataLoggerData, datalogRead, buffer, 0, buffer.Length);
                 moduleID = CustomBitConverter.ToUInt16(buffer, 0);
 
-                datalogRead += 2;
+                datalogRead += SHORT_LENGTH;
             }
 
             return modulesRawData;
         }
 
-        protected void SaveConfiguration(ConfigDataProvider _configDataProvider, string acfFilename)
+        protected void SaveConfiguration(ConfigDataProvider configDataProvider, string acfFilename)
         {
             ActuatorConfigurationData actuatorConfigData = null;
 
-            if (_configDataProvider != null)
+            if (configDataProvider != null)
             {
                 actuatorConfigData = new ActuatorConfigurationData();
 
                 List<object> fileItems = new List<object>();
                 Header actuatorConfigHeader = new Header();
-                actuatorConfigHeader.SwVersion = _configDataProvider.SWVersion;
+                actuatorConfigHeader.SwVersion = configDataProvider.SWVersion;
 
-                actuatorConfigHeader.DeviceTypeCode = _configDataProvider.DeviceType;
+                actuatorConfigHeader.DeviceTypeCode = configDataProvider.DeviceType;
 
                 actuatorConfigData.Header = actuatorConfigHeader;
-                foreach (ConfigFileMetaData configFile in _configDataProvider.Files)
+                foreach (ConfigFileMetaData configFile in configDataProvider.Files)
                 {
                     if (configFile.IsUnUsed)
                     {
@@ -474,7 +474,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             if (_assetIDToDataLoggerMap.Keys.Count > 0)
             {
 
-                AssetDataLoggers _dataLoggerCollection = new AssetDataLoggers();
+                AssetDataLoggers dataLoggerCollection = new AssetDataLoggers();
                 List<AssetDataLoggersDataLogger> dataLoggers = new List<AssetDataLoggersDataLogger>();
                 foreach (KeyValuePair<ushort, DataLoggerDataProvider> mapPair in _assetIDToDataLoggerMap)
                 {
@@ -527,14 +527,14 @@ namespace Dorrero.InsightII.ConfigurationManager
                     dataLoggers.Add(dataLogger);
                 }
 
-                _dataLoggerCollection.DataLogger = dataLoggers.ToArray();
+                dataLoggerCollection.DataLogger = dataLoggers.ToArray();
 
                 DLFDataProvider.SaveDataLoggerData(
                     System.IO.Path.Combine(System.IO.Path.GetDirectoryName(acfFilename),
                     string.Format("{0}_{{{1}}}.dlf",
                     System.IO.Path.GetFileNameWithoutExtension(acfFilename),
                     System.DateTime.Now.Ticks)),
-                 _dataLoggerCollection);
+                 dataLoggerCollection);
             }
         }
         protected Dictionary<ushort, DataLoggerDataProvider> _assetIDToDataLoggerMap = new Dictionary<ushort, DataLoggerDataProvider>();

@@ -162,8 +162,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             try
             {
                 LogWriter.Write(LogWriter.Level.Detail, "IN: ConfigurationManager - GetOfflineConfigurationsClient()");
-                IConfigurationClient configurationClient = new OffineConfigurationClient(acfName);
-                return configurationClient;
+                return new OffineConfigurationClient(acfName);
             }
             catch (Exception exp)
             {
@@ -186,8 +185,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             try
             {
                 LogWriter.Write(LogWriter.Level.Detail, "IN: ConfigurationManager - GetOnlineConfigurationsClient()");
-                IConfigurationClient configurationClient = new OnlineConfigurationClient();
-                return configurationClient;
+                return new OnlineConfigurationClient();
             }
             finally
             {

@@ -60,9 +60,9 @@ namespace Dorrero.InsightII.ConfigurationManager
             int endIndex = rawBinaryData.Length - 1;
             StringBuilder hexString = new StringBuilder((endIndex - startIndex + 1) * 2);
 
-            for (int decHeaderLoop = startIndex; decHeaderLoop <= endIndex; decHeaderLoop++)
+            for (int i = startIndex; i <= endIndex; i++)
             {
-                hexString.AppendFormat("{0:x2}", rawBinaryData[decHeaderLoop]);
+                hexString.AppendFormat("{0:x2}", rawBinaryData[i]);
             }
             return hexString.ToString().ToUpper();
         }
@@ -84,7 +84,6 @@ namespace Dorrero.InsightII.ConfigurationManager
             // be partly written by then.
             try
             {
-                IConfigurationClient iq2Client = configClient;
 
                 #region DATE TIME MAKER (For Existing File)
 
@@ -94,32 +93,30 @@ namespace Dorrero.InsightII.ConfigurationManager
                 using (StreamWriter writer = new StreamWriter(filePath))
                 {
                     string linebreak = "\r\n";
-                    byte[] DATIM = iq2Client.GetFieldData("DATIM");
-                    writer.Write("DATIM\t" + Encoding.ASCII.GetString(DATIM) + linebreak);
-                    writer.Write("CUR_SLEEP\t" + BinaryArrayToHexString((iq2Client.GetFieldData("CUR_SLEEP"))) + linebreak);
-                    writer.Write("BACKUP_SLEEP\t" + BinaryArrayToHexString((iq2Client.GetFieldData("BACKUP_SLEEP"))) + linebreak);
-                    writer.Write("ID_MAIN\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_MAIN"))) + linebreak);
-                    writer.Write("ID_LOCAL\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_LOCAL"))) + linebreak);
-                    writer.Write("ID_RESOLVE\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_RESOLVE"))) + linebreak);
-                    writer.Write("ID_POWER\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_POWER"))) + linebreak);
-                    writer.Write("ID_OPTION1\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_OPTION1"))) + linebreak);
-                    writer.Write("ID_OPTION2\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_OPTION2"))) + linebreak);
-                    writer.Write("ID_OPTION3\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_OPTION3"))) + linebreak);
-                    writer.Write("ID_OPTION4\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_OPTION4"))) + linebreak);
-                    writer.Write("ID_MANU\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_MANU"))) + linebreak);
-                    writer.Write("NOTES\t" + BinaryArrayToHexString((iq2Client.GetFieldData("NOTES"))) + linebreak);
-                    writer.Write("ID_CSUM\t" + BinaryArrayToHexString((iq2Client.GetFieldData("ID_CSUM"))) + linebreak);
-                    writer.Write("OLD_SLEEP\t" + BinaryArrayToHexString((iq2Client.GetFieldData("OLD_SLEEP"))) + linebreak);
-                    writer.Write("MANU_CFIG\t" + BinaryArrayToHexString((iq2Client.GetFieldData("MANU_CFIG"))) + linebreak);
-                    writer.Write("MANU_CSUM\t" + BinaryArrayToHexString((iq2Client.GetFieldData("MANU_CSUM"))) + linebreak);
-                    writer.Write("CUST_CFIG\t" + BinaryArrayToHexString((iq2Client.GetFieldData("CUST_CFIG"))) + linebreak);
-                    writer.Write("CUST_CSUM\t" + BinaryArrayToHexString((iq2Client.GetFieldData("CUST_CSUM"))) + linebreak);
-                    writer.Write("DEF_CFIG\t" + BinaryArrayToHexString((iq2Client.GetFieldData("DEF_CFIG"))) + linebreak);
-                    writer.Write("DEF_CSUM\t" + BinaryArrayToHexString((iq2Client.GetFieldData("DEF_CSUM"))) + linebreak);
-                    writer.Write("UNUSED1\t" + BinaryArrayToHexString((iq2Client.GetFieldData("UNUSED1"))) + linebreak);
-                    writer.Write("UNUSED2\t" + BinaryArrayToHexString((iq2Client.GetFieldData("UNUSED2"))) + linebreak);
-                    byte[] MAIN_SW = iq2Client.GetFieldData("MAIN_SW");
-                    writer.Write("MAIN_SW\t" + Encoding.ASCII.GetString(MAIN_SW) + linebreak);
+                    writer.Write("DATIM\t" + Encoding.ASCII.GetString(configClient.GetFieldData("DATIM")) + linebreak);
+                    writer.Write("CUR_SLEEP\t" + BinaryArrayToHexString((configClient.GetFieldData("CUR_SLEEP"))) + linebreak);
+                    writer.Write("BACKUP_SLEEP\t" + BinaryArrayToHexString((configClient.GetFieldData("BACKUP_SLEEP"))) + linebreak);
+                    writer.Write("ID_MAIN\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_MAIN"))) + linebreak);
+                    writer.Write("ID_LOCAL\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_LOCAL"))) + linebreak);
+                    writer.Write("ID_RESOLVE\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_RESOLVE"))) + linebreak);
+                    writer.Write("ID_POWER\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_POWER"))) + linebreak);
+                    writer.Write("ID_OPTION1\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_OPTION1"))) + linebreak);
+                    writer.Write("ID_OPTION2\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_OPTION2"))) + linebreak);
+                    writer.Write("ID_OPTION3\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_OPTION3"))) + linebreak);
+                    writer.Write("ID_OPTION4\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_OPTION4"))) + linebreak);
+                    writer.Write("ID_MANU\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_MANU"))) + linebreak);
+                    writer.Write("NOTES\t" + BinaryArrayToHexString((configClient.GetFieldData("NOTES"))) + linebreak);
+                    writer.Write("ID_CSUM\t" + BinaryArrayToHexString((configClient.GetFieldData("ID_CSUM"))) + linebreak);
+                    writer.Write("OLD_SLEEP\t" + BinaryArrayToHexString((configClient.GetFieldData("OLD_SLEEP"))) + linebreak);
+                    writer.Write("MANU_CFIG\t" + BinaryArrayToHexString((configClient.GetFieldData("MANU_CFIG"))) + linebreak);
+                    writer.Write("MANU_CSUM\t" + BinaryArrayToHexString((configClient.GetFieldData("MANU_CSUM"))) + linebreak);
+                    writer.Write("CUST_CFIG\t" + BinaryArrayToHexString((configClient.GetFieldData("CUST_CFIG"))) + linebreak);
+                    writer.Write("CUST_CSUM\t" + BinaryArrayToHexString((configClient.GetFieldData("CUST_CSUM"))) + linebreak);
+                    writer.Write("DEF_CFIG\t" + BinaryArrayToHexString((configClient.GetFieldData("DEF_CFIG"))) + linebreak);
+                    writer.Write("DEF_CSUM\t" + BinaryArrayToHexString((configClient.GetFieldData("DEF_CSUM"))) + linebreak);
+                    writer.Write("UNUSED1\t" + BinaryArrayToHexString((configClient.GetFieldData("UNUSED1"))) + linebreak);
+                    writer.Write("UNUSED2\t" + BinaryArrayToHexString((configClient.GetFieldData("UNUSED2"))) + linebreak);
+                    writer.Write("MAIN_SW\t" + Encoding.ASCII.GetString(configClient.GetFieldData("MAIN_SW")) + linebreak);
                 }
 
                 #endregion

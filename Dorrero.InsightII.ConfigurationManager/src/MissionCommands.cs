@@ -83,11 +83,11 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             // later field.
             if (_missionFatality == MissionFatality.FATAL)
             {
-                binaryWriter.Write((byte)0x01);
+                binaryWriter.Write((byte)MissionFatality.FATAL);
             }
             else if (_missionFatality == MissionFatality.NON_FATAL)
             {
-                binaryWriter.Write((byte)0x00);
+                binaryWriter.Write((byte)MissionFatality.NON_FATAL);
             }
 
             binaryWriter.Write(CustomBitConverter.GetBytes(_objectID));
@@ -98,23 +98,23 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             // leaves the packet one byte short.
             if (_fileType == BSTFileType.UNKNOWN)
             {
-                binaryWriter.Write((byte)0x00);
+                binaryWriter.Write((byte)BSTFileType.UNKNOWN);
             }
             else if (_fileType == BSTFileType.MISSION)
             {
-                binaryWriter.Write((byte)0x01);
+                binaryWriter.Write((byte)BSTFileType.MISSION);
             }
             else if (_fileType == BSTFileType.DATALOG)
             {
-                binaryWriter.Write((byte)0x02);
+                binaryWriter.Write((byte)BSTFileType.DATALOG);
             }
             else if (_fileType == BSTFileType.FIRMWARE)
             {
-                binaryWriter.Write((byte)0x03);
+                binaryWriter.Write((byte)BSTFileType.FIRMWARE);
             }
             else if (_fileType == BSTFileType.CONFIG)
             {
-                binaryWriter.Write((byte)0x04);
+                binaryWriter.Write((byte)BSTFileType.CONFIG);
             }
 
             // The payload has to be stored before base.GetBytes is called, since that call builds
@@ -215,9 +215,9 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
 
             // A comment longer than 255 characters gives a length byte that no longer matches the
             // bytes written after it, e.g. 300 characters is written as 44.
-            byte byteComment = (byte)_comment.Length;
-            binaryWriter.Write(byteComment);
-            if (byteComment > 0)
+            byte commentLength = (byte)_comment.Length;
+            binaryWriter.Write(commentLength);
+            if (commentLength > 0)
             {
                 binaryWriter.Write(ASCIIEncoding.ASCII.GetBytes(_comment));
             }
@@ -241,28 +241,28 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
                 }
             }
 
-            byte byteSerial = 0;
+            byte serialLength = 0;
             if (_serialNumber != null)
             {
-                byteSerial = (byte)_serialNumber.Length;
-                binaryWriter.Write(byteSerial);
+                serialLength = (byte)_serialNumber.Length;
+                binaryWriter.Write(serialLength);
             }
             else
             {
                 binaryWriter.Write((byte)0x00);
             }
-            if (byteSerial > 0)
+            if (serialLength > 0)
             {
                 binaryWriter.Write(ASCIIEncoding.ASCII.GetBytes(_serialNumber));
             }
 
             if (_missionFatality == MissionFatality.FATAL)
             {
-                binaryWriter.Write((byte)0x01);
+                binaryWriter.Write((byte)MissionFatality.FATAL);
             }
             else if (_missionFatality == MissionFatality.NON_FATAL)
             {
-                binaryWriter.Write((byte)0x00);
+                binaryWriter.Write((byte)MissionFatality.NON_FATAL);
             }
 
             // The password field is a fixed 8 bytes padded with spaces; a password longer than 8
@@ -302,7 +302,7 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
 
         string _swVersion = string.Empty;
 
-        byte _extraByte;
+        byte _forceReconnect;
 
         // Constants for support of "Force Reconnect" flag
         const byte FORCE_RECONNECT = 0x02;
@@ -312,7 +312,7 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
         #region constructors
         // Added extra "byte" parameter for "Force Reconnect" flag
         public UpdateFirmware(MissionFatality missionFatality, UInt16 fileID, UInt16 assetID,
-            UInt16 firmwareAssetID, UInt16 fileCRC, string swVersion, byte ExtaByte)
+            UInt16 firmwareAssetID, UInt16 fileCRC, string swVersion, byte forceReconnect)
             : base()
         {
             _opCode = (byte)MissionCommandsOpCodes.UPDATE_FIRMWARE;
@@ -323,7 +323,7 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             _firmwareAssetID = firmwareAssetID;
             _fileCRC = fileCRC;
             _swVersion = swVersion;
-            _extraByte = ExtaByte;
+            _forceReconnect = forceReconnect;
         }
         #endregion
 
@@ -360,11 +360,11 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             binaryWriter.Write(_opCode);
             if (_missionFatality == MissionFatality.FATAL)
             {
-                binaryWriter.Write((byte)0x01);
+                binaryWriter.Write((byte)MissionFatality.FATAL);
             }
             else if (_missionFatality == MissionFatality.NON_FATAL)
             {
-                binaryWriter.Write((byte)0x00);
+                binaryWriter.Write((byte)MissionFatality.NON_FATAL);
             }
             binaryWriter.Write(CustomBitConverter.GetBytes(_fileID));
             binaryWriter.Write(CustomBitConverter.GetBytes(_assetID));
@@ -377,7 +377,7 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
                 binaryWriter.Write(ASCIIEncoding.ASCII.GetBytes(_swVersion));
             }
             // write the "Force Reconnect" flag if needed
-            if (_extraByte == 0x01)
+            if (_forceReconnect == 0x01)
             {
                 // Send "Force Reconnect" for Boot Loader
                 binaryWriter.Write(FORCE_RECONNECT);
@@ -486,11 +486,11 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             binaryWriter.Write(_opCode);
             if (_missionFatality == MissionFatality.FATAL)
             {
-                binaryWriter.Write((byte)0x01);
+                binaryWriter.Write((byte)MissionFatality.FATAL);
             }
             else if (_missionFatality == MissionFatality.NON_FATAL)
             {
-                binaryWriter.Write((byte)0x00);
+                binaryWriter.Write((byte)MissionFatality.NON_FATAL);
             }
             binaryWriter.Write(CustomBitConverter.GetBytes(_objectID));
             binaryWriter.Write(CustomBitConverter.GetBytes(_fileID));
@@ -552,11 +552,11 @@ namespace Dorrero.InsightII.ConfigurationManager.MissionCommands
             binaryWriter.Write(_opCode);
             if (_missionFatality == MissionFatality.FATAL)
             {
-                binaryWriter.Write((byte)0x01);
+                binaryWriter.Write((byte)MissionFatality.FATAL);
             }
             else if (_missionFatality == MissionFatality.NON_FATAL)
             {
-                binaryWriter.Write((byte)0x00);
+                binaryWriter.Write((byte)MissionFatality.NON_FATAL);
             }
             binaryWriter.Write(CustomBitConverter.GetBytes(_objectID));
             binaryWriter.Write(_index);

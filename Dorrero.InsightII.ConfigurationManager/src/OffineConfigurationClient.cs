@@ -163,7 +163,7 @@ namespace Dorrero.InsightII.ConfigurationManager
 					try
 					{
 						//  Get the raw data from corresponding ACF file.
-						_configurationData = (ActuatorConfigurationData)ACFDataProvider.GetConfigurationData(_acfFileName);
+						_configurationData = ACFDataProvider.GetConfigurationData(_acfFileName);
 
 						// Parse the raw data into required usable object format i.e. ConfigDataProvider.
 						ConfigDataProvider configDataProvider = new ConfigDataProvider(); 

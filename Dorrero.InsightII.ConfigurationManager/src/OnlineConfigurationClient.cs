@@ -47,7 +47,7 @@ namespace Dorrero.InsightII.ConfigurationManager
         const short INDEX_FIELD_ID = 0x00;
         const short INDEX_WRAP_FIELD_ID = 0x01;
 
-        private uint _swVesrion;
+        private uint _swVersion;
         private byte _bootLoaderDeviceTypeCode;
         private byte _deviceType;
 
@@ -74,7 +74,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                     for (int i = 0; i + SHORT_LENGTH <= filesIDData.Length; i += SHORT_LENGTH)
                     {
                         byte[] fileIDArr = new byte[SHORT_LENGTH];
-                        System.Array.Copy(filesIDData, i, fileIDArr, 0, 2);
+                        System.Array.Copy(filesIDData, i, fileIDArr, 0, SHORT_LENGTH);
                         if (CustomBitConverter.ToUInt16(fileIDArr, 0) == 0)
                             break;
                         configObjectIDs.Add(fileIDArr);
@@ -121,7 +121,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                     for (int i = 0; i + SHORT_LENGTH <= filesIDData.Length; i += SHORT_LENGTH)
                     {
                         byte[] fileIDArr = new byte[SHORT_LENGTH];
-                        Array.Copy(filesIDData, i, fileIDArr, 0, 2);
+                        Array.Copy(filesIDData, i, fileIDArr, 0, SHORT_LENGTH);
                         if (CustomBitConverter.ToUInt16(fileIDArr, 0) == 0)
                             break;
                         configObjectIDs.Add(fileIDArr);
@@ -194,28 +194,28 @@ namespace Dorrero.InsightII.ConfigurationManager
             if (rawDataLoggerData != null)
             {
                 headerEntries = new List<DataloggerHeaderEntry>();
-                byte[] moduleID = null;
+                byte[] buffer = null;
                 // Entries start after the first four bytes of the file, each ten bytes long: a
                 // 2-byte module ID, a 4-byte start pointer and a 4-byte length. A zero module ID
                 // ends the list.
-                for (int i = SHORT_LENGTH * 2; i < rawDataLoggerData.Length; i += HEADER_ENTRY_LENGTH)
+                for (int i = DATA_LENGTH_BYTES; i < rawDataLoggerData.Length; i += HEADER_ENTRY_LENGTH)
                 {
-                    moduleID = new byte[SHORT_LENGTH];
-                    Array.Copy(rawDataLoggerData, i, moduleID, 0, 2);
+                    buffer = new byte[SHORT_LENGTH];
+                    Array.Copy(rawDataLoggerData, i, buffer, 0, 2);
 
-                    if (CustomBitConverter.ToUInt16(moduleID, 0) == 0)
+                    if (CustomBitConverter.ToUInt16(buffer, 0) == 0)
                         break;
 
                     DataloggerHeaderEntry header = new DataloggerHeaderEntry();
-                    header.ModuleID = moduleID;
+                    header.ModuleID = buffer;
 
-                    moduleID = new byte[LONG_LENGTH];
-                    Array.Copy(rawDataLoggerData, i + SHORT_LENGTH, moduleID, 0, 4);
-                    header.StartPntr = moduleID;
+                    buffer = new byte[LONG_LENGTH];
+                    Array.Copy(rawDataLoggerData, i + SHORT_LENGTH, buffer, 0, 4);
+                    header.StartPntr = buffer;
 
-                    moduleID = new byte[LONG_LENGTH];
-                    Array.Copy(rawDataLoggerData, i + SHORT_LENGTH + LONG_LENGTH, moduleID, 0, 4);
-                    header.Length = moduleID;
+                    buffer = new byte[LONG_LENGTH];
+                    Array.Copy(rawDataLoggerData, i + SHORT_LENGTH + LONG_LENGTH, buffer, 0, 4);
+                    header.Length = buffer;
 
                     headerEntries.Add(header);
                 }
@@ -239,7 +239,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             // inside the data or the read runs past the array.
             List<ModuleRawDataWrapper> modulesRawData = new List<ModuleRawDataWrapper>();
             int j = 0;
-            j = SHORT_LENGTH * 2;
+            j = DATA_LENGTH_BYTES;
             int startPtr = 0;
             Int32 length = 0;
             byte[] moduleIDArr = new byte[2];
@@ -355,8 +355,8 @@ namespace Dorrero.InsightII.ConfigurationManager
                     // advanced to, so a descriptor list that overruns its count cannot shift where
                     // data is read.
                     incrementor = endOfHeaderIncrementor;
-                    UInt16 selectedIndexID = 0;
-                    bool isSequenceNoFieldFound = false;
+                    UInt16 writePosition = 0;
+                    bool isWrapped = false;
                     bool isIndexFieldFound = false;
 
                     Int32 countByteTill = endOfHeaderIncrementor;
@@ -381,14 +381,14 @@ namespace Dorrero.InsightII.ConfigurationManager
                         // wrapped; field 0 holds the next write position. Both are read from the
                         // first two bytes of their field data, so those fields must carry at least
                         // two bytes.
-                        if (fieldRawDataWrapper.FieldID == 1)
+                        if (fieldRawDataWrapper.FieldID == INDEX_WRAP_FIELD_ID)
                         {
-                            isSequenceNoFieldFound = CustomBitConverter.ToInt16(tempFieldData, 0) > 0 ? true : false;
+                            isWrapped = CustomBitConverter.ToInt16(tempFieldData, 0) > 0 ? true : false;
                         }
-                        else if (fieldRawDataWrapper.FieldID == 0)
+                        else if (fieldRawDataWrapper.FieldID == INDEX_FIELD_ID)
                         {
                             isIndexFieldFound = true;
-                            selectedIndexID = CustomBitConverter.ToUInt16(tempFieldData, 0);
+                            writePosition = CustomBitConverter.ToUInt16(tempFieldData, 0);
                         }
 
                         countByteTill += countByte;
@@ -405,16 +405,16 @@ namespace Dorrero.InsightII.ConfigurationManager
                             // position to the end, then from the start. For example with 5 records
                             // of 2 bytes and position 3, rows 3 and 4 come first, then rows 0, 1
                             // and 2.
-                            if (isSequenceNoFieldFound)
+                            if (isWrapped)
                             {
                                 // A position past the record count would read outside the field
                                 // data, so the log is rejected instead.
-                                if (selectedIndexID > fieldRawDataWrapper.NoOfRecords)
+                                if (writePosition > fieldRawDataWrapper.NoOfRecords)
                                 {
                                     throw new DataLogProviderCreationFailedException(CommonAppResources.INCORRECT_INDEX_DETAILS);
                                 }
 
-                                Int32 indexByteTill = selectedIndexID * fieldRawDataWrapper.NoBytes;
+                                Int32 indexByteTill = writePosition * fieldRawDataWrapper.NoBytes;
                                 Byte[] fieldRawData = fieldRawDataWrapper.FieldRawData;
                                 while (indexByteTill < fieldRawData.Length)
                                 {
@@ -423,10 +423,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                                     indexData.Add(rawIndexData);
                                     indexByteTill += fieldRawDataWrapper.NoBytes;
                                 }
-                                if (selectedIndexID != 0)
+                                if (writePosition != 0)
                                 {
                                     indexByteTill = 0;
-                                    Int32 endCount = selectedIndexID * fieldRawDataWrapper.NoBytes;
+                                    Int32 endCount = writePosition * fieldRawDataWrapper.NoBytes;
                                     while (indexByteTill < endCount)
                                     {
                                         Byte[] rawIndexData = new byte[fieldRawDataWrapper.NoBytes];
@@ -438,14 +438,14 @@ namespace Dorrero.InsightII.ConfigurationManager
                             }
                             else if (isIndexFieldFound)
                             {
-                                if (selectedIndexID > fieldRawDataWrapper.NoOfRecords)
+                                if (writePosition > fieldRawDataWrapper.NoOfRecords)
                                 {
                                     throw new DataLogProviderCreationFailedException(CommonAppResources.INCORRECT_INDEX_DETAILS);
                                 }
-                                if (selectedIndexID != 0)
+                                if (writePosition != 0)
                                 {
                                     Int32 indexByteTill = 0;
-                                    Int32 endCount = (selectedIndexID - 1) * fieldRawDataWrapper.NoBytes + fieldRawDataWrapper.NoBytes;
+                                    Int32 endCount = (writePosition - 1) * fieldRawDataWrapper.NoBytes + fieldRawDataWrapper.NoBytes;
                                     Byte[] fieldRawData = fieldRawDataWrapper.FieldRawData;
                                     while (indexByteTill < endCount)
                                     {
@@ -611,22 +611,21 @@ namespace Dorrero.InsightII.ConfigurationManager
                     if (filesObjectsData != null)
                     {
                         _configDataProvider = new ConfigDataProvider();
-                        _configDataProvider.SWVersion = _swVesrion;
+                        _configDataProvider.SWVersion = _swVersion;
                         _configDataProvider.DeviceType = _deviceType;
                         foreach (byte[] fileObjectData in filesObjectsData)
                         {
                             byte[] configFilesContents = null;
-                            byte[] fileObjectId = fileObjectData;
-                            configFilesContents = GetRawConfigurationData(fileObjectId);
+                            configFilesContents = GetRawConfigurationData(fileObjectData);
                             if (configFilesContents != null)
                             {
-                                fileMetaData = new ConfigFileMetaData(fileObjectId, fileCalibData);
+                                fileMetaData = new ConfigFileMetaData(fileObjectData, fileCalibData);
 
                                 // File contents start with a 4-byte count that is skipped. Each
                                 // record that follows is a 2-byte object ID, a 1-byte index ID, a
                                 // 1-byte length and that many value bytes; for example length 3
                                 // makes the record 7 bytes.
-                                int incrementer = 4; /* Remove the first 4 data bytes count as of now */
+                                int incrementer = DATA_LENGTH_BYTES; /* Remove the first 4 data bytes count as of now */
                                 // Object IDs are byte arrays, so a ByteArrayComparer is needed for
                                 // two records with equal bytes to land under the same key.
                                 Dictionary<byte[], Dictionary<byte, IndexMetaData>> objectWiseDataCollection = new Dictionary<byte[], Dictionary<byte, IndexMetaData>>(new ByteArrayComparer());
@@ -649,7 +648,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                     System.Array.Copy(configFilesContents, incrementer, indexValue, 0, indexLength);
                                     incrementer += indexLength;
 
-                                    IndexMetaData indexMetadata = new IndexMetaData(fileObjectId, fileCalibData, objectID, indexID[0], indexValue);
+                                    IndexMetaData indexMetadata = new IndexMetaData(fileObjectData, fileCalibData, objectID, indexID[0], indexValue);
                                     // When an object and index repeat in a file, the later value
                                     // overwrites the earlier one and the first metadata object is
                                     // kept.
@@ -682,7 +681,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                             }
                             else
                             {
-                                string message = String.Format("No configuration data can be retrieved from FileID {0}", fileObjectId.ToString());
+                                string message = String.Format("No configuration data can be retrieved from FileID {0}", fileObjectData.ToString());
                                 LogWriter.Write(LogWriter.Level.Warning, message);
                             }
                         }
@@ -738,7 +737,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 DataLoggerDataProvider dataLoggerDataProvider = GetDataLoggerData(bytesDataLoggerFileID, fileCommand.FileData
                     , deviceTickTime, DateTime.Now, assetID);
 
-                dataLoggerDataProvider.SWVersion = _swVesrion;
+                dataLoggerDataProvider.SWVersion = _swVersion;
                 dataLoggerDataProvider.DeviceType = _deviceType;
 
                 // The provider is stored per asset and a repeated download for the same asset
@@ -1092,7 +1091,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                     header.SwVersion = _configDataProvider.SWVersion;
                     header.DeviceTypeCode = _configDataProvider.DeviceType;
                     acfData.Header = header;
-                    List<UInt16> objectIds = null;
+                    List<UInt16> writtenIndexIDs = null;
                     List<UInt16> writtenFiles_File = new List<ushort>();
 
                     foreach (ConfigFileMetaData fileMetaData in _configDataProvider.Files)
@@ -1152,7 +1151,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 continue;
                             }
 
-                            objectIds = new List<ushort>();
+                            writtenIndexIDs = new List<ushort>();
                             ActuatorConfigurationDataFileObject fileObjectData = new ActuatorConfigurationDataFileObject();
                             fileObjectData.ObjectID = CustomBitConverter.GetBytes(objectMetaData.ID);
 
@@ -1168,7 +1167,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 {
                                     indexTypes.Add(ItemsChoiceType.UnsedIndex);
                                 }
-                                else if (objectIds.Contains((ushort)indexMetaData.ID))
+                                else if (writtenIndexIDs.Contains((ushort)indexMetaData.ID))
                                 {
                                     continue;
                                 }
@@ -1176,7 +1175,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 {
                                     indexTypes.Add(ItemsChoiceType.Index);
                                 }
-                                objectIds.Add((ushort)indexMetaData.ID);
+                                writtenIndexIDs.Add((ushort)indexMetaData.ID);
                             }
 
                             // Dynamic indices are merged into the matching object after its stored
@@ -1186,11 +1185,11 @@ namespace Dorrero.InsightII.ConfigurationManager
                             {
                                 foreach (Index dynIndex in file_Object_Index[fileMetaData.ID][objectMetaData.ID])
                                 {
-                                    if (!objectIds.Contains((ushort)dynIndex.IndexID))
+                                    if (!writtenIndexIDs.Contains((ushort)dynIndex.IndexID))
                                     {
                                         indices.Add(dynIndex);
                                         indexTypes.Add(ItemsChoiceType.Index);
-                                        objectIds.Add((ushort)dynIndex.IndexID);
+                                        writtenIndexIDs.Add((ushort)dynIndex.IndexID);
                                     }
                                 }
                             }
@@ -1210,7 +1209,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                             {
                                 if (!writtenFiles_Object.Contains(indexObject.Key))
                                 {
-                                    objectIds = new List<UInt16>();
+                                    writtenIndexIDs = new List<UInt16>();
                                     ActuatorConfigurationDataFileObject fileObjectData = new ActuatorConfigurationDataFileObject();
                                     fileObjectData.ObjectID = CustomBitConverter.GetBytes(indexObject.Key);
 
@@ -1218,11 +1217,11 @@ namespace Dorrero.InsightII.ConfigurationManager
                                     List<ItemsChoiceType> indexTypes = new List<ItemsChoiceType>();
                                     foreach (Index index in indexObject.Value)
                                     {
-                                        if (!objectIds.Contains((ushort)index.IndexID))
+                                        if (!writtenIndexIDs.Contains((ushort)index.IndexID))
                                         {
                                             indices.Add(index);
                                             indexTypes.Add(ItemsChoiceType.Index);
-                                            objectIds.Add((ushort)index.IndexID);
+                                            writtenIndexIDs.Add((ushort)index.IndexID);
                                         }
                                     }
 
@@ -1254,7 +1253,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                             List<object> objectNodes = new List<object>();
                             foreach (KeyValuePair<UInt16, List<Index>> indexObject in fileObject.Value)
                             {
-                                objectIds = new List<UInt16>();
+                                writtenIndexIDs = new List<UInt16>();
                                 ActuatorConfigurationDataFileObject fileObjectData = new ActuatorConfigurationDataFileObject();
                                 fileObjectData.ObjectID = CustomBitConverter.GetBytes(indexObject.Key);
 
@@ -1262,11 +1261,11 @@ namespace Dorrero.InsightII.ConfigurationManager
                                 List<ItemsChoiceType> indexTypes = new List<ItemsChoiceType>();
                                 foreach (Index index in indexObject.Value)
                                 {
-                                    if (!objectIds.Contains((ushort)index.IndexID))
+                                    if (!writtenIndexIDs.Contains((ushort)index.IndexID))
                                     {
                                         indices.Add(index);
                                         indexTypes.Add(ItemsChoiceType.Index);
-                                        objectIds.Add((ushort)index.IndexID);
+                                        writtenIndexIDs.Add((ushort)index.IndexID);
                                     }
                                 }
                                 fileObjectData.Indices = new ActuatorConfigurationDataFileObjectIndices();
@@ -1422,9 +1421,8 @@ namespace Dorrero.InsightII.ConfigurationManager
                 byte[] appLayerReqIDArr = REQUESTERID;
                 foreach (UInt16 fileID in rawConfiguration.Keys)
                 {
-                    UInt16 filedId = fileID;
-                    Byte[] rawData = rawConfiguration[filedId];
-                    WriteFile fileCommand = new WriteFile(CustomBitConverter.GetBytes(filedId), appLayerReqIDArr, rawData.Length, rawData);
+                    Byte[] rawData = rawConfiguration[fileID];
+                    WriteFile fileCommand = new WriteFile(CustomBitConverter.GetBytes(fileID), appLayerReqIDArr, rawData.Length, rawData);
                     fileCommand.OnCmdCompleteEventHandler += new OnCmdComplete(Command_OnCmdCompleteEventHandler);
                     commManager.CommunicationClient.ExecuteCommand(fileCommand);
                 }
@@ -1474,11 +1472,10 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                 foreach (UInt16 fileID in rawConfiguration.Keys)
                 {
-                    UInt16 filedId = fileID;
-                    if (avaliableFileIDs.Contains(filedId))
+                    if (avaliableFileIDs.Contains(fileID))
                     {
-                        Byte[] rawData = rawConfiguration[filedId];
-                        WriteFile fileCommand = new WriteFile(CustomBitConverter.GetBytes(filedId), appLayerReqIDArr, rawData.Length, rawData);
+                        Byte[] rawData = rawConfiguration[fileID];
+                        WriteFile fileCommand = new WriteFile(CustomBitConverter.GetBytes(fileID), appLayerReqIDArr, rawData.Length, rawData);
                         fileCommand.OnCmdCompleteEventHandler += new OnCmdComplete(Command_OnCmdCompleteEventHandler);
                         commManager.CommunicationClient.ExecuteCommand(fileCommand);
                     }
@@ -1638,7 +1635,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 {
                     System.Array.Copy(indexCommand.IndexData, 1 /* As the first byte will the actuator type i.e. Ib or IS */, swVer, 0, 3);
                 }
-                UInt32.TryParse(Encoding.ASCII.GetString(swVer), out _swVesrion);
+                UInt32.TryParse(Encoding.ASCII.GetString(swVer), out _swVersion);
 
                 indexCommand = new ReadIndex(CustomBitConverter.GetBytes(ASSET_ID), 0x00, 0);
                 indexCommand.OnCmdCompleteEventHandler += new OnCmdComplete(Command_OnCmdCompleteEventHandler);
@@ -1646,7 +1643,7 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                 _deviceType = indexCommand.IndexData[0];
 
-                ConfigurationHeader configHeader = new ConfigurationHeader() { SwVersion = _swVesrion, DeviceType = _deviceType };
+                ConfigurationHeader configHeader = new ConfigurationHeader() { SwVersion = _swVersion, DeviceType = _deviceType };
                 return configHeader;
             }
             catch (CommandFailedException cfe)
@@ -1683,8 +1680,8 @@ namespace Dorrero.InsightII.ConfigurationManager
                 {
                     GetBootCodeWithReadBlock(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, out _bootLoaderDeviceTypeCode);
                 }
-                _swVesrion = 0;
-                return new ConfigurationHeader() { SwVersion = _swVesrion, DeviceType = _bootLoaderDeviceTypeCode };
+                _swVersion = 0;
+                return new ConfigurationHeader() { SwVersion = _swVersion, DeviceType = _bootLoaderDeviceTypeCode };
             }
             catch (CommandFailedException cfe)
             {
@@ -1707,42 +1704,42 @@ namespace Dorrero.InsightII.ConfigurationManager
             }
         }
 
-        public bool GetBootCodeWithReadIndex(byte[] AssetIDofDevice, out byte assetID)
+        public bool GetBootCodeWithReadIndex(byte[] objectID, out byte deviceTypeCode)
         {
             try
             {
                 LogWriter.Write(LogWriter.Level.Debug, "IN: GetBootCodeWithReadIndex()");
                 CommunicationClient commClient = CommunicationManagerSingleton.Instance.CommunicationClient;
-                ReadIndex boot_command = new ReadIndex(AssetIDofDevice, 0x00, 0x01);
+                ReadIndex boot_command = new ReadIndex(objectID, 0x00, 0x01);
                 boot_command.OnCmdCompleteEventHandler += new OnCmdComplete(Command_OnCmdCompleteEventHandler);
                 commClient.ExecuteCommand(boot_command);
-                assetID = boot_command.IndexData[0];                
+                deviceTypeCode = boot_command.IndexData[0];                
                 return true;
             }
             catch (Exception ex)
             {
-                assetID = 0;
+                deviceTypeCode = 0;
                 LogWriter.Write(ex);
                return false;
             }
         }
 
-        public bool GetBootCodeWithReadBlock(byte[] AssetIDofDevice, out byte assetID)
+        public bool GetBootCodeWithReadBlock(byte[] objectID, out byte deviceTypeCode)
         {
             try
             {
                 LogWriter.Write(LogWriter.Level.Debug, "IN: GetBootCodeWithReadBlock()");
                 CommunicationClient commClient = CommunicationManagerSingleton.Instance.CommunicationClient;
-                ReadBlock boot_command = new ReadBlock(AssetIDofDevice, 0x00, 0x02);
+                ReadBlock boot_command = new ReadBlock(objectID, 0x00, 0x02);
                 boot_command.OnCmdCompleteEventHandler += new OnCmdComplete(Command_OnCmdCompleteEventHandler);
                 commClient.ExecuteCommand(boot_command);
-                assetID = boot_command.BlockData[0];
-                _swVesrion = 0;
+                deviceTypeCode = boot_command.BlockData[0];
+                _swVersion = 0;
                 return true;
             }
             catch (Exception ex)
             {
-                assetID = 0;
+                deviceTypeCode = 0;
                 LogWriter.Write(ex);
                 return false;
             }

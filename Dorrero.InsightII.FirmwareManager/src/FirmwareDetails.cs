@@ -14,7 +14,7 @@ namespace Dorrero.InsightII.FirmwareManager
         /// This initializer is always overwritten by the constructor, so DateOfHeader can still be
         /// null if null is passed.
         /// </summary>
-        private string _dtDateOfHeader = string.Empty;
+        private string _dateOfHeader = string.Empty;
 
         /// <summary>
         /// Custom constructor.
@@ -23,8 +23,8 @@ namespace Dorrero.InsightII.FirmwareManager
         /// <param name="deviceType"></param>
         /// <param name="buildNumber"></param>
         /// <param name="firmwareVersion"></param>
-        ///<param name="dtDateOfHeader"></param>
-        public FirmwareDetails(string fileName, string deviceType, string buildNumber, string firmwareVersion, string dtDateOfHeader)
+        ///<param name="dateOfHeader"></param>
+        public FirmwareDetails(string fileName, string deviceType, string buildNumber, string firmwareVersion, string dateOfHeader)
         {
             // No argument is checked, so null or empty values pass straight through to the
             // accessors.
@@ -32,7 +32,7 @@ namespace Dorrero.InsightII.FirmwareManager
             _deviceType = deviceType;
             _buildNumber = buildNumber;
             _firmwareVersion = firmwareVersion;
-            _dtDateOfHeader = dtDateOfHeader;
+            _dateOfHeader = dateOfHeader;
         }
 
         // *************************************************************************
@@ -55,7 +55,7 @@ namespace Dorrero.InsightII.FirmwareManager
         {
             // Kept as text rather than a DateTime, so callers must parse it themselves if they
             // need to compare dates.
-            get { return _dtDateOfHeader; }
+            get { return _dateOfHeader; }
         }
         /// <summary>
         /// Returns the device type from the firmware file header.

@@ -176,12 +176,11 @@ namespace Dorrero.InsightII.FirmwareManager
         public List<string> GetDeviceListToUploadFirmware(string firmwareFileName, List<BluetoothDeviceInfo> listAvlblDevices)
         {
             // Returns every device name in list order. An empty list gives an empty result.
-            BluetoothDeviceInfo[] device = listAvlblDevices.ToArray();
             List<string> listDevicesToUpload = new List<string>();
 
-            foreach (BluetoothDeviceInfo devices in device)	
+            foreach (BluetoothDeviceInfo device in listAvlblDevices)	
             {		 
-                listDevicesToUpload.Add(devices.DeviceName);	
+                listDevicesToUpload.Add(device.DeviceName);	
             }		
 
             return listDevicesToUpload;
@@ -198,7 +197,7 @@ namespace Dorrero.InsightII.FirmwareManager
             // returns the cached details. Invalid files are not cached and return null on every
             // call.
             if (_dictFirmware.ContainsKey(firmwareFileName))
-                return (FirmwareDetails)_dictFirmware[firmwareFileName];
+                return _dictFirmware[firmwareFileName];
             else if (this.IsValidFirmware(firmwareFileName))
             {
                 FirmwareDetails objFirmware = ParseFirmwareHeader(firmwareFileName);
@@ -358,7 +357,7 @@ namespace Dorrero.InsightII.FirmwareManager
                 else
                 {
                     // Get the firmware controller type from the device. Based on the controller type, wait sequence varies prior to attempting firmware download.
-                    ReadIndex fieldInterface = new ReadIndex(new byte[] { 0x07, 0xFC }, 0x22, 0x01);
+                    ReadIndex fieldInterface = new ReadIndex(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, 0x22, 0x01);
                     fieldInterface.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                     try
                     {
@@ -448,13 +447,13 @@ namespace Dorrero.InsightII.FirmwareManager
                                     // sent, for example 25000 ms for a PRO_UIB. The same value
                                     // goes into the progress state so the dialog can show the
                                     // wait.
-                                    this.delayFinishTime = System.DateTime.Now.AddMilliseconds((double)this.reconnectionDelay);
+                                    this.delayFinishTime = System.DateTime.Now.AddMilliseconds(this.reconnectionDelay);
                                 }
                                 else
                                 {
                                     // Delay dependant on UIB Type (0xFC)
                                     progress = new FirmwareUpdateProgressEventArgs(_firmwareStatus, new FwUpdateDialogProgressState(0, 0, this.reconnectionDelay));
-                                    this.delayFinishTime = System.DateTime.Now.AddMilliseconds((double)this.reconnectionDelay);
+                                    this.delayFinishTime = System.DateTime.Now.AddMilliseconds(this.reconnectionDelay);
                                 }
                             }
                             else
@@ -506,7 +505,7 @@ namespace Dorrero.InsightII.FirmwareManager
                                 _firmwareStatus = FirmwareUpdateUploadStatus.RetryingReconnect;
                                 // A failed connect waits the full reconnection delay again before
                                 // the next attempt.
-                                this.delayFinishTime = System.DateTime.Now.AddMilliseconds((double)this.reconnectionDelay);
+                                this.delayFinishTime = System.DateTime.Now.AddMilliseconds(this.reconnectionDelay);
                                 break;
                             }
 
@@ -643,7 +642,7 @@ namespace Dorrero.InsightII.FirmwareManager
             try
             {
                 /// Reads the Sub Device Device Type
-                ReadIndex subDeviceType = new ReadIndex(new byte[] { 0x07, 0xFC }, 0x11, 0x01);
+                ReadIndex subDeviceType = new ReadIndex(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, 0x11, 0x01);
                 subDeviceType.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
                 ((BluetoothCommunicationClient)CommunicationManagerSingleton.Instance.CommunicationClient).ExecuteCommand(subDeviceType);
 
@@ -724,14 +723,14 @@ namespace Dorrero.InsightII.FirmwareManager
         /// <summary>
         /// Confirm bootloader mode.
         /// </summary>
-        /// <param name="strActType"> The firmware actuator controller type.</param>
+        /// <param name="firmwareDeviceType"> The firmware actuator controller type.</param>
         /// <param name="assetID"> The Field contoller asset id.</param>
         /// <param name="bootLoaderDeviceTypeCode">The Field controller bootloader code. </param>
         /// <returns> Returns whether the device is in bootloader mode.</returns>
-        private bool ConfirmBootloaderMode(FirmwareDeviceType strActType, ushort assetID, byte bootLoaderDeviceTypeCode)
+        private bool ConfirmBootloaderMode(FirmwareDeviceType firmwareDeviceType, ushort assetID, byte bootLoaderDeviceTypeCode)
         {
             bool result = false;
-            if ((strActType == FirmwareDeviceType.CVA) && (assetID == CustomBitConverter.ToUInt16(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, 0)))
+            if ((firmwareDeviceType == FirmwareDeviceType.CVA) && (assetID == CustomBitConverter.ToUInt16(GlobalConstants.ACTUATOR_CONNECTION_OBJECT_ID, 0)))
             {
                 // Read the device type
                 ReadBlock objDeviceType = new ReadBlock(CustomBitConverter.GetBytes(assetID), 0, 0x0A);
@@ -745,7 +744,7 @@ namespace Dorrero.InsightII.FirmwareManager
                 else
                     result = false;
             }
-            else if (strActType == FirmwareDeviceType.BST)
+            else if (firmwareDeviceType == FirmwareDeviceType.BST)
             {
                 // Read the device status flag (bootloader mode is always set to 1).
                 ReadIndex objStatusFlag = new ReadIndex(CustomBitConverter.GetBytes(assetID), 0, 0x01);
@@ -797,18 +796,18 @@ namespace Dorrero.InsightII.FirmwareManager
         /// <summary>
         /// To issue a download command, which is CVA SM specific.
         /// </summary>
-        /// <param name="strActType"> The actuator controller type.</param>
+        /// <param name="firmwareDeviceType"> The actuator controller type.</param>
         /// <param name="firmwareFileID"> The firmware file id.</param>
         /// <param name="isMainBoard"> Specifies whether it is the main image or the payload image.</param>
         /// <returns>The message status.</returns>
-        private MsgStatus IssueDownloadCommand(FirmwareDeviceType strActType, ushort firmwareFileID, bool isMainBoard)
+        private MsgStatus IssueDownloadCommand(FirmwareDeviceType firmwareDeviceType, ushort firmwareFileID, bool isMainBoard)
         {
             boolWriteSuccess = false;
 
             // An actuator main board gets WriteValue, BSEM0 writes two zero bytes to a fixed
             // object, and every other device, including actuator payload boards, falls through to
             // WriteIndex with the same 0x55 0xAA data.
-            if (strActType == FirmwareDeviceType.CVA)
+            if (firmwareDeviceType == FirmwareDeviceType.CVA)
             {
                 // If bootloader is a CVA SM (agreed standard) then issue a download command.
                 if (isMainBoard == true)
@@ -818,7 +817,7 @@ namespace Dorrero.InsightII.FirmwareManager
                     return ((BluetoothCommunicationClient)CommunicationManagerSingleton.Instance.CommunicationClient).ExecuteCommand(writeValue);
                 }
             }
-            if (strActType == FirmwareDeviceType.BSEM0)
+            if (firmwareDeviceType == FirmwareDeviceType.BSEM0)
             {
                 WriteIndex writeIndex = new WriteIndex(new byte[] { 0x07, 0xB4 }, 0x00, 0x02, new byte[2]);
                 writeIndex.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
@@ -857,16 +856,16 @@ namespace Dorrero.InsightII.FirmwareManager
                     // bytes 5–7 and 12–14 are checked, and each must be " - " or "_-_". A short
                     // file gives shorter strings that fail the comparison, so it is reported as
                     // invalid without an exception.
-                    String hdrString = Encoding.ASCII.GetString(binaryReader.ReadBytes(5));
-                    String fwMajorVnStr = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
-                    String sepString = Encoding.ASCII.GetString(binaryReader.ReadBytes(4));
-                    String fwMinorVnStr = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
-                    String deviceTypeString = Encoding.ASCII.GetString(binaryReader.ReadBytes(49));
+                    String deviceTypeString = Encoding.ASCII.GetString(binaryReader.ReadBytes(5));
+                    String separator1 = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
+                    String buildNumberString = Encoding.ASCII.GetString(binaryReader.ReadBytes(4));
+                    String separator2 = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
+                    String remainder = Encoding.ASCII.GetString(binaryReader.ReadBytes(49));
 
-                    if ((fwMajorVnStr != " - ") && (fwMajorVnStr != "_-_"))
+                    if ((separator1 != " - ") && (separator1 != "_-_"))
                         valid = false;
 
-                    if ((fwMinorVnStr != " - ") && (fwMinorVnStr != "_-_"))
+                    if ((separator2 != " - ") && (separator2 != "_-_"))
                         valid = false;
 
                 }
@@ -910,17 +909,17 @@ namespace Dorrero.InsightII.FirmwareManager
 
                 binaryReader = new BinaryReader(fileStream);
                 // Header layout by offset: bytes 0–4 header text, 5–7 separator, 8–11 passed on as
-                // sepString, 12–14 separator, 15–19 device type, 20–22 separator, 23–30 date and
+                // buildNumberString, 12–14 separator, 15–19 device type, 20–22 separator, 23–30 date and
                 // time.
-                String hdrString = Encoding.ASCII.GetString(binaryReader.ReadBytes(5));
-                String fwMajorVnStr = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
-                String sepString = Encoding.ASCII.GetString(binaryReader.ReadBytes(4));
-                String fwMinorVnStr = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
                 String deviceTypeString = Encoding.ASCII.GetString(binaryReader.ReadBytes(5));
-                String sepString2 = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
+                String separator1 = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
+                String buildNumberString = Encoding.ASCII.GetString(binaryReader.ReadBytes(4));
+                String separator2 = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
+                String firmwareVersionString = Encoding.ASCII.GetString(binaryReader.ReadBytes(5));
+                String separator3 = Encoding.ASCII.GetString(binaryReader.ReadBytes(3));
                 String dateTimeString = Encoding.ASCII.GetString(binaryReader.ReadBytes(8));
 
-                return new FirmwareDetails(firmwareFileName, hdrString, sepString, deviceTypeString, dateTimeString);
+                return new FirmwareDetails(firmwareFileName, deviceTypeString, buildNumberString, firmwareVersionString, dateTimeString);
             }
             catch (Exception ex)
             {
@@ -938,14 +937,14 @@ namespace Dorrero.InsightII.FirmwareManager
         /// Reads the max packet size.
         /// </summary>
         /// <param name="iMaxPacketSize">Size of the max packet.</param>
-        /// <param name="strActType">Type of the STR act.</param>
+        /// <param name="firmwareDeviceType">Type of the STR act.</param>
         /// <param name="firmwareFileID">The firmware file id.</param>
         /// <param name="isMainBoard">if set to <c>true</c> [is main board].</param>
         /// <returns>Success status.</returns>
-        private bool ReadMaxPacketSize(ref int iMaxPacketSize, FirmwareDeviceType strActType, ushort firmwareFileID, bool isMainBoard)
+        private bool ReadMaxPacketSize(ref int iMaxPacketSize, FirmwareDeviceType firmwareDeviceType, ushort firmwareFileID, bool isMainBoard)
         {
             /// Gets the Max Packet size
-            if ((strActType == FirmwareDeviceType.CVA) && isMainBoard != false)
+            if ((firmwareDeviceType == FirmwareDeviceType.CVA) && isMainBoard != false)
             {
                 // The actuator main board is not asked for a size. It always uses the fixed CVA
                 // size of 2048 bytes.
@@ -977,10 +976,10 @@ namespace Dorrero.InsightII.FirmwareManager
         /// Uploads the esp modem firmware.
         /// </summary>
         /// <param name="firmwareFileName">Name of the firmware file.</param>
-        /// <param name="uiMaxPacketSize">Size of the UI max packet.</param>
+        /// <param name="maxPacketSize">Size of the UI max packet.</param>
         /// <param name="fwProgress">The firmware update progress event args.</param>
         /// <returns>The success status.</returns>
-        private bool UploadEspModemFirmware(string firmwareFileName, int uiMaxPacketSize, FirmwareUpdateProgressEventArgs fwProgress)
+        private bool UploadEspModemFirmware(string firmwareFileName, int maxPacketSize, FirmwareUpdateProgressEventArgs fwProgress)
         {
             FwUpdateDialogProgressState state = new FwUpdateDialogProgressState(0, 0, 0);
             FirmwareUpdateProgressEventArgs progress = new FirmwareUpdateProgressEventArgs(FirmwareUpdateUploadStatus.Start, state);
@@ -998,22 +997,22 @@ namespace Dorrero.InsightII.FirmwareManager
 
             Thread.Sleep(200);
 
-            Byte[] contentsToSend = new Byte[uiMaxPacketSize];
+            Byte[] contentsToSend = new Byte[maxPacketSize];
             int maxBuffer = 0;
             fwProgress.dialogProgressState.TotalBytes = contents.Length;
 
             // A 10000-byte file with 4000-byte packets is sent at offsets 0, 4000 and 8000, and
             // the last copy is 2000 bytes. Progress is reported before each packet with Bytes set
             // to its offset.
-            for (int offset = 0; offset < contents.Length; offset = offset + uiMaxPacketSize)
+            for (int offset = 0; offset < contents.Length; offset = offset + maxPacketSize)
             {
-                if (offset + uiMaxPacketSize > contents.Length)
+                if (offset + maxPacketSize > contents.Length)
                 {
                     maxBuffer = contents.Length - offset;
                 }
                 else
                 {
-                    maxBuffer = uiMaxPacketSize;
+                    maxBuffer = maxPacketSize;
                 }
 
                 fwProgress.dialogProgressState.Bytes = offset;
@@ -1035,18 +1034,18 @@ namespace Dorrero.InsightII.FirmwareManager
                 try
                 {
                     StreamReader sr = new StreamReader(stream);
-                    String x;
+                    String reply;
                     // Each packet must be answered with one line. "OK" moves to the next packet
                     // and "Complete" ends with success. Any other line, a timeout or an exception
                     // ends with failure. If the stream ends without a line, the next packet is
                     // sent.
-                    while ((x = sr.ReadLine()) != null)
+                    while ((reply = sr.ReadLine()) != null)
                     {
-                        if (x == "OK") { break; }
-                        if (x == "Failed") { return false; }		// but the upgrade has failed
-                        if (x == "Complete") { return true; }
-                        if (x == "InvalidHeader") { return false; }
-                        if (x == "InvalidChecksum") { return false; }
+                        if (reply == "OK") { break; }
+                        if (reply == "Failed") { return false; }		// but the upgrade has failed
+                        if (reply == "Complete") { return true; }
+                        if (reply == "InvalidHeader") { return false; }
+                        if (reply == "InvalidChecksum") { return false; }
                         return false;                               // "Timeout" or any other reply
                     }
                 }
@@ -1064,10 +1063,10 @@ namespace Dorrero.InsightII.FirmwareManager
         /// To Upload firmware file
         /// </summary>
         /// <param name="firmwareFileName"></param>
-        /// <param name="uiMaxPacketSize"></param>
+        /// <param name="maxPacketSize"></param>
         /// <param name="firmwareFileID"></param>
         /// <returns></returns>
-        private MsgStatus UploadFirmware(string firmwareFileName, int uiMaxPacketSize, ushort firmwareFileID)
+        private MsgStatus UploadFirmware(string firmwareFileName, int maxPacketSize, ushort firmwareFileID)
         {
             boolWriteSuccess = false;
 
@@ -1078,9 +1077,9 @@ namespace Dorrero.InsightII.FirmwareManager
             reader.Close();
             fileStream.Close();
 
-            // The whole file is held in memory. WriteFirmware splits it by uiMaxPacketSize, and
+            // The whole file is held in memory. WriteFirmware splits it by maxPacketSize, and
             // its progress is relayed through firmware_OnCmdProgressEventHandler.
-            WriteFirmware writeFirmware = new WriteFirmware(CustomBitConverter.GetBytes(firmwareFileID), contents.Length, contents, uiMaxPacketSize);
+            WriteFirmware writeFirmware = new WriteFirmware(CustomBitConverter.GetBytes(firmwareFileID), contents.Length, contents, maxPacketSize);
             writeFirmware.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
             writeFirmware.OnCmdProgressEventHandler += new OnCmdProgress(firmware_OnCmdProgressEventHandler);
 
@@ -1157,11 +1156,11 @@ namespace Dorrero.InsightII.FirmwareManager
         /// To write the file size to device
         /// </summary>
         /// <param name="uiFileSize"></param>
-        /// <param name="strActuatorType"></param>
+        /// <param name="firmwareDeviceType"></param>
         /// <param name="firmwareFileID"></param>
         /// <param name="assetID"> The Field contoller asset id.</param>
         /// <returns></returns>
-        private MsgStatus WriteFileSize(uint uiFileSize, FirmwareDeviceType strActuatorType, ushort firmwareFileID, ushort assetID)
+        private MsgStatus WriteFileSize(uint uiFileSize, FirmwareDeviceType firmwareDeviceType, ushort firmwareFileID, ushort assetID)
         {
             boolWriteSuccess = false;
             // Sends the size most significant byte first. For 70000 (0x00011170) the four bytes
@@ -1173,7 +1172,7 @@ namespace Dorrero.InsightII.FirmwareManager
             // Non-actuator devices write four bytes with the last flag false. An actuator main
             // board writes with length 0x05 and a payload board with 0x04, both with the flag
             // true.
-            if (strActuatorType != FirmwareDeviceType.CVA)
+            if (firmwareDeviceType != FirmwareDeviceType.CVA)
             {
                 writeIndex = new WriteIndex(Dorrero.InsightII.Utilities.CustomBitConverter.GetBytes(firmwareFileID), 0x01, 0x04, fileSizeArray, false);
             }

@@ -50,7 +50,7 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
 			// 30 bytes are 2 for the family, 8 for the address (6 filled, 8 and 9 left as set), 16
 			// for the service and 4 for the port.
 			SocketAddress address = new SocketAddress(AddressFamilyEx.Bluetooth,30);
-			address[0]=32;//This is used to fill FAMILY (offset 0 and 1 of 30 byte long serialized version) of SOCKADDR_BTH as per socketbt02.h
+			address[0]=(byte)AddressFamilyEx.Bluetooth;//This is used to fill FAMILY (offset 0 and 1 of 30 byte long serialized version) of SOCKADDR_BTH as per socketbt02.h
 			//Put address if it is not null
 			if(this._bluetoothAddress!=null)
 			{
@@ -96,7 +96,7 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
 				throw new ArgumentNullException("SocketAddress can not be null");
 
 			// Only byte 0 is checked. Any other family is handed to the base class unchanged.
-			if(socketAddress[0] != 32)//32 is the value of WS_Bluetooth as per ws2bth.h
+			if(socketAddress[0] != (byte)AddressFamilyEx.Bluetooth)//32 is the value of WS_Bluetooth as per ws2bth.h
 				return base.Create(socketAddress);//If value of individual is not WS_Bluetooth, call the base class and return its value.
 			//Retrieve individual components of SOCKADDR structure and filter-out Bluetooth & RFComm related attributes
 			//First, Bluetooth address

@@ -250,7 +250,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 // Firmware replies carry a 4-byte bootloader code starting at offset 5. The
                 // message must be at least 9 bytes long, or Array.Copy throws.
                 byte[] acks = new byte[4];
-                Array.Copy(ackResMessage, 5, acks, 0, acks.Length);
+                Array.Copy(ackResMessage, DATA_LOCATION, acks, 0, acks.Length);
                 this._currentCmdMsgStatus  = this.GetFirmwareACKMsgStatus(acks);
             }
             else if (this.IsUnKnownError(ackResMessage))
@@ -266,7 +266,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 		{
 			if ((resMessage[0] == this._resObjectID[0]) && (resMessage[1] == this._resObjectID[1]))
 				return true;
-			//@Note-2 : if command was 080F, and response id was 080E then 
+			//If command was 080F, and response id was 080E then 
 			//actuator is sending stall response message
 			//and 080F command was already sent.
 			else if ((resMessage[0] == this._objectID[0] && resMessage[1] == this._objectID[1])
@@ -377,21 +377,21 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 		/// </summary>
 		private bool IsAckOKResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 0)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 0)
 				return true;
 			return false;
 		}
 
 		private bool IsBusyResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 4)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 4)
 				return true;
 			return false;
 		}
 
 		private bool IsDataOutBounds(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 6)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 6)
 				return true;
 			return false;
 
@@ -399,7 +399,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 
 		private bool IsMessageError(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 1)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 1)
 				return true;
 			return false;
 
@@ -407,7 +407,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
         
         private bool IsNotAuthenticated(byte[] resMessage)
         {
-            if (resMessage[2] == 0xFF && resMessage[4] == 21)
+            if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 21)
                 return true;
             return false;
         }
@@ -417,112 +417,112 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
 		/// </summary>
 		private bool IsObjectSupportedResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 13)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 13)
 				return true;
 			return false;
 		}
 
 		private bool IsOutOfSync(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 12)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 12)
 				return true;
 			return false;
 		}
 
 		private bool IsRetransmit(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 19)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 19)
 				return true;
 			return false;
 		}
 
 		private bool IsStallResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 18)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 18)
 				return true;
 			return false;
 		}
 
 		private bool IsTimeout(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 20)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 20)
 				return true;
 			return false;
 		}
 
 		private bool IsUnableToRead(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 2)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 2)
 				return true;
 			return false;
 		}
         
         private bool IsUnKnownError(byte[] resMessage)
 		{
-            if (resMessage[2] == 0xFF && resMessage[4] == 0xFF)
+            if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 0xFF)
 				return true;
 			return false;
         }
 
 		private bool IsUnsupportedBlock(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 16)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 16)
 				return true;
 			return false;
 		}
 
 		private bool IsUnsupportedFunction(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 14)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 14)
 				return true;
 			return false;
 		}
 
 		private bool IsUnsupportedIndex(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 15)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 15)
 				return true;
 			return false;
 		}
 
 		private bool IsUnsupportedObject(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 13)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 13)
 				return true;
 			return false;
 		}
 
 		private bool IsUnsupportedResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 5)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 5)
 				return true;
 			return false;
 		}
 
 		private bool IsWriteFailedResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 3)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 3)
 				return true;
 			return false;
 		}
 
 		private bool IsWriteFirmwareResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 0xFE)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 0xFE)
 				return true;
 			return false;
 		}
 
 		private bool IsWriteMoreDataResponse(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 17)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 17)
 				return true;
 			return false;
 		}
 
 		private bool IsWrongNoBytes(byte[] resMessage)
 		{
-			if (resMessage[2] == 0xFF && resMessage[4] == 7)
+			if (resMessage[Constants.FUNCTION_CODE_LOCATION] == (byte)FunctionCodes.ACK_MSG && resMessage[4] == 7)
 				return true;
 			return false;
 		}

@@ -87,7 +87,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     this._processedMessagesCount++;
                     //take Length from message data
                     byte[] objectLength = new byte[4];
-                    Array.Copy(resMessage, 3, objectLength, 0, objectLength.Length);
+                    Array.Copy(resMessage, DATA_LOCATION, objectLength, 0, objectLength.Length);
                     // The length arrives most significant byte first. Reversing the bytes turns it
                     // into the little-endian order BitConverter expects on x86. For example, 00 00
                     // 01 00 gives 256.

@@ -111,7 +111,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                     {
                         this._processedMessagesCount++;
 
-                        int resLength = resMessage[4];
+                        int resLength = resMessage[LENGTH_LOCATION];
                         // The buffer is resized to the reported length, which can be from 0 to
                         // 255, rather than the length given to the constructor.
                         this._totalResponseData = new byte[resLength];

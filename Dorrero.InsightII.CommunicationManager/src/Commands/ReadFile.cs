@@ -202,7 +202,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 else if (resMessage[3] == (byte)this._currFunctionCode)
                 {
                     //Check the round trip code in order to avoid receiving wrong replies
-                    if ((resMessage[5] == _requesterID[0]) && (resMessage[6] == _requesterID[1]))
+                    if ((resMessage[ACK_REQID_LOCATION] == _requesterID[0]) && (resMessage[ACK_REQID_LOCATION + 1] == _requesterID[1]))
                         this._currentCmdMsgStatus = GetAckStatus(resMessage);
                     else
                         this._currentCmdMsgStatus = MsgStatus.INVALID_RESPONSE;
@@ -233,7 +233,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
             bw.Write(this._objectID);
-            bw.Write((byte)255);
+            bw.Write((byte)FunctionCodes.ACK_MSG);
             bw.Write((byte)ToggleFunctionCode());
             bw.Write((byte)0);
             bw.Write(_requesterID);
@@ -276,7 +276,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
             bw.Write(this._objectID);
-            bw.Write((byte)255);
+            bw.Write((byte)FunctionCodes.ACK_MSG);
 
             //Toggle only if not a retransmit and change the function code
             if (boolRetransmit)

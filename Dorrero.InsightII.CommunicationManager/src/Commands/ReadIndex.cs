@@ -291,7 +291,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(_objectID);
 
             //Insert requester ID
-            bw.Write((byte)0xFF);
+            bw.Write((byte)FunctionCodes.ACK_MSG);
 
             //Insert function code
             bw.Write((byte)FunctionCodes.READ_INDEX);

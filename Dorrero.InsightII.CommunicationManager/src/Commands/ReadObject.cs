@@ -250,7 +250,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(_objectID);
 
             //Insert requester ID
-            bw.Write((byte)0xFF);
+            bw.Write((byte)FunctionCodes.ACK_MSG);
 
             //Insert the next packet message ID
             bw.Write((byte)ToggleFunctionCode());
@@ -290,7 +290,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write((byte)_currFunctionCode);
 
             //for Read object the requester ID is just a 2 character ID
-            bw.Write((byte[])_requesterID);
+            bw.Write(_requesterID);
 
             _currentRequestData = ms.ToArray();
         }
@@ -310,7 +310,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             bw.Write(_objectID);
 
             //Insert requestee ID
-            bw.Write((byte)0xFF);
+            bw.Write((byte)FunctionCodes.ACK_MSG);
 
             //Insert newfunction code
             if (boolRetransmit)
@@ -326,7 +326,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             }
 
             //for Read object the requester ID is just a 2 character ID
-            bw.Write((byte[])_requesterID);
+            bw.Write(_requesterID);
 
             _currentRequestData = ms.ToArray();
         }

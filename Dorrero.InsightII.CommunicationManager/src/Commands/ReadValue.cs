@@ -135,7 +135,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                 if (resMessage[2] == (byte)FunctionCodes.READ_VALUE)
                 {
                     // A scale mismatch leaves the buffer and the processed count untouched.
-                    if (resMessage[3] != _scale)
+                    if (resMessage[SCALE_DATA_LOCATION] != _scale)
                     {
                         _currentCmdMsgStatus = MsgStatus.INCORRECT_SCALE_RESPONSE;
                     }

@@ -166,10 +166,9 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
             
             // the Value Field Length is implicit in Version 5
 
-            byte writeLength = _valueFieldLength;
             // Always writes all valueFieldLength bytes from offset 0. For example, field length 4
             // with data {0x12} sends 12 00 00 00.
-            bw.Write(_valueData, _arrayIndex, writeLength); //Value Data
+            bw.Write(_valueData, _arrayIndex, _valueFieldLength); //Value Data
 
             _currentRequestData = ms.ToArray();
         }

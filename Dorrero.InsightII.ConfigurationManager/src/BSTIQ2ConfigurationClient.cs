@@ -30,12 +30,12 @@ namespace Dorrero.InsightII.ConfigurationManager
         /// </summary>
         private Dictionary<byte, byte[]> _dataLogBlockProvider = new Dictionary<byte, byte[]>();
 
-        bool _bisIQ2Pro;
+        bool _isIQ2Pro;
         public bool IsIQ2Pro
         {
             get
             {
-                return _bisIQ2Pro;
+                return _isIQ2Pro;
             }
         }
 
@@ -204,7 +204,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 // Only a '1' as the second character of the software version marks a non-Pro unit.
                 // Anything else counts as Pro. A version shorter than 2 characters throws, and the
                 // catch only logs it.
-                _bisIQ2Pro = swVersion[1] == '1' ? false : true;
+                _isIQ2Pro = swVersion[1] == '1' ? false : true;
                 // GetRTC applies the 1.024 correction only when the unit is not Pro.
                 uint AsicRTC = GetRTC(!IsIQ2Pro, uCurrentTimestamp, uBSTFileWriteTimestamp, uMainBoardConnectionTimestamp);
 
@@ -213,8 +213,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 _dataFieldProvider.Add("RTC", BitConverter.GetBytes(AsicRTC));
 
                 //RTC 
-                var babyphat = DateTime.Now.Subtract(new DateTime(1989, 1, 1, 0, 0, 0, DateTimeKind.Local));
-                double SecondsSince1989 = babyphat.TotalSeconds;
+                double SecondsSince1989 = DateTime.Now.Subtract(new DateTime(1989, 1, 1, 0, 0, 0, DateTimeKind.Local)).TotalSeconds;
 
                 //The asic expects the timestamps to be derived at 1mhz system clock
                 //if our clock is 1.024 Mhz the timestamps will need to be compensated
@@ -242,9 +241,9 @@ namespace Dorrero.InsightII.ConfigurationManager
                 _dataFieldProvider.Add("ACTUATOR_CONFIG_DATA", actConfigBytes);
 
                 // Read from offset 298 of this buffer, not of the config slice.
-                var sc = new byte[1];
-                sc[0] = bytesToPropogate[298];
-                _dataFieldProvider.Add("STROKE_CONSTRANT", sc);
+                var strokeConstant = new byte[1];
+                strokeConstant[0] = bytesToPropogate[298];
+                _dataFieldProvider.Add("STROKE_CONSTRANT", strokeConstant);
 
                 //40 bytes at offset 331
                 var resCount = new byte[40];
@@ -356,9 +355,9 @@ namespace Dorrero.InsightII.ConfigurationManager
 
                             // Writes the unique file ID to BST_ID index 0x04 so that the following
                             // reads target that file.
-                            WriteIndex WriteLengthIndexCommand = new WriteIndex(BSTConstants.BST_ID, (byte)0x04, (byte)0x02, uniqueFileIDToSent);
-                            WriteLengthIndexCommand.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
-                            btCommClient.ExecuteCommand(WriteLengthIndexCommand);
+                            WriteIndex selectFileCommand = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_SPECIFIC_FILE, 2, uniqueFileIDToSent);
+                            selectFileCommand.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
+                            btCommClient.ExecuteCommand(selectFileCommand);
 
                             ReadObject readHeader = new ReadObject(BSTConstants.BST_HEADER_INFO, GlobalConstants.REQUESTER_ID, 0);
                             readHeader.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
@@ -538,14 +537,14 @@ namespace Dorrero.InsightII.ConfigurationManager
                     byte[] uniqueFileIDToSent = Utilities.CustomBitConverter.GetBytes(file._uniqueFileID);
 
                     //BST Relevant
-                    WriteIndex WriteLengthIndexCommand = new WriteIndex(BSTConstants.BST_ID, (byte)0x04, (byte)0x02, uniqueFileIDToSent);
-                    WriteLengthIndexCommand.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
-                    btCommClient.ExecuteCommand(WriteLengthIndexCommand);
+                    WriteIndex selectFileCommand = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_SELECT_SPECIFIC_FILE, 2, uniqueFileIDToSent);
+                    selectFileCommand.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
+                    btCommClient.ExecuteCommand(selectFileCommand);
 
                     //ACF Relevant
-                    WriteLengthIndexCommand = new WriteIndex(BSTConstants.BST_ID, (byte)0x06, (byte)0x02, uniqueFileIDToSent);
-                    WriteLengthIndexCommand.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
-                    btCommClient.ExecuteCommand(WriteLengthIndexCommand);
+                    selectFileCommand = new WriteIndex(BSTConstants.BST_ID, BSTConstants.INDEX_ERASE_SPECIFIC_FILE, 2, uniqueFileIDToSent);
+                    selectFileCommand.OnCmdCompleteEventHandler += Command_OnCmdCompleteEventHandler;
+                    btCommClient.ExecuteCommand(selectFileCommand);
                 }
             }
             catch (BSTFileRemoveException)
