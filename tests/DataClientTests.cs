@@ -36,15 +36,21 @@ namespace Dorrero.InsightII.Tests
             ReadOnlyCollection<InvalidAdfNotification> invalid;
             DataClientSingleton.Instance.GetADFList(out invalid);
             _device = Device.Load(Path.Combine(Folder, "actuator.dev")).Start(0);
-            BluetoothFactory.Devices = _device.Name + "@" + _device.Port;
             _client = (BluetoothCommunicationClient)CommunicationManagerSingleton.Instance.CommunicationClient;
-            _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == _device.Name).DeviceAddress, BluetoothService.SerialPort);
+            ConnectTo(_device);
         }
 
         public void Dispose()
         {
             _client.Close();
             _device.Dispose();
+        }
+
+        /// <summary>Connects the client to a device stand-in as discovery finds it.</summary>
+        private void ConnectTo(Device device)
+        {
+            BluetoothFactory.Devices = device.Name + "@" + device.Port;
+            _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == device.Name).DeviceAddress, BluetoothService.SerialPort);
         }
 
         internal static ConfigurationNode Node(ConfigurationModel model, string parameterID, out Parameter parameter)
@@ -142,8 +148,7 @@ namespace Dorrero.InsightII.Tests
             {
                 try
                 {
-                    BluetoothFactory.Devices = device.Name + "@" + device.Port;
-                    _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == device.Name).DeviceAddress, BluetoothService.SerialPort);
+                    ConnectTo(device);
                     DataClientSingleton.Instance.SaveConfigModel(Path.Combine(folder, "saved.icf"), DataClientSingleton.Instance.GetOnlineConfigModel());
 
                     string saved = File.ReadAllText(Path.Combine(folder, "saved.icf"));
@@ -175,8 +180,7 @@ namespace Dorrero.InsightII.Tests
             _client.Close();
             using (Device bst = Device.Load(Path.Combine(Folder, "bst.dev")).Start(0))
             {
-                BluetoothFactory.Devices = bst.Name + "@" + bst.Port;
-                _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == bst.Name).DeviceAddress, BluetoothService.SerialPort);
+                ConnectTo(bst);
                 ConfigurationManagerSingleton.Instance.PopulateDefinedMissions();
 
                 BSTFileInfo stored = Assert.Single(Assert.Single(DataClientSingleton.Instance.GetBSTConfigurationList()).FileInfoList);
@@ -211,8 +215,7 @@ namespace Dorrero.InsightII.Tests
             string text = File.ReadAllText(Path.Combine(Folder, "bst.dev")).Replace("    01 10 03 04 1A 2B 3C 4D\n", "    01 10 03 04 1A 2B 3C 4D" + padding + "\n");
             using (Device bst = new Device(new StringReader(text)).Start(0))
             {
-                BluetoothFactory.Devices = bst.Name + "@" + bst.Port;
-                _client.Connect(_client.DiscoverDevices().Single(d => d.DeviceName == bst.Name).DeviceAddress, BluetoothService.SerialPort);
+                ConnectTo(bst);
                 ConfigurationManagerSingleton.Instance.PopulateDefinedMissions();
 
                 BSTFileInfo stored = Assert.Single(Assert.Single(DataClientSingleton.Instance.GetBSTConfigurationList()).FileInfoList);

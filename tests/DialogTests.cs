@@ -220,49 +220,44 @@ namespace Dorrero.InsightII.Tests
         public void EachApplicationLevelSetsTheGatedMenusWhateverTheLevelBefore()
         {
             LoginLevel loggedIn = GlobalConstants.CURRENT_USER_LOGIN_LEVEL;
-            IWin32Window owner = UIBuilder.UIBuilderConstants.OWNER_FORM;
-            System.ComponentModel.ISynchronizeInvoke invoker = UIBuilder.UIBuilderConstants.SYNC_INVOKER;
             GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.Viewer;
-            MainForm form = new MainForm();
             try
             {
-                form.Show();
-                ToolStripItem openFirmware = ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == CommonAppResources.OPEN_FIRMWARE_TITLE);
-                Assert.False(openFirmware.Enabled);
+                WithMainForm(form =>
+                {
+                    ToolStripItem openFirmware = ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == CommonAppResources.OPEN_FIRMWARE_TITLE);
+                    Assert.False(openFirmware.Enabled);
 
-                // The privilege changed, then a tree node selected: MainForm sets its menus for the new level.
-                GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.DorreroEngineer;
-                TreeView tree = UIBuilderTests.Controls(form).OfType<TreeView>().Single();
-                tree.SelectedNode = tree.Nodes[1];
+                    // The privilege changed, then a tree node selected: MainForm sets its menus for the new level.
+                    GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.DorreroEngineer;
+                    TreeView tree = UIBuilderTests.Controls(form).OfType<TreeView>().Single();
+                    tree.SelectedNode = tree.Nodes[1];
 
-                Assert.True(openFirmware.Enabled);
-                // A node without a view of its own keeps the application help, which the store holds, as the help.
-                HelpProvider help = (HelpProvider)typeof(MainForm).GetField("appHelpProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                Assert.Equal(Path.Combine(GlobalConstants.ADF_STORE_PATH, "InsightII.html"), help.HelpNamespace);
+                    Assert.True(openFirmware.Enabled);
+                    // A node without a view of its own keeps the application help, which the store holds, as the help.
+                    HelpProvider help = (HelpProvider)typeof(MainForm).GetField("appHelpProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    Assert.Equal(Path.Combine(GlobalConstants.ADF_STORE_PATH, "InsightII.html"), help.HelpNamespace);
 
-                // With an actuator connected, each level may open the change of its password.
-                ToolStripItem changeActuatorPassword = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
-                    .Single(i => i.Text == CommonAppResources.CHANGE_ACTUATOR_PASSWORD_TITLE);
-                Assert.False(changeActuatorPassword.Enabled);
-                typeof(MainForm).GetField("_currentlyConnectedBTDevice", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Activator.CreateInstance(typeof(MainForm).Assembly.GetType(typeof(MainForm).Namespace + ".Actuator")));
-                GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.Viewer;
-                tree.SelectedNode = tree.Nodes[0];
-                Assert.True(changeActuatorPassword.Enabled);
+                    // With an actuator connected, each level may open the change of its password.
+                    ToolStripItem changeActuatorPassword = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                        .Single(i => i.Text == CommonAppResources.CHANGE_ACTUATOR_PASSWORD_TITLE);
+                    Assert.False(changeActuatorPassword.Enabled);
+                    typeof(MainForm).GetField("_currentlyConnectedBTDevice", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Activator.CreateInstance(typeof(MainForm).Assembly.GetType(typeof(MainForm).Namespace + ".Actuator")));
+                    GlobalConstants.CURRENT_USER_LOGIN_LEVEL = LoginLevel.Viewer;
+                    tree.SelectedNode = tree.Nodes[0];
+                    Assert.True(changeActuatorPassword.Enabled);
+                });
             }
             finally
             {
-                // MainForm hooks itself into the firmware manager and the UI builder; unhook it for the other tests.
-                EventInfo progress = typeof(FirmwareManager.FirmwareManager).GetEvent("OnFirmwareUpdateProgressEventHandler");
-                progress.RemoveEventHandler(FirmwareManager.FirmwareManager.Instance, Delegate.CreateDelegate(progress.EventHandlerType, form,
-                    typeof(MainForm).GetMethod("Instance_OnFirmwareUpdateProgressEventHandler", BindingFlags.Instance | BindingFlags.NonPublic)));
-                UIBuilder.UIBuilderConstants.OWNER_FORM = owner;
-                UIBuilder.UIBuilderConstants.SYNC_INVOKER = invoker;
-                form.Dispose();
                 GlobalConstants.CURRENT_USER_LOGIN_LEVEL = loggedIn;
             }
         }
 
-        /// <summary>Shows a MainForm for <paramref name="test"/>, then unhooks and disposes it.</summary>
+        /// <summary>
+        /// Shows a MainForm for <paramref name="test"/>, then unhooks it from the firmware manager and
+        /// the UI builder, which it hooks itself into, and disposes it.
+        /// </summary>
         private static void WithMainForm(Action<MainForm> test)
         {
             IWin32Window owner = UIBuilder.UIBuilderConstants.OWNER_FORM;
