@@ -97,6 +97,10 @@ namespace Dorrero.InsightII.Tests
 
             Assert.False(CommunicationManagerSingleton.Instance.AuthenticateActuator(0x02, new byte[] { 0x31, 0x31, 0x31, 0x31 }, ignore));
             Assert.False(CommunicationManagerSingleton.Instance.AuthenticateActuator(0x07, new byte[] { 0x32, 0x32, 0x32, 0x32 }, ignore));
+
+            // A login the actuator never answers is not accepted.
+            _device.Silent = true;
+            Assert.False(CommunicationManagerSingleton.Instance.AuthenticateActuator(0x02, new byte[] { 0x32, 0x32, 0x32, 0x32 }, ignore));
         }
 
         [Fact]
@@ -127,6 +131,8 @@ namespace Dorrero.InsightII.Tests
             using (SubscriptionMngr subscription = new SubscriptionMngr(100))
             {
                 subscription.OnConnectionStatusUpdated += (sender, e) => reports.Add(e.Status);
+                // Each of several subscribers is told.
+                subscription.OnConnectionStatusUpdated += (sender, e) => { };
                 subscription.SetCurrentView(new ParameterView(position, new IndexView(0x0140, 0x03)));
                 subscription.Start();
 

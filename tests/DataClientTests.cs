@@ -205,6 +205,39 @@ namespace Dorrero.InsightII.Tests
                 Assert.Equal(MissionExecutionPermission.MODIFY, missions[1].Permission);
                 _client.Close();
             }
+
+            // A mission file the BST refuses to read is a failure, not a BST without missions.
+            using (Device bst = new Device(new StringReader(File.ReadAllText(Path.Combine(Folder, "bst.dev")).Replace("file 0706 =", "file 0799 ="))).Start(0))
+            {
+                ConnectTo(bst);
+                Exception e = Assert.ThrowsAny<Exception>(() => ConfigurationManagerSingleton.Instance.GetBSTMissionOperationList());
+                Assert.IsType<CommandFailedException>(e.InnerException);
+                _client.Close();
+            }
+        }
+
+        [Fact]
+        public void ConfigurationMissionRecordsTheCrcOfTheDataItUploads()
+        {
+            _client.Close();
+            using (Device bst = Device.Load(Path.Combine(Folder, "bst.dev")).Start(0))
+            {
+                ConnectTo(bst);
+                ConfigurationManagerSingleton.Instance.PopulateDefinedMissions();
+                // As SetUpMissionForm adds "Upload configuration": the definition's read-only and dynamic indexes are left out.
+                ConfigurationModel definition = ConfigurationModelParseUtil.GetConfigurationModel(0x21, 101);
+                BSTConfigurationHandlerSingleton.Instance.AddOperation(3, new byte[] { 0x21 }, definition.GetReadonly_dynamic_File_Object_Indices(definition.GetDataModel().ObjectCollection),
+                    Path.Combine(Folder, "SampleData", "DAM_101.icf"), "DA0009999", "abc", false);
+
+                object upload = ConfigurationManagerSingleton.Instance.GetBSTMissionOperationList().Single(m => m.OperationID == 3).Commands.Last();
+                Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(new WriteIndex(new byte[] { 0x07, 0x00 }, 4, 2, CustomBitConverter.GetBytes((ushort)upload.GetType().GetProperty("FileID").GetValue(upload)))));
+                ReadObject uploaded = new ReadObject(new byte[] { 0x07, 0x04 }, GlobalConstants.REQUESTER_ID, 0);
+                Assert.Equal(MsgStatus.ACK_OK, _client.ExecuteCommand(uploaded));
+                byte[] data = uploaded.ObjectData.Skip(4).ToArray();
+                byte[] crc = BitConverter.GetBytes((ushort)new CRC_Modbus().CRC16(data, data.Length));
+                Assert.Equal(CustomBitConverter.ToUInt16(crc, 0), upload.GetType().GetProperty("FileCRC").GetValue(upload));
+                _client.Close();
+            }
         }
 
         [Fact]

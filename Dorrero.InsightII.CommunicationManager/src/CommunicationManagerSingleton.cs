@@ -134,9 +134,9 @@ namespace Dorrero.InsightII.CommunicationManager
 
             // The handler is attached before execution, so it receives the completion.
             cmdLogin.OnCmdCompleteEventHandler += cmdCompleteEvent;
-            // Only an access-level refusal returns false; timeouts and other refusals still return
-            // true.
-            if (commClient.ExecuteCommand(cmdLogin) == MsgStatus.NOT_AUTHENTICATED)
+            // Only an accepted login returns true; a refusal, a timeout or any other failure
+            // returns false.
+            if (commClient.ExecuteCommand(cmdLogin) != MsgStatus.ACK_OK)
             {
                 return false;
             }

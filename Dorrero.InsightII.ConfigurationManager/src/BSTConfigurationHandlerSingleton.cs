@@ -363,6 +363,10 @@ namespace Dorrero.InsightII.ConfigurationManager
                         case CmdResult.Busy:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Device Busy"), null);
 
+                        case CmdResult.Error:
+                            throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE,
+                                                                            string.Format("Unknown Error [Code : {0}]", (int)e.ErrorCode)), null);
+
                         case CmdResult.Timeout:
                             throw new CommandFailedException(string.Format(CommonAppResources.COMMAND_FAILURE, "Communication channel timeout"), null);
 
@@ -803,7 +807,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                         if(definedMissionOperaton.FileType == BSTFileType.CONFIG)
                         {
                             ((WriteFileToObjectID)command).FileID = UploadMissionRelatedConfigFileToBST(strFilePath, arrActuatorTypes,readOnly_Dynamic_File_Object_Index, BSTPacketType.CONFIG);
-                            ((WriteFileToObjectID)command).FileCRC = CalculateConfigFileCRC(strFilePath);
+                            ((WriteFileToObjectID)command).FileCRC = CalculateConfigFileCRC(strFilePath, readOnly_Dynamic_File_Object_Index);
                         }
                         else if(definedMissionOperaton.FileType == BSTFileType.LANGUAGE)
                         {
@@ -832,11 +836,11 @@ namespace Dorrero.InsightII.ConfigurationManager
             WriteMissionFile();
         }
 
-        private UInt16 CalculateConfigFileCRC(string strFilePath)
+        private UInt16 CalculateConfigFileCRC(string strFilePath, Dictionary<ushort, Dictionary<ushort,List<ushort>>> readOnly_Dynamic_File_Object_Index)
         {
 
             IConfigurationClient offlineConfiguartionClient = new OffineConfigurationClient(strFilePath);
-            Dictionary<UInt16, byte[]> dictRawConfigData = offlineConfiguartionClient.Configurations.GetRawConfigurations();
+            Dictionary<UInt16, byte[]> dictRawConfigData = offlineConfiguartionClient.Configurations.GetRawConfigurations(readOnly_Dynamic_File_Object_Index);
 
             MemoryStream packetsStream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(packetsStream);

@@ -125,8 +125,8 @@ namespace Dorrero.InsightII.ConfigurationManager
 
         /// <summary>
         /// rawData starts with a 4-byte prefix that is skipped, so every offset below is counted
-        /// from the fifth byte. GetRange throws on a short buffer, the catch only logs it, and the
-        /// dictionary is left partly filled.
+        /// from the fifth byte. GetRange throws on a short buffer; the catch logs it and throws it
+        /// on, so no file is saved from a partly filled dictionary.
         /// </summary>
         private void ParseIQ2ConfigFile(byte[] rawData, string swVersion)
         {
@@ -180,6 +180,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             catch (Exception ex)
             {
                 LogWriter.Write(ex);
+                throw;
             }
             finally
             {
@@ -202,8 +203,7 @@ namespace Dorrero.InsightII.ConfigurationManager
                 ParseIQ2ConfigFile(configData, swVersion);
 
                 // Only a '1' as the second character of the software version marks a non-Pro unit.
-                // Anything else counts as Pro. A version shorter than 2 characters throws, and the
-                // catch only logs it.
+                // Anything else counts as Pro. A version shorter than 2 characters throws.
                 _isIQ2Pro = swVersion[1] == '1' ? false : true;
                 // GetRTC applies the 1.024 correction only when the unit is not Pro.
                 uint AsicRTC = GetRTC(!IsIQ2Pro, uCurrentTimestamp, uBSTFileWriteTimestamp, uMainBoardConnectionTimestamp);
@@ -270,6 +270,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             catch (Exception ex)
             {
                 LogWriter.Write(ex);
+                throw;
             }
             finally
             {

@@ -305,7 +305,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                             foreach (BSTFile bstFile in currentWorkingFileInfo.BSTFiles)
                             {
                                 TreeNode bstFileTypeNode = null;
-                                if (bstFile._bstFileType == BSTFileType.DATALOG)
+                                if (bstFile._bstFileType == BSTFileType.IQ2_CONFIG)
                                 {
                                     bstFileTypeNode = new TreeNode(string.Format("{0}{1}({2})", "Configuration File", selectedBSTNode.Nodes[currentWorkingFileInfo.DeviceType].Nodes["Configuration_Files"].Nodes.Count + 1, bstDatalogFileGenTime));
                                     bstFileTypeNode.Name = bstFile._uniqueFileID.ToString();
@@ -543,7 +543,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     {
                     DirectoryInfo dirInfo = new System.IO.DirectoryInfo(adfFilePath);
                     System.Security.AccessControl.DirectorySecurity dirSecurity = dirInfo.GetAccessControl();
-                    dirSecurity.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.InheritOnly, System.Security.AccessControl.AccessControlType.Allow));
+                    dirSecurity.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(System.Security.Principal.WindowsIdentity.GetCurrent().User, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.InheritOnly, System.Security.AccessControl.AccessControlType.Allow));
                     Directory.SetAccessControl(adfFilePath, dirSecurity);
                     }
                     catch (PlatformNotSupportedException)

@@ -317,9 +317,9 @@ namespace Dorrero.InsightII.SubscriptionManager
                             if (this.OnConnectionStatusUpdated != null)
 	                		{
                                 // Handlers run asynchronously on a pool thread, not on the poll
-                                // thread. BeginInvoke works only when the event has a single
-                                // subscriber.
-                                this.OnConnectionStatusUpdated.BeginInvoke(this, new ConnectionStatusEventArgs(ConnectionStatus.Connected), null, null);
+                                // thread: one task calls each subscriber in turn.
+                                EventHandler<ConnectionStatusEventArgs> handler = this.OnConnectionStatusUpdated;
+                                System.Threading.Tasks.Task.Run(() => handler(this, new ConnectionStatusEventArgs(ConnectionStatus.Connected)));
 	                		}
          
                         }
@@ -331,7 +331,8 @@ namespace Dorrero.InsightII.SubscriptionManager
                         _isConnectionAlive = false;
                         if (this.OnConnectionStatusUpdated != null)
                         {
-                            this.OnConnectionStatusUpdated.BeginInvoke(this, new ConnectionStatusEventArgs(ConnectionStatus.Disconnected), null, null);
+                            EventHandler<ConnectionStatusEventArgs> handler = this.OnConnectionStatusUpdated;
+                            System.Threading.Tasks.Task.Run(() => handler(this, new ConnectionStatusEventArgs(ConnectionStatus.Disconnected)));
                         }
                     }
                     break;

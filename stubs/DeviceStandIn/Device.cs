@@ -386,7 +386,7 @@ namespace Dorrero.DeviceStandIn
                     _table[Resolve(Key("VALUE", obj))] = Tail(p, 4);
                     return Ack(rid, fc, OK);
 
-                case 0x07: // read index: id 07 index length data; an error carries FF as its function
+                case 0x07: // read index: id 07 index length data
                     return p.Length < 4 ? null : ReadIndex(obj, rid, p[3]);
 
                 case 0x08: // write index: id 08 index length data
@@ -453,7 +453,7 @@ namespace Dorrero.DeviceStandIn
             }
             byte[] data = Get(Key("INDEX", obj, index));
             if (data == null)
-                return Ack(rid, 0xFF, Knows(obj) ? UNSUPPORTED_INDEX : UNSUPPORTED_OBJECT);
+                return Ack(rid, 0x07, Knows(obj) ? UNSUPPORTED_INDEX : UNSUPPORTED_OBJECT);
             return Cat(rid, 0x07, index, (byte)data.Length, data);
         }
 

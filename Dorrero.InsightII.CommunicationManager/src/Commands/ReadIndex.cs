@@ -227,7 +227,7 @@ namespace Dorrero.InsightII.CommunicationManager.Commands
                             _currentCmdMsgStatus = MsgStatus.ACK_OK;
                     }
                 }
-                else if (resMessage[3] == (byte)FunctionCodes.ACK_MSG)
+                else if (resMessage[2] == (byte)FunctionCodes.ACK_MSG)
                 {
                     _currentCmdMsgStatus = GetAckStatus(resMessage);
                 }

@@ -292,10 +292,15 @@ namespace Dorrero.InsightII.DataClient.ParamDefinition
                         // SetValue notifies observers, including this parameter. With the flag
                         // set, the notification is skipped, so UpdateParameterValue does not
                         // overwrite _paramValue with an unconverted value while the lock is held.
-                        // If SetValue throws, the flag stays true and later index notifications
-                        // are ignored.
-                        this.IndexReference.SetValue(ReverseScalingOperationsIfNeeded(paramValueToBeAssigned));
-                        _ignoreIndexNotification = false;
+                        // The flag is cleared even if SetValue throws.
+                        try
+                        {
+                            this.IndexReference.SetValue(ReverseScalingOperationsIfNeeded(paramValueToBeAssigned));
+                        }
+                        finally
+                        {
+                            _ignoreIndexNotification = false;
+                        }
 
 
                         //Scale values back to show the closest accurate value in the GUI.

@@ -192,12 +192,10 @@ namespace Dorrero.InsightII.UIBuilder.EditorWrappers
             //Step 1: For current login level determine if visibility if possible.
             if (PermissionUtil.IsVisibleElement(_parameter.ViewLoginLevel, currentViewLoginLevel))
             {
-                // A hidden row is only made visible here; the read-only check runs on a later
-                // call.
+                // A hidden row is made visible, then checked for read-only as a visible one is.
                 if (!IsVisible)
                 {
                     IsVisible = true;
-                    return;
                 }
                 //Step 2: For Current Visibility is present determine if readonly is required.
                 if (!PermissionUtil.IsEditElement(_parameter.EditLoginLevel, currentViewLoginLevel))

@@ -43,6 +43,10 @@ namespace Dorrero.InsightII.DataClient.Models.DataLoggers.MiscAndMaintenanceLogV
             // Copied into a new list before wrapping, so changes to the caller's collection are
             // not reflected.
             _miscAndMaintenanceParameterGroups = new ReadOnlyCollection<MiscAndMaintenanceParameterGroup>(new List<MiscAndMaintenanceParameterGroup>(miscAndMaintenanceParameterGroups));
+            foreach (MiscAndMaintenanceParameterGroup group in _miscAndMaintenanceParameterGroups)
+            {
+                _miscAndMaintenanceParameterGroupIDMap[group.ParameterGroupID] = group;
+            }
         }
                 
         /// <summary>
