@@ -298,6 +298,24 @@ namespace Dorrero.InsightII.Tests
             });
         }
 
+        [Fact]
+        public void AConnectedSettingToolsMenuOffersNoPrivilegeLevel()
+        {
+            WithMainForm(form =>
+            {
+                BluetoothFactory.Devices = "BST 00001@1";
+                typeof(MainForm).GetMethod("ProcessDiscoveredBTDevices", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { DeviceManagement.DiscoverDevices() });
+                TreeNode bstNode = UIBuilderTests.Controls(form).OfType<TreeView>().Single().Nodes.Find("BST 00001", true).Single();
+                // Connected by a double-click, which opens no menu before the right-click does.
+                object bst = bstNode.Tag.GetType().GetProperty("Device").GetValue(bstNode.Tag);
+                bst.GetType().GetProperty("IsConnected").SetValue(bst, true);
+
+                typeof(MainForm).GetMethod("ProcessOnlineDeviceContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { bstNode });
+
+                Assert.False(((ToolStripItem)typeof(MainForm).GetField("privilegeLevelToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Enabled);
+            });
+        }
+
         /// <summary>A changed view whose save is denied.</summary>
         private sealed class DeniedView : IParameterDataView
         {

@@ -892,6 +892,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             {
                 fileID = ((UInt16)random.Next(1, 100));
             }
+            lstUsedFileIDsInBST.Add(fileID);
 
             WriteObject objectCommand;
             WriteFile fileCommand;
@@ -1165,6 +1166,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             {
                 fileID = ((UInt16)random.Next(1, 100));
             }
+            lstUsedFileIDsInBST.Add(fileID);
 
             byte[] fullData = File.ReadAllBytes(strFilePath);
             WriteObject objectCommand;
@@ -1211,6 +1213,7 @@ namespace Dorrero.InsightII.ConfigurationManager
             {
                 fileID = ((UInt16)random.Next(1, 100));
             }
+            lstUsedFileIDsInBST.Add(fileID);
 
             byte[] fullData = File.ReadAllBytes(strFilePath);
 

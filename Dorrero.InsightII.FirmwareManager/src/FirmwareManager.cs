@@ -1002,13 +1002,14 @@ namespace Dorrero.InsightII.FirmwareManager
             fwProgress.dialogProgressState.TotalBytes = contents.Length;
 
             // A 10000-byte file with 4000-byte packets is sent at offsets 0, 4000 and 8000, and
-            // the last copy is 2000 bytes. Progress is reported before each packet with Bytes set
+            // the last packet is 2000 bytes. Progress is reported before each packet with Bytes set
             // to its offset.
             for (int offset = 0; offset < contents.Length; offset = offset + maxPacketSize)
             {
                 if (offset + maxPacketSize > contents.Length)
                 {
                     maxBuffer = contents.Length - offset;
+                    contentsToSend = new Byte[maxBuffer];
                 }
                 else
                 {

@@ -123,6 +123,7 @@ namespace Dorrero.InsightII.PresentationLayer.InsightIIApp
                     // for any other device type.
                     BST bstDevice = (BST)_availableBTDevices[selectedNode.Name];
                     ReadConfigurationToolStripMenuItem.Enabled = false;
+                    privilegeLevelToolStripMenuItem.Enabled = false;
                     tbReadConfiguration.Enabled = false;
 
                     if (bstDevice.IsConnected)

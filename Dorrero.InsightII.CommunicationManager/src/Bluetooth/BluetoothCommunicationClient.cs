@@ -335,6 +335,11 @@ namespace Dorrero.InsightII.CommunicationManager.Bluetooth
 
         public void Dispose()
         {
+            // A virtual COM port is closed here; a socket connection closes with the client.
+            if (this._iCommInterface is SerialCommunication && this._iCommInterface.Connected)
+            {
+                this._iCommInterface.Disconnect();
+            }
             this._bluetoothClient.Dispose();
         }
 
